@@ -1,0 +1,10 @@
+internal sealed class ActionRunner : PlcConnectionBase
+{
+    /// <summary>
+    /// Polls the devices immediately whenever it is called, with no condition of its own.
+    /// </summary>
+    public void Execute()
+    {
+        this.PollDevices();
+    }
+}

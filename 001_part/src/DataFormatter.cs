@@ -1,0 +1,574 @@
+using System;
+using System.Data;
+using System.Globalization;
+using Lorvirix;
+using Lorvirix.Globalization;
+using Lorvirix.S7FileLogger;
+
+public sealed partial class DataFormatter
+{
+	#region Fields
+
+	BinaryFormat _binFormat;
+	string _booleanTrueString;
+	string _booleanFalseString;
+	string _dateFormat;
+	string _dateTimeFormat;
+	string _timeFormat;
+	int _decimalPlaceCount;
+	DecimalFormat _decimalFormat;
+	HexadecimalFormat _hexFormat;
+	bool _arrayExpand;
+	string _arrayItemDelimiter;
+	FormatType _type;
+
+	#endregion
+	#region Creation
+
+	/// <summary>
+	/// Starts in the binary notation with 8-bit groups and 8-digit hexadecimal; boolean texts and
+	/// date and time patterns come from the UI culture at construction time.
+	/// </summary>
+	public DataFormatter(FormatType type = FormatType.Binary)
+	{
+		EnumExtensions.EnsureDefined(type, nameof(type));
+
+		_type = type;
+		_booleanTrueString = ObjectHelper.ToStringOfUICulture(true);
+		_booleanFalseString = ObjectHelper.ToStringOfUICulture(false);
+		DateTimeFormatInfo formatInfo = CultureInfo.CurrentUICulture.DateTimeFormat;
+		_dateFormat = formatInfo.ShortDatePattern;
+		_timeFormat = formatInfo.LongTimePattern;
+		// Built once here; setting ShortDatePattern or LongTimePattern later does not rebuild this
+		// combined pattern.
+		_dateTimeFormat = _dateFormat + " " + _timeFormat;
+		_binFormat = BinaryFormat.Bit8;
+		_hexFormat = HexadecimalFormat.Hex8;
+	}
+
+	#endregion
+	#region Properties
+
+	public BinaryFormat BinaryFormat
+	{
+		get
+		{
+			return _binFormat;
+		}
+		set
+		{
+			EnumExtensions.EnsureDefined(value, nameof(value));
+			_binFormat = value;
+		}
+	}
+
+	public string FalseText
+	{
+		get
+		{
+			return _booleanFalseString;
+		}
+		set
+		{
+			_booleanFalseString = value;
+		}
+	}
+
+	public string TrueText
+	{
+		get
+		{
+			return _booleanTrueString;
+		}
+		set
+		{
+			_booleanTrueString = value;
+		}
+	}
+
+	public string ShortDatePattern
+	{
+		get
+		{
+			return _dateFormat;
+		}
+		set
+		{
+			_dateFormat = value;
+		}
+	}
+
+	public string DateTimePattern
+	{
+		get
+		{
+			return _dateTimeFormat;
+		}
+		set
+		{
+			_dateTimeFormat = value;
+		}
+	}
+
+	public int DecimalPlaces
+	{
+		get
+		{
+			return _decimalPlaceCount;
+		}
+		set
+		{
+			// Zero is allowed and is the reset value used when the notation or decimal format
+			// changes.
+			Guard.DenyOutOfRange(value, nameof(value), 0, Int32.MaxValue);
+
+			_decimalPlaceCount = value;
+		}
+	}
+
+	public DecimalFormat DecimalFormat
+	{
+		get
+		{
+			return _decimalFormat;
+		}
+		set
+		{
+			EnumExtensions.EnsureDefined(value, nameof(value));
+
+			if (_decimalFormat != value)
+			{
+				_decimalFormat = value;
+
+				// Leaving Integer or UFixed clears the place count, so a count set for a fixed
+				// notation does not carry over into the float notations, where zero selects the
+				// default precision.
+				if (_decimalFormat != DecimalFormat.Integer &&
+					_decimalFormat != DecimalFormat.UFixed)
+				{
+					_decimalPlaceCount = 0;
+				}
+			}
+		}
+	}
+
+	public bool HasSeparator
+	{
+		get
+		{
+			return _arrayItemDelimiter != null;
+		}
+	}
+
+	public HexadecimalFormat HexadecimalFormat
+	{
+		get
+		{
+			return _hexFormat;
+		}
+		set
+		{
+			EnumExtensions.EnsureDefined(value, nameof(value));
+			_hexFormat = value;
+		}
+	}
+
+	public bool JoinArrays
+	{
+		get
+		{
+			return _arrayExpand;
+		}
+		set
+		{
+			_arrayExpand = value;
+		}
+	}
+
+	public string Separator
+	{
+		get
+		{
+			return _arrayItemDelimiter ?? Environment.NewLine;
+		}
+		set
+		{
+			// The newline is kept as null, so HasSeparator reports false for it and Separator
+			// still returns Environment.NewLine.
+			if (value != null && String.Equals(value, Environment.NewLine))
+			{
+				_arrayItemDelimiter = null;
+			}
+			else
+			{
+				_arrayItemDelimiter = value;
+			}
+		}
+	}
+
+	public string LongTimePattern
+	{
+		get
+		{
+			return _timeFormat;
+		}
+		set
+		{
+			_timeFormat = value;
+		}
+	}
+
+	public FormatType FormatType
+	{
+		get
+		{
+			return _type;
+		}
+		set
+		{
+			EnumExtensions.EnsureDefined(value, nameof(value));
+
+			if (_type != value)
+			{
+				_type = value;
+
+				// Only the decimal notation uses a place count; switching to any other notation
+				// resets it to zero.
+				if (_type != FormatType.Decimal)
+				{
+					_decimalPlaceCount = 0;
+				}
+			}
+		}
+	}
+
+	#endregion
+	#region Methods
+
+	/// <summary>
+	/// Copies fields directly, skipping the setters, so the resets of the decimal place count do
+	/// not run on the copy.
+	/// </summary>
+	public DataFormatter CloneFormat()
+	{
+		DataFormatter clone = new DataFormatter(FormatType.Binary);
+
+		clone._binFormat        = this._binFormat;
+		clone._booleanFalseString = this._booleanFalseString;
+		clone._booleanTrueString= this._booleanTrueString;
+		clone._dateTimeFormat   = this._dateTimeFormat;
+		clone._dateFormat       = this._dateFormat;
+		clone._decimalPlaceCount= this._decimalPlaceCount;
+		clone._decimalFormat    = this._decimalFormat;
+		clone._hexFormat        = this._hexFormat;
+		clone._arrayExpand       = this._arrayExpand;
+		clone._timeFormat       = this._timeFormat;
+		clone._arrayItemDelimiter = this._arrayItemDelimiter;
+		clone._type             = this._type;
+
+		return clone;
+	}
+
+	/// <summary>
+	/// Returns one text per element, or, when JoinArrays is set, a single text joined with
+	/// Separator. An empty array gives an empty result, or one empty text when joined.
+	/// </summary>
+	public string[] FormatValues(System.Array values)
+	{
+		string[] texts = new string[values.Length];
+
+		for (int index = 0; index < values.Length; index++)
+			texts[index] = Format(values.GetValue(index));
+
+		if (_arrayExpand)
+			return new string[] { String.Join(Separator, texts) };
+
+		return texts;
+	}
+
+	public override string ToString()
+	{
+		string typeString = null, decimalString = null;
+
+		// Notations without a matching case, such as an undefined sub-format, leave decimalString
+		// null and return only the type name.
+		switch (_type)
+		{
+			case FormatType.Binary:
+				typeString = Resources.FormatType_Binary;
+
+				switch (_binFormat)
+				{
+					case BinaryFormat.Automatic:
+						decimalString = Resources.BinaryFormat_Automatic;
+						break;
+
+					case BinaryFormat.Bit2:
+						decimalString = Resources.BinaryFormat_2Bit;
+						break;
+
+					case BinaryFormat.Bit4:
+						decimalString = Resources.BinaryFormat_4Bit;
+						break;
+
+					case BinaryFormat.Bit8:
+						decimalString = Resources.BinaryFormat_8Bit;
+						break;
+
+					case BinaryFormat.Bit16:
+						decimalString = Resources.BinaryFormat_16Bit;
+						break;
+
+					case BinaryFormat.Bit32:
+						decimalString = Resources.BinaryFormat_32Bit;
+						break;
+				}
+				break;
+
+			case FormatType.Boolean:
+				typeString = Resources.FormatType_Boolean;
+				decimalString = _booleanTrueString + " " + _booleanFalseString;
+				break;
+
+			case FormatType.Character:
+				typeString = Resources.FormatType_Character;
+				decimalString = Resources.FormatType_Character_Description;
+				break;
+
+			case FormatType.String:
+				typeString = Resources.FormatType_String;
+				decimalString = Resources.FormatType_String_Description;
+				break;
+
+			case FormatType.Date:
+				typeString = Resources.FormatType_Date;
+				decimalString = _dateFormat;
+				break;
+
+			case FormatType.DateTime:
+				typeString = Resources.FormatType_DateTime;
+				decimalString = _dateTimeFormat;
+				break;
+
+			case FormatType.Decimal:
+				typeString = Resources.FormatType_Decimal;
+
+				switch (_decimalFormat)
+				{
+					case DecimalFormat.UFixed:
+						decimalString = Resources.DecimalFormat_UFixed;
+						break;
+
+					case DecimalFormat.Integer:
+						decimalString = Resources.DecimalFormat_Integer;
+						break;
+
+					case DecimalFormat.Float:
+						if (_decimalPlaceCount == 0)
+							decimalString = Resources.DecimalFormat_DefaultFloat;
+						else
+							decimalString = Resources.DecimalFormat_Float;
+						break;
+
+					case DecimalFormat.ScienceFloat:
+						if (_decimalPlaceCount == 0)
+							decimalString = Resources.DecimalFormat_DefaultScienceFloat;
+						else
+							decimalString = Resources.DecimalFormat_ScienceFloat;
+						break;
+				}
+
+				break;
+
+			case FormatType.Hexadecimal:
+				typeString = Resources.FormatType_Hexadecimal;
+
+				switch (_hexFormat)
+				{
+					case HexadecimalFormat.Automatic:
+						decimalString = Resources.HexadecimalFormat_Automatic;
+						break;
+
+					case HexadecimalFormat.HexZero:
+						decimalString = Resources.HexFormat_HexZero;
+						break;
+
+					case HexadecimalFormat.Hex2:
+						decimalString = Resources.HexadecimalFormat_2Hex;
+						break;
+
+					case HexadecimalFormat.HexZero2:
+						decimalString = Resources.HexadecimalFormat_2HexZero;
+						break;
+
+					case HexadecimalFormat.Hex4:
+						decimalString = Resources.HexadecimalFormat_4Hex;
+						break;
+
+					case HexadecimalFormat.HexZero4:
+						decimalString = Resources.HexadecimalFormat_4HexZero;
+						break;
+
+					case HexadecimalFormat.Hex8:
+						decimalString = Resources.HexadecimalFormat_8Hex;
+						break;
+
+					case HexadecimalFormat.HexZero8:
+						decimalString = Resources.HexadecimalFormat_8HexZero;
+						break;
+				}
+				break;
+
+			case FormatType.Time:
+				typeString = Resources.FormatType_Time;
+				decimalString = _timeFormat;
+				break;
+		}
+
+		if (decimalString == null)
+			return typeString;
+
+		// The chosen text may hold a placeholder for the decimal place count, which is filled in
+		// before it is combined with the type name.
+		decimalString = StringHelper.Format(decimalString, _decimalPlaceCount);
+		return StringHelper.Format(Resources.FormatType_MixedFormat, typeString, decimalString);
+	}
+
+	/// <summary>
+	/// Pads to the chosen bit width and groups every 4 characters; Automatic leaves width 0, so no
+	/// padding. Example: 5 with Bit8 pads "101" to "00000101", grouped into "0000" and "0101".
+	/// Values wider than the width are not cut.
+	/// </summary>
+	string ExpandBinary(object value)
+	{
+		int partitionSize = 0;
+
+		if (_binFormat == BinaryFormat.Bit2)
+			partitionSize = 2;
+		else if (_binFormat == BinaryFormat.Bit4)
+			partitionSize = 4;
+		else if (_binFormat == BinaryFormat.Bit8)
+			partitionSize = 8;
+		else if (_binFormat == BinaryFormat.Bit16)
+			partitionSize = 16;
+		else if (_binFormat == BinaryFormat.Bit32)
+			partitionSize = 32;
+
+		return
+		 StringHelper.Partition
+		 (Convert.ToString(Convert.ToInt32(value), 2).PadLeft(partitionSize, '0'),
+		 4,
+		 '0');
+	}
+
+	string ExpandBoolean(object value)
+	{
+		if (Convert.ToBoolean(value))
+			return _booleanTrueString;
+		else
+			return _booleanFalseString;
+	}
+
+	/// <summary>
+	/// A DateTime is formatted only for the Date and DateTime notations and a TimeSpan only for
+	/// Time; any other pairing falls through to the plain UI-culture text.
+	/// </summary>
+	string ExpandDateTime(object value)
+	{
+		if (value is DateTime)
+		{
+			DateTime dt = Convert.ToDateTime(value);
+
+			if (_type == FormatType.Date)
+				return DateTimeExtensions.ToUICultureFormat(dt, _dateFormat);
+			else if (_type == FormatType.DateTime)
+				return DateTimeExtensions.ToUICultureFormat(dt, _dateTimeFormat);
+		}
+
+		if (value is TimeSpan)
+		{
+			if (_type == FormatType.Time)
+			{
+				TimeSpan ts = (TimeSpan)value;
+				// The span is added to DateTime's minimum value so the time pattern can be
+				// applied; a span of a day or more shows only its time-of-day part, and a negative
+				// span throws.
+				return DateTimeExtensions.ToUICultureFormat(new DateTime().AddMilliseconds(ts.TotalMilliseconds), _timeFormat);
+			}
+		}
+
+		return ObjectHelper.ToStringOfUICulture(value);
+	}
+
+	string ExpandDecimal(object value)
+	{
+		// The count is turned into text with the invariant culture so the format specifier stays
+		// plain digits, e.g. "F2" or "E3".
+		string strDecCount = ObjectHelper.ToStringOfInvariantCulture(_decimalPlaceCount);
+
+		if (_decimalFormat == DecimalFormat.Integer)
+			return Convert.ToInt64(value).ToString("F" + strDecCount);
+		else if (_decimalFormat == DecimalFormat.UFixed)
+			return Convert.ToUInt64(value).ToString("F" + strDecCount);
+		else if (_decimalFormat == DecimalFormat.Float)
+			return Convert.ToDouble(value).ToString("G" + strDecCount);
+		else if (_decimalFormat == DecimalFormat.ScienceFloat)
+			return Convert.ToDouble(value).ToString("E" + strDecCount);
+
+		return value.ToString();
+	}
+
+	/// <summary>
+	/// Example: Hex4 on 255 gives "00ff"; HexZero4 gives "0x00ff".
+	/// </summary>
+	string ExpandHexadecimal(object value)
+	{
+		string formStr = null;
+		bool addNull = false;
+		int part = 4;
+
+		// Automatic and HexZero use no fixed width and a group size of 1.
+		if (_hexFormat == HexadecimalFormat.Automatic || _hexFormat == HexadecimalFormat.HexZero)
+		{
+			formStr = "{0:x}";
+			part = 1;
+			addNull = _hexFormat == HexadecimalFormat.HexZero;
+		}
+		else if (_hexFormat == HexadecimalFormat.Hex2 || _hexFormat == HexadecimalFormat.HexZero2)
+		{
+			formStr = "{0:x2}";
+			part = 2;
+			addNull = _hexFormat == HexadecimalFormat.HexZero2;
+		}
+		else if (_hexFormat == HexadecimalFormat.Hex4 || _hexFormat == HexadecimalFormat.HexZero4)
+		{
+			formStr = "{0:x4}";
+			part = 4;
+			addNull = _hexFormat == HexadecimalFormat.HexZero4;
+		}
+		else if (_hexFormat == HexadecimalFormat.Hex8 || _hexFormat == HexadecimalFormat.HexZero8)
+		{
+			formStr = "{0:x8}";
+			part = 4;
+			addNull = _hexFormat == HexadecimalFormat.HexZero8;
+		}
+		else if (_hexFormat == HexadecimalFormat.Hex16 || _hexFormat == HexadecimalFormat.HexZero16)
+		{
+			formStr = "{0:x16}";
+			part = 4;
+			addNull = _hexFormat == HexadecimalFormat.HexZero16;
+		}
+
+		string strr = StringHelper.Partition
+			 (StringHelper.Format(formStr, Convert.ToInt64(value)),
+			 part,
+			 '0');
+
+		if (addNull)
+			strr = "0x" + strr;
+
+		return strr;
+	}
+
+	#endregion
+}

@@ -1,0 +1,201 @@
+using System.Linq;
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Text;
+using Lorvirix.Diagnostics;
+
+internal sealed class DelimitedFileLogger
+  : RecordFilterBase
+{
+  /// <summary>
+  /// Apostrophes become spaces; quote marks and separators are wrapped in quotes, e.g. a;b becomes
+  /// a";"b.
+  /// </summary>
+  public static readonly char[] ReplacedChars;
+  public static readonly char[] QuoteChars;
+  public static readonly char Separator;
+
+  private bool _isHeaderWritten;
+  private StreamWriter _writer;
+
+  static DelimitedFileLogger()
+  {
+    ReplacedChars = new[] { '\'' };
+    QuoteChars = new[] { '"', ';' };
+    Separator = ';';
+  }
+
+  protected override string GetExtension()
+  {
+    return "FileLogger2";
+  }
+
+  public override bool HasValue(object source)
+  {
+    bool result = base.HasValue(source);
+
+    if (result)
+    {
+      result = ((IEnumerable<LogRecord>)source).OfType<PlcVariableCollection>().Any();
+    }
+
+    return result;
+  }
+
+  protected override int CountRecords(IEnumerable<LogRecord> entries)
+  {
+    var variableCollections = entries.OfType<PlcVariableCollection>();
+    var fileStream = this.GetStream();
+
+    if (fileStream != null)
+    {
+      if (variableCollections.Any())
+      {
+        if (this.GetMode() == FileLoggerMode.TruncateOnWrite)
+        {
+          fileStream.SetLength(0);
+        }
+
+        // Headers are written again whenever the file is empty, e.g. after truncation above.
+        if (!_isHeaderWritten || fileStream.Length == 0L)
+        {
+          WriteHeaders(variableCollections.First().GetTags());
+        }
+
+        int result = 0;
+
+        foreach (var variableCollection in variableCollections)
+        {
+          if (this.Enabled())
+          {
+            var timeStamp = variableCollection.TimeStamp;
+            var timeStampType = this.TimeStamp();
+            string timeStampText;
+
+            if (timeStampType == TimeStampType.Absolute)
+            {
+              timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Category());
+
+              _writer.Write(timeStampText + Separator);
+            }
+            else if (timeStampType == TimeStampType.Partitioned)
+            {
+              var timeStampPartition1Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Title());
+              var timeStampPartition2Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Description());
+
+              _writer.Write(timeStampPartition1Text + Separator + timeStampPartition2Text + Separator);
+            }
+          }
+
+          // Output stops once the licence interval limit of rows is reached; the timestamp for
+          // that row was already written.
+          if (result == LicenseLimits.GetIntervalLimit())
+          {
+            break;
+          }
+
+          // An empty collection still ends its line, so every timestamp gets its own row.
+          if (variableCollection.GetCount() == 0)
+          {
+            _writer.WriteLine();
+          }
+          else
+          {
+            WriteEntryItems((IEnumerable<FieldValue>)variableCollection, item => item.GetFormattedValues());
+          }
+
+          result++;
+        }
+
+        return result;
+      }
+    }
+
+    return 0;
+  }
+
+  protected override void OnOpen()
+  {
+    base.OnOpen();
+
+    var stream = this.GetStream();
+
+    if (stream != null)
+    {
+      _writer = new StreamWriter(stream, Encoding.Default);
+      _writer.AutoFlush = false;
+      // A file that already has content is treated as having a header.
+      _isHeaderWritten = !this.IsFileEmpty();
+    }
+  }
+
+  private void WriteEntryItems<T>(IEnumerable<T> items, Func<T, string[]> transformItem)
+  {
+    var itemEntry = default(T);
+    var sb = new StringBuilder();
+
+    foreach (var item in items)
+    {
+      itemEntry = item;
+
+      var metaEntryStrings = transformItem.Invoke(itemEntry);
+
+      for (int i = 0; i < metaEntryStrings.Length; i++)
+      {
+        if (i > 0)
+        {
+          sb.Append(Separator);
+        }
+
+        string metaEntryText = metaEntryStrings[i];
+
+        for (int j = 0; j < ReplacedChars.Length; j++)
+        {
+          metaEntryText = metaEntryText.Replace(ReplacedChars[j], ' ');
+        }
+
+        for (int j = 0; j < QuoteChars.Length; j++)
+        {
+          string cText = QuoteChars[j].ToString();
+
+          metaEntryText = metaEntryText.Replace(cText, "\"" + cText + "\"");
+        }
+
+        sb.Append(metaEntryText);
+      }
+
+      // Every item, including the last, is followed by a separator, so a row of items a and b
+      // reads "a;b;".
+      sb.Append(Separator);
+    }
+
+    _writer.WriteLine(sb.ToString());
+    _writer.Flush();
+  }
+
+  private void WriteHeaders(IEnumerable<LoggedVariable> items)
+  {
+    if (!this.Active())
+    {
+      if (this.Enabled())
+      {
+        var timeStampType = this.TimeStamp();
+
+        if (timeStampType == TimeStampType.Absolute)
+        {
+          _writer.Write("TimeStamp" + Separator);
+        }
+        else if (timeStampType == TimeStampType.Partitioned)
+        {
+          _writer.Write("Date" + Separator + "Time" + Separator);
+        }
+      }
+
+      WriteEntryItems(items, entry => new[] { entry.Value.Name ?? entry.ItemKey });
+    }
+    // Marked as written even when Active skipped the output, so the header is not attempted again
+    // until the file is empty.
+    _isHeaderWritten = true;
+  }
+}

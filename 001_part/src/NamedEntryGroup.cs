@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+using Lorvirix;
+
+/// <summary>
+/// A named file definition holding its variable sets.
+/// </summary>
+public sealed class NamedEntryGroup
+{
+	private FieldCollection _S7Variables;
+	private String _Name;
+
+	public NamedEntryGroup(String name, IEnumerable<NamedVariableSet> variables)
+		: this()
+	{
+		// Only null is refused here; an empty name is accepted.
+		Guard.DenyNull(name, @"name");
+
+		_Name = name;
+
+		CollectionHelper.AddRange<NamedVariableSet>(_S7Variables, variables);
+	}
+	private NamedEntryGroup()
+	{
+		_S7Variables = new FieldCollection();
+	}
+
+	public FieldCollection GetEntries()
+	{
+		return _S7Variables;
+	}
+
+	public String GetName()
+	{
+		return _Name;
+	}
+	public override String ToString()
+	{
+		return StringHelper.Format(@"File ""{0}""", new Object[] { _Name });
+	}
+}

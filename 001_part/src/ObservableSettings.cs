@@ -1,0 +1,333 @@
+using System;
+using System.Threading;
+
+/// <summary>
+/// Process-wide holder of a number, text, label and maximum; every change raises its own event and
+/// then AnyChanged.
+/// </summary>
+internal sealed class ObservableSettings
+{
+   #region Private Properties
+
+   private static ObservableSettings _instance;
+   private long _Number;
+   private string _Text;
+   private string _Label;
+   private long _Maximum;
+   #endregion Private Properties
+
+   #region Private Fields
+
+   private EventHandler AnyChanged;
+   private EventHandler NumberChanged;
+   private EventHandler TextChanged;
+   private EventHandler FlagChanged;
+   private EventHandler CountChanged;
+   #endregion Private Fields
+
+   #region Public Events
+
+   /// <summary>
+   /// Lock-free subscribe: retry the combine until no other thread has swapped the delegate in
+   /// between, so no handler is lost.
+   /// </summary>
+   public void AddAnyChanged(EventHandler value)
+   {
+      EventHandler eventHandler = AnyChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref AnyChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   /// <summary>
+   /// Same retry loop as the add; removing a handler that is not subscribed leaves the list
+   /// unchanged.
+   /// </summary>
+   public void RemoveAnyChanged(EventHandler value)
+   {
+      EventHandler eventHandler = AnyChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref AnyChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void AddNumberChanged(EventHandler value)
+   {
+      EventHandler eventHandler = NumberChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref NumberChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void RemoveNumberChanged(EventHandler value)
+   {
+      EventHandler eventHandler = NumberChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref NumberChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void AddTextChanged(EventHandler value)
+   {
+      EventHandler eventHandler = TextChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref TextChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void RemoveTextChanged(EventHandler value)
+   {
+      EventHandler eventHandler = TextChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref TextChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void AddFlagChanged(EventHandler value)
+   {
+      EventHandler eventHandler = FlagChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref FlagChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void RemoveFlagChanged(EventHandler value)
+   {
+      EventHandler eventHandler = FlagChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref FlagChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void AddCountChanged(EventHandler value)
+   {
+      EventHandler eventHandler = CountChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref CountChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   public void RemoveCountChanged(EventHandler value)
+   {
+      EventHandler eventHandler = CountChanged;
+      EventHandler eventHandler2;
+      do
+      {
+         eventHandler2 = eventHandler;
+         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
+         eventHandler = Interlocked.CompareExchange(ref CountChanged, value2, eventHandler2);
+      } while (eventHandler != eventHandler2);
+   }
+
+   #endregion Public Events
+
+   #region Public Methods
+
+   /// <summary>
+   /// Lazy creation without a lock; two threads arriving together may each build an instance, and
+   /// only one is kept.
+   /// </summary>
+   public static ObservableSettings GetInstance()
+   {
+      if (_instance == null)
+      {
+         _instance = new ObservableSettings();
+      }
+      return _instance;
+   }
+
+   public long GetNumber()
+   {
+      return _Number;
+   }
+
+   /// <summary>
+   /// Negative values are ignored, and values above the maximum are clamped. With maximum 10,
+   /// SetNumber(15) stores 10, and SetNumber(-1) changes nothing.
+   /// </summary>
+   public void SetNumber(long value)
+   {
+      if (_Number != value && value >= 0)
+      {
+         _Number = value;
+         // The clamp runs after the equality check, so setting 15 while at 10 still raises
+         // NumberChanged even though the stored value stays the same.
+         if (_Number > _Maximum)
+         {
+            _Number = _Maximum;
+         }
+         OnNumberChanged(EventArgs.Empty);
+      }
+   }
+
+   public string GetText()
+   {
+      return _Text;
+   }
+
+   public void SetText(string value)
+   {
+      if (_Text != value)
+      {
+         _Text = value;
+         OnTextChanged(EventArgs.Empty);
+      }
+   }
+
+   public string GetLabel()
+   {
+      return _Label;
+   }
+
+   /// <summary>
+   /// A label change raises FlagChanged, not a label-specific event.
+   /// </summary>
+   public void SetLabel(string value)
+   {
+      if (_Label != value)
+      {
+         _Label = value;
+         OnFlagChanged(EventArgs.Empty);
+      }
+   }
+
+   public long GetMaximum()
+   {
+      return _Maximum;
+   }
+
+   /// <summary>
+   /// The maximum does not re-clamp the current number; a lower maximum only applies at the next
+   /// SetNumber.
+   /// </summary>
+   public void SetMaximum(long value)
+   {
+      if (_Maximum != value)
+      {
+         _Maximum = value;
+         OnCountChanged(EventArgs.Empty);
+      }
+   }
+
+   /// <summary>
+   /// At 0 this asks for -1, which is rejected, so the number never goes below zero.
+   /// </summary>
+   public void Decrement()
+   {
+      long number = GetNumber();
+      SetNumber(number - 1);
+   }
+
+   /// <summary>
+   /// At the maximum the result clamps back to the maximum, yet NumberChanged still fires.
+   /// </summary>
+   public void Increment()
+   {
+      long number = GetNumber();
+      SetNumber(number + 1);
+   }
+
+   /// <summary>
+   /// The maximum is kept; each part that actually changes raises its own event plus AnyChanged.
+   /// </summary>
+   public void Reset()
+   {
+      SetNumber(0);
+      SetText(null);
+      SetLabel(null);
+   }
+
+   #endregion Public Methods
+
+   #region Protected Methods
+
+   protected void OnAnyChanged(EventArgs e)
+   {
+      EventHandler eventHandler = AnyChanged;
+      if (eventHandler != null)
+      {
+         eventHandler.Invoke(this, e);
+      }
+   }
+
+   /// <summary>
+   /// The specific event is raised before AnyChanged, so AnyChanged subscribers see every field
+   /// already updated.
+   /// </summary>
+   protected void OnNumberChanged(EventArgs e)
+   {
+      EventHandler eventHandler = NumberChanged;
+      if (eventHandler != null)
+      {
+         eventHandler.Invoke(this, e);
+      }
+      OnAnyChanged(e);
+   }
+
+   protected void OnTextChanged(EventArgs e)
+   {
+      EventHandler eventHandler = TextChanged;
+      if (eventHandler != null)
+      {
+         eventHandler.Invoke(this, e);
+      }
+      OnAnyChanged(e);
+   }
+
+   protected void OnFlagChanged(EventArgs e)
+   {
+      EventHandler eventHandler = FlagChanged;
+      if (eventHandler != null)
+      {
+         eventHandler.Invoke(this, e);
+      }
+      OnAnyChanged(e);
+   }
+
+   protected void OnCountChanged(EventArgs e)
+   {
+      EventHandler eventHandler = CountChanged;
+      if (eventHandler != null)
+      {
+         eventHandler.Invoke(this, e);
+      }
+      OnAnyChanged(e);
+   }
+   #endregion Protected Methods
+}

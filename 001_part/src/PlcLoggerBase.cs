@@ -1,0 +1,202 @@
+using IPS7Lnk.Advanced;
+using Lorvirix;
+using Lorvirix.ComponentModel;
+using Lorvirix.Globalization;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+abstract class PlcLoggerBase : DataSource<LogRecord>
+{
+	#region Fields
+
+	IPlcDevice _device;
+	string _jobTitle;
+	PlcDataReader2 _external;
+	LoggedVariable[][] _reads;
+	ItemByIdCollection _jobJournal;
+
+	#endregion
+	#region Construction
+
+	protected PlcLoggerBase()
+	{
+		_jobJournal = new ItemByIdCollection();
+		_jobTitle = LocalizationManager.Localize("EventTextJob");
+	}
+
+	protected PlcLoggerBase(IPlcDevice device)
+		: this()
+	{
+		Guard.DenyNull(device, nameof(device));
+		_device = device;
+	}
+
+	#endregion
+	#region Methods
+
+	public virtual IPlcDevice Device
+		=> _device;
+
+	public ItemByIdCollection Records
+		=> _jobJournal;
+
+	protected PlcDataReader2 ActiveDevice
+		=> _external;
+
+	/// <summary>
+	/// Announces the job start, then warns when the journal is empty or holds no readable entries;
+	/// the job still goes on in both cases.
+	/// </summary>
+	protected override void OnPrepare()
+	{
+		PublishItemArray(new LogRecord[]
+		{
+			new DeviceEvent(Device, _jobTitle, LocalizationManager.Localize("EventTextJobStart"), EventRecordType.Information, 0),
+		});
+
+		if (_jobJournal.Count == 0)
+			PublishItemArray(new LogRecord[]
+			{
+				new DeviceEvent(Device, _jobTitle, LocalizationManager.Localize("EventTextWarningJournal"), EventRecordType.Warning, 0),
+			});
+		else if (!_jobJournal.Any(item => item.IsReadType))
+			PublishItemArray(new LogRecord[]
+			{
+				new DeviceEvent(Device, _jobTitle, LocalizationManager.Localize("EventTextErrorReadJournal"), EventRecordType.Warning, 0),
+			});
+	}
+
+	protected override void OnRelease()
+	{
+		PublishItemArray(new LogRecord[]
+		{
+			new DeviceEvent(Device, _jobTitle, LocalizationManager.Localize("EventTextJobStop"), EventRecordType.Information, 0),
+		});
+	}
+
+	protected abstract PlcDataReader2 CreateDevice();
+
+	protected virtual void OnConnectionOpening(PlcDeviceConnection link)
+	{
+	}
+
+	/// <summary>
+	/// Entries are registered on the connection before it is opened; a CyclicInt16Block reader
+	/// skips this registration, both here and in UnloadResources.
+	/// </summary>
+	protected override void LoadResources()
+	{
+		_external = CreateDevice();
+
+		if (_external != null)
+		{
+			PlcDeviceConnection link = _external.GetConnection();
+
+			OnConnectionOpening(link);
+
+			if (!(_external is CyclicInt16Block))
+			{
+				foreach (PlcConnectionBase entry in GetEntries())
+					entry.AddConnection(link);
+			}
+
+			link.Open();
+		}
+	}
+
+	protected override void UnloadResources()
+	{
+		if (_external != null)
+		{
+			PlcDeviceConnection link = _external.GetConnection();
+
+			if (!(_external is CyclicInt16Block))
+			{
+				foreach (PlcConnectionBase entry in GetEntries())
+					entry.RemoveConnection(link);
+			}
+
+			link.Close();
+		}
+	}
+
+	/// <summary>
+	/// Yields a status event for each variable whose status is an error, then one value record per
+	/// read row. A null reader yields nothing.
+	/// </summary>
+	protected override IEnumerable<LogRecord> LoadItems()
+	{
+		if (_external == null)
+			yield break;
+
+		if (!_external.GetConnection().IsConnected)
+			_external.GetConnection().Connect();
+
+		_external.Rewind();
+		CyclicInt16Block cyclicBlock = _external as CyclicInt16Block;
+
+		while (_external.Read())
+		{
+			int arrayLevel = _external.GetRowIndex();
+
+			// The read table is rebuilt at every row index 0, so each pass picks up the current
+			// journal and layout.
+			if (arrayLevel == 0)
+				CreateReadArray();
+
+			// A cyclic block picks its own slot in the table instead of using the row index.
+			if (cyclicBlock != null)
+				arrayLevel = cyclicBlock.NextIndex();
+
+			var operations = _reads[arrayLevel];
+			LoggedVariable operation;
+
+			for (int itemIndex = 0; itemIndex < operations.Length; itemIndex++)
+			{
+				operation = operations[itemIndex];
+				var status = _external.GetConnection().GetStatus(operation.Value.Type);
+				operation.Status = status;
+
+				if (status.Code != PlcStatusCode.NoError)
+					yield return new DeviceEvent(Device, status, operation);
+			}
+
+			object[] data = new object[_external.FieldCount];
+			_external.GetValues(data);
+
+			yield return new PlcVariableCollection(Device, operations, data);
+		}
+	}
+
+	/// <summary>
+	/// Row 0 holds the readable journal entries as they are; each later row shifts the row before
+	/// it by the address table's byte offset for that operand, so the offsets add up from row to
+	/// row.
+	/// </summary>
+	void CreateReadArray()
+	{
+		int repetition, itemIndex;
+		var journalItems = _jobJournal.Where(item => item.IsReadType).ToArray();
+		LoggedVariable journal;
+		AddressTable table = _external.GetLayout().GetAddressTable();
+
+		int repeatCount = _external.GetLayout().GetRepetition();
+		_reads = new LoggedVariable[repeatCount][];
+
+		for (repetition = 0; repetition < repeatCount; repetition++)
+			if (repetition == 0)
+				_reads[repetition] = journalItems;
+			else
+			{
+				_reads[repetition] = new LoggedVariable[journalItems.Length];
+				for (itemIndex = 0; itemIndex < journalItems.Length; itemIndex++)
+				{
+					journal = _reads[repetition - 1][itemIndex];
+					_reads[repetition][itemIndex] = journal.WithOffset(table[journal.Address.Operand].ByteOffset);
+				}
+			}
+	}
+
+	#endregion
+}

@@ -1,0 +1,1188 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Xml.Linq;
+using IPS7Lnk.Advanced;
+using Lorvirix;
+using Lorvirix.Diagnostics;
+using Lorvirix.S7FileLogger;
+
+internal sealed partial class S7FileLoggerSettings : IdentifiedElement
+{
+    private PlcAddress mControlAddress;
+    private AcknowledgementType mAcknowledgement;
+    private IPAddress mIpAddress;
+    private bool mIsEnabled;
+    private int mConnectTimeout;
+    private int mReadTimeout;
+    private DelimitedFileLogger mDelimitedLogger;
+    private string mDeviceName;
+    private string mSourceName;
+    private PlcDeviceHost mDevice;
+    private DeviceType mDeviceKind;
+    private string mOutputDirectory;
+    private bool mFlushOnWrite;
+    private FileLogSink mLogSink;
+    private int mBufferSize;
+    private FileFormat mFormat;
+    private string mFileName;
+    private bool mIsActive;
+    private PlcAddress mTriggerAddress;
+    private TimeSpan mInterval;
+    private FileLoggerMode mLoggerMode;
+    private LoggerOptions mOptions;
+    private bool mIncludeHeader;
+    private string mLogName;
+    private ChannelData mTargetKind;
+    private DeviceMonitor mMonitor;
+    private ProjectConfiguration mProject;
+    private int mRack;
+    private int mRetryCount;
+    private PlcAddress mStatusAddress;
+    private TimeSpan mPollInterval;
+    private int mOffset;
+    private int mBlockSize;
+    private PlcAddress mDataAddress;
+    private int mSlot;
+    private int mStartOffset;
+    private int mLength;
+    private StorageType mStorage;
+    private string mLabel;
+    private string mGroup;
+    private TimeStampType mTimeStamp;
+    private int mWriteTimeout;
+    private IdentifiedCollection mTriggers;
+    private ChannelType mChannel;
+    private bool mIsDirect;
+    private bool mIsSynchronized;
+    private bool mIsPaused;
+    private bool mIsVerbose;
+    private bool mIsStrict;
+    private ItemByIdCollection mMappings;
+    private XmlFileLogger mXmlLogger;
+
+    public S7FileLoggerSettings(ProjectConfiguration project, string mainId)
+    {
+        this.SetDefaults(project, mainId);
+    }
+
+    internal S7FileLoggerSettings(ProjectConfiguration project, XElement element)
+        : base(element)
+    {
+        this.Initialize(project, element);
+    }
+
+    public PlcAddress GetControlAddress()
+    {
+        return this.mControlAddress;
+    }
+
+    public void SetControlAddress(PlcAddress value)
+    {
+        this.mControlAddress = value;
+    }
+
+    public AcknowledgementType GetAcknowledgement()
+    {
+        return this.mAcknowledgement;
+    }
+
+    public void SetAcknowledgement(AcknowledgementType value)
+    {
+        this.mAcknowledgement = value;
+    }
+
+    public IPAddress GetIpAddress()
+    {
+        return this.mIpAddress;
+    }
+
+    public void SetIpAddress(IPAddress value)
+    {
+        Guard.DenyNull(value, "value", false);
+        this.mIpAddress = value;
+        // This assumes the device endpoint is an IPDeviceEndPoint. SetDefaults always assigns one,
+        // so the cast holds for instances built here.
+        IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.EndPoint;
+        endPoint.Address = this.mIpAddress;
+    }
+
+    public bool GetIsEnabled()
+    {
+        return this.mIsEnabled;
+    }
+
+    public void SetIsEnabled(bool value)
+    {
+        this.mIsEnabled = value;
+    }
+
+    public int GetConnectTimeout()
+    {
+        return this.mConnectTimeout;
+    }
+
+    public void SetConnectTimeout(int value)
+    {
+        // A timeout of 0 is accepted. Negative values are rejected.
+        Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
+        this.mConnectTimeout = value;
+    }
+
+    public int GetReadTimeout()
+    {
+        return this.mReadTimeout;
+    }
+
+    public void SetReadTimeout(int value)
+    {
+        Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
+        this.mReadTimeout = value;
+    }
+
+    public string GetDeviceName()
+    {
+        return this.mDeviceName;
+    }
+
+    public void SetDeviceName(string value)
+    {
+        // Writers are only touched when the value actually changes.
+        if (this.mDeviceName != value)
+        {
+            this.mDeviceName = value;
+            this.mLogSink.Title = this.mDeviceName;
+            this.mDelimitedLogger.Title = this.mDeviceName;
+            this.mXmlLogger.Title = this.mDeviceName;
+        }
+    }
+
+    public string GetSourceName()
+    {
+        return this.mSourceName;
+    }
+
+    public void SetSourceName(string value)
+    {
+        if (this.mSourceName != value)
+        {
+            this.mSourceName = value;
+            this.mLogSink.Category = this.mSourceName;
+            this.mDelimitedLogger.Category = this.mSourceName;
+            this.mXmlLogger.Category = this.mSourceName;
+        }
+    }
+
+    public IPlcDevice GetDevice()
+    {
+        return this.mDevice;
+    }
+
+    public DeviceType GetDeviceKind()
+    {
+        return this.mDeviceKind;
+    }
+
+    public void SetDeviceKind(DeviceType value)
+    {
+        EnumExtensions.EnsureDefined(value, "value");
+
+        this.mDeviceKind = value;
+        // The device is only updated when the host's device is a SimaticDevice. For any other
+        // device, only the stored kind changes and rack and slot stay as they are.
+        SimaticDevice device = this.mDevice.AddDevice() as SimaticDevice;
+
+        if (device != null)
+        {
+            if (this.mDeviceKind == DeviceType.S7200)
+            {
+                device.Type = SimaticDeviceType.S7200;
+            }
+            else if (this.mDeviceKind == DeviceType.S7300_400_1500)
+            {
+                device.Type = SimaticDeviceType.S71500;
+            }
+            else if (this.mDeviceKind == DeviceType.S71200)
+            {
+                device.Type = SimaticDeviceType.S71200;
+            }
+            else
+            {
+                device.Type = SimaticDeviceType.Logo;
+            }
+
+            IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.AddDevice().EndPoint;
+
+            // Rack and slot are only copied back from the endpoint when no custom value is set
+            // there, so values the user chose survive a change of device kind.
+            if (!endPoint.IsCustomRack)
+            {
+                this.mRack = endPoint.Rack;
+            }
+
+            if (!endPoint.IsCustomSlot)
+            {
+                this.mSlot = endPoint.Slot;
+            }
+        }
+    }
+
+    public string GetOutputDirectory()
+    {
+        return this.mOutputDirectory;
+    }
+
+    public void SetOutputDirectory(string value)
+    {
+        // Null or whitespace becomes an empty string, which is passed to all three writers as the
+        // directory.
+        this.mOutputDirectory = StringHelper.TrimToEmpty(value);
+        this.mLogSink.SetDirectory(this.mOutputDirectory);
+        this.mDelimitedLogger.SetDirectory(this.mOutputDirectory);
+        this.mXmlLogger.SetDirectory(this.mOutputDirectory);
+    }
+
+    public int GetBufferSize()
+    {
+        return this.mBufferSize;
+    }
+
+    public void SetBufferSize(int value)
+    {
+        this.mBufferSize = value;
+    }
+
+    public FileFormat GetFormat()
+    {
+        return this.mFormat;
+    }
+
+    public void SetFormat(FileFormat value)
+    {
+        EnumExtensions.EnsureDefined(value, "value");
+        this.mFormat = value;
+        // Exactly one of the two file writers auto-starts, depending on the format.
+        this.mDelimitedLogger.AutoStart = this.mFormat == FileFormat.Csv;
+        this.mXmlLogger.AutoStart = this.mFormat == FileFormat.Xml;
+    }
+
+    public string GetFileName()
+    {
+        return this.mFileName;
+    }
+
+    public void SetFileName(string value)
+    {
+        Guard.DenyNullOrEmpty(value, "value");
+        // The name is trimmed before comparing, so input that differs only in surrounding spaces
+        // does not update the writers.
+        value = value.Trim();
+        if (this.mFileName != value)
+        {
+            this.mFileName = value;
+            this.mLogSink.SetFileBaseName(this.mFileName);
+            this.mDelimitedLogger.SetFileBaseName(this.mFileName);
+            this.mXmlLogger.SetFileBaseName(this.mFileName);
+        }
+    }
+
+    public bool GetFlushOnWrite()
+    {
+        return this.mFlushOnWrite;
+    }
+
+    public void SetFlushOnWrite(bool value)
+    {
+        if (this.mFlushOnWrite != value)
+        {
+            this.mFlushOnWrite = value;
+            this.mLogSink.Active = this.mFlushOnWrite;
+            this.mDelimitedLogger.Active = this.mFlushOnWrite;
+            this.mXmlLogger.Active = this.mFlushOnWrite;
+        }
+    }
+
+    public bool GetIsActive()
+    {
+        return this.mIsActive;
+    }
+
+    public void SetIsActive(bool value)
+    {
+        if (this.mIsActive != value)
+        {
+            this.mIsActive = value;
+            this.mLogSink.Enabled = this.mIsActive;
+            this.mDelimitedLogger.Enabled = this.mIsActive;
+            this.mXmlLogger.Enabled = this.mIsActive;
+        }
+    }
+
+    public PlcAddress GetTriggerAddress()
+    {
+        return this.mTriggerAddress;
+    }
+
+    public void SetTriggerAddress(PlcAddress value)
+    {
+        this.mTriggerAddress = value;
+    }
+
+    public TimeSpan GetInterval()
+    {
+        return this.mInterval;
+    }
+
+    public void SetInterval(TimeSpan value)
+    {
+        this.mInterval = value;
+    }
+
+    public FileLoggerMode GetLoggerMode()
+    {
+        return this.mLoggerMode;
+    }
+
+    public void SetLoggerMode(FileLoggerMode value)
+    {
+        EnumExtensions.EnsureDefined(value, "value");
+        this.mLoggerMode = value;
+        this.mLogSink.SetMode(this.mLoggerMode);
+        this.mDelimitedLogger.SetMode(this.mLoggerMode);
+        this.mXmlLogger.SetMode(this.mLoggerMode);
+    }
+
+    public LoggerOptions GetOptions()
+    {
+        return this.mOptions;
+    }
+
+    public void SetOptions(LoggerOptions value)
+    {
+        this.mOptions = value;
+        this.mLogSink.SetOptions(this.mOptions);
+        this.mDelimitedLogger.SetOptions(this.mOptions);
+        this.mXmlLogger.SetOptions(this.mOptions);
+    }
+
+    public bool GetIncludeHeader()
+    {
+        return this.mIncludeHeader;
+    }
+
+    public void SetIncludeHeader(bool value)
+    {
+        this.mIncludeHeader = value;
+        this.mLogSink.Aborted = this.mIncludeHeader;
+        this.mDelimitedLogger.Aborted = this.mIncludeHeader;
+        this.mXmlLogger.Aborted = this.mIncludeHeader;
+    }
+
+    public string GetLogName()
+    {
+        return this.mLogName;
+    }
+
+    public void SetLogName(string value)
+    {
+        Guard.DenyNullOrEmpty(value, "value");
+        this.mLogName = value.Trim();
+        // This assumes each writer already has a "Name" placeholder, which SetDefaults adds. The
+        // indexer would fail without it.
+        this.mLogSink.GetPlaceholders()["Name"].Value = this.mLogName;
+        this.mDelimitedLogger.GetPlaceholders()["Name"].Value = this.mLogName;
+        this.mXmlLogger.GetPlaceholders()["Name"].Value = this.mLogName;
+    }
+
+    public ChannelData GetTargetKind()
+    {
+        return this.mTargetKind;
+    }
+
+    public void SetTargetKind(ChannelData value)
+    {
+        EnumExtensions.EnsureDefined(value, "value");
+        this.mTargetKind = value;
+
+        // Virtual and Siemens each activate their device. Any other defined value is stored
+        // without changing the active device.
+        if (this.mTargetKind == ChannelData.Siemens)
+        {
+            this.mDevice.ActivateDevice<SimaticDevice>();
+            return;
+        }
+
+        if (this.mTargetKind == ChannelData.Virtual)
+        {
+            this.mDevice.ActivateDevice<VirtualDevice>();
+        }
+    }
+
+    public DeviceMonitor BuildRecorder()
+    {
+        // A new monitor is only created when none exists yet or the previous one was disposed.
+        // This keeps the three writers from being registered as observers twice on the same
+        // monitor.
+        if (this.mMonitor == null || this.mMonitor.GetState() == ConnectionState.Disposed)
+        {
+            this.mMonitor = new DeviceMonitor(this);
+            ObserverList observers = this.mMonitor.GetObservers();
+            observers.Add(this.mLogSink);
+            observers.Add(this.mDelimitedLogger);
+            observers.Add(this.mXmlLogger);
+        }
+
+        // The buffer size is applied to the sink on every build, so a change takes effect the next
+        // time the recorder is built.
+        this.mLogSink.MaxEntries = this.mBufferSize;
+        // When the application writes event logs to its own target, the event-log sink uses the
+        // application's directory, a subfolder named after the project, and the log name.
+        // Otherwise it mirrors the location of the CSV writer.
+        MainApplication application = LorvirixApplication.Root as MainApplication;
+
+        if (application != null && application.Settings.EventLogTarget == EventLogTarget.Application)
+        {
+            this.mLogSink.SetDirectory(application.Settings.EventLogDirectoryPath);
+            this.mLogSink.SetSubDirectory(this.mProject.ProjectName);
+            this.mLogSink.SetFileBaseName(this.mLogName);
+        }
+        else
+        {
+            this.mLogSink.SetDirectory(this.mDelimitedLogger.GetDirectory());
+            this.mLogSink.SetSubDirectory(this.mDelimitedLogger.GetSubDirectory());
+            this.mLogSink.SetFileBaseName(this.mDelimitedLogger.GetFileBaseName());
+        }
+
+        // The observer options, channels and records are only rebuilt while the monitor is not
+        // running, so a running recorder keeps its current setup until it stops.
+        if (this.mMonitor.GetState() != ConnectionState.Running)
+        {
+            // If any trigger is active, every file logger switches to trigger mode: OnTrigger is
+            // set and OnChange and OnInterval are cleared. Otherwise the reverse is applied. Each
+            // call reads the options back, so flags set elsewhere are kept.
+            bool triggered = this.mTriggers.Any(IsTriggerActive);
+
+            foreach (IChannelView view in this.mMonitor.GetObservers())
+            {
+                FileLoggerBase logger = view as FileLoggerBase;
+
+                if (logger == null)
+                {
+                    continue;
+                }
+
+                if (triggered)
+                {
+                    logger.SetOptions(logger.GetOptions() & ~LoggerOptions.OnChange);
+                    logger.SetOptions(logger.GetOptions() | LoggerOptions.OnTrigger);
+                    logger.SetOptions(logger.GetOptions() & ~LoggerOptions.OnInterval);
+                }
+                else
+                {
+                    logger.SetOptions(logger.GetOptions() | LoggerOptions.OnChange);
+                    logger.SetOptions(logger.GetOptions() & ~LoggerOptions.OnTrigger);
+                    logger.SetOptions(logger.GetOptions() | LoggerOptions.OnInterval);
+                }
+            }
+
+            ChannelList channels = this.mMonitor.GetEntries();
+            channels.Clear();
+
+            foreach (PlcConnectionBase connection in this.CreateConnections())
+            {
+                channels.Add(connection);
+            }
+
+            ItemByIdCollection records = this.mMonitor.Records;
+            records.Clear();
+
+            // Only as many mappings as the license row limit allows are handed to the recorder.
+            // For example, with 40 mappings and a limit of 25, records 0 to 24 are added and the
+            // rest are left out. Mappings are never removed from the settings themselves.
+            int count = this.mMappings.Count > LicenseLimits.GetRowLimit() ? LicenseLimits.GetRowLimit() : this.mMappings.Count;
+
+            for (int index = 0; index < count; index++)
+            {
+                records.Add(this.mMappings[index]);
+            }
+        }
+
+        return this.mMonitor;
+    }
+
+    /// <summary>
+    /// Returns null for formats other than CSV and XML, and the same holds for GetFilePattern.
+    /// </summary>
+    public string GetPathPattern()
+    {
+        if (this.mFormat == FileFormat.Csv)
+        {
+            return this.mDelimitedLogger.ResolveDirectory();
+        }
+
+        if (this.mFormat == FileFormat.Xml)
+        {
+            return this.mXmlLogger.ResolveDirectory();
+        }
+
+        return null;
+    }
+
+    public string GetFilePattern()
+    {
+        if (this.mFormat == FileFormat.Csv)
+        {
+            return this.mDelimitedLogger.ResolveFullPath();
+        }
+
+        if (this.mFormat == FileFormat.Xml)
+        {
+            return this.mXmlLogger.ResolveFullPath();
+        }
+
+        return null;
+    }
+
+    public ProjectConfiguration GetProject()
+    {
+        return this.mProject;
+    }
+
+    public int GetRack()
+    {
+        return this.mRack;
+    }
+
+    public void SetRack(int value)
+    {
+        // Rack and slot are limited to 0 to 65535 and are written through to the endpoint at once.
+        Guard.DenyOutOfRange(value, "value", 0, 65535);
+        this.mRack = value;
+        IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.EndPoint;
+        endPoint.Rack = this.mRack;
+    }
+
+    public int GetRetryCount()
+    {
+        return this.mRetryCount;
+    }
+
+    public void SetRetryCount(int value)
+    {
+        Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
+        this.mRetryCount = value;
+    }
+
+    public PlcAddress GetStatusAddress()
+    {
+        return this.mStatusAddress;
+    }
+
+    public void SetStatusAddress(PlcAddress value)
+    {
+        this.mStatusAddress = value;
+    }
+
+    public TimeSpan GetPollInterval()
+    {
+        return this.mPollInterval;
+    }
+
+    public void SetPollInterval(TimeSpan value)
+    {
+        this.mPollInterval = value;
+    }
+
+    public int GetOffset()
+    {
+        return this.mOffset;
+    }
+
+    public void SetOffset(int value)
+    {
+        Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
+        this.mOffset = value;
+    }
+
+    public int GetBlockSize()
+    {
+        return this.mBlockSize;
+    }
+
+    public void SetBlockSize(int value)
+    {
+        // The block size, like the length, must be at least 1.
+        Guard.DenyOutOfRange(value, "value", 1, Int32.MaxValue);
+        this.mBlockSize = value;
+    }
+
+    public PlcAddress GetDataAddress()
+    {
+        return this.mDataAddress;
+    }
+
+    public void SetDataAddress(PlcAddress value)
+    {
+        this.mDataAddress = value;
+    }
+
+    public int GetSlot()
+    {
+        return this.mSlot;
+    }
+
+    public void SetSlot(int value)
+    {
+        Guard.DenyOutOfRange(value, "value", 0, 65535);
+        this.mSlot = value;
+        IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.EndPoint;
+        endPoint.Slot = this.mSlot;
+    }
+
+    public int GetStartOffset()
+    {
+        return this.mStartOffset;
+    }
+
+    public void SetStartOffset(int value)
+    {
+        Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
+        this.mStartOffset = value;
+    }
+
+    public int GetLength()
+    {
+        return this.mLength;
+    }
+
+    public void SetLength(int value)
+    {
+        Guard.DenyOutOfRange(value, "value", 1, Int32.MaxValue);
+        this.mLength = value;
+    }
+
+    public StorageType GetStorage()
+    {
+        return this.mStorage;
+    }
+
+    public void SetStorage(StorageType value)
+    {
+        this.mStorage = value;
+    }
+
+    public string GetLabel()
+    {
+        return this.mLabel;
+    }
+
+    public void SetLabel(string value)
+    {
+        // Null or whitespace becomes null, which is passed to the writers as the subdirectory.
+        this.mLabel = StringHelper.TrimToNull(value);
+        this.mLogSink.SetSubDirectory(this.mLabel);
+        this.mDelimitedLogger.SetSubDirectory(this.mLabel);
+        this.mXmlLogger.SetSubDirectory(this.mLabel);
+    }
+
+    public string GetGroup()
+    {
+        return this.mGroup;
+    }
+
+    public void SetGroup(string value)
+    {
+        if (this.mGroup != value)
+        {
+            this.mGroup = value;
+            this.mLogSink.Description = this.mGroup;
+            this.mDelimitedLogger.Description = this.mGroup;
+            this.mXmlLogger.Description = this.mGroup;
+        }
+    }
+
+    public TimeStampType GetTimeStamp()
+    {
+        return this.mTimeStamp;
+    }
+
+    public void SetTimeStamp(TimeStampType value)
+    {
+        if (this.mTimeStamp != value)
+        {
+            this.mTimeStamp = value;
+            this.mLogSink.TimeStamp = this.mTimeStamp;
+            this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
+            this.mXmlLogger.TimeStamp = this.mTimeStamp;
+        }
+    }
+
+    public int GetWriteTimeout()
+    {
+        return this.mWriteTimeout;
+    }
+
+    public void SetWriteTimeout(int value)
+    {
+        Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
+        this.mWriteTimeout = value;
+    }
+
+    public IdentifiedCollection GetTags()
+    {
+        return this.mTriggers;
+    }
+
+    public ChannelType GetChannel()
+    {
+        return this.mChannel;
+    }
+
+    public void SetChannel(ChannelType value)
+    {
+        EnumExtensions.EnsureDefined(value, "value");
+        this.mChannel = value;
+    }
+
+    public bool GetIsDirect()
+    {
+        return this.mIsDirect;
+    }
+
+    public void SetIsDirect(bool value)
+    {
+        this.mIsDirect = value;
+    }
+
+    public bool GetIsSynchronized()
+    {
+        return this.mIsSynchronized;
+    }
+
+    public void SetIsSynchronized(bool value)
+    {
+        this.mIsSynchronized = value;
+    }
+
+    public bool GetIsPaused()
+    {
+        return this.mIsPaused;
+    }
+
+    public void SetIsPaused(bool value)
+    {
+        this.mIsPaused = value;
+    }
+
+    public bool GetIsVerbose()
+    {
+        return this.mIsVerbose;
+    }
+
+    public void SetIsVerbose(bool value)
+    {
+        this.mIsVerbose = value;
+    }
+
+    public bool GetIsStrict()
+    {
+        return this.mIsStrict;
+    }
+
+    public void SetIsStrict(bool value)
+    {
+        this.mIsStrict = value;
+    }
+
+    public ItemByIdCollection GetMappings()
+    {
+        return this.mMappings;
+    }
+
+    protected override string ElementName
+    {
+        get { return "F01"; }
+    }
+
+    public override XElement ToXElement()
+    {
+        XElement element = base.ToXElement();
+        // The log name is saved as MainId, which Initialize reads back as the main id.
+        element.Add(new XAttribute("MainId", this.mLogName));
+
+        // The element and attribute names here are the stored format. Initialize reads them by the
+        // same names, so renaming any of them breaks loading of saved files.
+        element.Add(new XElement("Device",
+            new XAttribute("Type", EnumExtensions.GetEnumName(this.mDeviceKind)),
+            new XAttribute("IpAddress", this.mIpAddress.ToString()),
+            new XAttribute("Rack", this.mRack),
+            new XAttribute("Slot", this.mSlot),
+            new XElement("Channel",
+                new XAttribute("Type", EnumExtensions.GetEnumName(this.mChannel)),
+                new XAttribute("TransferTimeout", this.mReadTimeout),
+                new XAttribute("TransferTriggerTimeout", this.mWriteTimeout),
+                new XAttribute("TransferMaxAttempts", this.mRetryCount),
+                new XAttribute("EntireDBTransferEnabled", this.mIsSynchronized),
+                new XAttribute("DataInterval", this.mConnectTimeout)),
+            new XElement("Heartbeat",
+                new XAttribute("HeartbeatEnable", this.mIsPaused),
+                new XAttribute("HeartbeatAddress", this.mTriggerAddress.ToString()),
+                new XAttribute("HeartbeatTimeout", this.mInterval.TotalMilliseconds))));
+
+        // Area sizes are written inside ErrorAreaSize and DataAreaSize, which Initialize reads in
+        // preference to the fallback attributes on StoreType.
+        XElement fileElement = new XElement("File",
+            new XAttribute("UseTag", this.mIsEnabled),
+            new XAttribute("ErrorMaxAttempts", this.mBufferSize),
+            new XElement("StoreType",
+                new XAttribute("Value", EnumExtensions.GetEnumName(this.mStorage)),
+                new XAttribute("UseRelayEnabled", this.mIsDirect),
+                new XAttribute("AcknowledgementFlag", this.mControlAddress.ToString()),
+                new XAttribute("AcknowledgementType", EnumExtensions.GetEnumName(this.mAcknowledgement)),
+                new XElement("ErrorAreaSize",
+                    new XAttribute("Addtiontal", this.mLength),
+                    new XAttribute("Msd", this.mStartOffset),
+                    new XAttribute("Strict", this.mIsStrict)),
+                new XElement("DataAreaSize",
+                    new XAttribute("Addtiontal", this.mBlockSize),
+                    new XAttribute("Msd", this.mOffset),
+                    new XAttribute("Strict", this.mIsVerbose),
+                    new XAttribute("FileErrorHandlingTriggerTimeout", this.mPollInterval.TotalMilliseconds),
+                    new XAttribute("FileErrorHandlingTrigger", this.mDataAddress.ToString()),
+                    new XAttribute("RecordSetDataErrorHandlingTrigger", this.mStatusAddress.ToString()))),
+            new XElement("Format",
+                new XAttribute("Type", EnumExtensions.GetEnumName(this.mFormat)),
+                new XAttribute("FileLoggerMode", EnumExtensions.GetEnumName(this.mLoggerMode)),
+                new XAttribute("HistoryEnabled", (this.mOptions & LoggerOptions.AppendToFile) == LoggerOptions.AppendToFile),
+                new XAttribute("ReplaceFile", this.mIncludeHeader),
+                new XAttribute("Directory", this.mOutputDirectory ?? String.Empty),
+                new XAttribute("Office", this.mLabel ?? String.Empty),
+                new XAttribute("File", this.mFileName),
+                new XAttribute("CreateAuxiliaryFile", this.mIsActive),
+                new XAttribute("TimeStampType", EnumExtensions.GetEnumName(this.mTimeStamp)),
+                new XAttribute("ErrorCodeDescription", this.mSourceName),
+                new XAttribute("DateTimeFormat", this.mDeviceName),
+                new XAttribute("ErrorTimestampFormat", this.mGroup),
+                new XAttribute("AppendWhenFileExists", this.mFlushOnWrite)));
+
+        XElement errors = new XElement("Errors");
+
+        // This assumes every item in the trigger collection is a TriggerConfig. The foreach cast
+        // throws if it is not.
+        foreach (TriggerConfig item in this.mTriggers)
+        {
+            errors.Add(item.ToXElement());
+        }
+
+        fileElement.Add(errors);
+        element.Add(fileElement);
+
+        XElement recordSets = new XElement("RecordSets");
+
+        foreach (LoggedVariable item in this.mMappings)
+        {
+            recordSets.Add(item.ToXElement());
+        }
+
+        element.Add(recordSets);
+
+        return element;
+    }
+
+    private IEnumerable<PlcConnectionBase> CreateConnections()
+    {
+        // Connections are keyed by trigger Id. A duplicate Id makes Dictionary.Add throw, and an
+        // ItemId or GroupId that names no trigger in this collection makes the indexer throw
+        // KeyNotFoundException.
+        Dictionary<Guid, PlcConnectionBase> connections = new Dictionary<Guid, PlcConnectionBase>();
+
+        // All connections are created first and linked in a second pass, so a trigger can refer to
+        // one that appears later in the collection.
+        foreach (TriggerConfig trigger in this.mTriggers)
+        {
+            connections.Add(trigger.Id, trigger.CreateTrigger());
+        }
+
+        foreach (TriggerConfig trigger in this.mTriggers)
+        {
+            // An empty Guid means "no link", so primary and secondary are only set when an Id is
+            // present.
+            if (trigger.ItemId != Guid.Empty)
+            {
+                connections[trigger.Id].SetPrimary(connections[trigger.ItemId]);
+            }
+
+            if (trigger.GroupId != Guid.Empty)
+            {
+                connections[trigger.Id].SetSecondary(connections[trigger.GroupId]);
+            }
+        }
+
+        return connections.Values;
+    }
+
+    private void Initialize(ProjectConfiguration project, XElement element)
+    {
+        // Defaults are applied first. Every missing attribute or element below then keeps its
+        // default, because each read passes the current field as its fallback.
+        this.SetDefaults(project, element.Attribute("MainId").Value);
+
+        XElement deviceElement = element.Element("Device");
+
+        if (deviceElement != null)
+        {
+            // The device kind is set before rack and slot, because SetDeviceKind may overwrite
+            // rack and slot from the endpoint's values. Loading rack and slot afterwards keeps the
+            // stored ones.
+            this.SetDeviceKind(deviceElement.AttributeValue("Type", this.mDeviceKind));
+            // IpAddress is required whenever a Device element exists. A missing attribute fails on
+            // .Value, and a malformed one makes IPAddress.Parse throw.
+            this.SetIpAddress(IPAddress.Parse(deviceElement.Attribute("IpAddress").Value));
+            this.SetRack(deviceElement.AttributeValue("Rack", this.mRack));
+            this.SetSlot(deviceElement.AttributeValue("Slot", this.mSlot));
+
+            XElement channelElement = deviceElement.Element("Channel");
+
+            if (channelElement != null)
+            {
+                this.SetChannel(channelElement.AttributeValue("Type", this.mChannel));
+                this.SetReadTimeout(channelElement.AttributeValue("TransferTimeout", this.mReadTimeout));
+                this.SetWriteTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
+                this.SetRetryCount(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
+                this.SetConnectTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
+                // Reads the attribute "Synchronized", which is a different name from the one
+                // ToXElement writes for this value.
+                this.SetIsSynchronized(channelElement.AttributeValue("Synchronized", this.mIsSynchronized));
+            }
+
+            XElement heartbeatElement = deviceElement.Element("Heartbeat");
+
+            if (heartbeatElement != null)
+            {
+                this.SetIsPaused(heartbeatElement.AttributeValue("HeartbeatEnable", this.mIsPaused));
+                this.SetTriggerAddress(PlcAddress.Parse(heartbeatElement.AttributeValue("HeartbeatAddress", this.mTriggerAddress.ToString())));
+                this.SetInterval(TimeSpan.FromMilliseconds(heartbeatElement.AttributeValue("HeartbeatTimeout", this.mInterval.TotalMilliseconds)));
+            }
+        }
+
+        XElement fileElement = element.Element("File");
+
+        if (fileElement != null)
+        {
+            this.mIsEnabled = fileElement.AttributeValue("UseTag", this.mIsEnabled);
+            this.mBufferSize = fileElement.AttributeValue("ErrorMaxAttempts", this.mBufferSize);
+
+            XElement storeTypeElement = fileElement.Element("StoreType");
+
+            if (storeTypeElement != null)
+            {
+                this.mStorage = storeTypeElement.AttributeValue("Value", this.mStorage);
+
+                int offset, range;
+
+                // These two attributes are only fallbacks. ToXElement never writes them, so
+                // settings saved by this class take their area values from ErrorAreaSize and
+                // DataAreaSize instead.
+                offset = storeTypeElement.AttributeValue("FileHeapAddressOff", 0);
+                range = storeTypeElement.AttributeValue("FileLockAddressOff", 1);
+
+                // Without a non-basic license, any stored area values are discarded. Both areas
+                // fall back to offset 0 and length 1, and storage is forced to Struct, before the
+                // optional ErrorAreaSize and DataAreaSize elements are applied.
+                if (!LicenseLimits.IsNotBasicLicense())
+                {
+                    offset = 0;
+                    range = 1;
+                    this.mStorage = StorageType.Struct;
+                }
+
+                // The same offset and range seed both the error area (here) and the data area
+                // (below). Each area can then be overridden separately by its own child element.
+                this.mStartOffset = offset;
+                this.mLength = range;
+
+                XElement errorAreaSizeElement = storeTypeElement.Element("ErrorAreaSize");
+
+                if (errorAreaSizeElement != null)
+                {
+                    // These are assigned to the fields directly rather than through SetLength and
+                    // SetStartOffset, so the range checks (length at least 1, offset at least 0)
+                    // are not applied to loaded values.
+                    this.mLength = errorAreaSizeElement.AttributeValue("Addtiontal", this.mLength);
+                    this.mStartOffset = errorAreaSizeElement.AttributeValue("Msd", this.mStartOffset);
+                    this.mIsStrict = errorAreaSizeElement.AttributeValue("Strict", this.mIsStrict);
+                }
+
+                this.mOffset = offset;
+                this.mBlockSize = range;
+
+                XElement dataAreaSizeElement = storeTypeElement.Element("DataAreaSize");
+
+                if (dataAreaSizeElement != null)
+                {
+                    // As with the error area, the fields are set directly, bypassing the minimum
+                    // of 1 that SetBlockSize enforces.
+                    this.mBlockSize = dataAreaSizeElement.AttributeValue("Addtiontal", this.mBlockSize);
+                    this.mOffset = dataAreaSizeElement.AttributeValue("Msd", this.mOffset);
+                    this.mIsVerbose = dataAreaSizeElement.AttributeValue("Strict", this.mIsVerbose);
+                    this.mPollInterval = TimeSpan.FromMilliseconds(dataAreaSizeElement.AttributeValue("FileErrorHandlingTriggerTimeout", this.mPollInterval.TotalMilliseconds));
+                    this.mDataAddress = PlcAddress.Parse(dataAreaSizeElement.AttributeValue("FileErrorHandlingTrigger", this.mDataAddress.ToString()));
+                    this.mStatusAddress = PlcAddress.Parse(dataAreaSizeElement.AttributeValue("RecordSetDataErrorHandlingTrigger", this.mStatusAddress.ToString()));
+                }
+
+                this.mIsDirect = storeTypeElement.AttributeValue("UseRelayEnabled", this.mIsDirect);
+                this.mControlAddress = PlcAddress.Parse(storeTypeElement.AttributeValue("AcknowledgementFlag", this.mControlAddress.ToString()));
+                this.mAcknowledgement = storeTypeElement.AttributeValue("AcknowledgementType", this.mAcknowledgement);
+            }
+
+            XElement formatElement = fileElement.Element("Format");
+
+            if (formatElement != null)
+            {
+                // The format is set before the other file options so that the AutoStart of the CSV
+                // and XML writers matches it. SetFileName rejects an empty File attribute.
+                this.SetFormat(formatElement.AttributeValue("Type", this.mFormat));
+                this.SetLoggerMode(formatElement.AttributeValue("FileLoggerMode", this.mLoggerMode));
+
+                // When HistoryEnabled is missing, AppendToFile is switched on.
+                if (formatElement.AttributeValue("HistoryEnabled", true))
+                {
+                    this.SetOptions(this.GetOptions() | LoggerOptions.AppendToFile);
+                }
+                else
+                {
+                    this.SetOptions(this.GetOptions() & ~LoggerOptions.AppendToFile);
+                }
+
+                this.SetIncludeHeader(formatElement.AttributeValue("ReplaceFile", this.mIncludeHeader));
+                this.SetOutputDirectory(formatElement.AttributeValue("Directory", this.mOutputDirectory));
+                this.SetLabel(formatElement.AttributeValue("Office", this.mLabel));
+                this.SetFileName(formatElement.AttributeValue("File", this.mFileName));
+                this.SetIsActive(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIsActive));
+                this.SetTimeStamp(formatElement.AttributeValue("TimeStampType", this.mTimeStamp));
+                this.SetSourceName(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
+                this.SetDeviceName(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
+                this.SetGroup(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
+                this.SetFlushOnWrite(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
+            }
+
+            XElement errorsElement = fileElement.Element("Errors");
+
+            if (errorsElement != null)
+            {
+                foreach (XElement errorElement in errorsElement.Elements())
+                {
+                    // Child elements whose local name starts with "Removed" are skipped, so they
+                    // never become triggers and are not written back by ToXElement.
+                    if (!errorElement.Name.LocalName.StartsWith("Removed"))
+                    {
+                        this.mTriggers.Add(new TriggerConfig(errorElement));
+                    }
+                }
+            }
+        }
+
+        XElement recordSetsElement = element.Element("RecordSets");
+
+        if (recordSetsElement != null)
+        {
+            foreach (XElement recordSetElement in recordSetsElement.Elements())
+            {
+                this.mMappings.Add(new LoggedVariable(recordSetElement));
+            }
+        }
+    }
+
+    private void SetDefaults(ProjectConfiguration project, string mainId)
+    {
+        // Both project and mainId must be given. The main id becomes the log name and fills the
+        // "Name" placeholder of all three writers.
+        Guard.DenyNull(project, "proj", false);
+        Guard.DenyNullOrEmpty(mainId, "mainId");
+        this.mProject = project;
+        this.mLogName = StringHelper.TrimToNull(mainId);
+        this.mFlushOnWrite = false;
+        this.mIsActive = true;
+        this.mTimeStamp = TimeStampType.Compound;
+        this.mSourceName = "Default";
+        this.mGroup = "Default";
+        this.mDeviceName = "OP";
+        this.mOutputDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "S7FileLogger");
+        this.mDevice = new PlcDeviceHost();
+        // Both device kinds are registered, but the Simatic device starts out active.
+        // SetTargetKind switches between them.
+        this.mDevice.AddDevice<SimaticDevice>();
+        this.mDevice.AddDevice<VirtualDevice>();
+        this.mDevice.ActivateDevice<SimaticDevice>();
+        this.mDeviceKind = DeviceType.S7300_400_1500;
+        ((SimaticDevice)this.mDevice.AddDevice()).Type = (SimaticDeviceType)this.mDeviceKind;
+        // The endpoint starts on IPAddress.Any. Rack and slot are taken from the endpoint's
+        // defaults, so the fields match what the endpoint holds.
+        IPDeviceEndPoint endPoint = new IPDeviceEndPoint(IPAddress.Any);
+        this.mIpAddress = IPAddress.Any;
+        this.mRack = endPoint.Rack;
+        this.mSlot = endPoint.Slot;
+        this.mDevice.EndPoint = endPoint;
+        this.mChannel = ChannelType.OP;
+        this.mReadTimeout = PlcDeviceConnection.DefaultTimeout;
+        this.mConnectTimeout = PlcDeviceConnection.DefaultTimeout;
+        this.mRetryCount = PlcDeviceConnection.DefaultTimeout;
+        this.mWriteTimeout = PlcDeviceConnection.DefaultTimeout;
+        this.mTriggerAddress = PlcAddress.Parse("AWTA0 0");
+        this.mIsPaused = false;
+        this.mInterval = TimeSpan.FromSeconds(1d);
+        this.mFormat = FileFormat.Csv;
+
+        // All three writers start with the same directory, "Name" placeholder, enabled state,
+        // timestamp and text fields. The Set methods keep them aligned after that.
+        this.mLogSink = new FileLogSink();
+        this.mLogSink.SetDirectory(this.mOutputDirectory);
+        this.mLogSink.GetPlaceholders().Add("Name", this.mLogName);
+        this.mLogSink.Enabled = this.mIsActive;
+        this.mLogSink.TimeStamp = this.mTimeStamp;
+        this.mLogSink.Category = this.mSourceName;
+        this.mLogSink.Title = this.mDeviceName;
+        this.mLogSink.Description = this.mGroup;
+
+        this.mDelimitedLogger = new DelimitedFileLogger();
+        this.mDelimitedLogger.SetDirectory(this.mOutputDirectory);
+        this.mDelimitedLogger.GetPlaceholders().Add("Name", this.mLogName);
+        this.mDelimitedLogger.Enabled = this.mIsActive;
+        this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
+        this.mDelimitedLogger.Category = this.mSourceName;
+        this.mDelimitedLogger.Title = this.mDeviceName;
+        this.mDelimitedLogger.Description = this.mGroup;
+        // Only the writer that matches the current format auto-starts. With the CSV default, the
+        // XML writer stays idle.
+        this.mDelimitedLogger.AutoStart = this.mFormat == FileFormat.Csv;
+        this.mDelimitedLogger.Active = this.mFlushOnWrite;
+
+        this.mXmlLogger = new XmlFileLogger();
+        this.mXmlLogger.SetDirectory(this.mOutputDirectory);
+        this.mXmlLogger.GetPlaceholders().Add("Name", this.mLogName);
+        this.mXmlLogger.Enabled = this.mIsActive;
+        this.mXmlLogger.TimeStamp = this.mTimeStamp;
+        this.mXmlLogger.Category = this.mSourceName;
+        this.mXmlLogger.Title = this.mDeviceName;
+        this.mXmlLogger.Description = this.mGroup;
+        this.mXmlLogger.AutoStart = this.mFormat == FileFormat.Xml;
+
+        this.mBufferSize = 100;
+        this.mLength = 1;
+        this.mStartOffset = 0;
+        this.mIsStrict = false;
+        this.mBlockSize = 1;
+        this.mOffset = 0;
+        this.mIsVerbose = false;
+        this.mDataAddress = PlcAddress.Parse("AWTA5 0");
+        this.mStatusAddress = PlcAddress.Parse("AWTA1 0");
+        this.mPollInterval = TimeSpan.FromMilliseconds(250d);
+        this.mControlAddress = PlcAddress.Parse("AWTA1 0");
+        this.mAcknowledgement = AcknowledgementType.SetFlag;
+        this.mIsDirect = false;
+        this.mTriggers = new IdentifiedCollection();
+        this.mMappings = new ItemByIdCollection();
+    }
+}

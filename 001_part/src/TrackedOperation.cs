@@ -1,0 +1,313 @@
+using System;
+using Lorvirix.Diagnostics;
+
+/// <summary>
+/// Operation that is started, fed values, and stopped; Completed latches true once any evaluated
+/// value succeeds.
+/// </summary>
+internal abstract class TrackedOperation : IChannelView, IDisposable
+{
+   #region Private Fields
+
+   private bool _active;
+   private bool _enabled;
+   private bool _autoStart;
+   private bool _completed;
+   private bool _started;
+   private string _title;
+   private string _category;
+   private bool _aborted;
+   private string _description;
+   private TimeStampType _timeStamp;
+   private object _locker;
+   #endregion Private Fields
+
+   protected TrackedOperation()
+   {
+      _enabled = true;
+      _timeStamp = TimeStampType.Compound;
+      _category = StartupVerifier.app(-867751931);
+      _title = StartupVerifier.app(-867751914);
+      _description = StartupVerifier.app(-867751931);
+      _autoStart = true;
+      _locker = new object();
+   }
+
+   #region Public Properties
+
+   public string Title
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _title;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _title = value;
+         }
+      }
+   }
+
+   public string Category
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _category;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _category = value;
+         }
+      }
+   }
+
+   public bool Active
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _active;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _active = value;
+         }
+      }
+   }
+
+   public bool Enabled
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _enabled;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _enabled = value;
+         }
+      }
+   }
+
+   public bool AutoStart
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _autoStart;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _autoStart = value;
+         }
+      }
+   }
+
+   /// <summary>
+   /// Read without the lock, unlike the other state properties.
+   /// </summary>
+   public virtual bool IsStarted => _started;
+
+   public bool IsCompleted => _completed;
+
+   public bool Aborted
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _aborted;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _aborted = value;
+         }
+      }
+   }
+
+   public string Description
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _description;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _description = value;
+         }
+      }
+   }
+
+   public TimeStampType TimeStamp
+   {
+      get
+      {
+         lock (_locker)
+         {
+            return _timeStamp;
+         }
+      }
+      set
+      {
+         lock (_locker)
+         {
+            _timeStamp = value;
+         }
+      }
+   }
+
+   #endregion Public Properties
+
+   #region Public Methods
+
+   public void Dispose()
+   {
+      DisposeManaged(true);
+      GC.SuppressFinalize(this);
+   }
+
+   public virtual bool HasValue(object value)
+   {
+      return value != null;
+   }
+
+   /// <summary>
+   /// Values are ignored unless started, auto-start is on and the value passes HasValue. All of it
+   /// runs under the lock, so subclass hooks must not block on another thread that needs this
+   /// object.
+   /// </summary>
+   public void Submit(object value)
+   {
+      lock (_locker)
+      {
+         if (_started && _autoStart && HasValue(value))
+         {
+            OnSubmitting(value);
+            bool result = Evaluate(value);
+            // Once completed, later false results cannot clear it; only ResetState does.
+            if (!_completed)
+            {
+               _completed = result;
+            }
+            OnSubmitted(value);
+         }
+      }
+   }
+
+   /// <summary>
+   /// With auto-start off this does nothing, since Start would refuse to run anyway.
+   /// </summary>
+   public void Restart()
+   {
+      lock (_locker)
+      {
+         if (_autoStart)
+         {
+            Stop();
+            Start();
+         }
+      }
+   }
+
+   /// <summary>
+   /// ResetState runs before the started flag is set, so a new run begins with Completed false.
+   /// </summary>
+   public void Start()
+   {
+      lock (_locker)
+      {
+         if (!_started && _autoStart)
+         {
+            ResetState();
+            _started = true;
+         }
+      }
+   }
+
+   /// <summary>
+   /// Execute runs while the operation still counts as started, and only once per run because the
+   /// flag is cleared afterwards.
+   /// </summary>
+   public void Stop()
+   {
+      lock (_locker)
+      {
+         if (_started)
+         {
+            Execute();
+            _started = false;
+         }
+      }
+   }
+
+   #endregion Public Methods
+
+   #region Protected Methods
+
+   protected abstract bool Evaluate(object value);
+
+   protected void ResetCompleted(bool value)
+   {
+      _completed = false;
+   }
+
+   protected virtual void OnSubmitted(object value)
+   {
+   }
+
+   protected virtual void OnSubmitting(object value)
+   {
+   }
+
+   /// <summary>
+   /// Disposing stops a running operation, so Execute gets its final call.
+   /// </summary>
+   protected virtual void DisposeManaged(bool disposing)
+   {
+      if (disposing)
+      {
+         Stop();
+      }
+   }
+
+   protected virtual void ResetState()
+   {
+      _completed = false;
+   }
+
+   protected virtual void Execute()
+   {
+   }
+
+   #endregion Protected Methods
+}

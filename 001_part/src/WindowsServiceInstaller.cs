@@ -1,0 +1,125 @@
+using System.Collections;
+using System.ComponentModel;
+using System.Configuration.Install;
+using System.ServiceProcess;
+using System.IO;
+using Lorvirix;
+using Lorvirix.IO;
+
+[RunInstaller(true)]
+public sealed class WindowsServiceInstaller : Installer
+{
+    private IContainer components;
+    private ServiceInstaller serviceInstaller;
+    private ServiceProcessInstaller serviceProcessInstaller;
+    public WindowsServiceInstaller()
+    {
+        InitializeComponent();
+    }
+
+    private static string QuotePath(string e, string @as)
+    {
+        // A path already starting with a quote is left as is, so quotes are never doubled; an
+        // empty path gets no quotes.
+        if (e.Length > 0 && (e[0] != '"'))
+        {
+            e = "\"" + e + "\"";
+        }
+        if (@as != null)
+        {
+            e = e + " " + @as;
+        }
+        return e;
+    }
+
+    /// <summary>
+    /// Each install phase runs the base step first, then removes the leftover files.
+    /// </summary>
+    public override void Commit(IDictionary e)
+    {
+        base.Commit(e);
+        this.DeleteInstallFiles();
+    }
+
+    public override void Install(IDictionary e)
+    {
+        base.Install(e);
+        this.DeleteInstallFiles();
+    }
+
+    public override void Rollback(IDictionary e)
+    {
+        base.Rollback(e);
+        this.DeleteInstallFiles();
+    }
+
+    public override void Uninstall(IDictionary e)
+    {
+        base.Uninstall(e);
+        this.DeleteInstallFiles();
+    }
+
+    /// <summary>
+    /// Quoting the executable path and appending "/s" makes the registered service command start
+    /// the program in service mode, even if the path has spaces.
+    /// </summary>
+    protected override void OnBeforeInstall(IDictionary e)
+    {
+        Context.Parameters["assemblypath"] = QuotePath(Context.Parameters["assemblypath"], "/s");
+        base.OnBeforeInstall(e);
+    }
+
+    /// <summary>
+    /// Deletes the config file and the install state file that sit next to the assembly, named
+    /// after it without extension, so none are left after any install step ends.
+    /// </summary>
+    private void DeleteInstallFiles()
+    {
+        string configPath;
+        string assemblyPath = this.Context.Parameters["assemblypath"];
+        if (!EnumerableExtensions.IsNullOrEmpty(assemblyPath))
+        {
+            string name = System.IO.Path.GetFileNameWithoutExtension(assemblyPath);
+            string directory = System.IO.Path.GetDirectoryName(assemblyPath);
+            string configFile = System.IO.Path.Combine(directory, name + ".exe.config");
+            configPath = configFile;
+            if (System.IO.File.Exists(configPath))
+            {
+                System.IO.File.Delete(configPath);
+            }
+            string statePath = System.IO.Path.Combine(directory, name + ".InstallState");
+            if (System.IO.File.Exists(statePath))
+            {
+                System.IO.File.Delete(statePath);
+            }
+        }
+    }
+    protected override void Dispose(bool e)
+    {
+        if (e && (components != null))
+        {
+            components.Dispose();
+        }
+        base.Dispose(e);
+    }
+
+    /// <summary>
+    /// Registers an automatically starting service under LocalSystem; the display and service names
+    /// are both taken from Utils.ServiceName.
+    /// </summary>
+    private void InitializeComponent()
+    {
+        this.serviceInstaller = new ServiceInstaller();
+        this.serviceProcessInstaller = new ServiceProcessInstaller();
+        this.serviceInstaller.Description = Strings.ServiceDescription;
+        this.serviceInstaller.DisplayName = Utils.ServiceName;
+        this.serviceInstaller.ServiceName = Utils.ServiceName;
+        this.serviceInstaller.StartType = ServiceStartMode.Automatic;
+        this.serviceProcessInstaller.Account = ServiceAccount.LocalSystem;
+        this.serviceProcessInstaller.Password = null;
+        this.serviceProcessInstaller.Username = null;
+        this.Installers.AddRange(new Installer[] {
+        this.serviceInstaller,
+        this.serviceProcessInstaller});
+    }
+}
