@@ -1,0 +1,1 @@
+namespace IPS7Lnk.Advanced { }
