@@ -34,6 +34,15 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 		this.service = new ProjectWatchService();
 	}
 
+	// Switches of the elevated relaunch, named as ArgumentsSettings parses them.
+	internal const string ALTERNATE = "/uac";
+	internal const string ARG_INSTALL = "/svc.install";
+	internal const string ARG_PROJECT = "/svc.config";
+	internal const string ARG_PROJECT_FILE = "/svc.p=";
+	internal const string ARG_START = "/svc.start";
+	internal const string ARG_STOP = "/svc.stop";
+	internal const string ARG_UNINSTALL = "/svc.uninstall";
+
 	public override RegistrySettings GetOptions()
 	{
 		return this.cfg;
@@ -50,10 +59,13 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 		return ServiceLauncher.GetController() != null;
 	}
 
-	public static bool IsRunning()
+	public static bool IsRunning
 	{
-		ServiceControllerStatus? serviceStatus = ServiceLauncher.GetStatus();
-		return serviceStatus != null && serviceStatus.GetValueOrDefault() == ServiceControllerStatus.Running;
+		get
+		{
+			ServiceControllerStatus? serviceStatus = ServiceLauncher.GetStatus();
+			return serviceStatus != null && serviceStatus.GetValueOrDefault() == ServiceControllerStatus.Running;
+		}
 	}
 
 	public static ServiceControllerStatus? GetStatus()
@@ -95,7 +107,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			{
 				ServiceLauncher.ALTERNATE,
 				ServiceLauncher.ARG_PROJECT,
-				"\"" + projectFilePath + "\""
+				ServiceLauncher.ARG_PROJECT_FILE + "\"" + projectFilePath + "\""
 			});
 		}
 	}
@@ -232,13 +244,20 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 		{
 			// Looks up the service by name among all installed services. If none matches, the
 			// controller stays null and IsInstalled reports false.
-			foreach (ServiceController serviceController2 in ServiceController.GetServices())
+			try
 			{
-				if (serviceController2.ServiceName == ProjectWatchService.ServiceName)
+				foreach (ServiceController serviceController2 in ServiceController.GetServices())
 				{
-					ServiceLauncher.controller = serviceController2;
-					break;
+					if (serviceController2.ServiceName == ProjectWatchService.ServiceName)
+					{
+						ServiceLauncher.controller = serviceController2;
+						break;
+					}
 				}
+			}
+			catch (NotImplementedException)
+			{
+				// No service control manager (Mono): the service reads as not installed.
 			}
 		}
 		if (serviceController != ServiceLauncher.controller)

@@ -39,6 +39,11 @@ internal sealed class ArgumentsSettings : ArgumentsBase
       return _current;
    }
 
+   [ArgumentAlias("license.apply")]
+   [ArgumentDescription("Applies a licence code.", Example = @"/ApplyLicenseCode=CODE")]
+   [DefaultArgumentValue(null)]
+   public String ApplyLicenseCode { get { return (String)this["ApplyLicenseCode"]; } }
+
    [ArgumentAlias("c")]
    [ArgumentAlias("capture")]
    [ArgumentDescription("Capture one record for each channel.")]
@@ -70,6 +75,16 @@ internal sealed class ArgumentsSettings : ArgumentsBase
    public Boolean InstallService { get { return (Boolean)this["InstallService"]; } }
 
    /// <summary>
+   /// Set by the elevated relaunch (ServiceLauncher.ALTERNATE): the process performs the service
+   /// steps and exits without a run mode.
+   /// </summary>
+   [ArgumentAlias("uac")]
+   [ArgumentDescription("Performs the elevated steps only.")]
+   [ArgumentOptions(ArgumentOptions.Internal)]
+   [DefaultArgumentValue(false)]
+   public Boolean IsUserAccountControlMode { get { return (Boolean)this["IsUserAccountControlMode"]; } }
+
+   /// <summary>
    /// True only when at least one value was given explicitly; with no values, or only defaults, it
    /// returns false.
    /// </summary>
@@ -87,6 +102,11 @@ internal sealed class ArgumentsSettings : ArgumentsBase
    [DefaultArgument]
    [DefaultArgumentValue(null)]
    public String ProjectFilePath { get { return (String)this["ProjectFilePath"]; } }
+
+   [ArgumentAlias("license.remove")]
+   [ArgumentDescription("Removes the licence code.", Example = @"/RemoveLicenseCode")]
+   [DefaultArgumentValue(null)]
+   public String RemoveLicenseCode { get { return (String)this["RemoveLicenseCode"]; } }
 
    [ArgumentAlias("svc")]
    [ArgumentAlias("service")]
@@ -106,6 +126,13 @@ internal sealed class ArgumentsSettings : ArgumentsBase
    [ArgumentOptions(ArgumentOptions.Internal)]
    [DefaultArgumentValue(null)]
    public String ServiceProjectFilePath { get { return (String)this["ServiceProjectFilePath"]; } }
+
+   [ArgumentAlias("?")]
+   [ArgumentAlias("h")]
+   [ArgumentAlias("help")]
+   [ArgumentDescription("Shows this help.")]
+   [DefaultArgumentValue(false)]
+   public Boolean ShowHelp { get { return (Boolean)this["ShowHelp"]; } }
 
    [ArgumentAlias("svc.start")]
    [ArgumentAlias("service.start")]
@@ -127,4 +154,10 @@ internal sealed class ArgumentsSettings : ArgumentsBase
    [ArgumentOptions(ArgumentOptions.Internal)]
    [DefaultArgumentValue(false)]
    public Boolean UninstallService { get { return (Boolean)this["UninstallService"]; } }
+
+   [ArgumentAlias("v")]
+   [ArgumentAlias("verbosity")]
+   [ArgumentDescription("Messages to show: None, Console or Gui.", Example = @"/v=Console")]
+   [DefaultArgumentValue(Verbosity.None)]
+   public Verbosity Verbosity { get { return (Verbosity)this["Verbosity"]; } }
 }

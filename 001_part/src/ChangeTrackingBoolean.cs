@@ -27,6 +27,10 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
    private bool isSatisfied;
    private PlcBoolean data;
 
+   public ChangeTrackingBoolean(String name, PlcAddress address) : this(name, new PlcBoolean(address))
+   {
+   }
+
    public ChangeTrackingBoolean(String name, PlcBoolean value) : base(name)
    {
       this.data = value;
@@ -42,13 +46,9 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
    /// </summary>
    public static bool InitialValue = true;
 
-   public bool HasChanged() { return this.isValid; }
+   public bool HasChanged { get { return this.isValid; } set { this.isValid = value; } }
 
-   public void HasChanged(bool value) { this.isValid = value; }
-
-   public bool Initialized() { return this.isSatisfied; }
-
-   public void Initialized(bool value) { this.isSatisfied = value; }
+   public bool Initialized { get { return this.isSatisfied; } set { this.isSatisfied = value; } }
 
    public PlcBoolean Boolean() { return this.data; }
 

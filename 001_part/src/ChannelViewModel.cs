@@ -15,6 +15,8 @@ using Lorvirix.S7FileLogger;
 
 internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, IChannelView
 {
+	public const string CurrentTriggerPropertyName = "CurrentTrigger";
+
 	private string _plcAddress;
 
 	private string _ipAddress;
@@ -645,6 +647,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 				RaisePropertyChanged("FileNameFormat");
 				CreateFileName();
 				RaisePropertyChanged("FileName");
+				RaisePropertyChanged("IsSystemFileName");
 				RaisePropertyChanged("Records");
 				RaisePropertyChanged("FileTasks");
 			}
@@ -660,12 +663,12 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		}
 	}
 
-	bool IChannelView.GetWorkerSupportsCancellation()
+	bool GetWorkerSupportsCancellation()
 	{
 		return true;
 	}
 
-	void IChannelView.SetWorkerSupportsCancellation(bool value)
+	void SetWorkerSupportsCancellation(bool value)
 	{
 	}
 
@@ -1161,9 +1164,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			if (_entity.GetDataAddress().OperandNumber != value)
 			{
 				RaisePropertyChanging("RingStorageStartPointerOperandNumber");
-				// The operand setter builds the start pointer as a DWord, while the byte-number
-				// setter builds it as a Word.
-				_entity.SetDataAddress(new PlcAddress(PlcOperand.DataBlock(value), PlcRawType.DWord, _entity.GetDataAddress().ByteNumber));
+				_entity.SetDataAddress(new PlcAddress(PlcOperand.DataBlock(value), PlcRawType.Word, _entity.GetDataAddress().ByteNumber));
 				RaisePropertyChanged("RingStorageStartPointerOperandNumber");
 			}
 		}
@@ -1682,17 +1683,17 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			}
 			variableViewModel.Type = variableViewModel2.Type;
 			variableViewModel.Address = value;
-			variableViewModel.Format = variableViewModel2.Format.TrimToNull();
+			variableViewModel.Format = variableViewModel2.Format.CloneFormat();
 			variableViewModel.Length = variableViewModel2.Length;
 		}
 		return variableViewModel;
 	}
 
-	void IChannelView.CancelAsync()
+	void IChannelView.Close()
 	{
 	}
 
-	void IChannelView.RunWorkerAsync()
+	void IChannelView.DisablePulse()
 	{
 	}
 
@@ -1700,7 +1701,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// Splits a batch of log records into file records and device events; the first error-level
 	/// event's exception becomes the current Exception, and a batch with no error clears it.
 	/// </summary>
-	void IChannelView.OnDoWork(object e)
+	void IChannelView.Write(object e)
 	{
 		IEnumerable<LogRecord> obj = e as IEnumerable<LogRecord>;
 		if (obj != null)
@@ -1709,7 +1710,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			IEnumerable<DeviceEvent> source = obj.OfType<DeviceEvent>();
 			AddTask(_eventRecords, source);
 			IEnumerable<DeviceEvent> source2 = from v in source
-				where v.Level == EventLevel.Error
+				where v.Type == EventRecordType.Error
 				select v;
 			Exception = (from v in source2
 				select v.Exception).FirstOrDefault();
@@ -1823,7 +1824,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		}
 	}
 
-	void IChannelView.ReportProgress()
+	void IChannelView.Pulse()
 	{
 	}
 
@@ -2041,12 +2042,12 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			synchronizingObject.BeginInvoke(new Action(() =>
 			{
 				StartWorkerThread();
-				Exception = e.Error();
+				Exception = e.Error;
 			}), null);
 			return;
 		}
 		StartWorkerThread();
-		Exception = e.Error();
+		Exception = e.Error;
 	}
 
 	private void OnVariableAddingNew(object sender, AddingNewEventArgs e)

@@ -5,6 +5,9 @@ using System.Linq;
 /// Passes when CountItems finds at least one item in a non-empty LogRecord collection.
 /// </summary>
 internal abstract class ChoiceFilter : EventLogBase {
+  protected ChoiceFilter(System.Diagnostics.EventLog eventLog) : base(eventLog) {
+  }
+
   #region Instance Methods
 
   /// <summary>Determines whether the value is a collection that is not empty.</summary>

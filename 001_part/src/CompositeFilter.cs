@@ -1,9 +1,12 @@
 internal sealed class CompositeFilter : ConditionGroup {
+    public CompositeFilter(params BaseFlagFilter[] items) : base(items) {
+    }
+
     public override bool Matches(object item) {
         // Becomes true only if every condition matches; a failing condition stops the loop. With
         // no conditions the result stays false.
         bool result = false;
-        foreach (BaseFlagFilter condition in Conditions()) {
+        foreach (BaseFlagFilter condition in Conditions) {
             if (condition.Matches(item)) {
                 result = true;
                 continue;
@@ -12,14 +15,14 @@ internal sealed class CompositeFilter : ConditionGroup {
             break;
         }
         // When RequireAll is set, the combined result is inverted.
-        if (RequireAll()) {
+        if (RequireAll) {
             return !result;
         }
         return result;
     }
 
     public override string ToString() {
-        ConditionList conditions = Conditions();
+        ConditionList conditions = Conditions;
         // With no conditions the base text is used instead of an empty joined list.
         if (conditions.Count == 0) {
             return base.ToString();

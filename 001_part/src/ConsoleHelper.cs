@@ -47,8 +47,8 @@ internal static partial class ConsoleHelper {
         // gives a column width of 16. Max throws if no argument passes the filter.
         int width = System.Linq.Enumerable.Max(entries, DelegateCache.MeasureEntry ?? (DelegateCache.MeasureEntry = DelegateCache.Instance.bcx)) + 4;
         foreach (Pair4<Lorvirix.Configuration.ArgumentsProperty, string> entry in entries) {
-            Lorvirix.Configuration.ArgumentsProperty property = entry.First();
-            builder.AppendFormat(StartupVerifier.app(-867751460), entry.Second().PadRight(width), property.Description);
+            Lorvirix.Configuration.ArgumentsProperty property = entry.First;
+            builder.AppendFormat(StartupVerifier.app(-867751460), entry.Second.PadRight(width), property.Description);
             builder.AppendLine();
             string example = property.Example;
             // The example line goes under the entry, indented by the same width so it lines up
@@ -98,5 +98,27 @@ internal static partial class ConsoleHelper {
         public static System.Func<KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>>, Pair4<Lorvirix.Configuration.ArgumentsProperty, string>> ToEntry;
         public static System.Func<Pair4<Lorvirix.Configuration.ArgumentsProperty, string>, int> MeasureEntry;
         public static readonly DelegateCache Instance = new DelegateCache();
+
+        // Internal switches are left out of the help.
+        internal bool bcx(Lorvirix.Configuration.ArgumentsProperty property) {
+            return (property.Options & Lorvirix.Configuration.ArgumentOptions.Internal) == 0;
+        }
+
+        internal KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> bcy(Lorvirix.Configuration.ArgumentsProperty property) {
+            return new KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>>(property, property.Aliases);
+        }
+
+        internal string bcx(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
+            return names.Left().Name;
+        }
+
+        // The switch's names as they are typed, e.g. "/c, /capture".
+        internal Pair4<Lorvirix.Configuration.ArgumentsProperty, string> bcy(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
+            return new Pair4<Lorvirix.Configuration.ArgumentsProperty, string>(names.Left(), string.Join(", ", System.Linq.Enumerable.Select(names.Right(), name => "/" + name)));
+        }
+
+        internal int bcx(Pair4<Lorvirix.Configuration.ArgumentsProperty, string> entry) {
+            return entry.Second.Length;
+        }
     }
 }

@@ -57,19 +57,19 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
     private void RunProject(string path) {
         ArgumentsSettings arguments = GetSettings();
         project = ProjectConfiguration.Load(path);
-        ChannelList2 devices = project.Devices();
+        ChannelList2 devices = project.Devices;
         // Nothing is started unless at least one device passes the filter; otherwise only the
         // project path is reported.
         if (System.Linq.Enumerable.Any<S7FileLoggerSettings>(devices, ProjectFilterCache.ActiveFilter ?? (ProjectFilterCache.ActiveFilter = ProjectFilterCache.Instance.bdn))) {
             if (arguments.Verbosity != default(Lorvirix.Configuration.Verbosity)) {
-                System.Console.WriteLine(string.Format(StartupVerifier.app(-867720565), project.FilePath()));
+                System.Console.WriteLine(string.Format(StartupVerifier.app(-867720565), project.FilePath));
             }
-            foreach (S7FileLoggerSettings settings in project.Devices()) {
+            foreach (S7FileLoggerSettings settings in project.Devices) {
                 try {
                     if (settings.GetIsEnabled()) {
                         // Adds the console observers only if they are not already present, so
                         // running again does not add duplicates.
-                        ObserverList observers = settings.BuildRecorder().aqu();
+                        ObserverList observers = settings.BuildRecorder().GetObservers();
                         if (GetSettings().ConsoleLoggerIsEnabled && !System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<TimeStampReportWriter>(observers))) {
                             observers.Add(new TimeStampReportWriter());
                         }
@@ -79,7 +79,7 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
                         // With the capture-one option a single snapshot is taken for each enabled
                         // device.
                         if (arguments.CaptureOne) {
-                            settings.BuildRecorder().ban();
+                            settings.BuildRecorder().RefreshConnectionState();
                         }
                         if (arguments.Verbosity != default(Lorvirix.Configuration.Verbosity)) {
                             System.Console.WriteLine(string.Format(StartupVerifier.app(-867720513), settings.GetLogName()));
@@ -90,10 +90,10 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
                 }
             }
             if (arguments.Verbosity != default(Lorvirix.Configuration.Verbosity)) {
-                System.Console.WriteLine(string.Format(StartupVerifier.app(-867720698), project.FilePath()));
+                System.Console.WriteLine(string.Format(StartupVerifier.app(-867720698), project.FilePath));
             }
         } else {
-            System.Console.WriteLine(string.Format(StartupVerifier.app(-867720646), project.FilePath()));
+            System.Console.WriteLine(string.Format(StartupVerifier.app(-867720646), project.FilePath));
         }
     }
 
@@ -101,5 +101,10 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
     private sealed partial class ProjectFilterCache {
         public static System.Func<S7FileLoggerSettings, bool> ActiveFilter;
         public static readonly ProjectFilterCache Instance = new ProjectFilterCache();
+
+        // The devices that run: the enabled ones.
+        internal bool bdn(S7FileLoggerSettings settings) {
+            return settings.GetIsEnabled();
+        }
     }
 }

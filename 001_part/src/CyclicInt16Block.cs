@@ -107,12 +107,15 @@ internal sealed class CyclicInt16Block : PlcDataReader2
         this.blockLengthSendToPlc = (Int16)Math.Min(this.plcLengthRead.Value, this.GetLayout().GetCount());
 
         // With 10 blocks, start 3 and end 7 gives 4 rows; start 8 and end 2 gives 10 - 8 + 2 = 4
-        // rows. Equal counters leave blockLength as before.
+        // rows. Equal counters give no rows.
         if (this.blockLengthReceivedFromPlc < this.blockLengthSendToPlc)
             this.blockLength = (this.blockLengthSendToPlc - this.blockLengthReceivedFromPlc);
 
         else if (this.blockLengthReceivedFromPlc > this.blockLengthSendToPlc)
             this.blockLength = (this.GetLayout().GetCount() - this.blockLengthReceivedFromPlc + this.blockLengthSendToPlc);
+
+        else
+            this.blockLength = 0;
 
         this.resultLengthSimulated = true;
     }
@@ -120,22 +123,22 @@ internal sealed class CyclicInt16Block : PlcDataReader2
     protected override void FillRows(object[][] result)
     {
         RelocatedBlockSet blocks = this.GetLayout();
-        int rowLength = blocks[0].TotalPlcTypeCount;
+        int rowLength = blocks[0].CountItems();
         List<PlcType> typesReadFromPlc = new List<PlcType>();
 
         // Collects block types in ring order so one bulk read returns rows in sequence.
         if (this.blockLengthReceivedFromPlc < this.blockLengthSendToPlc)
         {
             for (int i = this.blockLengthReceivedFromPlc; i < this.blockLengthSendToPlc; i++)
-                typesReadFromPlc.AddRange(blocks[i].PlcTypes);
+                typesReadFromPlc.AddRange(blocks[i]);
         }
         else if (this.blockLengthReceivedFromPlc > this.blockLengthSendToPlc)
         {
             for (int i = this.blockLengthReceivedFromPlc; i < this.GetLayout().GetCount(); i++)
-                typesReadFromPlc.AddRange(blocks[i].PlcTypes);
+                typesReadFromPlc.AddRange(blocks[i]);
 
             for (int i = 0; i < this.blockLengthSendToPlc; i++)
-                typesReadFromPlc.AddRange(blocks[i].PlcTypes);
+                typesReadFromPlc.AddRange(blocks[i]);
         }
 
         // The counter is written back only after the read succeeds, so a failed read leaves the

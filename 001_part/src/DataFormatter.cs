@@ -270,6 +270,50 @@ public sealed partial class DataFormatter
 	}
 
 	/// <summary>
+	/// Formats one value in the chosen notation; null gives an empty text.
+	/// </summary>
+	public string Format(object value)
+	{
+		if (value == null)
+			return String.Empty;
+
+		switch (_type)
+		{
+			case FormatType.Binary:
+				return ExpandBinary(value);
+
+			case FormatType.Boolean:
+				return ExpandBoolean(value);
+
+			case FormatType.Date:
+			case FormatType.DateTime:
+			case FormatType.Time:
+				return ExpandDateTime(value);
+
+			case FormatType.Decimal:
+				return ExpandDecimal(value);
+
+			case FormatType.Hexadecimal:
+				return ExpandHexadecimal(value);
+		}
+
+		return ObjectHelper.ToStringOfUICulture(value);
+	}
+
+	/// <summary>
+	/// Like Format, but the elements of an array are joined with Separator into one text.
+	/// </summary>
+	public string FormatValue(object value)
+	{
+		System.Array values = value as System.Array;
+
+		if (values != null)
+			return String.Join(Separator, FormatValues(values));
+
+		return Format(value);
+	}
+
+	/// <summary>
 	/// Returns one text per element, or, when JoinArrays is set, a single text joined with
 	/// Separator. An empty array gives an empty result, or one empty text when joined.
 	/// </summary>
@@ -511,7 +555,7 @@ public sealed partial class DataFormatter
 		else if (_decimalFormat == DecimalFormat.UFixed)
 			return Convert.ToUInt64(value).ToString("F" + strDecCount);
 		else if (_decimalFormat == DecimalFormat.Float)
-			return Convert.ToDouble(value).ToString("G" + strDecCount);
+			return Convert.ToDouble(value).ToString((_decimalPlaceCount == 0 ? "G" : "F") + strDecCount);
 		else if (_decimalFormat == DecimalFormat.ScienceFloat)
 			return Convert.ToDouble(value).ToString("E" + strDecCount);
 

@@ -28,7 +28,7 @@ internal sealed class DelimitedFileLogger
 
   protected override string GetExtension()
   {
-    return "FileLogger2";
+    return "csv";
   }
 
   public override bool HasValue(object source)
@@ -67,22 +67,22 @@ internal sealed class DelimitedFileLogger
 
         foreach (var variableCollection in variableCollections)
         {
-          if (this.Enabled())
+          if (this.Enabled)
           {
             var timeStamp = variableCollection.TimeStamp;
-            var timeStampType = this.TimeStamp();
+            var timeStampType = this.TimeStamp;
             string timeStampText;
 
-            if (timeStampType == TimeStampType.Absolute)
+            if (timeStampType == TimeStampType.Compound)
             {
-              timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Category());
+              timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Category);
 
               _writer.Write(timeStampText + Separator);
             }
             else if (timeStampType == TimeStampType.Partitioned)
             {
-              var timeStampPartition1Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Title());
-              var timeStampPartition2Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Description());
+              var timeStampPartition1Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Title);
+              var timeStampPartition2Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Description);
 
               _writer.Write(timeStampPartition1Text + Separator + timeStampPartition2Text + Separator);
             }
@@ -176,13 +176,13 @@ internal sealed class DelimitedFileLogger
 
   private void WriteHeaders(IEnumerable<LoggedVariable> items)
   {
-    if (!this.Active())
+    if (!this.Active)
     {
-      if (this.Enabled())
+      if (this.Enabled)
       {
-        var timeStampType = this.TimeStamp();
+        var timeStampType = this.TimeStamp;
 
-        if (timeStampType == TimeStampType.Absolute)
+        if (timeStampType == TimeStampType.Compound)
         {
           _writer.Write("TimeStamp" + Separator);
         }
@@ -192,7 +192,7 @@ internal sealed class DelimitedFileLogger
         }
       }
 
-      WriteEntryItems(items, entry => new[] { entry.Value.Name ?? entry.ItemKey });
+      WriteEntryItems(items, entry => new[] { entry.Value.Name ?? entry.Name });
     }
     // Marked as written even when Active skipped the output, so the header is not attempted again
     // until the file is empty.

@@ -35,22 +35,43 @@ internal sealed class DeviceEvent : EventRecord, LogRecord, DataRecord
       this.variable = variable;
    }
 
+   /// <summary>
+   /// The read status of one variable: the device's end point is the source, the status text the
+   /// message.
+   /// </summary>
+   public DeviceEvent(IPlcDevice device, PlcStatus status, LoggedVariable variable) : this(device, GetDeviceString(device), status.Text, GetEventRecordType(status.Code), (Int32)status.Code, new PlcException(status.Code, status.SocketCode), variable)
+   {
+   }
+
    public IPlcDevice Device { get { return this.device; } }
+
+   /// <summary>
+   /// Warnings and errors are kept in the event log; information is not.
+   /// </summary>
+   public Boolean IsPersistent { get { return this.Type != EventRecordType.Information; } }
 
    public LoggedVariable Variable { get { return this.variable; } }
 
    /// <summary>
-   /// The variable part of the format is appended only when a variable is set, e.g. "time, source"
-   /// against "time, sourcemessage: variable".
+   /// The variable part of the format is appended only when a variable is set, e.g. "time, source:
+   /// message" against "time, source: message (variable)".
    /// </summary>
    public override String ToString()
    {
-      String format = "{0}, {1}";
+      String format = "{0}, {1}: {2}";
 
       if(this.variable != null)
-      { format += "{2}: {3}"; }
+      { format += " ({3})"; }
 
       return String.Format(format, DateTimeExtensions.ToUICulture(this.TimeStamp), this.Source, this.Message, this.variable);
+   }
+
+   /// <summary>
+   /// One line of the event-log file.
+   /// </summary>
+   public String CreateGridRowString()
+   {
+      return this.ToString();
    }
 
    private static String GetDeviceString(IPlcDevice device)

@@ -201,14 +201,14 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		this.heartBeatSignal?.Dispose();
 		this.heartBeatSignal = null;
 
-		base.UnloadResources();
-
 		CyclicInt16Block block = this.ActiveDevice as CyclicInt16Block;
 		if (block != null)
 		{
 			this.counterTimer.Stop();
 			this.counterTimer.RemoveConnection(block.GetConnection());
 		}
+
+		base.UnloadResources();
 	}
 
 	private PlcDataReader2 CreateRingReader(PlcTypeCollection2 types)
@@ -219,7 +219,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		if (this.settings.GetIsVerbose())
 			span = new AddressSpan(0, this.settings.GetOffset());
 
-		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetBlockSize(), span.IsZero() ? new AddressTable(types) : new AddressTable(span));
+		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetBlockSize(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
 
 		CyclicInt16Block reader = new CyclicInt16Block(this.Device, blocks, new PlcInt16(this.settings.GetDataAddress()), new PlcInt16(this.settings.GetStatusAddress()));
 		reader.SetReadMode(AckState.None);
@@ -233,7 +233,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		if (this.settings.GetIsStrict())
 			span = new AddressSpan(0, this.settings.GetStartOffset());
 
-		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetLength(), span.IsZero() ? new AddressTable(types) : new AddressTable(span));
+		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetLength(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
 
 		return new PlcBatchReader(this.Device, blocks);
 	}
@@ -289,10 +289,18 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	{
 		CyclicInt16Block block = (CyclicInt16Block)this.ActiveDevice;
 
-		// Both counters are read in one request; a snapshot is taken only when they differ.
-		short[] values = e.GetConnection().ReadValues<short>(new IPlcValue<short>[] { block.StartCounter, block.EndCounter });
-		if (values[0] != values[1])
-			this.GetSnapshot();
+		// Both counters are read in one request; a snapshot is taken only when they differ. A failed
+		// read is published like a failed snapshot.
+		try
+		{
+			short[] values = e.GetConnection().ReadValues<short>(new IPlcValue<short>[] { block.StartCounter, block.EndCounter });
+			if (values[0] != values[1])
+				this.GetSnapshot();
+		}
+		catch (Exception exception)
+		{
+			this.PublishError(exception);
+		}
 	}
 
 	private void Connection_DeviceFailed(object sender, ConnectionEventArgs e)
@@ -377,6 +385,17 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 
 		public static Func<LoggedVariable, bool> WhereFilter;
 		public static Func<LoggedVariable, PlcType> SelectConverter;
+
+		// Must select the same variables as PlcLoggerBase's read table (IsEnabled).
+		public bool IsSelected(LoggedVariable variable)
+		{
+			return variable.IsEnabled;
+		}
+
+		public PlcType ToPlcType(LoggedVariable variable)
+		{
+			return variable.Value.Type;
+		}
 	}
 	#endregion
 }

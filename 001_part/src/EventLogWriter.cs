@@ -9,6 +9,11 @@ using Lorvirix.ComponentModel;
 /// </summary>
 internal sealed class EventLogWriter : ChoiceFilter
 {
+    public EventLogWriter(EventLog eventLog)
+        : base(eventLog)
+    {
+    }
+
     /// <summary>
     /// Returns true if there are <see cref="DeviceEvent"/> instances within <paramref name="value"/>
     /// which should be written to the destinated target.

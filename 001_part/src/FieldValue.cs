@@ -25,7 +25,7 @@ internal struct FieldValue
 
   public string GetFormattedValue()
   {
-    return this.GetColumn().Format().FormatValue(this.GetValue());
+    return this.GetColumn().Format.FormatValue(this.GetValue());
   }
 
   public string[] GetFormattedValues()
@@ -38,7 +38,7 @@ internal struct FieldValue
       return new[] { this.GetFormattedValue() };
     }
 
-    return this.GetColumn().Format().FormatValues(values);
+    return this.GetColumn().Format.FormatValues(values);
   }
 
   public override string ToString()

@@ -33,7 +33,13 @@ sealed partial class FileLogSink : RecordFilterBase
 
     #region LogWorkerBase
 
-    protected override string GetExtension => LorvirixApplication.DataLoggerFilePath;
+    protected override string GetExtension() => LorvirixApplication.DataLoggerFilePath;
+
+    /// <summary>
+    /// Warnings and errors are logged; information events only along with them.
+    /// </summary>
+    static bool IsLoggableEvent(DeviceEvent item) => item.IsPersistent;
+
     protected override void OnOpen()
     {
         base.OnOpen();
@@ -89,7 +95,7 @@ sealed partial class FileLogSink : RecordFilterBase
             var events = records.OfType<DeviceEvent>();
             result = events.Any(IsLoggableEvent);
 
-            if (result && lastEvent != null && !Aborted())
+            if (result && lastEvent != null && !Aborted)
             {
                 foreach (var item in events)
                 {
@@ -141,7 +147,7 @@ sealed partial class FileLogSink : RecordFilterBase
             dataset.AddRange(rows);
             // Over the cap, the oldest lines are dropped and the stream is truncated so the whole
             // set is rewritten.
-            dataset.RemoveRange(0, dataset.Count + rows.Length - this.maxEntries - 1);
+            dataset.RemoveRange(0, dataset.Count - this.maxEntries);
             stream.SetLength(0);
         }
 

@@ -68,9 +68,9 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 			_FileName = Path.GetFileNameWithoutExtension(Path.GetRandomFileName());
 	}
 
-	public override Boolean IsStarted()
+	public override Boolean IsStarted
 	{
-		return base.IsStarted() && _FileStream != null;
+		get { return base.IsStarted && _FileStream != null; }
 	}
 	public FileLoggerMode GetMode()
 	{
@@ -185,6 +185,18 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 	}
 
 	protected virtual void OnClose() { }
+	/// <summary>
+	/// Closes the open stream, if any, so the next write opens the file again.
+	/// </summary>
+	private void ReloadFileStream()
+	{
+		if(_FileStream == null)
+			return;
+
+		OnClose();
+		_FileStream.Dispose();
+		_FileStream = null;
+	}
 	protected Boolean IsFileEmpty()
 	{
 		var length = _FileStream?.Length;
@@ -311,7 +323,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 				// is completed, writes are appended.
 				if(_FileWritingMode == FileLoggerMode.Truncate)
 				{
-					if(IsCompleted())
+					if(IsCompleted)
 						_FileStream.Seek(0, SeekOrigin.End);
 					else
 						_FileStream.SetLength(0);
@@ -366,24 +378,22 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 			var isDateTime = false;
 			if(attribInner.EqualsIgnoreCase(@"dd"))
 			{
-				// "##" is used as a date format, so it likely yields literal characters instead of
-				// the day.
-				format = attribFormat ?? @"##";
+				format = attribFormat ?? @"dd";
 				isDateTime = true;
 			}
 			else if(attribInner.EqualsIgnoreCase(@"hh"))
 			{
-				format = attribFormat ?? @"##";
+				format = attribFormat ?? @"HH";
 				isDateTime = true;
 			}
 			else if(attribInner.EqualsIgnoreCase(@"mm"))
 			{
-				format = attribFormat ?? @"##";
+				format = attribFormat ?? @"mm";
 				isDateTime = true;
 			}
 			else if(attribInner.EqualsIgnoreCase(@"ss"))
 			{
-				format = attribFormat ?? @"##";
+				format = attribFormat ?? @"ss";
 				isDateTime = true;
 			}
 			else if(attribInner.EqualsIgnoreCase(@"somonth"))
@@ -429,11 +439,29 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 	/// </summary>
 	private String ExpandPlaceholders(String value)
 	{
-		value = value.TrimToEmpty();
+		value = ExpandPreset(value.TrimToEmpty());
 
 		if(value.Length != 0)
 			value = RegExExpandedAttribute.Replace(value, GetFileNameString);
 
 		return value.TrimToEmpty();
+	}
+	/// <summary>
+	/// The name presets that the channel settings store, as placeholders; "Name" is the log name.
+	/// </summary>
+	private static String ExpandPreset(String value)
+	{
+		switch(value)
+		{
+			case @"@DATETIME":
+				return @"{soyear}{somonth}{dd}";
+			case @"@DATETIMEWITHMILLISECONDS":
+				return @"{soyear}{somonth}{dd}_{hh}{mm}{ss:ssfff}";
+			case @"@CHANNELNAMEWITHDATETIME":
+				return @"{Name}_{soyear}{somonth}{dd}";
+			case @"@CHANNELNAMEWITHMILLISECONDS":
+				return @"{Name}_{soyear}{somonth}{dd}_{hh}{mm}{ss:ssfff}";
+		}
+		return value;
 	}
 }

@@ -53,7 +53,8 @@ internal sealed class FormatPopup : Popup {
     if (value.CloseReason == ToolStripDropDownCloseReason.ItemClicked &&
         this.settings != null)
      {
-      this.settings.Format = this.settingsPopup.GetFormatSettings();
+      // A copy is handed over, so the popup's working copy never becomes the variable's format.
+      this.settings.Format = this.settingsPopup.GetFormatSettings().CloneFormat();
     }
 
     base.OnClosed(value);

@@ -4,6 +4,6 @@
 internal sealed class IdentifiedCollection : System.Collections.ObjectModel.KeyedCollection<System.Guid, TriggerConfig> {
     protected override System.Guid GetKeyForItem(TriggerConfig item) {
         Lorvirix.Guard.DenyNull(item, StartupVerifier.app(-867750269), false);
-        return item.Id();
+        return item.Id;
     }
 }

@@ -10,6 +10,10 @@ abstract partial class IdentifiedElement : IdentifiedObject
 {
     #region Constructors
 
+    protected IdentifiedElement()
+    {
+    }
+
     protected
     IdentifiedElement(XElement element)
         : this()

@@ -8,8 +8,8 @@ internal abstract class IdentifiedObject : IdentifiedItem {
         id = System.Guid.NewGuid();
     }
 
-    public System.Guid Id() {
-        return id;
+    public System.Guid Id {
+        get { return id; }
     }
 
     protected void SetId(System.Guid value) {

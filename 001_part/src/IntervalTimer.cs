@@ -94,6 +94,15 @@ internal partial class IntervalTimer : PlcConnectionBase
 
    #region Protected Methods
 
+   /// <summary>
+   /// Each tick raises Elapsed and then polls the connections.
+   /// </summary>
+   private void OnTimerExecution(object state)
+   {
+      OnElapsed(EventArgs.Empty);
+      PollDevices();
+   }
+
    protected virtual void OnElapsed(EventArgs e)
    {
       EventHandler eventHandler = Elapsed;

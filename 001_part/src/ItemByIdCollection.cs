@@ -10,6 +10,6 @@ internal sealed class ItemByIdCollection : KeyedCollection<Guid, LoggedVariable>
     protected override Guid GetKeyForItem(LoggedVariable e)
     {
         Guard.DenyNull(e, Strings.IoException);
-        return e.Id();
+        return e.Id;
     }
 }

@@ -8,7 +8,7 @@ using Lorvirix;
 using Lorvirix.Dialogs;
 
 // ReSharper disable once CheckNamespace
-internal abstract class LicensedApplication : LorvirixApplication
+internal abstract partial class LicensedApplication : LorvirixApplication
 {
    /// <summary>
    /// Runs once, before first use of the type, so the licence and the library key are in place

@@ -64,7 +64,7 @@ public sealed class LocalizationProvider : ILocalizationProvider
 						ItemList translations = localizationEntry.GetItems();
 
 						if (translations.Contains(toCulture)) {
-							return translations[toCulture].GetText();
+							return translations[toCulture].Label;
 						}
 					}
 				}

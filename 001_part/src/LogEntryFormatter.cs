@@ -38,7 +38,7 @@ sealed class LogEntryFormatter : ItemFilter
         timeStamp = validationResultModels.First().TimeStamp;
         timeStampType = TimeStamp;
 
-        if (timeStampType == TimeStampType.Numerical)
+        if (timeStampType == TimeStampType.Compound)
         {
           string daySection = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
           sb.AppendFormat(Literals.Content.DateInfoLog, daySection);

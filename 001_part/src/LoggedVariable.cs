@@ -561,9 +561,9 @@ internal sealed class LoggedVariable : IdentifiedElement
     /// <returns>Returns the variable copy.</returns>
     public LoggedVariable WithOffset(int offset)
     {
-        // The constructor already builds a handler for the default Bool type. The fields assigned
-        // after it overwrite the defaults, and the format is cloned so the copy and the original
-        // can change their formats independently.
+        // The fields assigned after the constructor overwrite the defaults, so the handler is
+        // rebuilt for them; the format is cloned so the copy and the original can change their
+        // formats independently.
         var copy = new LoggedVariable(this.name)
         {
             address = this.address.Offset(0, offset),
@@ -574,6 +574,7 @@ internal sealed class LoggedVariable : IdentifiedElement
         copy.length = this.length;
         copy.type = this.type;
         copy.aggregation = this.aggregation;
+        copy.RefreshValueHandler();
 
         return copy;
     }
@@ -681,7 +682,7 @@ internal sealed class LoggedVariable : IdentifiedElement
     private void AdjustAddress()
     {
         var lastBitNumber = this.address.BitNumber;
-        var rawType = VariableTypeMapper.ToPlcRawType(this.type);
+        var rawType = VariableTypeExtensions.GetPlcRawType(this.type);
 
         if (this.address.RawType != rawType)
         {
@@ -758,7 +759,7 @@ internal sealed class LoggedVariable : IdentifiedElement
             || (this.type == VariableType.LInt))
         {
             format.FormatType = FormatType.Decimal;
-            format.DecimalFormat = DecimalFormat.Fixed;
+            format.DecimalFormat = DecimalFormat.Integer;
         }
         else if ((this.type == VariableType.Word)
             || (this.type == VariableType.DWord)

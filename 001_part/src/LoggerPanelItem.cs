@@ -7,6 +7,7 @@ using Lorvirix;
 using Lorvirix.Dialogs;
 using Lorvirix.Drawing;
 using Lorvirix.Globalization;
+using Lorvirix.S7FileLogger;
 using Lorvirix.UI.WinForms;
 
 /// <summary>
@@ -116,7 +117,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         {
             ProjectViewModel project = _serviceConnector.Project;
             // A null project counts as unlocked; editing still needs a fulfilled license.
-            bool isLocked = project != null && project.Project.IsLocked();
+            bool isLocked = project != null && project.Project.IsCurrentProject;
             bool isLicensed = LicensedApplication.GetLicense().IsFulfilled;
             bool canEdit = !isLocked && isLicensed;
 
@@ -160,7 +161,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
             }
             else if (_serviceConnector.IsLogging)
             {
-                if (_serviceConnector.Channel.GetCpuType() == ChannelData.Virtual)
+                if (_serviceConnector.Channel.GetTargetKind() == ChannelData.Virtual)
                     periphery = Color.FromArgb(alpha, 171, 101, 197);
                 else
                     periphery = Color.FromArgb(alpha, 51, 153, 51);
@@ -233,9 +234,9 @@ internal sealed class LoggerPanelItem : ListPanelItem
 
     private void OnValuePropertyChanged(object sender, String propertyName)
     {
-        // A change to "<Property>" only repaints the item; the labels are left as they are.
+        // A change to "HasException" only repaints the item; the labels are left as they are.
         bool refreshNeeded = sender == null && propertyName == null ||
-            propertyName == @"<Property>";
+            propertyName == @"HasException";
 
         if (sender == null && propertyName == null ||
             propertyName == @"Name")
@@ -275,7 +276,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
 
                 ProjectViewModel project = _serviceConnector.Project;
 
-                bool isLocked = project != null && project.Project.IsLocked();
+                bool isLocked = project != null && project.Project.IsCurrentProject;
                 bool isLicensed = LicensedApplication.GetLicense().IsFulfilled;
 
                 _serviceDetails.Enabled = !_serviceConnector.IsLogging && !isLocked && isLicensed;
@@ -287,7 +288,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         }
 
         if (sender == null && propertyName == null ||
-            propertyName == @"LastException")
+            propertyName == @"ExceptionText")
         {
             if (_serviceConnector == null)
                 _functionToolTip.SetToolTip(this, null);
@@ -374,8 +375,9 @@ internal sealed class LoggerPanelItem : ListPanelItem
         // 
         // _functionImageList
         // 
-        this._functionImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("_functionImageList.ImageStream")));
         this._functionImageList.TransparentColor = System.Drawing.Color.Transparent;
+        this._functionImageList.Images.Add(ImageResources.GetBitmap22());
+        this._functionImageList.Images.Add(ImageResources.GetBitmap25());
         this._functionImageList.Images.SetKeyName(0, "startservice.png");
         this._functionImageList.Images.SetKeyName(1, "stopservice.png");
         // 
@@ -395,7 +397,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         // _serviceDelete
         // 
         this._serviceDelete.Anchor = System.Windows.Forms.AnchorStyles.Right;
-        this._serviceDelete.Image = ((System.Drawing.Image)(resources.GetObject("_serviceDelete.Image")));
+        this._serviceDelete.Image = ((System.Drawing.Image)(ImageResources.GetBitmap17()));
         this._serviceDelete.Location = new System.Drawing.Point(160, 6);
         this._serviceDelete.Margin = new System.Windows.Forms.Padding(0);
         this._serviceDelete.Name = "_serviceDelete";

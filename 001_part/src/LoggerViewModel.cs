@@ -10,6 +10,8 @@ using Lorvirix.S7FileLogger;
 
 internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 {
+	public const string ProjectPropertyName = "Project";
+
 	/// <summary>
 	/// Builds every option list once, then trims the trigger types and file formats when the
 	/// licensed edition is Standard.
@@ -362,15 +364,35 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 		public static readonly CachedDelegates Instance = new CachedDelegates();
 
 		public static Func<ChannelViewModel, bool> ChannelFilter;
-		public static Func<ChannelViewModel, Pair2<ChannelViewModel, Thread>> ChannelToPair;
-		public static Func<Pair2<ChannelViewModel, Thread>, bool> PairFilter;
-		public static Func<Pair2<ChannelViewModel, Thread>, Pair<ChannelViewModel, Thread>> PairToResult;
+		public static Func<ChannelViewModel, Pair<ChannelViewModel, Thread>> ChannelToPair;
+		public static Func<Pair<ChannelViewModel, Thread>, bool> PairFilter;
+		public static Func<Pair<ChannelViewModel, Thread>, Pair<ChannelViewModel, Thread>> PairToResult;
 	}
 
 	private sealed partial class ThreadLaunchState
 	{
 		public LoggerViewModel Owner;
 		public Action Callback;
+
+		/// <summary>
+		/// Stops every logging channel, waits for the stop threads, resets the status, then runs
+		/// the callback.
+		/// </summary>
+		public void Run()
+		{
+			try
+			{
+				Thread[] threads = this.Owner.project.Channels.Where(c => c.IsLogging).Select(c => c.StartWorkerThread()).Where(t => t != null).ToArray();
+				foreach (Thread thread in threads)
+					thread.Join();
+				ObservableSettings.GetInstance().Reset();
+			}
+			finally
+			{
+				if (this.Callback != null)
+					this.Callback();
+			}
+		}
 	}
 	#endregion
 }

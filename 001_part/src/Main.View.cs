@@ -42,11 +42,9 @@ sealed partial class ProjectView
         // CurrentTrigger.
         this.triggerSelector.SelectedValue = e.CurrentTrigger;
 
-        this.mainBindingSource.DataSource = e;
-        this.mainBindingSource.DataMember = "Tags";
+        this.mainBindingSource.DataSource = e.Variables;
 
-        this.dataBindingSource.DataSource = e;
-        this.dataBindingSource.DataMember = "Conditions";
+        this.dataBindingSource.DataSource = e.EventRecords;
 
         // Rows and columns are both removed because the column layout of the previous channel does
         // not fit this one.
@@ -106,7 +104,7 @@ sealed partial class ProjectView
         this.resetTimePicker.Value = e.LifeCounterInterval;
         this.resetTimeLabel.Enabled = lifeCounterEnabled;
         this.resetValueUpDown.Enabled = lifeCounterEnabled;
-        this.resetValueUpDown.Value = e.LifeCounterIntervalInMilliseconds;
+        this.resetValueUpDown.Value = (decimal)e.LifeCounterIntervalInMilliseconds;
         this.resetValueLabel.Enabled = lifeCounterEnabled;
 
 
@@ -214,11 +212,10 @@ sealed partial class ProjectView
         this.bufferUpDown.Enabled = isStack &&
             e.UseStackStorageManualRecordByteOffset;
 
-        // In this method ring storage requires the expert license, while UpdateChannelField only
-        // requires a license that is not basic.
+        // Ring storage requires a license that is not basic, as in UpdateChannelField.
         var isRing =
             e.StorageType == StorageType.Ring &&
-            LicenseLimits.IsExpertLicense();
+            LicenseLimits.IsNotBasicLicense();
         this.manualRadio.Checked = isRing;
         this.manualLabel.Enabled = isRing;
         this.manualUpDown.Enabled = isRing;
@@ -242,7 +239,7 @@ sealed partial class ProjectView
         this.dateLabel.Enabled = isRing;
         this.timeLabel.Enabled = isRing;
         this.secondsUpDown.Enabled = isRing;
-        this.secondsUpDown.Value = e.RingStorageIntervalInMilliseconds;
+        this.secondsUpDown.Value = (decimal)e.RingStorageIntervalInMilliseconds;
         this.secondsLabel.Enabled = isRing;
         this.timeFlow.Enabled = isRing;
         // The start and end pointer values are written even when ring storage is inactive, so
@@ -529,7 +526,7 @@ sealed partial class ProjectView
                 this.resetTimePicker.Value = e.LifeCounterInterval;
                 break;
             case "LifeCounterIntervalInMilliseconds":
-                this.resetValueUpDown.Value = e.LifeCounterIntervalInMilliseconds;
+                this.resetValueUpDown.Value = (decimal)e.LifeCounterIntervalInMilliseconds;
                 break;
             case "EventLogRecordLimit":
                 this.retryBox.Value = e.EventLogRecordLimit;
@@ -562,7 +559,7 @@ sealed partial class ProjectView
             case "IsSystemSubDirectoryName":
                 this.valueBox.ReadOnly = e.IsSystemSubDirectoryName;
                 break;
-            case "PreviewDirectoryPath":
+            case "Records":
                 this.supportLink.Text = e.PreviewDirectoryPath;
                 break;
             case "FileNameFormat":
@@ -574,7 +571,7 @@ sealed partial class ProjectView
             case "IsSystemFileName":
                 this.triggerNameBox.ReadOnly = e.IsSystemFileName;
                 break;
-            case "PreviewFilePath":
+            case "FileTasks":
                 this.docsLink.Text = e.PreviewFilePath;
                 break;
             case "FileFormat":
@@ -680,8 +677,7 @@ sealed partial class ProjectView
                     // is active and the manual offset is on.
                     this.bufferUpDown.Enabled = isStack && e.UseStackStorageManualRecordByteOffset;
 
-                    // This check requires a license that is not basic; LoadChannel requires the
-                    // expert license for the same state.
+                    // This check requires a license that is not basic, as in LoadChannel.
                     var isRing = e.StorageType == StorageType.Ring &&
                         LicenseLimits.IsNotBasicLicense();
                     this.manualRadio.Checked = isRing;
@@ -716,7 +712,7 @@ sealed partial class ProjectView
                 this.datePicker.Value = e.RingStorageInterval;
                 break;
             case "RingStorageIntervalInMilliseconds":
-                this.secondsUpDown.Value = e.RingStorageIntervalInMilliseconds;
+                this.secondsUpDown.Value = (decimal)e.RingStorageIntervalInMilliseconds;
                 break;
             case "RingStorageRecords":
                 this.manualUpDown.Value = e.RingStorageRecords;
@@ -746,14 +742,14 @@ sealed partial class ProjectView
                 this.mainGrid.Enabled = e.CanEdit;
                 this.columnsPanel.Enabled = e.CanEdit;
                 break;
-            case "Imported":
+            case "IsLogging":
                 {
                     // Copy, paste and the split button require a project with at least one
                     // channel, no hardware lock, and a fulfilled license.
                     var p = this.projectHandle.Project;
 
                     var projectLocked = p == null ? false :
-                        p.Project.IsHardwareLocked();
+                        p.Project.IsCurrentProject;
                     var valid = LicensedApplication.GetLicense().IsFulfilled;
 
                     var up = p != null &&
@@ -918,7 +914,7 @@ sealed partial class ProjectView
         var p = this.projectHandle.Project;
 
         var projectLocked = p == null ? false :
-            p.Project.IsHardwareLocked();
+            p.Project.IsCurrentProject;
         var valid = LicensedApplication.GetLicense().IsFulfilled;
 
         var v = p != null &&
@@ -955,7 +951,7 @@ sealed partial class ProjectView
 
         {
             var projectLocked = project == null ?
-                false : project.Project.IsHardwareLocked();
+                false : project.Project.IsCurrentProject;
             var valid = LicensedApplication.GetLicense().IsFulfilled;
 
             var up = project != null &&

@@ -49,6 +49,103 @@ internal sealed partial class PlcAddressEditor : UserControl, INotifyPopupClose
         ControlExtension.Localize(this);
     }
 
+    /// <summary>
+    /// Loads an address into the controls; the width stays as restricted when a restriction is set.
+    /// </summary>
+    internal void bim(PlcAddress value)
+    {
+        Guard.DenyNull(value, "value", false);
+        this.address = value;
+        this.isUpdating = true;
+        try
+        {
+            this.area_ComboBox.SelectedValue = (MemoryArea)Enum.Parse(typeof(MemoryArea), value.OperandType.ToString());
+            this.dbNr_NumericUpDown.Value = Math.Max(1, value.OperandNumber);
+            this.type_ComboBox.SelectedValue = this.dataWidth ?? (DataWidth)value.RawType;
+            this.index_NumericUpDown.Value = value.ByteNumber;
+            this.flagBit_ComboBox.Value = Math.Max(0, value.BitNumber);
+        }
+        finally
+        {
+            this.isUpdating = false;
+        }
+        this.UpdateControlStates();
+    }
+
+    /// <summary>
+    /// Restricts the width to one value (the width box is then locked); null lifts the restriction.
+    /// </summary>
+    internal void bim(DataWidth? width)
+    {
+        this.dataWidth = width;
+        if (width.HasValue)
+        {
+            this.type_ComboBox.SelectedValue = width.Value;
+        }
+        this.type_ComboBox.Enabled = !width.HasValue;
+        this.UpdateControlStates();
+    }
+
+    /// <summary>
+    /// Builds the address the controls show; only data blocks carry a number, only bits a bit.
+    /// </summary>
+    internal PlcAddress bil()
+    {
+        PlcOperandType operandType = (PlcOperandType)Enum.Parse(typeof(PlcOperandType), ((MemoryArea)this.area_ComboBox.SelectedValue).ToString());
+        PlcRawType rawType = (PlcRawType)(DataWidth)this.type_ComboBox.SelectedValue;
+        int byteNumber = (int)this.index_NumericUpDown.Value;
+        int bitNumber = (int)this.flagBit_ComboBox.Value;
+
+        if (operandType == PlcOperandType.DataBlock)
+        {
+            if (rawType == PlcRawType.Bit)
+            {
+                return new PlcAddress(operandType, (int)this.dbNr_NumericUpDown.Value, rawType, byteNumber, bitNumber);
+            }
+            return new PlcAddress(operandType, (int)this.dbNr_NumericUpDown.Value, rawType, byteNumber);
+        }
+        if (rawType == PlcRawType.Bit)
+        {
+            return new PlcAddress(operandType, rawType, byteNumber, bitNumber);
+        }
+        return new PlcAddress(operandType, rawType, byteNumber);
+    }
+
+    private void UpdateControlStates()
+    {
+        bool isDataBlock = this.area_ComboBox.SelectedValue is MemoryArea && (MemoryArea)this.area_ComboBox.SelectedValue == MemoryArea.DataBlock;
+        bool isBit = this.type_ComboBox.SelectedValue is DataWidth && (DataWidth)this.type_ComboBox.SelectedValue == DataWidth.Bit;
+
+        this.dbNr_Label.Enabled = isDataBlock;
+        this.dbNr_NumericUpDown.Enabled = isDataBlock;
+        this.flagBit_Label.Enabled = isBit;
+        this.flagBit_ComboBox.Enabled = isBit;
+    }
+
+    private void OnValueChanged(object sender, EventArgs e)
+    {
+        if (!this.isUpdating)
+        {
+            this.UpdateControlStates();
+        }
+    }
+
+    private void OnButtonClick(object sender, EventArgs e)
+    {
+        // OK closes the popup with an item click (the edit is taken), Cancel discards it.
+        DialogResult result = (sender == this.ok_Button || sender == this.ok_Label) ? DialogResult.OK : DialogResult.Cancel;
+        EventHandler<PopupCloseEventArgs> handler = this.Close;
+        if (handler != null)
+        {
+            handler(this, new PopupCloseEventArgs(result));
+        }
+    }
+
+    private void OnCultureChanged(object sender, EventArgs e)
+    {
+        ControlExtension.Localize(this);
+    }
+
     private void InitializeView()
     {
         // Combo boxes bind to enum lists; "Name" shows the EnumMemberName text and "Value" yields

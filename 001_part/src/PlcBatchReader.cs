@@ -4,6 +4,19 @@ using IPS7Lnk.Advanced;
 
 internal sealed class PlcBatchReader : PlcDataReader2
 {
+	public PlcBatchReader(IPlcDevice device, RelocatedBlockSet layout)
+		: base(device, layout)
+	{
+	}
+
+	/// <summary>
+	/// Reads `count` copies of the types, each block following the one before.
+	/// </summary>
+	public PlcBatchReader(IPlcDevice device, PlcTypeCollection2 types, int count)
+		: base(device, new RelocatedBlockSet(types, count, new AddressTable(types)))
+	{
+	}
+
 	/// <summary>
 	/// Reads every block in one request and slices the flat result into rows of the first block's
 	/// value count. Example: 3 rows of 4 values yield 12 values; row 2 takes indices 8 to 11. This
@@ -13,11 +26,11 @@ internal sealed class PlcBatchReader : PlcDataReader2
 	{
 		int rowIndex, blockIndex;
 		RelocatedBlockSet blocks = GetLayout();
-		int valueCount = blocks[0].GetValueCount();
+		int valueCount = blocks[0].CountItems();
 		List<PlcType> plcTypes = new List<PlcType>();
 
 		for (blockIndex = 0; blockIndex < blocks.GetCount(); blockIndex++) {
-			plcTypes.AddRange(blocks[blockIndex].GetPlcTypes());
+			plcTypes.AddRange(blocks[blockIndex]);
 		}
 
 		object[] values = GetConnection().ReadValues(plcTypes);

@@ -60,7 +60,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 			{
 				new DeviceEvent(Device, _jobTitle, LocalizationManager.Localize("EventTextWarningJournal"), EventRecordType.Warning, 0),
 			});
-		else if (!_jobJournal.Any(item => item.IsReadType))
+		else if (!_jobJournal.Any(item => item.IsEnabled))
 			PublishItemArray(new LogRecord[]
 			{
 				new DeviceEvent(Device, _jobTitle, LocalizationManager.Localize("EventTextErrorReadJournal"), EventRecordType.Warning, 0),
@@ -147,7 +147,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 
 			// A cyclic block picks its own slot in the table instead of using the row index.
 			if (cyclicBlock != null)
-				arrayLevel = cyclicBlock.NextIndex();
+				arrayLevel = cyclicBlock.NextIndex;
 
 			var operations = _reads[arrayLevel];
 			LoggedVariable operation;
@@ -177,11 +177,11 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 	void CreateReadArray()
 	{
 		int repetition, itemIndex;
-		var journalItems = _jobJournal.Where(item => item.IsReadType).ToArray();
+		var journalItems = _jobJournal.Where(item => item.IsEnabled).ToArray();
 		LoggedVariable journal;
-		AddressTable table = _external.GetLayout().GetAddressTable();
+		AddressTable table = _external.GetLayout().GetAddressMap();
 
-		int repeatCount = _external.GetLayout().GetRepetition();
+		int repeatCount = _external.GetLayout().GetCount();
 		_reads = new LoggedVariable[repeatCount][];
 
 		for (repetition = 0; repetition < repeatCount; repetition++)

@@ -55,7 +55,7 @@ internal static class Program
 
         try
         {
-            ArgumentsSettings options = ArgumentsSettings.Instance;
+            ArgumentsSettings options = ArgumentsSettings.Instance();
             code = LicensedApplication.GetLicenseCode();
 
             // Removal runs before applying, so both options together replace the code.
@@ -86,7 +86,7 @@ internal static class Program
             {
                 if (options.RunAsService)
                     new ServiceLauncher().Run();
-                else if (options.HasUnmatchedArguments)
+                else if (options.HasUnmatchedArguments())
                     new ConsoleRunner().Run();
                 else
                     new MainApplication().Run();

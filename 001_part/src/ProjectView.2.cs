@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Lorvirix;
 using Lorvirix.Dialogs;
+using Lorvirix.Diagnostics;
 using Lorvirix.S7FileLogger;
 using Lorvirix.UI.WinForms;
 using Lorvirix.Globalization;
@@ -194,7 +195,7 @@ internal sealed partial class ProjectView : LorvirixView
 
 				if (columns[j].Visible)
 				{
-					cell.Value = record.GetItem(i).GetText();
+					cell.Value = record.GetItem(i).GetFormattedValue();
 					break;
 				}
 			}
@@ -374,35 +375,35 @@ internal sealed partial class ProjectView : LorvirixView
 
 		if (sender == deleteButton)
 		{
-			RunWithWaitCursor(projectHandle.PerformActionForChannel, projectHandle.StartProject);
+			RunWithWaitCursor(projectHandle.RunInBackground, projectHandle.CreateNewProject);
 		}
 		else if (sender == exportSplitButton)
 		{
-			RunWithWaitCursor(projectHandle.PerformActionForChannel, ResetProjectState);
+			RunWithWaitCursor(projectHandle.RunInBackground, ResetProjectState);
 		}
 		else if (sender == refreshButton)
 		{
-			projectHandle.StopProject(false);
+			projectHandle.SetProjectFlag(false);
 		}
 		else if (sender == addButton)
 		{
-			projectHandle.StopProject(true);
+			projectHandle.SetProjectFlag(true);
 		}
 		else if (sender == moreSplitButton)
 		{
-			projectHandle.AddChannel(ChannelData.Siemens);
+			projectHandle.ApplyToChannels(ChannelData.Siemens);
 		}
 		else if (sender == copyMenuItem)
 		{
-			projectHandle.AddChannel(ChannelData.Siemens);
+			projectHandle.ApplyToChannels(ChannelData.Siemens);
 		}
 		else if (sender == pasteMenuItem)
 		{
-			projectHandle.AddChannel(ChannelData.Virtual);
+			projectHandle.ApplyToChannels(ChannelData.Virtual);
 		}
 		else if (sender == clearButton)
 		{
-			RunWithWaitCursor(projectHandle.PerformActionForChannel, projectHandle.ClearChannels);
+			RunWithWaitCursor(projectHandle.RunInBackground, UpdateControlStates);
 		}
 		else if (sender == browseButton)
 		{
@@ -442,7 +443,7 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == deleteTriggerButton)
 		{
-			RunWithWaitCursor(projectHandle.PerformActionForChannel, EditProjectSettings);
+			RunWithWaitCursor(projectHandle.RunInBackground, EditProjectSettings);
 		}
 		else if (sender == brandButton)
 		{
@@ -450,7 +451,7 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == encodingButton)
 		{
-			projectHandle.VariableAdded(ChannelData.Siemens);
+			projectHandle.ApplyToCurrentChannel(ChannelData.Siemens);
 		}
 		else if (sender == commentLink)
 		{
@@ -498,7 +499,7 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender is ToolStripMenuItem menuItem)
 		{
-			projectHandle.ConvertTo((string)menuItem.Tag);
+			projectHandle.OpenProject((string)menuItem.Tag);
 			CheckProjectLicense();
 		}
 	}

@@ -191,7 +191,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         var project = this.projectHandle.Project;
 
         // Saving requires a project that is not volatile and a license that is fulfilled.
-        var projectVolatile = project != null && project.Project.IsVolatile();
+        var projectVolatile = project != null && project.Project.IsCurrentProject;
         var checkLicenses = LicensedApplication.GetLicense().IsFulfilled;
         var enabled = project != null && !projectVolatile && checkLicenses;
         this.refreshButton.Enabled =
@@ -200,7 +200,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     protected override void OnClosed(EventArgs e)
     {
-        var settings = ((MainApplication)LorvirixApplication.Root).Settings();
+        var settings = ((MainApplication)LorvirixApplication.Root).Settings;
         // Bounds are saved only in the Normal state, since the maximized or minimized bounds would
         // not restore the user's own window size.
         if (this.WindowState == FormWindowState.Normal)
@@ -228,8 +228,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             ObservableSettings.GetInstance().RemoveAnyChanged(UpdateProgress);
             DetachProjectEvents();
 
-            var channels = this.projectHandle.Project.Channels;
-            if (channels.Any(IsChannelRunning))
+            var channels = this.projectHandle.Project?.Channels;
+            if (channels != null && channels.Any(IsChannelRunning))
             {
                 e.Cancel = true;
                 this.Visible = false;
@@ -299,7 +299,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
         if (keyData == (Keys.F5 | Keys.Shift) && this.clearButton.Visible)
         {
-            RunWithWaitCursor(this.projectHandle.RunInBackground, this.projectHandle.LogRecordsOutputWriter.ResetPlcConnection);
+            RunWithWaitCursor(this.projectHandle.RunInBackground, UpdateControlStates);
             return true;
         }
 
@@ -323,7 +323,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         {
             var channel = GetCurrentChannel();
             if (channel != null)
-                channel.LifeCounterAddress = this.tagPicker.Data;
+                channel.LifeCounterAddress = this.tagPicker.Address;
             return;
         }
 
@@ -331,7 +331,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         {
             var channel = GetCurrentChannel();
             if (channel != null)
-                channel.AcknowledgementAddress = this.tagPicker.Data;
+                channel.AcknowledgementAddress = this.tagPicker.Address;
             return;
         }
 
@@ -339,7 +339,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         {
             var trigger = GetCurrentTrigger();
             if (trigger != null)
-                trigger.Address = this.tagPicker.Data;
+                trigger.Address = this.tagPicker.Address;
         }
     }
 
@@ -348,10 +348,10 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         var trigger = GetCurrentTrigger();
         if (trigger != null)
         {
-            this.tagPicker.Data = trigger.Address;
+            this.tagPicker.Address = trigger.Address;
             // Clears any raw type filter left over from an earlier picker use, so trigger
             // addresses are not restricted.
-            this.tagPicker.Data2 = default(PlcRawType?);
+            this.tagPicker.RawType = default(PlcRawType?);
 
             var point = this.browseAddressButton.Location;
             point = this.browseAddressButton.Parent.PointToScreen(point);
@@ -370,9 +370,9 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         {
             var channel = project.CurrentChannel;
             // Addresses can only be changed while the channel is not logging.
-            if (channel != null && !channel.IsLogging)
+            if (channel != null && !channel.IsLogging && PlcAddress.TryParse(this.resetTagText.Text, out var address))
             {
-                channel.LifeCounterAddress = PlcAddress.Parse(this.resetTagText.Text);
+                channel.LifeCounterAddress = address;
                 // The text is reset from the model so the box shows the normalized form of the
                 // parsed address.
                 this.resetTagText.Text = channel.LifeCounterAddressValue;
@@ -382,9 +382,9 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     private void ValidateLifeCounterAddress(object sender, CancelEventArgs e)
     {
-        // Cancelling keeps focus in the box until the text parses, so the Parse call in the apply
-        // handler is only reached with valid text.
-        e.Cancel = !PlcAddress.TryParse(this.resetTagText.Text, out _);
+        // Cancelling keeps focus in the box until the text parses; a hidden, disabled or empty box
+        // holds nothing, so the window can still close.
+        e.Cancel = this.resetTagText.Visible && this.resetTagText.Enabled && this.resetTagText.Text.Length != 0 && !PlcAddress.TryParse(this.resetTagText.Text, out _);
     }
 
     private void ShowLifeCounterMenu(object sender, EventArgs _)
@@ -392,7 +392,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         var channel = this.GetCurrentChannel();
         if (channel != null)
         {
-            this.tagPicker.Data = channel.LifeCounterAddress;
+            this.tagPicker.Address = channel.LifeCounterAddress;
+            this.tagPicker.RawType = default(PlcRawType?);
 
             var point = this.resetBrowseButton.Location;
             point = this.resetBrowseButton.Parent.PointToScreen(point);
@@ -409,9 +410,9 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         if (project != null)
         {
             var channel = project.CurrentChannel;
-            if (channel != null && !channel.IsLogging)
+            if (channel != null && !channel.IsLogging && PlcAddress.TryParse(this.triggerTag.Text, out var address))
             {
-                channel.AcknowledgementAddress = PlcAddress.Parse(this.triggerTag.Text);
+                channel.AcknowledgementAddress = address;
                 this.triggerTag.Text = channel.AcknowledgementAddressValue;
             }
         }
@@ -419,7 +420,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     private void ValidateAcknowledgementAddress(object sender, CancelEventArgs e)
     {
-        e.Cancel = !PlcAddress.TryParse(this.triggerTag.Text, out _);
+        e.Cancel = this.triggerTag.Visible && this.triggerTag.Enabled && this.triggerTag.Text.Length != 0 && !PlcAddress.TryParse(this.triggerTag.Text, out _);
     }
 
     private void ShowAcknowledgementMenu(object sender, EventArgs _)
@@ -427,9 +428,9 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         var channel = this.GetCurrentChannel();
         if (channel != null)
         {
-            this.tagPicker.Data = channel.AcknowledgementAddress;
+            this.tagPicker.Address = channel.AcknowledgementAddress;
             // An acknowledgement address is restricted to bit addresses.
-            this.tagPicker.Data2 = PlcRawType.Bit;
+            this.tagPicker.RawType = PlcRawType.Bit;
 
             var point = this.triggerBrowseButton.Location;
             point = this.triggerBrowseButton.Parent.PointToScreen(point);
@@ -470,7 +471,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         else if (!EnumerableExtensions.IsNullOrEmpty(res))
             text = res;
         else
-            text = LocalizationManager.Localize("Readyが", null);
+            text = LocalizationManager.Localize("Ready", null);
 
         this.statusLabel.Text = text;
 
@@ -481,7 +482,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     private void ResetStatusText(object sender, EventArgs _)
     {
-        this.statusLabel.Text = LocalizationManager.Localize("Readyが", null);
+        this.statusLabel.Text = LocalizationManager.Localize("Ready", null);
         this.statusStrip.Update();
     }
 
@@ -495,7 +496,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         var row = data != null ? data.IndexOfTag(variable) : -1;
         if (data != null && row != -1)
         {
-            var value = data.GetItem(row).ToDisplayString();
+            var value = data.GetItem(row).GetFormattedValue();
             // Very long values are cut to 5000 characters plus an ellipsis, so cell painting stays
             // fast.
             if (value.Length > 5000)
@@ -520,9 +521,9 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             if (channel != null && !channel.IsLogging)
             {
                 var trigger = channel.CurrentTrigger;
-                if (trigger != null)
+                if (trigger != null && PlcAddress.TryParse(this.addressText.Text, out var address))
                 {
-                    trigger.Address = PlcAddress.Parse(this.addressText.Text);
+                    trigger.Address = address;
                     this.addressText.Text = trigger.AddressValue;
                 }
             }
@@ -531,7 +532,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     private void ValidateTriggerAddress(object sender, CancelEventArgs e)
     {
-        e.Cancel = !PlcAddress.TryParse(this.addressText.Text, out _);
+        e.Cancel = this.addressText.Visible && this.addressText.Enabled && this.addressText.Text.Length != 0 && !PlcAddress.TryParse(this.addressText.Text, out _);
     }
 
     private void OnGridCellClick(object sender, DataGridViewCellEventArgs e)
@@ -553,8 +554,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
             // Both popups get the clicked variable before either is shown, so the one that opens
             // works on that row.
-            this.fileTarget.LogVariablesPart = variable;
-            this.historyModel.LogVariablesPart = variable;
+            this.fileTarget.SelectedAddress = variable;
+            this.historyModel.Settings = variable;
 
             var point = dataGridView.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, true).Location;
             point = dataGridView.PointToScreen(point);
@@ -729,7 +730,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
                 }
             }
 
-            this.mainGrid.UnselectAll();
+            this.mainGrid.ClearSelection();
             // Setting the current cell must come before selecting, since making a cell current
             // changes the selection.
             this.mainGrid.CurrentCell = currentRow.Cells[0];
@@ -799,7 +800,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     private void RefreshDisplay(object sender, EventArgs e)
     {
-        this.BeginInvoke(new Action(ShowErroneousLogFilePopup));
+        this.BeginInvoke(new Action(() => CheckLicenseExpiry()));
     }
 
     private void ShowLicenseDialog()
@@ -837,14 +838,14 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
     {
         var project = this.projectHandle.Project;
 
-        var projectVolatile = project != null && project.Project.IsVolatile();
+        var projectVolatile = project != null && project.Project.IsCurrentProject;
         var checkLicenses = LicensedApplication.GetLicense().IsFulfilled;
         var enabled = project != null && !projectVolatile && checkLicenses;
         this.refreshButton.Enabled =
         this.addButton.Enabled = enabled;
 
-        // Only channels that are not marked removed count toward enabling the channel buttons.
-        var anyChannel = project != null && project.Channels.Any(CollectionItem.IsNotRemoved);
+        // Any channel enables the channel buttons.
+        var anyChannel = project != null && project.Channels.Any();
 
         enabled = anyChannel && !projectVolatile && checkLicenses;
         this.moreSplitButton.Enabled =
@@ -856,7 +857,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
     {
         var project = this.projectHandle.Project;
 
-        var projectVolatile = project != null && project.Project.IsVolatile();
+        var projectVolatile = project != null && project.Project.IsCurrentProject;
         var checkLicenses = LicensedApplication.GetLicense().IsFulfilled;
         var enabled = project != null && !projectVolatile && checkLicenses;
         this.refreshButton.Enabled =
@@ -864,9 +865,9 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
         // Channel toolbar buttons
 
-        var isChannelRunning = project != null && project.Channels.Any(IsChannelRunning);
+        var anyChannel = project != null && project.Channels.Any();
 
-        enabled = isChannelRunning && !projectVolatile && checkLicenses;
+        enabled = anyChannel && !projectVolatile && checkLicenses;
         this.moreSplitButton.Enabled =
         this.copyMenuItem.Enabled =
         this.pasteMenuItem.Enabled = enabled;
@@ -922,7 +923,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     private void CheckProjectLicense()
     {
-        if (this.projectHandle.Project.Project.IsVolatile())
+        if (this.projectHandle.Project?.Project.IsCurrentProject == true)
         {
             this.RunWithWaitCursor(this.projectHandle.RunInBackground, ShowUnloadWarning);
             return;
@@ -933,6 +934,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     protected override void Dispose(bool disposing)
     {
+        ServiceLauncher.StatusChanged -= RefreshViews;
         if (disposing && this.components != null)
             this.components.Dispose();
         base.Dispose(disposing);

@@ -1,8 +1,10 @@
+using System;
 using System.ServiceProcess;
 using System.Windows.Forms;
 using Lorvirix;
 using Lorvirix.Dialogs;
 using Lorvirix.Globalization;
+using Lorvirix.S7FileLogger;
 using Lorvirix.UI.WinForms;
 
 /// <summary>
@@ -10,6 +12,64 @@ using Lorvirix.UI.WinForms;
 /// </summary>
 internal sealed partial class ProjectView : LorvirixView
 {
+    // Names of the fields the address picker writes back to (kept in tagPicker.Tag).
+    private const string LifeCounterIsNotInCycleAddressTargetName = "LifeCounterAddress";
+    private const string AcknowledgementAddressTargetName = "AcknowledgementAddress";
+    private const string TriggerAddressTargetName = "TriggerAddress";
+
+    private static bool IsChannelRunning(ChannelViewModel channel)
+    {
+        return channel.IsLogging;
+    }
+
+    /// <summary>
+    /// Restores the saved window bounds, loads the recent project (or creates a new one) and
+    /// starts the channels marked for auto-start.
+    /// </summary>
+    protected override void OnShown(EventArgs e)
+    {
+        ApplicationSettings settings = ((MainApplication)LorvirixApplication.Root).Settings;
+
+        // An empty stored location means none was saved, so the designer or system default
+        // position is kept.
+        if (!settings.MainViewLocation.IsEmpty)
+        {
+            Location = settings.MainViewLocation;
+        }
+
+        if (!settings.MainViewSize.IsEmpty)
+        {
+            Size = settings.MainViewSize;
+        }
+
+        // The window state is applied after location and size, so a maximized window still keeps
+        // its saved normal bounds.
+        WindowState = settings.MainViewWindowState;
+
+        projectHandle.LoadRecentProjects();
+        // If loading leaves no project, a new one is created so the rest of startup always has a
+        // project to work with.
+        if (projectHandle.Project == null)
+            projectHandle.CreateNewProject();
+
+        ProjectViewModel project = projectHandle.Project;
+
+        // Channels autostart only when the project is not the service's own and the license is
+        // fulfilled; otherwise every channel waits for a manual start.
+        if (project != null && !project.Project.IsCurrentProject && LicensedApplication.GetLicense().IsFulfilled)
+        {
+            foreach (ChannelViewModel channel in project.Channels)
+            {
+                if (channel.AutostartIsEnabled)
+                {
+                    channel.StartLoggingWithHandlers(ChannelData.Siemens);
+                }
+            }
+        }
+        CheckInstanceLimit();
+        base.OnShown(e);
+    }
+
     private void ResetProjectState()
     {
         // Opening a null project clears the current one, so the license check that follows sees
@@ -38,7 +98,7 @@ internal sealed partial class ProjectView : LorvirixView
 
         // The pool flag is copied from the dialog's service model whether or not the dialog was
         // confirmed.
-        project.Project.SetUsePool(page.GetServiceModel().UsePool);
+        project.Project.UsePool = page.GetServiceModel().UsePool;
     }
 
     private void Reload()

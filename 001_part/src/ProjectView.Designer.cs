@@ -1043,7 +1043,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         // addressColumn
         // 
-        this.addressColumn.DataPropertyName = "Description";
+        this.addressColumn.DataPropertyName = "Length";
         resources.ApplyResources(this.addressColumn, "addressColumn");
         this.addressColumn.Name = "addressColumn";
         // 
@@ -2572,33 +2572,33 @@ internal sealed partial class ProjectView : LorvirixView
         // enabledColumn
         // 
         this.enabledColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
-        this.enabledColumn.DataPropertyName = "Enabled";
+        this.enabledColumn.DataPropertyName = "IsEnabled";
         resources.ApplyResources(this.enabledColumn, "enabledColumn");
         this.enabledColumn.Name = "enabledColumn";
         // 
         // nameColumn
         // 
         this.nameColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-        this.nameColumn.DataPropertyName = "Area";
+        this.nameColumn.DataPropertyName = "Name";
         resources.ApplyResources(this.nameColumn, "nameColumn");
         this.nameColumn.Name = "nameColumn";
         // 
         // typeColumn
         // 
-        this.typeColumn.DataPropertyName = "Channel";
+        this.typeColumn.DataPropertyName = "Type";
         resources.ApplyResources(this.typeColumn, "typeColumn");
         this.typeColumn.Name = "typeColumn";
         // 
         // lengthColumn
         // 
         this.lengthColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
-        this.lengthColumn.DataPropertyName = "Length";
+        this.lengthColumn.DataPropertyName = "Address";
         resources.ApplyResources(this.lengthColumn, "lengthColumn");
         this.lengthColumn.Name = "lengthColumn";
         // 
         // deleteColumn
         // 
-        this.deleteColumn.DataPropertyName = "Ignore";
+        this.deleteColumn.DataPropertyName = "Format";
         resources.ApplyResources(this.deleteColumn, "deleteColumn");
         this.deleteColumn.Name = "deleteColumn";
         // 
@@ -2620,7 +2620,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         // commentColumn
         // 
-        this.commentColumn.DataPropertyName = "Comment";
+        this.commentColumn.DataPropertyName = "TimeStamp";
         dataGridViewCellStyle6.Format = "G";
         dataGridViewCellStyle6.NullValue = null;
         this.commentColumn.DefaultCellStyle = dataGridViewCellStyle6;
@@ -2630,35 +2630,35 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         // unitColumn
         // 
-        this.unitColumn.DataPropertyName = "Channel";
+        this.unitColumn.DataPropertyName = "Type";
         resources.ApplyResources(this.unitColumn, "unitColumn");
         this.unitColumn.Name = "unitColumn";
         this.unitColumn.ReadOnly = true;
         // 
         // minColumn
         // 
-        this.minColumn.DataPropertyName = "Min";
+        this.minColumn.DataPropertyName = "Source";
         resources.ApplyResources(this.minColumn, "minColumn");
         this.minColumn.Name = "minColumn";
         this.minColumn.ReadOnly = true;
         // 
         // maxColumn
         // 
-        this.maxColumn.DataPropertyName = "Max";
+        this.maxColumn.DataPropertyName = "Message";
         resources.ApplyResources(this.maxColumn, "maxColumn");
         this.maxColumn.Name = "maxColumn";
         this.maxColumn.ReadOnly = true;
         // 
         // scaleColumn
         // 
-        this.scaleColumn.DataPropertyName = "Scale";
+        this.scaleColumn.DataPropertyName = "EventID";
         resources.ApplyResources(this.scaleColumn, "scaleColumn");
         this.scaleColumn.Name = "scaleColumn";
         this.scaleColumn.ReadOnly = true;
         // 
         // offsetColumn
         // 
-        this.offsetColumn.DataPropertyName = "Offset";
+        this.offsetColumn.DataPropertyName = "Variable";
         resources.ApplyResources(this.offsetColumn, "offsetColumn");
         this.offsetColumn.Name = "offsetColumn";
         this.offsetColumn.ReadOnly = true;

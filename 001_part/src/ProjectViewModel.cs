@@ -11,6 +11,8 @@ using Lorvirix.Globalization;
 
 internal sealed class ProjectViewModel: ViewModel
 {
+	public const string CurrentChannelPropertyName = "CurrentChannel";
+
 	// Feldvariablen
 	private ChannelViewModel currentChannel;
 	private BindingList<ChannelViewModel> channels;
@@ -38,7 +40,7 @@ internal sealed class ProjectViewModel: ViewModel
 		// Events stay off while the existing devices are wrapped, so channels_ListChanged does not
 		// add each device a second time to the project's device list.
 		this.channels.RaiseListChangedEvents = false;
-		foreach (S7FileLoggerSettings channel in this.project.Devices())
+		foreach (S7FileLoggerSettings channel in this.project.Devices)
 		{
 			this.channels.Add(new ChannelViewModel(this, channel));
 		}
@@ -94,7 +96,7 @@ internal sealed class ProjectViewModel: ViewModel
 	{
 		get
 		{
-			return this.project.ProjectName();
+			return this.project.ProjectName;
 		}
 		set
 		{
@@ -102,7 +104,7 @@ internal sealed class ProjectViewModel: ViewModel
 			value = StringHelper.TrimToNull(value);
 
 			// Name geändert?
-			if (this.project.ProjectName() != value)
+			if (this.project.ProjectName != value)
 			{
 				if (value.IsNullOrEmpty())
 				{
@@ -114,7 +116,7 @@ internal sealed class ProjectViewModel: ViewModel
 				this.RaisePropertyChanging("Name");
 
 				// Namen umbenennen
-				this.project.ProjectName(value);
+				this.project.ProjectName = value;
 
 				// Änderung bekanntmachen
 				this.RaisePropertyChanged("Name");
@@ -262,7 +264,7 @@ internal sealed class ProjectViewModel: ViewModel
 	public void SaveProject(bool saveAs)
 	{
 		// Speichern auf dem Dateisystem
-		if (saveAs || this.project.FilePath().IsNullOrEmpty())
+		if (saveAs || this.project.FilePath.IsNullOrEmpty())
 		{
 			// Anzeigen des Speichern-Dialogs
 			SaveFileDialog dlg = new SaveFileDialog();
@@ -287,7 +289,7 @@ internal sealed class ProjectViewModel: ViewModel
 		else
 		{
 			// Speichern an den bestehenden Speicherort
-			this.project.Save(this.project.FilePath());
+			this.project.Save(this.project.FilePath);
 		}
 	}
 
@@ -295,9 +297,9 @@ internal sealed class ProjectViewModel: ViewModel
 	public override string ToString()
 	{
 		// Sofortige Rückgabeprüfung: Name erzwingen falls vorhanden
-		if (!this.project.ProjectName().IsNullOrEmpty())
+		if (!this.project.ProjectName.IsNullOrEmpty())
 		{
-			return this.project.ProjectName();
+			return this.project.ProjectName;
 		}
 
 		// Standard-Verhalten
@@ -370,7 +372,7 @@ internal sealed class ProjectViewModel: ViewModel
 	/// </summary>
 	private void channels_ListChanged(object sender, ListChangedEventArgs e)
 	{
-		var projection = this.project.Devices();
+		var projection = this.project.Devices;
 
 		if (e.ListChangedType == ListChangedType.Reset)
 		{

@@ -118,7 +118,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         {
             if (LicensedApplication.GetLicense().IsFulfilled)
             {
-                Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722815), project.FilePath()), System.Diagnostics.EventLogEntryType.Information);
+                Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722815), project.FilePath), System.Diagnostics.EventLogEntryType.Information);
                 checkTimer.Change(-1, -1);
                 watcher.EnableRaisingEvents = false;
                 UnloadProject();
@@ -142,14 +142,14 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
             {
                 bool isFirstLoad = project == null;
                 // Case-insensitive, matching Windows file-name rules.
-                bool isChanged = !isFirstLoad && !Lorvirix.StringHelper.EqualsIgnoreCase(project.FilePath(), path);
+                bool isChanged = !isFirstLoad && !Lorvirix.StringHelper.EqualsIgnoreCase(project.FilePath, path);
                 if (isFirstLoad)
                 {
                     Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722829), path), System.Diagnostics.EventLogEntryType.Information);
                 }
                 else if (isChanged)
                 {
-                    Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722881), project.FilePath(), path), System.Diagnostics.EventLogEntryType.Information);
+                    Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722881), project.FilePath, path), System.Diagnostics.EventLogEntryType.Information);
                 }
                 if (isFirstLoad | isChanged)
                 {
@@ -196,7 +196,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
     private void LoadProject(string path)
     {
         project = ProjectConfiguration.Load(path);
-        ChannelList2 devices = project.Devices();
+        ChannelList2 devices = project.Devices;
         // The delegate is created once and cached statically. If no device passes the filter, no
         // recorder is started and only a warning is logged.
         System.Func<S7FileLoggerSettings, bool> filter = ProjectWatchService.DelegateCache.cachedFilter;
@@ -207,8 +207,8 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         }
         if (System.Linq.Enumerable.Any<S7FileLoggerSettings>(devices, filter))
         {
-            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867720565), project.FilePath()), System.Diagnostics.EventLogEntryType.Information);
-            foreach (S7FileLoggerSettings settings in project.Devices())
+            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867720565), project.FilePath), System.Diagnostics.EventLogEntryType.Information);
+            foreach (S7FileLoggerSettings settings in project.Devices)
             {
                 // Each device has its own try, so one failing recorder is logged and the rest
                 // still start.
@@ -216,13 +216,13 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                 {
                     if (settings.GetIsEnabled())
                     {
-                        ObserverList observers = settings.BuildRecorder().aqu();
+                        ObserverList observers = settings.BuildRecorder().GetObservers();
                         // Adds an event log writer only when none is present in the list.
                         if (!System.Linq.Enumerable.Any(System.Linq.Enumerable.OfType<EventLogWriter>(observers)))
                         {
                             observers.Add(new EventLogWriter(Lorvirix.LorvirixApplication.Root.EventLog));
                         }
-                        settings.BuildRecorder().aqy();
+                        settings.BuildRecorder().Load();
                         Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722947), settings.GetLogName()), System.Diagnostics.EventLogEntryType.Information);
                     }
                 }
@@ -231,11 +231,11 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                     Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723051), settings.GetLogName()) + System.Environment.NewLine + exception.Message, System.Diagnostics.EventLogEntryType.Error);
                 }
             }
-            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723131), project.FilePath()), System.Diagnostics.EventLogEntryType.Information);
+            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723131), project.FilePath), System.Diagnostics.EventLogEntryType.Information);
         }
         else
         {
-            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867720646), project.FilePath()), System.Diagnostics.EventLogEntryType.Warning);
+            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867720646), project.FilePath), System.Diagnostics.EventLogEntryType.Warning);
         }
     }
 
@@ -245,15 +245,15 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         // configuration, so the poll keeps comparing against its path.
         if (project != null)
         {
-            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723074), project.FilePath()), System.Diagnostics.EventLogEntryType.Information);
-            foreach (S7FileLoggerSettings settings in project.Devices())
+            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723074), project.FilePath), System.Diagnostics.EventLogEntryType.Information);
+            foreach (S7FileLoggerSettings settings in project.Devices)
             {
                 try
                 {
                     // Only enabled settings are stopped, matching the set that load started.
                     if (settings.GetIsEnabled())
                     {
-                        settings.BuildRecorder().aqz();
+                        settings.BuildRecorder().Unload();
                         Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723182), settings.GetLogName()), System.Diagnostics.EventLogEntryType.Information);
                     }
                 }
@@ -262,7 +262,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                     Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723254), settings.GetLogName()) + System.Environment.NewLine + exception.Message, System.Diagnostics.EventLogEntryType.Error);
                 }
             }
-            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723205), project.FilePath()), System.Diagnostics.EventLogEntryType.Information);
+            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867723205), project.FilePath), System.Diagnostics.EventLogEntryType.Information);
         }
     }
     #endregion
@@ -273,5 +273,11 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
     {
         public static System.Func<S7FileLoggerSettings, bool> cachedFilter;
         public static readonly ProjectWatchService.DelegateCache Instance = new ProjectWatchService.DelegateCache();
+
+        // The devices that run: the enabled ones.
+        internal bool ayw(S7FileLoggerSettings settings)
+        {
+            return settings.GetIsEnabled();
+        }
     }
 }

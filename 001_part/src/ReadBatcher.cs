@@ -98,7 +98,7 @@ internal abstract class ReadBatcher : BaseTagProcessor
 					var buffer = last.GetTag(k);
 
 					// Tags without aggregation keep a null value in the combined record.
-					if (buffer.Aggregation() != VariableAggregation.None)
+					if (buffer.Aggregation != VariableAggregation.None)
 					{
 						values[k] = buffer.Aggregate(fileValues);
 					}

@@ -1,6 +1,9 @@
 internal sealed partial class RegistrySettings : Lorvirix.Configuration.RegistryBase {
     private static RegistrySettings instance;
 
+    private RegistrySettings(Microsoft.Win32.RegistryHive hive, string keyPath) : base(hive, keyPath) {
+    }
+
     /// <summary>
     /// Loaded lazily from the current user's registry on first use, then reused.
     /// </summary>

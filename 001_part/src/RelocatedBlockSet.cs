@@ -41,7 +41,7 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
                 {
                     IPS7Lnk.Advanced.PlcType type = types[typeIndex];
                     IPS7Lnk.Advanced.PlcOperand operand = type.Address.Operand;
-                    types[typeIndex] = type.Relocate(0, this.addressMap[operand].bhg());
+                    types[typeIndex] = type.Relocate(0, this.addressMap[operand].ByteOffset);
                 }
                 blocks[blockIndex] = new PlcTypeCollection2(types);
             }

@@ -891,6 +891,14 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         return element;
     }
 
+    /// <summary>
+    /// A trigger that is enabled and controls logging.
+    /// </summary>
+    private static bool IsTriggerActive(TriggerConfig trigger)
+    {
+        return trigger.AutoStart && trigger.IsEnabled;
+    }
+
     private IEnumerable<PlcConnectionBase> CreateConnections()
     {
         // Connections are keyed by trigger Id. A duplicate Id makes Dictionary.Add throw, and an
@@ -952,9 +960,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetWriteTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
                 this.SetRetryCount(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
                 this.SetConnectTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
-                // Reads the attribute "Synchronized", which is a different name from the one
-                // ToXElement writes for this value.
-                this.SetIsSynchronized(channelElement.AttributeValue("Synchronized", this.mIsSynchronized));
+                this.SetIsSynchronized(channelElement.AttributeValue("EntireDBTransferEnabled", this.mIsSynchronized));
             }
 
             XElement heartbeatElement = deviceElement.Element("Heartbeat");
@@ -1106,9 +1112,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mFlushOnWrite = false;
         this.mIsActive = true;
         this.mTimeStamp = TimeStampType.Compound;
-        this.mSourceName = "Default";
-        this.mGroup = "Default";
-        this.mDeviceName = "OP";
+        this.mSourceName = "G";
+        this.mGroup = "T";
+        this.mDeviceName = "d";
         this.mOutputDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "S7FileLogger");
         this.mDevice = new PlcDeviceHost();
         // Both device kinds are registered, but the Simatic device starts out active.
@@ -1139,7 +1145,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         // timestamp and text fields. The Set methods keep them aligned after that.
         this.mLogSink = new FileLogSink();
         this.mLogSink.SetDirectory(this.mOutputDirectory);
-        this.mLogSink.GetPlaceholders().Add("Name", this.mLogName);
+        this.mLogSink.GetPlaceholders().AddEntry("Name", this.mLogName);
         this.mLogSink.Enabled = this.mIsActive;
         this.mLogSink.TimeStamp = this.mTimeStamp;
         this.mLogSink.Category = this.mSourceName;
@@ -1148,7 +1154,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
         this.mDelimitedLogger = new DelimitedFileLogger();
         this.mDelimitedLogger.SetDirectory(this.mOutputDirectory);
-        this.mDelimitedLogger.GetPlaceholders().Add("Name", this.mLogName);
+        this.mDelimitedLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
         this.mDelimitedLogger.Enabled = this.mIsActive;
         this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
         this.mDelimitedLogger.Category = this.mSourceName;
@@ -1161,7 +1167,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
         this.mXmlLogger = new XmlFileLogger();
         this.mXmlLogger.SetDirectory(this.mOutputDirectory);
-        this.mXmlLogger.GetPlaceholders().Add("Name", this.mLogName);
+        this.mXmlLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
         this.mXmlLogger.Enabled = this.mIsActive;
         this.mXmlLogger.TimeStamp = this.mTimeStamp;
         this.mXmlLogger.Category = this.mSourceName;

@@ -169,7 +169,7 @@ internal sealed class ServiceItemPanel
       }
       else
       {
-        _stopConditionLabel.Text = string.Format(LocalizationManager.Localize("View_Service_ListItem_StartCondition"), stopTrigger.Name);
+        _stopConditionLabel.Text = string.Format(LocalizationManager.Localize("View_Service_ListItem_StopCondition"), stopTrigger.Name);
       }
     }
   }

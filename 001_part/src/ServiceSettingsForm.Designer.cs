@@ -54,6 +54,23 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 		languageCombox.SelectedItem = _preferences.CurrentLanguage;
 	}
 	
+	/// <summary>
+	/// Opens the settings with the project's pooling setting and suggests its file for the service.
+	/// </summary>
+	public ServiceSettingsForm(ProjectViewModel project)
+		: this()
+	{
+		_preferences.UsePool = project.Project.UsePool;
+		_preferences.SuggestedServiceProjectFilePath = project.Project.FilePath;
+	}
+
+	protected override void OnFormClosed(System.Windows.Forms.FormClosedEventArgs e)
+	{
+		// The view model leaves ServiceLauncher's static events, so a closed dialog gets no calls.
+		_preferences.UnsubscribeServiceEvents();
+		base.OnFormClosed(e);
+	}
+
 	public ServiceSettingsViewModel GetServiceModel()
 	{
 		return _preferences;
@@ -145,11 +162,11 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 			{
 				if (_preferences.IsServiceInstalled)
 				{
-					_preferences.ReloadServiceProject();
+					_preferences.UninstallService();
 				}
 				else
 				{
-					_preferences.UnsubscribeServiceEvents();
+					_preferences.InstallService();
 				}
 				HandlePreferencesPropertyChanged(null, (string)null);
 			}
@@ -246,7 +263,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 			{
 				label = Resources.ServicePreferencesView_PathLabelInstalled;
 			}
-			hintLabel.Text = string.Format(_serviceProjectFilePathFormatString, Lorvirix.Globalization.LocalizationManager.Localize(label));
+			hintLabel.Text = string.Format(_statusLabelFormatString, Lorvirix.Globalization.LocalizationManager.Localize(label));
 
 			var isChecked = _preferences.IsServiceInstalled;
 			toggleServiceStateButton.Enabled = isChecked;
@@ -269,7 +286,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 				}
 				else if (_preferences.IsServiceStarting)
 				{
-					buttonLabel = Resources.UtilityView_ServiceStopping;
+					buttonLabel = Resources.UtilityView_ServiceStarting;
 				}
 				serviceStateText = Resources.UtilityView_ServiceStarted;
 
@@ -286,7 +303,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 				}
 				else if (_preferences.IsServiceStopping)
 				{
-					buttonLabel = Resources.UtilityView_ServiceStarting;
+					buttonLabel = Resources.UtilityView_ServiceStopping;
 				}
 				serviceStateText = Resources.UtilityView_ServiceStopped;
 
@@ -746,7 +763,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 	    this.hintLabel.Name = "hintLabel";
 	    this.hintLabel.Size = new System.Drawing.Size(155, 13);
 	    this.hintLabel.TabIndex = 7;
-	    this.hintLabel.Text = "Runs a local service instance.";
+	    this.hintLabel.Text = "Runs a local service instance. {0}";
 	    // 
 	    // toggleServiceStateButton
 	    // 
@@ -771,7 +788,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 	    this.serviceStatusLabel.Name = "serviceStatusLabel";
 	    this.serviceStatusLabel.Size = new System.Drawing.Size(155, 13);
 	    this.serviceStatusLabel.TabIndex = 1;
-	    this.serviceStatusLabel.Text = "Runs a local service instance.";
+	    this.serviceStatusLabel.Text = "{0}";
 	    // 
 	    // indicatorBox
 	    // 

@@ -23,6 +23,7 @@ internal sealed class ServiceSettingsViewModel
   private ServiceControllerStatus _serviceStatus;
   private string _suggestedServiceProjectFilePath;
   private bool _usePool;
+  private bool _servicePreferencesMightBeStale;
 
   public ServiceSettingsViewModel()
   {
@@ -36,7 +37,7 @@ internal sealed class ServiceSettingsViewModel
     // "en-US" and "de-DE", so this order must match there.
     _currentLanguage = _languages[0];
 
-    var settings = ((MainApplication)LorvirixApplication.Root).Settings();
+    var settings = ((MainApplication)LorvirixApplication.Root).Settings;
     var language = settings.Language;
 
     if (language == "en-US")
@@ -180,6 +181,12 @@ internal sealed class ServiceSettingsViewModel
     get { return ServiceLauncher.GetStatus().GetValueOrDefault() == ServiceControllerStatus.StopPending; }
   }
 
+  [Browsable(false)]
+  public bool ServicePreferencesMightBeStale
+  {
+    get { return _servicePreferencesMightBeStale; }
+  }
+
   public BindingList<string> Languages
   {
     get { return _languages; }
@@ -202,14 +209,23 @@ internal sealed class ServiceSettingsViewModel
 
   #region Service operations
 
-  public void UnsubscribeServiceEvents()
+  public void InstallService()
   {
     ServiceLauncher.InstallService(false);
   }
 
+  /// <summary>
+  /// Detaches from ServiceLauncher's static events; called when the dialog closes.
+  /// </summary>
+  public void UnsubscribeServiceEvents()
+  {
+    ServiceLauncher.ControllerChanged -= this.OnServiceLauncher_ControllerChanged;
+    ServiceLauncher.StatusChanged -= this.OnServiceLauncher_StatusChanged;
+  }
+
   public void SaveSettings()
   {
-    var settings = ((MainApplication)LorvirixApplication.Root).Settings();
+    var settings = ((MainApplication)LorvirixApplication.Root).Settings;
     var i = _languages.IndexOf(_currentLanguage);
 
     if (i == 0)
@@ -225,6 +241,12 @@ internal sealed class ServiceSettingsViewModel
       settings.Language = "de-DE";
     }
 
+    // A chosen language re-texts the open views at once; the default one takes effect at the next start.
+    if (settings.Language != null)
+    {
+      LocalizationManager.Culture = CultureInfo.GetCultureInfo(settings.Language);
+    }
+
     settings.EventLogTarget = _eventLogTarget;
     settings.EventLogDirectoryPath = _eventLogDirectoryPath;
 
@@ -238,8 +260,8 @@ internal sealed class ServiceSettingsViewModel
       ServiceLauncher.SetProjectFilePath(_serviceProjectFilePath, false);
 
       // The service writes the new path asynchronously; this polls the registry up to 5 times, one
-      // second apart, blocking the caller for at most about 5 seconds, and gives up silently if
-      // the value never matches.
+      // second apart, blocking the caller for at most about 5 seconds, and reports
+      // ServicePreferencesMightBeStale if the value never matches.
       for (int attempt = 0; attempt < 5 && !success; attempt++)
       {
         projectFile.Load();
@@ -252,6 +274,12 @@ internal sealed class ServiceSettingsViewModel
 
           Thread.Sleep(1000);
         }
+      }
+
+      _servicePreferencesMightBeStale = !success;
+      if (!success)
+      {
+        this.RaisePropertyChanged(nameof(ServicePreferencesMightBeStale));
       }
     }
   }
@@ -290,7 +318,7 @@ internal sealed class ServiceSettingsViewModel
 
     if (context != null)
     {
-      this.ServiceProjectFilePath = context.Project.GetProjectFilePath();
+      this.ServiceProjectFilePath = context.Project.FilePath;
     }
   }
 
@@ -304,7 +332,7 @@ internal sealed class ServiceSettingsViewModel
     ServiceLauncher.StopService(false);
   }
 
-  public void ReloadServiceProject()
+  public void UninstallService()
   {
     ServiceLauncher.UninstallService(false);
     _serviceProjectFile.Load();
@@ -315,7 +343,7 @@ internal sealed class ServiceSettingsViewModel
 
   private void OnServiceLauncher_ControllerChanged(object sender, EventArgs e)
   {
-    this.RaisePropertyChanged("ServiceStatus");
+    this.RaisePropertyChanged(nameof(IsServiceInstalled));
   }
 
   private void OnServiceLauncher_StatusChanged(object sender, EventArgs e)

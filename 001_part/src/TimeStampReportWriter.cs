@@ -33,7 +33,7 @@ internal sealed class TimeStampReportWriter : ItemFilter
                 now = files.First().TimeStamp;
                 type = TimeStamp;
 
-                if (type == TimeStampType.SingleFile)
+                if (type == TimeStampType.Compound)
                 {
                     String fileDateTimeString = now.ToUICultureFormat(Category);
 

@@ -206,7 +206,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    /// runs under the lock, so subclass hooks must not block on another thread that needs this
    /// object.
    /// </summary>
-   public void Submit(object value)
+   public void Write(object value)
    {
       lock (_locker)
       {
@@ -225,24 +225,26 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    }
 
    /// <summary>
-   /// With auto-start off this does nothing, since Start would refuse to run anyway.
+   /// A pulse stops the run and starts a new one. With auto-start off this does nothing, since
+   /// DisablePulse would refuse to run anyway.
    /// </summary>
-   public void Restart()
+   public void Pulse()
    {
       lock (_locker)
       {
          if (_autoStart)
          {
-            Stop();
-            Start();
+            Close();
+            DisablePulse();
          }
       }
    }
 
    /// <summary>
-   /// ResetState runs before the started flag is set, so a new run begins with Completed false.
+   /// Starts the run when no pulse will. ResetState runs before the started flag is set, so a new
+   /// run begins with Completed false.
    /// </summary>
-   public void Start()
+   public void DisablePulse()
    {
       lock (_locker)
       {
@@ -258,7 +260,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    /// Execute runs while the operation still counts as started, and only once per run because the
    /// flag is cleared afterwards.
    /// </summary>
-   public void Stop()
+   public void Close()
    {
       lock (_locker)
       {
@@ -296,7 +298,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    {
       if (disposing)
       {
-         Stop();
+         Close();
       }
    }
 

@@ -414,19 +414,19 @@ class TriggerConfig : IdentifiedElement
 
                     // With both limits set, requireAll decides whether both must hold. With only
                     // one set, requireAll negates that single condition instead.
-                    if (useUpper && useLower)
+                    if ((useUpper || upperNegated) && (useLower || lowerNegated))
                     {
                         var compositeFilter = new CompositeFilter(upperCriterion, lowerCondition);
                         compositeFilter.RequireAll = requireAll;
 
                         cTrigger.GetItems().Add(compositeFilter);
                     }
-                    else if (useUpper)
+                    else if (useUpper || upperNegated)
                     {
                         upperCriterion.SetNegated(requireAll);
                         cTrigger.GetItems().Add(upperCriterion);
                     }
-                    else if (useLower)
+                    else if (useLower || lowerNegated)
                     {
                         lowerCondition.IsNegated = requireAll;
                         cTrigger.GetItems().Add(lowerCondition);

@@ -34,23 +34,23 @@ internal sealed class VariableViewModel : ViewModel
    [DisplayName("Address")]
    [DefaultValue(null)]
    [TypeConverter(typeof(PlcAddressConverter))]
-   public PlcAddress Address { get { return this.variable.Address(); } set { if(this.variable.Address() != value) { RaisePropertyChanging(nameof(Address)); this.variable.Address(value); RaisePropertyChanged(nameof(Address)); } } }
+   public PlcAddress Address { get { return this.variable.Address; } set { if(this.variable.Address != value) { RaisePropertyChanging(nameof(Address)); this.variable.Address = value; RaisePropertyChanged(nameof(Address)); } } }
 
    [Category("General")]
    [DisplayName("Format")]
    [DefaultValue(null)]
    [TypeConverter(typeof(OptionValueConverter))]
-   public DataFormatter Format { get { return this.variable.Format(); } set { if(this.variable.Format() != value) { RaisePropertyChanging(nameof(Format)); this.variable.Format(value); RaisePropertyChanged(nameof(Format)); } } }
+   public DataFormatter Format { get { return this.variable.Format; } set { if(this.variable.Format != value) { RaisePropertyChanging(nameof(Format)); this.variable.Format = value; RaisePropertyChanged(nameof(Format)); } } }
 
    [Category("General")]
    [DisplayName("Is Enabled")]
    [DefaultValue(true)]
-   public bool IsEnabled { get { return this.variable.IsEnabled(); } set { if(this.variable.IsEnabled() != value) { RaisePropertyChanging(nameof(IsEnabled)); this.variable.IsEnabled(value); RaisePropertyChanged(nameof(IsEnabled)); } } }
+   public bool IsEnabled { get { return this.variable.IsEnabled; } set { if(this.variable.IsEnabled != value) { RaisePropertyChanging(nameof(IsEnabled)); this.variable.IsEnabled = value; RaisePropertyChanged(nameof(IsEnabled)); } } }
 
    [Category("General")]
    [DisplayName("Length")]
    [DefaultValue(null)]
-   public Int32? Length { get { return this.variable.Length(); } set { if(this.variable.Length() != value) { RaisePropertyChanging(nameof(Length)); this.variable.Length(value); RaisePropertyChanged(nameof(Length)); } } }
+   public Int32? Length { get { return this.variable.Length; } set { if(this.variable.Length != value) { RaisePropertyChanging(nameof(Length)); this.variable.Length = value; RaisePropertyChanged(nameof(Length)); } } }
 
    /// <summary>
    /// The name is trimmed to null first, so blank or whitespace-only input records a validation
@@ -59,11 +59,11 @@ internal sealed class VariableViewModel : ViewModel
    [Category("General")]
    [DisplayName("Name")]
    [DefaultValue(null)]
-   public String Name { get { return this.variable.Name(); } set { value = StringHelper.TrimToNull(value);  if(this.variable.Name() != value) { if(EnumerableExtensions.IsNullOrEmpty<char>(value)) { SetError(nameof(Name), L.app.VariableHasInvalidNames); return; } else ClearError(nameof(Name)); RaisePropertyChanging(nameof(Name)); this.variable.Name(value); RaisePropertyChanged(nameof(Name)); } } }
+   public String Name { get { return this.variable.Name; } set { value = StringHelper.TrimToNull(value);  if(this.variable.Name != value) { if(EnumerableExtensions.IsNullOrEmpty<char>(value)) { SetError(nameof(Name), Literals.Content.NamePropertyCannotBeNull); return; } else ClearError(nameof(Name)); RaisePropertyChanging(nameof(Name)); this.variable.Name = value; RaisePropertyChanged(nameof(Name)); } } }
 
    [Category("General")]
    [DisplayName("Supports Length")]
-   public Boolean SupportsLength { get { return this.variable.IsLengthAllowed(); } }
+   public Boolean SupportsLength { get { return this.variable.IsLengthAllowed; } }
 
    /// <summary>
    /// Changing the type raises PropertyChanged for the dependent properties as well, since support
@@ -72,7 +72,7 @@ internal sealed class VariableViewModel : ViewModel
    [Category("General")]
    [DisplayName("Value Type")]
    [DefaultValue(VariableType.Bool)]
-   public VariableType Type { get { return this.variable.DataType(); } set { if(this.variable.DataType() != value) { RaisePropertyChanging(nameof(Type)); this.variable.DataType(value); RaisePropertyChanged(nameof(SupportsLength)); RaisePropertyChanged(nameof(Address)); RaisePropertyChanged(nameof(Length)); RaisePropertyChanged(nameof(Format)); } } }
+   public VariableType Type { get { return this.variable.DataType; } set { if(this.variable.DataType != value) { RaisePropertyChanging(nameof(Type)); this.variable.DataType = value; RaisePropertyChanged(nameof(Type)); RaisePropertyChanged(nameof(SupportsLength)); RaisePropertyChanged(nameof(Address)); RaisePropertyChanged(nameof(Length)); RaisePropertyChanged(nameof(Format)); } } }
 
    [Browsable(false)]
    [Bindable(false)]
@@ -98,5 +98,5 @@ internal sealed class VariableViewModel : ViewModel
    }
 
    public override String ToString()
-   { return this.variable.Name(); }
+   { return this.variable.Name; }
 }

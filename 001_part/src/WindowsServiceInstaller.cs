@@ -60,12 +60,12 @@ public sealed class WindowsServiceInstaller : Installer
     }
 
     /// <summary>
-    /// Quoting the executable path and appending "/s" makes the registered service command start
+    /// Quoting the executable path and appending "/svc" makes the registered service command start
     /// the program in service mode, even if the path has spaces.
     /// </summary>
     protected override void OnBeforeInstall(IDictionary e)
     {
-        Context.Parameters["assemblypath"] = QuotePath(Context.Parameters["assemblypath"], "/s");
+        Context.Parameters["assemblypath"] = QuotePath(Context.Parameters["assemblypath"], "/svc");
         base.OnBeforeInstall(e);
     }
 

@@ -38,9 +38,9 @@ internal sealed class XmlFileLogger : RecordFilterBase {
                 WriteDocumentStart();
                 return;
             }
-            // In the default mode the existing content is copied into memory and written back
-            // through the new writer, so new records can be added under the same list element.
-            if (GetMode() == default(Lorvirix.Diagnostics.FileLoggerMode)) {
+            // Unless the file is emptied on every write, the existing content is copied into memory
+            // and written back through the new writer, so new records go under the same list element.
+            if (GetMode() != Lorvirix.Diagnostics.FileLoggerMode.TruncateOnWrite) {
                 stream.Seek(0L, System.IO.SeekOrigin.Begin);
                 System.IO.MemoryStream copy = new System.IO.MemoryStream();
                 stream.CopyTo(copy);
@@ -65,12 +65,6 @@ internal sealed class XmlFileLogger : RecordFilterBase {
         System.IO.FileStream stream = GetStream();
         if (stream != null) {
             if (System.Linq.Enumerable.Any(collections)) {
-                // In TruncateOnWrite mode each batch replaces the file: it is cleared and the
-                // opening elements are written again.
-                if (GetMode() == Lorvirix.Diagnostics.FileLoggerMode.TruncateOnWrite) {
-                    stream.SetLength(0L);
-                    WriteDocumentStart();
-                }
                 int count = 0;
                 foreach (PlcVariableCollection collection in collections) {
                     // Stops once the licence interval limit is reached, and returns only the
@@ -116,16 +110,16 @@ internal sealed class XmlFileLogger : RecordFilterBase {
         writer.WriteStartElement(StartupVerifier.app(-867724747));
         // Time-stamp attributes are written only when enabled; the default type writes one
         // combined value and Partitioned writes a date and a time separately.
-        if (Enabled()) {
+        if (Enabled) {
             System.DateTime timeStamp = record.TimeStamp;
-            Lorvirix.Diagnostics.TimeStampType type = TimeStamp();
+            Lorvirix.Diagnostics.TimeStampType type = TimeStamp;
             if (type == default(Lorvirix.Diagnostics.TimeStampType)) {
-                string text = DateTimeExtensions.ToUICultureFormat(timeStamp, Category());
+                string text = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
                 writer.WriteAttributeString(StartupVerifier.app(-867713383), text);
             } else if (type == Lorvirix.Diagnostics.TimeStampType.Partitioned) {
-                string date = DateTimeExtensions.ToUICultureFormat(timeStamp, Title());
+                string date = DateTimeExtensions.ToUICultureFormat(timeStamp, Title);
                 writer.WriteAttributeString(StartupVerifier.app(-867736135), date);
-                string time = DateTimeExtensions.ToUICultureFormat(timeStamp, Description());
+                string time = DateTimeExtensions.ToUICultureFormat(timeStamp, Description);
                 writer.WriteAttributeString(StartupVerifier.app(-867736080), time);
             }
         }
@@ -133,8 +127,8 @@ internal sealed class XmlFileLogger : RecordFilterBase {
         foreach (FieldValue field in record) {
             // Each value element holds the column id in upper case, the column name and the
             // formatted value.
-            string id = field.GetColumn().Id().ToString(StartupVerifier.app(-867750287)).ToUpper();
-            string name = field.GetColumn().jk().ToString();
+            string id = field.GetColumn().Id.ToString(StartupVerifier.app(-867750287)).ToUpper();
+            string name = field.GetColumn().Name;
             string value = field.GetFormattedValue();
             writer.WriteWhitespace(StartupVerifier.app(-867701304));
             writer.WriteStartElement(StartupVerifier.app(-867701281));

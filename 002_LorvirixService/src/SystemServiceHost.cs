@@ -92,6 +92,14 @@ namespace Lorvirix.Service
             }
 
             /// <summary>
+            /// The service that this runner starts and stops.
+            /// </summary>
+            public IService GetService()
+            {
+                return this.service;
+            }
+
+            /// <summary>
             /// Bridges the control manager's start and stop callbacks to the IService; their
             /// boolean results are ignored.
             /// </summary>

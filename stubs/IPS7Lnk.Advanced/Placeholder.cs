@@ -1,1 +1,0 @@
-namespace IPS7Lnk.Advanced { }

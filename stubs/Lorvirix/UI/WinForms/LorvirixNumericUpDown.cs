@@ -1,0 +1,21 @@
+// Stand-in for the maker's framework (Lorvirix), written from the callers in this project.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Lorvirix.UI.WinForms
+{
+    /// <summary>
+    /// A numeric up-down box that takes any value: one outside [Minimum, Maximum] is clamped to the
+    /// nearest limit instead of being refused.
+    /// </summary>
+    public class LorvirixNumericUpDown : NumericUpDown
+    {
+        [Bindable(true)]
+        public new decimal Value
+        {
+            get { return base.Value; }
+            set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Reflection;
+using IPS7Lnk.Advanced;
+using Lorvirix;
+using Lorvirix.Globalization;
+using Lorvirix.S7FileLogger;
+using Xunit;
+
+// The address editor, the view models' rules, the service settings and the text table.
+[Collection("UiParts")]
+public class UiPartsTests
+{
+    private static MainApplication Application()
+    {
+        // The view models reach the settings through the root application.
+        return LorvirixApplication.Root as MainApplication ?? new MainApplication();
+    }
+
+    [Fact]
+    public void AddressEditorBuildsBackTheAddressItLoaded()
+    {
+        using (PlcAddressEditor editor = new PlcAddressEditor())
+        {
+            PlcAddress[] addresses =
+            {
+                new PlcAddress(PlcOperandType.DataBlock, 5, PlcRawType.Word, 10),
+                new PlcAddress(PlcOperandType.DataBlock, 12, PlcRawType.Bit, 3, 6),
+                new PlcAddress(PlcOperandType.Flag, PlcRawType.Bit, 3, 4),
+                new PlcAddress(PlcOperandType.Output, PlcRawType.DWord, 8),
+            };
+            foreach (PlcAddress address in addresses)
+            {
+                editor.bim(address);
+                Assert.Equal(address.ToString(), editor.bil().ToString());
+            }
+        }
+    }
+
+    [Fact]
+    public void AddressEditorKeepsARestrictedWidth()
+    {
+        using (PlcAddressEditor editor = new PlcAddressEditor())
+        {
+            editor.bim((PlcAddressEditor.DataWidth?)PlcAddressEditor.DataWidth.Bit);
+            editor.bim(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Word, 6));
+            Assert.Equal(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Bit, 6, 0).ToString(), editor.bil().ToString());
+
+            editor.bim((PlcAddressEditor.DataWidth?)null);
+            editor.bim(new PlcAddress(PlcOperandType.Input, PlcRawType.Byte, 1));
+            Assert.Equal(PlcRawType.Byte, editor.bil().RawType);
+        }
+    }
+
+    [Fact]
+    public void VariableRefusesAnEmptyNameAndAnnouncesItsType()
+    {
+        VariableViewModel variable = new VariableViewModel("Temperature");
+        List<string> changes = new List<string>();
+        variable.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+
+        variable.Type = VariableType.Int;
+        Assert.Contains("Type", changes);
+
+        variable.Name = "  ";
+        Assert.Equal("Temperature", variable.Name);
+        Assert.False(string.IsNullOrEmpty(((IDataErrorInfo)variable)["Name"]));
+
+        variable.Name = "Pressure";
+        Assert.Equal("Pressure", variable.Name);
+        Assert.True(string.IsNullOrEmpty(((IDataErrorInfo)variable)["Name"]));
+    }
+
+    [Fact]
+    public void ChannelKeepsToTheEditionsTriggerLimitAndRefusesBadFileNames()
+    {
+        ProjectViewModel project = new ProjectViewModel("Limits");
+        project.AddChannel();
+        ChannelViewModel channel = project.Channels[0];
+
+        for (int i = 0; i < 20; i++)
+        {
+            channel.AddTrigger();
+        }
+        Assert.Equal(LicenseLimits.GetSampleLimit(), channel.Triggers.Count);
+        Assert.False(channel.Triggers.AllowNew);
+
+        string fileName = channel.FileName;
+        channel.FileName = "a/b";
+        Assert.Equal(fileName, channel.FileName);
+        Assert.False(string.IsNullOrEmpty(((IDataErrorInfo)channel)["FileName"]));
+    }
+
+    [Fact]
+    public void ServiceSettingsSaveAndLoadBackAndShowAMissingService()
+    {
+        ApplicationSettings settings = Application().Settings;
+        string language = settings.Language;
+        EventLogTarget target = settings.EventLogTarget;
+        string directory = settings.EventLogDirectoryPath;
+        CultureInfo culture = LocalizationManager.Culture;
+        try
+        {
+            ServiceSettingsViewModel model = new ServiceSettingsViewModel();
+            Assert.False(model.IsServiceInstalled);
+            Assert.False(model.IsServiceStarted);
+
+            model.CurrentLanguage = model.Languages[2];
+            model.EventLogTarget = EventLogTarget.Application;
+            model.EventLogDirectoryPath = "/tmp/s7filelogger-events";
+            model.SaveSettings();
+            model.UnsubscribeServiceEvents();
+
+            ServiceSettingsViewModel reopened = new ServiceSettingsViewModel();
+            Assert.Equal(reopened.Languages[2], reopened.CurrentLanguage);
+            Assert.Equal(EventLogTarget.Application, reopened.EventLogTarget);
+            Assert.Equal("/tmp/s7filelogger-events", reopened.EventLogDirectoryPath);
+            Assert.Equal("de-DE", LocalizationManager.Culture.Name);
+            reopened.UnsubscribeServiceEvents();
+        }
+        finally
+        {
+            settings.Language = language;
+            settings.EventLogTarget = target;
+            settings.EventLogDirectoryPath = directory;
+            settings.Save();
+            LocalizationManager.Culture = culture;
+        }
+    }
+
+    [Fact]
+    public void TextTableTranslatesIntoBothCulturesAndFallsBack()
+    {
+        MainApplication application = Application();
+        CultureInfo culture = LocalizationManager.Culture;
+        typeof(LicensedApplication).GetMethod("BeforeRun", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(application, null);
+        try
+        {
+            string key = StartupVerifier.app(-867761820);
+            LocalizationManager.Culture = new LocaleTag(StartupVerifier.app(-867761830), key).Culture;
+            Assert.Equal(StartupVerifier.app(-867761908), LocalizationManager.Localize(key));
+
+            LocalizationManager.Culture = new LocaleTag(StartupVerifier.app(-867761811), key).Culture;
+            Assert.Equal(StartupVerifier.app(-867761892), LocalizationManager.Localize(key));
+            // An entry is also found by its default text.
+            Assert.Equal(StartupVerifier.app(-867761892), LocalizationManager.Localize(StartupVerifier.app(-867761908), null));
+
+            Assert.Equal("No such text", LocalizationManager.Localize("No such text"));
+            LocalizationManager.Culture = CultureInfo.GetCultureInfo("fr-FR");
+            Assert.Equal(key, LocalizationManager.Localize(key));
+        }
+        finally
+        {
+            LocalizationManager.Culture = culture;
+        }
+    }
+}
