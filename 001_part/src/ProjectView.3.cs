@@ -41,6 +41,10 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
     /// </summary>
     private void OnProjectPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
+        // Controls filled from the model here do not write back to it.
+        var wasInitialized = this.isInitialized;
+        this.isInitialized = true;
+
         bool projectChanged = sender is LoggerViewModel && e.PropertyName == LoggerViewModel.ProjectPropertyName;
 
         ProjectViewModel project = this.projectHandle.Project;
@@ -104,6 +108,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         // The sender is cast to ViewModel, so every sender that raises this event must be a
         // ViewModel.
         UpdateSaveButtons((ViewModel)sender, e.PropertyName);
+
+        this.isInitialized = wasInitialized;
     }
 
     /// <summary>

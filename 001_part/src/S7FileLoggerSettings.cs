@@ -1140,6 +1140,8 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mIsPaused = false;
         this.mInterval = TimeSpan.FromSeconds(1d);
         this.mFormat = FileFormat.Csv;
+        // The writers start out appending, as a loaded file without HistoryEnabled does.
+        this.mOptions = LoggerOptions.AppendToFile;
 
         // All three writers start with the same directory, "Name" placeholder, enabled state,
         // timestamp and text fields. The Set methods keep them aligned after that.

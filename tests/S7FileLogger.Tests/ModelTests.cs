@@ -22,6 +22,8 @@ namespace S7FileLogger.Tests
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "s7fl-model-" + Guid.NewGuid().ToString("N"));
         private readonly PlcDeviceHost device = new PlcDeviceHost();
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        private readonly CultureInfo uiCulture = Thread.CurrentThread.CurrentUICulture;
 
         public ModelTests()
         {
@@ -35,6 +37,8 @@ namespace S7FileLogger.Tests
 
         public void Dispose()
         {
+            Thread.CurrentThread.CurrentCulture = culture;
+            Thread.CurrentThread.CurrentUICulture = uiCulture;
             Directory.Delete(dir, true);
         }
 

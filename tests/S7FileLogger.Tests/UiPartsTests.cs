@@ -138,6 +138,9 @@ public class UiPartsTests
         try
         {
             string key = StartupVerifier.app(-867761820);
+            // Mono counts a culture known only by name as equal to the invariant one, which the
+            // test run may start in; a named culture is set first.
+            LocalizationManager.Culture = CultureInfo.GetCultureInfo("fr-FR");
             LocalizationManager.Culture = new LocaleTag(StartupVerifier.app(-867761830), key).Culture;
             Assert.Equal(StartupVerifier.app(-867761908), LocalizationManager.Localize(key));
 

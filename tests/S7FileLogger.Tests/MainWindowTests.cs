@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Lorvirix;
+using Lorvirix.S7FileLogger;
+using Xunit;
+
+// The main window built and driven through one channel's start and stop.
+[Collection("UiParts")]
+public class MainWindowTests
+{
+    private static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    private static bool WaitFor(Func<bool> condition, int seconds)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            if (condition())
+                return true;
+            Thread.Sleep(100);
+        }
+        return condition();
+    }
+
+    [Fact]
+    public void WindowStartsAndStopsOneChannel()
+    {
+        // The window reads its settings through the root application.
+        if (!(LorvirixApplication.Root is MainApplication))
+            new MainApplication();
+
+        string directory = Path.Combine(Path.GetTempPath(), "S7FileLoggerWindow" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(directory);
+
+        ProjectView view = null;
+        Exception failure = null;
+        ManualResetEvent shown = new ManualResetEvent(false);
+        Thread ui = new Thread(() =>
+        {
+            try
+            {
+                view = new ProjectView();
+                view.Shown += (sender, e) => shown.Set();
+                System.Windows.Forms.Application.Run(view);
+            }
+            catch (Exception e)
+            {
+                failure = e;
+                shown.Set();
+            }
+        });
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        try
+        {
+            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "the window did not open");
+            Assert.Null(failure);
+
+            LoggerViewModel handle = Field<LoggerViewModel>(view, "projectHandle");
+            ChannelViewModel channel = null;
+            view.Invoke(new Action(() =>
+            {
+                // A new project with one channel, one variable and an interval trigger.
+                handle.CreateNewProject();
+                handle.Project.AddChannel();
+                channel = handle.Project.CurrentChannel;
+                channel.DirectoryPath = directory;
+                channel.AddVariable();
+                channel.AddTrigger();
+                channel.CurrentTrigger.Type = TriggerType.Interval;
+                channel.CurrentTrigger.IntervalInMilliseconds = 200;
+            }));
+            Assert.NotNull(channel);
+            Assert.Single(channel.Variables);
+
+            // Start all (virtual PLC) from its menu item.
+            view.Invoke(new Action(() => Field<ToolStripMenuItem>(view, "pasteMenuItem").PerformClick()));
+            Assert.True(WaitFor(() => channel.IsLogging, 30), "the channel did not start");
+            Assert.True(WaitFor(() => channel.Records.Count > 0, 30), "no records were shown");
+            Assert.True(WaitFor(() => Directory.GetFiles(directory, "*.csv", SearchOption.AllDirectories)
+                .Any(f => new FileInfo(f).Length > 0), 30), "no CSV file was written");
+
+            // Stop all.
+            view.Invoke(new Action(() => Field<ToolStripButton>(view, "clearButton").PerformClick()));
+            Assert.True(WaitFor(() => !channel.IsLogging, 30), "the channel did not stop");
+        }
+        finally
+        {
+            if (view != null && view.IsHandleCreated)
+                view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
+            try
+            {
+                Directory.Delete(directory, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+        Assert.False(ui.IsAlive, "the window did not close");
+    }
+}
