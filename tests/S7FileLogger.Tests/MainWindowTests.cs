@@ -72,7 +72,11 @@ public class MainWindowTests
                 handle.Project.AddChannel();
                 channel = handle.Project.CurrentChannel;
                 channel.DirectoryPath = directory;
+                // Mono's grid fails when a bound empty list gets its first row while the new-row
+                // line is current, so the variable is added while the channel is not shown.
+                handle.Project.CurrentChannel = null;
                 channel.AddVariable();
+                handle.Project.CurrentChannel = channel;
                 channel.AddTrigger();
                 channel.CurrentTrigger.Type = TriggerType.Interval;
                 channel.CurrentTrigger.IntervalInMilliseconds = 200;
