@@ -89,10 +89,8 @@ internal sealed partial class PlcAddressEditor
         // 
         this.dbNr_NumericUpDown.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right));
         this.dbNr_NumericUpDown.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
-        this.dbNr_NumericUpDown.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
         this.dbNr_NumericUpDown.Name = "dbNr_NumericUpDown";
         this.dbNr_NumericUpDown.TabIndex = 3;
-        this.dbNr_NumericUpDown.Value = new decimal(new int[] { 1, 0, 0, 0 });
         // 
         // index_Label
         // 

@@ -60,7 +60,7 @@ internal sealed partial class PlcAddressEditor : UserControl, INotifyPopupClose
         try
         {
             this.area_ComboBox.SelectedValue = (MemoryArea)Enum.Parse(typeof(MemoryArea), value.OperandType.ToString());
-            this.dbNr_NumericUpDown.Value = Math.Max(1, value.OperandNumber);
+            this.dbNr_NumericUpDown.Value = value.OperandNumber;
             this.type_ComboBox.SelectedValue = this.dataWidth ?? (DataWidth)value.RawType;
             this.index_NumericUpDown.Value = value.ByteNumber;
             this.flagBit_ComboBox.Value = Math.Max(0, value.BitNumber);

@@ -72,11 +72,11 @@ public class MainWindowTests
                 handle.Project.AddChannel();
                 channel = handle.Project.CurrentChannel;
                 channel.DirectoryPath = directory;
-                // Mono's grid fails when a bound empty list gets its first row while the new-row
-                // line is current, so the variable is added while the channel is not shown.
-                handle.Project.CurrentChannel = null;
+                // The variable goes into the list the shown grid is bound to (its first row
+                // while the new-row line is current: Mono's grid must cope).
+                Assert.Same(channel.Variables, Field<BindingSource>(view, "mainBindingSource").DataSource);
                 channel.AddVariable();
-                handle.Project.CurrentChannel = channel;
+                Assert.Equal(2, Field<Lorvirix.UI.WinForms.LorvirixDataGridView>(view, "mainGrid").Rows.Count);
                 channel.AddTrigger();
                 channel.CurrentTrigger.Type = TriggerType.Interval;
                 channel.CurrentTrigger.IntervalInMilliseconds = 200;

@@ -2,6 +2,8 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Reflection;
+using System.Resources;
 using System.Threading;
 
 namespace Lorvirix.Globalization
@@ -13,6 +15,8 @@ namespace Lorvirix.Globalization
     {
         private static readonly Collection<ILocalizationProvider> providers = new Collection<ILocalizationProvider>();
         private static CultureInfo culture;
+        private static ResourceManager resources;
+        private static bool resourcesSought;
 
         /// <summary>Raised after <see cref="Culture"/> has changed.</summary>
         public static event EventHandler CultureChanged;
@@ -65,7 +69,39 @@ namespace Lorvirix.Globalization
                 }
             }
 
-            return text;
+            return LookUpResource(text) ?? text;
+        }
+
+        /// <summary>
+        /// The string that the entry assembly's "&lt;AssemblyName&gt;.Properties.Resources" holds under
+        /// <paramref name="key"/>, or null.
+        /// </summary>
+        private static string LookUpResource(string key)
+        {
+            if (!resourcesSought)
+            {
+                resourcesSought = true;
+                Assembly entry = Assembly.GetEntryAssembly();
+                string baseName = entry == null ? null : entry.GetName().Name + ".Properties.Resources";
+                if (entry != null && entry.GetManifestResourceInfo(baseName + ".resources") != null)
+                {
+                    resources = new ResourceManager(baseName, entry);
+                }
+            }
+
+            if (resources == null)
+            {
+                return null;
+            }
+            try
+            {
+                return resources.GetString(key, Culture);
+            }
+            catch (InvalidOperationException)
+            {
+                // The key names an image.
+                return null;
+            }
         }
     }
 }

@@ -21,6 +21,21 @@ namespace Lorvirix.UI.WinForms
             ClearSelection();
         }
 
+        /// <summary>
+        /// Mono's grid follows the list position before it adds the row of a new item, so the
+        /// position then points at the new-row line; entering that line adds another item and the
+        /// grid fails. Such a move is left out: the row is added by the list change that follows.
+        /// </summary>
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            CurrencyManager manager = DataSource == null || BindingContext == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager;
+            if (manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && manager.Position == rowIndex)
+            {
+                return false;
+            }
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);

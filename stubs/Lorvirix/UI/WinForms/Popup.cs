@@ -144,6 +144,8 @@ namespace Lorvirix.UI.WinForms
                 size = new Size(Math.Max(size.Width, content.MinimumSize.Width), Math.Max(size.Height, content.MinimumSize.Height));
             }
             host.Size = size;
+            // Mono's host may have centred a content that grew with its font scaling; it starts at the host's corner.
+            content.Location = Point.Empty;
             Size = new Size(size.Width + Padding.Horizontal, size.Height + Padding.Vertical);
         }
     }
