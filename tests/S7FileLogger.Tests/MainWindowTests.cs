@@ -76,13 +76,26 @@ public class MainWindowTests
                 // while the new-row line is current: Mono's grid must cope).
                 Assert.Same(channel.Variables, Field<BindingSource>(view, "mainBindingSource").DataSource);
                 channel.AddVariable();
-                Assert.Equal(2, Field<Lorvirix.UI.WinForms.LorvirixDataGridView>(view, "mainGrid").Rows.Count);
+                Lorvirix.UI.WinForms.LorvirixDataGridView grid = Field<Lorvirix.UI.WinForms.LorvirixDataGridView>(view, "mainGrid");
+                Assert.Equal(2, grid.Rows.Count);
+
+                // A name typed into the grid's new-row line becomes a variable in a row of its
+                // own, followed by a new empty new-row line.
+                Field<TabControl>(view, "mainTabs").SelectedTab = Field<TabPage>(view, "triggerTab");
+                grid.CurrentCell = grid[1, grid.NewRowIndex];
+                Assert.True(grid.IsCurrentCellInEditMode);
+                grid.EditingControl.Text = "Typed";
+                Assert.True(grid.EndEdit());
+                Assert.Equal(2, channel.Variables.Count);
+                Assert.Equal("Typed", channel.Variables[1].Name);
+                Assert.Same(channel.Variables[1], grid.Rows[1].DataBoundItem);
+                Assert.Equal(3, grid.Rows.Count);
                 channel.AddTrigger();
                 channel.CurrentTrigger.Type = TriggerType.Interval;
                 channel.CurrentTrigger.IntervalInMilliseconds = 200;
             }));
             Assert.NotNull(channel);
-            Assert.Single(channel.Variables);
+            Assert.Equal(2, channel.Variables.Count);
 
             // Start all (virtual PLC) from its menu item.
             view.Invoke(new Action(() => Field<ToolStripMenuItem>(view, "pasteMenuItem").PerformClick()));

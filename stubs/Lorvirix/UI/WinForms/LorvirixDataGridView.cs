@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Lorvirix.UI.WinForms
@@ -13,7 +14,11 @@ namespace Lorvirix.UI.WinForms
     /// </summary>
     public class LorvirixDataGridView : DataGridView
     {
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
         private Rectangle dragBox = Rectangle.Empty;
+        private bool adjusting;
+        private Control editor;
 
         /// <summary>Clears the selection of all cells, rows and columns.</summary>
         public void UnselectAll()
@@ -23,24 +28,141 @@ namespace Lorvirix.UI.WinForms
 
         /// <summary>
         /// Mono's grid follows the list position before it adds the row of a new item, so the
-        /// position then points at the new-row line; entering that line adds another item and the
-        /// grid fails. Such a move is left out: the row is added by the list change that follows.
+        /// position then points at the new-row line; entering that line then would add another
+        /// item. Such a move is left out, as is any move while the grid adjusts the new-row line.
         /// </summary>
         protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
         {
-            CurrencyManager manager = DataSource == null || BindingContext == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager;
-            if (manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && manager.Position == rowIndex)
+            CurrencyManager manager = GetDataManager();
+            if (adjusting || manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && manager.Position == rowIndex)
             {
                 return false;
             }
-            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+            bool otherCell = CurrentCellAddress != new Point(columnIndex, rowIndex);
+            if (otherCell)
+            {
+                CancelNewRowEdit();
+            }
+            // Entering the new-row line, Mono moves the list position to the last item and then
+            // follows it to that item's row; the position is moved here first, unfollowed.
+            if (IsMono && manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && manager.Count > 0)
+            {
+                adjusting = true;
+                manager.Position = manager.Count - 1;
+                adjusting = false;
+            }
+            bool moved = base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+            // Mono does not begin the edit itself when it enters the new-row line.
+            if (moved && otherCell && manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && EditMode == DataGridViewEditMode.EditOnEnter && !IsCurrentCellInEditMode)
+            {
+                BeginEdit(true);
+            }
+            return moved;
+        }
+
+        /// <summary>
+        /// Mono adds the item as soon as the new-row line is entered and drops the line under the
+        /// current cell; the item is added instead when text is typed into the line.
+        /// </summary>
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            if (GetDataManager() == null)
+            {
+                base.OnUserAddedRow(e);
+            }
+        }
+
+        /// <summary>Return in a new-row line in which nothing was typed has no row to end.</summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if ((keyData & Keys.KeyCode) == Keys.Return && IsNewRowEdit())
+            {
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+
+        protected override void OnLeave(EventArgs e)
+        {
+            CancelNewRowEdit();
+            base.OnLeave(e);
+        }
+
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            base.OnEditingControlShowing(e);
+            if (editor != e.Control)
+            {
+                if (editor != null)
+                {
+                    editor.TextChanged -= OnEditorTextChanged;
+                }
+                editor = e.Control;
+                editor.TextChanged += OnEditorTextChanged;
+            }
+        }
+
+        private void OnEditorTextChanged(object sender, EventArgs e)
+        {
+            if (!adjusting && IsNewRowEdit())
+            {
+                AddNewRow();
+            }
+        }
+
+        /// <summary>
+        /// The first key typed into the new-row line adds the item, as .NET's grid does.
+        /// Mono puts the item's row before the line being typed into: that row is dropped, so the
+        /// line takes the item by its index and keeps its editor, and a new empty line follows.
+        /// </summary>
+        private void AddNewRow()
+        {
+            CurrencyManager manager = GetDataManager();
+            int rowIndex = NewRowIndex;
+            adjusting = true;
+            manager.AddNew();
+            manager.EndCurrentEdit();
+            adjusting = false;
+            Rows.Remove(Rows[rowIndex]);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(DataGridView).GetField("editing_row", flags).SetValue(this, null);
+            typeof(DataGridView).GetMethod("PrepareEditingRow", flags).Invoke(this, new object[] { false, false });
+        }
+
+        /// <summary>
+        /// Mono ends an edit of the new-row line in which nothing was typed into a row without an
+        /// item; such an edit is cancelled instead.
+        /// </summary>
+        private void CancelNewRowEdit()
+        {
+            if (IsNewRowEdit())
+            {
+                adjusting = true;
+                CancelEdit();
+                adjusting = false;
+            }
+        }
+
+        private bool IsNewRowEdit()
+        {
+            return IsMono && IsCurrentCellInEditMode && CurrentCellAddress.Y == NewRowIndex && GetDataManager() != null;
+        }
+
+        private CurrencyManager GetDataManager()
+        {
+            return DataSource == null || BindingContext == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager;
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            // Mono ends the edit itself when another cell is clicked.
+            if (CurrentCellAddress != new Point(hit.ColumnIndex, hit.RowIndex))
+            {
+                CancelNewRowEdit();
+            }
             base.OnMouseDown(e);
 
-            HitTestInfo hit = HitTest(e.X, e.Y);
             if (e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && hit.RowIndex != NewRowIndex)
             {
                 Size size = SystemInformation.DragSize;

@@ -14,7 +14,15 @@ namespace Lorvirix.UI.WinForms
         [Bindable(true)]
         public new decimal Value
         {
-            get { return base.Value; }
+            get
+            {
+                // A typed text counts once read, as in .NET (Mono's box takes it only on validation).
+                if (UserEdit)
+                {
+                    ValidateEditText();
+                }
+                return base.Value;
+            }
             set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
         }
     }
