@@ -34,6 +34,11 @@ internal sealed class AddressPopup : Lorvirix.UI.WinForms.Popup
         {
             variable.Address = editor.bil();
         }
+        else if (!object.ReferenceEquals(variable, null))
+        {
+            // A discarded edit is not shown again when the popup reopens for the same variable.
+            editor.bim(variable.Address);
+        }
         base.OnClosed(e);
     }
 }

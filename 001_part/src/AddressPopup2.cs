@@ -52,6 +52,9 @@ internal sealed class AddressPopup2 : Lorvirix.UI.WinForms.Popup {
         // set; other ways of closing keep the old one.
         if (e.CloseReason == System.Windows.Forms.ToolStripDropDownCloseReason.ItemClicked && address != null) {
             address = editor.bil();
+        } else if (address != null) {
+            // A discarded edit is not shown again when the popup reopens for the same address.
+            editor.bim(address);
         }
         base.OnClosed(e);
     }

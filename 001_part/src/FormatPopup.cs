@@ -56,6 +56,11 @@ internal sealed class FormatPopup : Popup {
       // A copy is handed over, so the popup's working copy never becomes the variable's format.
       this.settings.Format = this.settingsPopup.GetFormatSettings().CloneFormat();
     }
+    else if (this.settings != null)
+     {
+      // A discarded edit is not shown again when the popup reopens for the same value.
+      this.settingsPopup.SetFormatSettings(this.settings.Format);
+    }
 
     base.OnClosed(value);
   }

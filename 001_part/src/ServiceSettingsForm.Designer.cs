@@ -1,6 +1,5 @@
 using System;
 using Lorvirix;
-using Lorvirix.S7FileLogger.Properties;
 
 internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 {

@@ -25,5 +25,13 @@ namespace Lorvirix.UI.WinForms
             }
             set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
         }
+
+        protected override void UpdateEditText()
+        {
+            base.UpdateEditText();
+            // Mono keeps its "text set by code" mark when the text did not change, and then takes
+            // the user's next typing for its own; the mark is cleared once the text is set.
+            ChangingText = false;
+        }
     }
 }
