@@ -105,6 +105,15 @@ namespace Lorvirix.UI.WinForms
             base.OnOpening(e);
         }
 
+        // A drop-down is kept on the screen it opens on; Mono's leaves that to the caller.
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            Rectangle area = Screen.GetWorkingArea(new Point(x, y));
+            x = Math.Max(area.Left, Math.Min(x, area.Right - width));
+            y = Math.Max(area.Top, Math.Min(y, area.Bottom - height));
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
+
         protected override void OnOpened(EventArgs e)
         {
             base.OnOpened(e);
