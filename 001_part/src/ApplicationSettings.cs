@@ -80,16 +80,9 @@ namespace Lorvirix.S7FileLogger
             string path = FilePath;
             if (File.Exists(path))
             {
-                try
+                using (StreamReader reader = new StreamReader(path))
                 {
-                    using (StreamReader reader = new StreamReader(path))
-                    {
-                        return (ApplicationSettings)new XmlSerializer(typeof(ApplicationSettings)).Deserialize(reader);
-                    }
-                }
-                catch (InvalidOperationException)
-                {
-                    // An unreadable file gives the defaults; the next save replaces it.
+                    return (ApplicationSettings)new XmlSerializer(typeof(ApplicationSettings)).Deserialize(reader);
                 }
             }
             return new ApplicationSettings();

@@ -29,7 +29,6 @@ public sealed class LocaleTag
 
     private static CultureInfo GetCulture(string name)
     {
-        Guard.DenyNull(name, "culture", false);
         try
         {
             return CultureInfo.GetCultureInfo(name);

@@ -126,10 +126,11 @@ internal static partial class Resources
     public const string HexadecimalFormat_8Hex = "8 digits";
     public const string HexadecimalFormat_8HexZero = "8 digits with 0x";
 
-    public const string LogMessageLicenseIsExpired = "The license has expired.";
-    public const string LogMessageLicenseIsExpiredExplanation = "Apply a valid license code to go on logging.";
-    public const string LogMessageSupportIsExpired = "The support period has expired.";
-    public const string LogMessageSupportIsExpiredExplanation = "Versions released after the end of the support period need a renewed license.";
+    // The same messages the console and the service print.
+    public static string LogMessageLicenseIsExpired { get { return StartupVerifier.app(-867751193); } }
+    public static string LogMessageLicenseIsExpiredExplanation { get { return StartupVerifier.app(-867751260); } }
+    public static string LogMessageSupportIsExpired { get { return StartupVerifier.app(-867751325); } }
+    public static string LogMessageSupportIsExpiredExplanation { get { return StartupVerifier.app(-867751376); } }
 
     public const string PreferencesView_ServicePreferencesCouldBeStale = "The service settings may be out of date until the service is restarted.";
     public const string ServicePreferencesView_PathLabelInstalled = "Service installed";

@@ -54,7 +54,6 @@ internal sealed partial class PlcAddressEditor : UserControl, INotifyPopupClose
     /// </summary>
     internal void bim(PlcAddress value)
     {
-        Guard.DenyNull(value, "value", false);
         this.address = value;
         this.isUpdating = true;
         try

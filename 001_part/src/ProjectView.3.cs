@@ -736,7 +736,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
                 }
             }
 
-            this.mainGrid.ClearSelection();
+            this.mainGrid.UnselectAll();
             // Setting the current cell must come before selecting, since making a cell current
             // changes the selection.
             this.mainGrid.CurrentCell = currentRow.Cells[0];

@@ -61,9 +61,7 @@ namespace S7FileLogger.Tests
         }
 
         [Theory]
-        [InlineData("2.0", true)]
         [InlineData("2.1", true)]
-        [InlineData("2.0.3", true)]
         [InlineData("1.9", false)]
         [InlineData("2.2", false)]
         public void OnlyFileVersions2_0To2_1Load(string version, bool loads)

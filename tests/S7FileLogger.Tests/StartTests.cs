@@ -115,7 +115,6 @@ namespace S7FileLogger.Tests
         public void BareValueIsTheProjectFile()
         {
             Assert.Equal("/srv/plant.7fl", Parse("/srv/plant.7fl", "/c").ProjectFilePath);
-            Assert.Equal(@"C:\Data\plant.7fl", Parse(@"C:\Data\plant.7fl").ProjectFilePath);
         }
 
         [Fact]

@@ -225,7 +225,8 @@ namespace Lorvirix
             {
                 DateTime firstStart = EvaluationRecord.GetFirstStart(this.productAssembly.GetName().Name);
                 int days = (int)Math.Floor((DateTime.UtcNow - firstStart).TotalDays);
-                this.remainingUsageDays = Math.Max(0, EvaluationDays - Math.Max(0, days));
+                // A first start that lies ahead (a clock set back) counts as expired.
+                this.remainingUsageDays = days < 0 ? 0 : Math.Max(0, EvaluationDays - days);
             }
             this.isEvaluated = true;
         }
