@@ -40,7 +40,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void DirectStorageLogsTheValuesInMemoryToViewsAndCsv()
         {
-            S7FileLoggerSettings channel = Channel(1, StorageType.Direct, Variable("Speed", VariableType.Int, "DB1.DBW 0"), Variable("Temp", VariableType.Real, "DB1.DBD 2"));
+            S7FileLoggerSettings channel = Channel(1, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"), TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
             channel.GetTags().Add(Trigger("Cyclic", TriggerType.Interval, null));
             Put(channel, new PlcInt16(PlcAddress.Parse("DB1.DBW 0")) { Value = 12 });
             Put(channel, new PlcReal(PlcAddress.Parse("DB1.DBD 2")) { Value = 21.5f });
@@ -57,7 +57,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void StackStorageReadsOneRowPerStackedBlock()
         {
-            S7FileLoggerSettings channel = Channel(2, StorageType.Stack, Variable("Speed", VariableType.Int, "DB1.DBW 0"), Variable("Temp", VariableType.Real, "DB1.DBD 2"));
+            S7FileLoggerSettings channel = Channel(2, StorageType.Stack, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"), TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
             channel.SetLength(3);
             // Each block follows the one before: 6 bytes per block.
             for (int block = 0; block < 3; block++)
@@ -76,7 +76,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void RingStorageReadsTheFilledBlocksAndWritesTheAcknowledgementBack()
         {
-            S7FileLoggerSettings channel = Channel(3, StorageType.Ring, Variable("Speed", VariableType.Int, "DB10.DBW 0"));
+            S7FileLoggerSettings channel = Channel(3, StorageType.Ring, TestData.Variable("Speed", VariableType.Int, "DB10.DBW 0"));
             channel.SetBlockSize(4);
             channel.SetDataAddress(PlcAddress.Parse("DB11.DBW 0"));
             channel.SetStatusAddress(PlcAddress.Parse("DB11.DBW 2"));
@@ -101,7 +101,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void ValueChangeTriggerLogsOnlyWhenTheValueChanges()
         {
-            S7FileLoggerSettings channel = Channel(4, StorageType.Direct, Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+            S7FileLoggerSettings channel = Channel(4, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             channel.GetTags().Add(Trigger("Changed", TriggerType.ValueChange, "DB1.DBW 20"));
 
             Views views = Start(channel);
@@ -117,7 +117,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void FlagTriggerLogsWhileTheFlagIsSet()
         {
-            S7FileLoggerSettings channel = Channel(5, StorageType.Direct, Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+            S7FileLoggerSettings channel = Channel(5, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             channel.GetTags().Add(Trigger("Flag", TriggerType.Flag, "M 0.0"));
 
             Views views = Start(channel);
@@ -131,7 +131,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void StartAndStopTriggersGateTheIntervalTrigger()
         {
-            S7FileLoggerSettings channel = Channel(6, StorageType.Direct, Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+            S7FileLoggerSettings channel = Channel(6, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             TriggerConfig start = Trigger("Start", TriggerType.Flag, "M 0.0");
             TriggerConfig stop = Trigger("Stop", TriggerType.Flag, "M 0.1");
             start.IsEnabled = stop.IsEnabled = false;
@@ -159,7 +159,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void FailedReadBecomesADeviceEventAndLoggingGoesOn()
         {
-            S7FileLoggerSettings channel = Channel(7, StorageType.Direct, Variable("Stamp", VariableType.DateTime, "DB1.DBB 0"));
+            S7FileLoggerSettings channel = Channel(7, StorageType.Direct, TestData.Variable("Stamp", VariableType.DateTime, "DB1.DBB 0"));
             channel.GetTags().Add(Trigger("Cyclic", TriggerType.Interval, null));
             // 0xFF is no BCD month: the PLC refuses to read it as DATE_AND_TIME.
             Put(channel, new PlcByte(PlcAddress.Parse("DB1.DBB 1")) { Value = 0xFF });
@@ -184,14 +184,6 @@ namespace S7FileLogger.Tests
             foreach (LoggedVariable variable in variables)
                 channel.GetMappings().Add(variable);
             return channel;
-        }
-
-        private static LoggedVariable Variable(string name, VariableType type, string address)
-        {
-            LoggedVariable variable = new LoggedVariable(name);
-            variable.DataType = type;
-            variable.Address = PlcAddress.Parse(address);
-            return variable;
         }
 
         private static TriggerConfig Trigger(string name, TriggerType kind, string address)

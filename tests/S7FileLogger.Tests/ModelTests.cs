@@ -94,9 +94,9 @@ namespace S7FileLogger.Tests
         [Fact]
         public void CsvWriterWritesHeaderAndOneRowPerRecord()
         {
-            LoggedVariable speed = Variable("Speed", VariableType.Int, "DB1.DBW 0");
-            LoggedVariable temp = Variable("Temp", VariableType.Real, "DB1.DBD 2");
-            LoggedVariable label = Variable("Label", VariableType.String, "DB1.DBB 10");
+            LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
+            LoggedVariable temp = TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2");
+            LoggedVariable label = TestData.Variable("Label", VariableType.String, "DB1.DBB 10");
             DelimitedFileLogger csv = Csv("data");
             csv.TimeStamp = TimeStampType.Partitioned;
             csv.Title = "yyyy-MM-dd";
@@ -116,7 +116,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void CsvWriterAppendsRunsToOneFileWithOneHeader()
         {
-            LoggedVariable speed = Variable("Speed", VariableType.Int, "DB1.DBW 0");
+            LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
             DelimitedFileLogger csv = Csv("log");
             csv.Enabled = false;
 
@@ -129,7 +129,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void CsvWriterWithoutAppendingStartsANewNumberedFileEachRun()
         {
-            LoggedVariable speed = Variable("Speed", VariableType.Int, "DB1.DBW 0");
+            LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
             DelimitedFileLogger csv = Csv("log");
             csv.SetOptions(LoggerOptions.None);
 
@@ -143,7 +143,7 @@ namespace S7FileLogger.Tests
         [Fact]
         public void CsvWriterInTruncateModeEmptiesTheFileOnlyAtTheStartOfARun()
         {
-            LoggedVariable speed = Variable("Speed", VariableType.Int, "DB1.DBW 0");
+            LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
             DelimitedFileLogger csv = Csv("log");
             csv.Enabled = false;
             csv.SetMode(FileLoggerMode.Truncate);
@@ -180,7 +180,7 @@ namespace S7FileLogger.Tests
             channel.SetOutputDirectory(dir);
             channel.SetLabel("line");
             channel.SetFileName("{Name}");
-            channel.GetMappings().Add(Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+            channel.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             TriggerConfig cycle = new TriggerConfig("Cycle");
             cycle.Interval = TimeSpan.FromMilliseconds(100);
             channel.GetTags().Add(cycle);
@@ -236,10 +236,10 @@ namespace S7FileLogger.Tests
             press.SetIsSynchronized(true);
             press.SetTimeStamp(TimeStampType.Partitioned);
             press.SetLoggerMode(FileLoggerMode.Truncate);
-            press.GetMappings().Add(Variable("Speed", VariableType.Int, "DB1.DBW 0"));
-            press.GetMappings().Add(Variable("Temp", VariableType.Real, "DB1.DBD 2"));
-            press.GetMappings().Add(Variable("Label", VariableType.String, "DB1.DBB 10"));
-            LoggedVariable valve = Variable("Valve", VariableType.Bool, "DB1.DBX 6.1");
+            press.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+            press.GetMappings().Add(TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
+            press.GetMappings().Add(TestData.Variable("Label", VariableType.String, "DB1.DBB 10"));
+            LoggedVariable valve = TestData.Variable("Valve", VariableType.Bool, "DB1.DBX 6.1");
             valve.Format.TrueText = "open";
             valve.Format.FalseText = "closed";
             press.GetMappings().Add(valve);
@@ -262,12 +262,12 @@ namespace S7FileLogger.Tests
             oven.SetFileName("@DATETIME");
             oven.SetFormat(FileFormat.Xml);
             oven.SetTargetKind(ChannelData.Virtual);
-            LoggedVariable status = Variable("Status", VariableType.DWord, "DB3.DBD 0");
+            LoggedVariable status = TestData.Variable("Status", VariableType.DWord, "DB3.DBD 0");
             status.Format = new DataFormatter(FormatType.Hexadecimal);
             status.Format.HexadecimalFormat = HexadecimalFormat.HexZero4;
             status.Aggregation = VariableAggregation.Maximum;
             oven.GetMappings().Add(status);
-            LoggedVariable stamp = Variable("Stamp", VariableType.DateTime, "DB3.DBB 4");
+            LoggedVariable stamp = TestData.Variable("Stamp", VariableType.DateTime, "DB3.DBB 4");
             stamp.Format.DateTimePattern = "yyyy-MM-dd HH:mm";
             oven.GetMappings().Add(stamp);
             TriggerConfig change = new TriggerConfig("Change");
@@ -284,14 +284,6 @@ namespace S7FileLogger.Tests
             XDocument document = XDocument.Load(path);
             document.Root.Attribute(StartupVerifier.GetString(-867721302)).Value = version;
             document.Save(path);
-        }
-
-        private static LoggedVariable Variable(string name, VariableType type, string address)
-        {
-            LoggedVariable variable = new LoggedVariable(name);
-            variable.DataType = type;
-            variable.Address = PlcAddress.Parse(address);
-            return variable;
         }
 
         private PlcVariableCollection Row(LoggedVariable[] variables, params object[] values)

@@ -313,8 +313,8 @@ namespace S7FileLogger.Tests
                 channel.SetOutputDirectory(Path.Combine(dir, "out"));
                 channel.SetFileName(name);
                 channel.SetIsEnabled(true);
-                channel.GetMappings().Add(Variable("Speed", VariableType.Int, "DB1.DBW 0"));
-                channel.GetMappings().Add(Variable("Temp", VariableType.Real, "DB1.DBD 2"));
+                channel.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+                channel.GetMappings().Add(TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
                 TriggerConfig cycle = new TriggerConfig("Cycle");
                 cycle.Interval = TimeSpan.FromMilliseconds(500);
                 channel.GetTags().Add(cycle);
@@ -327,14 +327,6 @@ namespace S7FileLogger.Tests
             document.Root.Attribute(StartupVerifier.GetString(-867721302)).Value = "2.1";
             document.Save(path);
             return path;
-        }
-
-        private static LoggedVariable Variable(string name, VariableType type, string address)
-        {
-            LoggedVariable variable = new LoggedVariable(name);
-            variable.DataType = type;
-            variable.Address = PlcAddress.Parse(address);
-            return variable;
         }
 
         private string Registry
