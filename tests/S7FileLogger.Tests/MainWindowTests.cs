@@ -62,6 +62,8 @@ public class MainWindowTests
         {
             Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "the window did not open");
             Assert.Null(failure);
+            // Mono lays a tool strip text box out at its given width.
+            Assert.True(Field<ToolStripTextBox>(view, "searchBox").Width > 0, "the find box has no width");
 
             LoggerViewModel handle = Field<LoggerViewModel>(view, "projectHandle");
             ChannelViewModel channel = null;
