@@ -252,7 +252,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 			_FileIndex = 0;
 
 		if(_FileIndex == 0)
-			_FileIndex = GetFileIndex(directory, fileName);
+			_FileIndex = GetFileIndex(directory, fileName, extension);
 
 		if(_FileIndex != 0)
 			newPath = StringHelper.Format(@"{0}({1})", new Object[] { basePath, _FileIndex });
@@ -268,19 +268,17 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 		return newPath + extension;
 	}
 	/// <summary>
-	/// Returns the highest number found inside the last pair of parentheses among matching files,
-	/// or 0 when there is none.
+	/// Returns the highest number found inside the last pair of parentheses among the logger's own
+	/// numbered files (name(n) with its extension), or 0 when there is none.
 	/// </summary>
-	private Int32 GetFileIndex(String path, String searchPattern)
+	private Int32 GetFileIndex(String path, String searchPattern, String extension)
 	{
 		var result = 0;
 		var index = 0;
 
 		if(Directory.Exists(path))
 		{
-			// The prefix match also finds files with other extensions and longer names that start
-			// with the same text.
-			var files = Directory.GetFiles(path, searchPattern + @"*");
+			var files = Directory.GetFiles(path, searchPattern + @"(*)" + extension);
 
 			foreach(var item in files)
 			{

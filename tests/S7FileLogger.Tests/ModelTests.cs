@@ -114,16 +114,23 @@ namespace S7FileLogger.Tests
         }
 
         [Fact]
-        public void CsvWriterAppendsRunsToOneFileWithOneHeader()
+        public void CsvWriterAppendsRunsToOneFileBesideAnotherLoggersNumberedFiles()
         {
             LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
             DelimitedFileLogger csv = Csv("log");
             csv.Enabled = false;
+            DelimitedFileLogger numbered = Csv("log2");
+            numbered.SetOptions(LoggerOptions.None);
 
-            Run(csv, Row(new[] { speed }, (short)1));
-            Run(csv, Row(new[] { speed }, (short)2));
+            for (short run = 1; run <= 3; run++)
+            {
+                Run(numbered, Row(new[] { speed }, run));
+                Run(csv, Row(new[] { speed }, run));
+            }
 
-            Assert.Equal(new[] { "Speed;", "1;", "2;" }, File.ReadAllLines(Path.Combine(dir, "log.csv")));
+            Assert.Equal(new[] { "Speed;", "1;", "2;", "3;" }, File.ReadAllLines(Path.Combine(dir, "log.csv")));
+            Assert.Equal(new[] { "log.csv", "log2(1).csv", "log2(2).csv", "log2.csv" },
+                Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
         }
 
         [Fact]

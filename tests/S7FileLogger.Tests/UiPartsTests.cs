@@ -1,14 +1,20 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using IPS7Lnk.Advanced;
 using Lorvirix;
 using Lorvirix.Globalization;
 using Lorvirix.S7FileLogger;
+using Lorvirix.Service;
+using Microsoft.Win32;
 using Xunit;
 
-// The address editor, the view models' rules, the service settings and the text table.
+// The address editor, the view models' rules, the service settings and licence check, and the
+// text table.
 [Collection("UiParts")]
 public class UiPartsTests
 {
@@ -126,6 +132,48 @@ public class UiPartsTests
             settings.EventLogDirectoryPath = directory;
             settings.Save();
             LocalizationManager.Culture = culture;
+        }
+    }
+
+    [Fact]
+    public void RunningServiceStopsWithItsExpiryEntryWhenTheEvaluationEnds()
+    {
+        Application();
+        // The root application's event log is written to a folder (made on first use).
+        if (Environment.GetEnvironmentVariable("MONO_EVENTLOG_TYPE") == null)
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(Path.GetTempPath(), "s7fl-eventlog-" + Guid.NewGuid().ToString("N")));
+        string log = Environment.GetEnvironmentVariable("MONO_EVENTLOG_TYPE").Substring("local:".Length);
+        Func<int> expiryEntries = () => Directory.Exists(log)
+            ? Directory.GetFiles(log, "*.log", SearchOption.AllDirectories).Count(f => File.ReadAllText(f).Contains(StartupVerifier.app(-867751260)))
+            : 0;
+        int entriesBefore = expiryEntries();
+
+        ProjectWatchService service = new ProjectWatchService();
+        // Started as the service host leaves it (its start needs the host's machine settings).
+        typeof(Service).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(service, ServiceState.Started);
+        MethodInfo check = typeof(ProjectWatchService).GetMethod("OnCheckLicense", BindingFlags.Instance | BindingFlags.NonPublic);
+        const string FirstStart = "S7FileLogger.FirstStart";
+        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Lorvirix\Licensing"))
+        {
+            object saved = key.GetValue(FirstStart);
+            try
+            {
+                key.SetValue(FirstStart, DateTime.UtcNow.AddDays(-29).ToString("o"));
+                check.Invoke(service, new object[] { null });
+                Assert.Equal(ServiceState.Started, service.State);
+
+                key.SetValue(FirstStart, DateTime.UtcNow.AddDays(-40).ToString("o"));
+                check.Invoke(service, new object[] { null });
+                Assert.Equal(ServiceState.Stopped, service.State);
+                Assert.Equal(entriesBefore + 1, expiryEntries());
+            }
+            finally
+            {
+                if (saved == null)
+                    key.DeleteValue(FirstStart, false);
+                else
+                    key.SetValue(FirstStart, saved);
+            }
         }
     }
 

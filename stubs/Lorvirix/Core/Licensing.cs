@@ -138,7 +138,8 @@ namespace Lorvirix
 
     /// <summary>
     /// The licence of a product: the first valid source, else an evaluation of 30 days from the
-    /// first start. Worked out on first use and kept for the process.
+    /// first start. The valid source is looked for once; the remaining days are counted again on
+    /// each read, so a running process sees the evaluation end.
     /// </summary>
     public class License : ILicense
     {
@@ -215,12 +216,19 @@ namespace Lorvirix
             }
         }
 
+        /// <summary>The licence code among the sources, or null.</summary>
+        internal LicenseCode Code
+        {
+            get { return this.sources.OfType<LicenseCode>().FirstOrDefault(); }
+        }
+
         private void Evaluate()
         {
-            if (this.isEvaluated)
-                return;
-
-            this.validSource = this.sources.FirstOrDefault(s => s != null && s.IsValid);
+            if (!this.isEvaluated)
+            {
+                this.validSource = this.sources.FirstOrDefault(s => s != null && s.IsValid);
+                this.isEvaluated = true;
+            }
             if (this.validSource == null)
             {
                 DateTime firstStart = EvaluationRecord.GetFirstStart(this.productAssembly.GetName().Name);
@@ -228,7 +236,6 @@ namespace Lorvirix
                 // A first start that lies ahead (a clock set back) counts as expired.
                 this.remainingUsageDays = days < 0 ? 0 : Math.Max(0, EvaluationDays - days);
             }
-            this.isEvaluated = true;
         }
     }
 

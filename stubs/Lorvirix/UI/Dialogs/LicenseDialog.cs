@@ -21,12 +21,13 @@ namespace Lorvirix.Dialogs
     public static class LicenseDialog
     {
         /// <summary>
-        /// Null arguments take the running application's name and licence. Without a
-        /// <paramref name="licenseCode"/> the dialog only shows the licence.
+        /// Null arguments take the running application's name, licence and licence code. Without
+        /// a licence code the dialog only shows the licence.
         /// </summary>
         public static LicenseDialogResult Show(IWin32Window owner, string productName, object productIcon, ProductRetailer? retailer, LicenseCode licenseCode)
         {
-            using (LicenseForm form = new LicenseForm(productName ?? LorvirixApplication.Name, LorvirixApplication.License, licenseCode))
+            LicenseCode code = licenseCode ?? (LorvirixApplication.License as License)?.Code;
+            using (LicenseForm form = new LicenseForm(productName ?? LorvirixApplication.Name, LorvirixApplication.License, code))
             {
                 return form.ShowDialog(owner) == DialogResult.OK ? LicenseDialogResult.OK : LicenseDialogResult.Cancel;
             }
