@@ -914,6 +914,8 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		}
 		set
 		{
+			// The stored name is trimmed, so the text is trimmed before it is compared.
+			value = Lorvirix.StringHelper.TrimToNull(value);
 			if (_entity.GetLogName() != value)
 			{
 				if (string.IsNullOrEmpty(value))

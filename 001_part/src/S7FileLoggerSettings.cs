@@ -1072,6 +1072,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetDeviceName(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
                 this.SetGroup(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
                 this.SetFlushOnWrite(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
+                // Only the header choice is saved; the options' DoNotIncludeHeader bit follows it.
+                if (this.mFlushOnWrite)
+                    this.SetOptions(this.GetOptions() | LoggerOptions.DoNotIncludeHeader);
             }
 
             XElement errorsElement = fileElement.Element("Errors");

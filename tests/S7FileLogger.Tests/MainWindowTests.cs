@@ -29,20 +29,17 @@ public class MainWindowTests
         return condition();
     }
 
-    [Fact]
-    public void WindowStartsAndStopsOneChannel()
+    // Opens the main window on a thread of its own and waits until it is shown.
+    private static ProjectView OpenWindow(out Thread ui)
     {
         // The window reads its settings through the root application.
         if (!(LorvirixApplication.Root is MainApplication))
             new MainApplication();
 
-        string directory = Path.Combine(Path.GetTempPath(), "S7FileLoggerWindow" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(directory);
-
         ProjectView view = null;
         Exception failure = null;
         ManualResetEvent shown = new ManualResetEvent(false);
-        Thread ui = new Thread(() =>
+        ui = new Thread(() =>
         {
             try
             {
@@ -58,10 +55,21 @@ public class MainWindowTests
         });
         ui.SetApartmentState(ApartmentState.STA);
         ui.Start();
+        Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "the window did not open");
+        Assert.Null(failure);
+        return view;
+    }
+
+    [Fact]
+    public void WindowStartsAndStopsOneChannel()
+    {
+        string directory = Path.Combine(Path.GetTempPath(), "S7FileLoggerWindow" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(directory);
+
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
         try
         {
-            Assert.True(shown.WaitOne(TimeSpan.FromSeconds(60)), "the window did not open");
-            Assert.Null(failure);
             // Mono lays a tool strip text box out at its given width.
             Assert.True(Field<ToolStripTextBox>(view, "searchBox").Width > 0, "the find box has no width");
 
@@ -122,6 +130,40 @@ public class MainWindowTests
             catch (IOException)
             {
             }
+        }
+        Assert.False(ui.IsAlive, "the window did not close");
+    }
+
+    [Fact]
+    public void SwitchingLoggersKeepsTheWindow()
+    {
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
+        try
+        {
+            view.Invoke(new Action(() =>
+            {
+                LoggerViewModel handle = Field<LoggerViewModel>(view, "projectHandle");
+                handle.CreateNewProject();
+                handle.Project.AddChannel();
+                ChannelViewModel one = handle.Project.CurrentChannel;
+                one.AddVariable();
+                handle.Project.AddChannel();
+                for (int i = 0; i < 3; i++)
+                    handle.Project.CurrentChannel.AddVariable();
+                Field<TabControl>(view, "mainTabs").SelectedTab = Field<TabPage>(view, "triggerTab");
+                Lorvirix.UI.WinForms.LorvirixDataGridView grid = Field<Lorvirix.UI.WinForms.LorvirixDataGridView>(view, "mainGrid");
+
+                // The current row, the third variable's, is not in the other logger's list.
+                grid.CurrentCell = grid[1, 2];
+                handle.Project.CurrentChannel = one;
+                Assert.Equal(2, grid.Rows.Count);
+            }));
+        }
+        finally
+        {
+            view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
         }
         Assert.False(ui.IsAlive, "the window did not close");
     }

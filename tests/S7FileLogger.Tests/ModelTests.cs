@@ -46,6 +46,9 @@ namespace S7FileLogger.Tests
         public void SavedProjectLoadsBackWithTheSameSettings()
         {
             ProjectConfiguration project = CreateProject();
+            // The header option as the window sets it.
+            project.Devices[0].SetOptions(project.Devices[0].GetOptions() | LoggerOptions.DoNotIncludeHeader);
+            project.Devices[0].SetFlushOnWrite(true);
             string path = Path.Combine(dir, "plant.7fl");
             project.Save(path);
             SetVersion(path, "2.1");
@@ -53,6 +56,7 @@ namespace S7FileLogger.Tests
             ProjectConfiguration loaded = ProjectConfiguration.Load(path);
 
             Assert.Equal(project.ToXElement().ToString(), loaded.ToXElement().ToString());
+            Assert.Equal(project.Devices[0].GetOptions(), loaded.Devices[0].GetOptions());
             Assert.Equal(2, loaded.Devices.Count);
             Assert.True(loaded.Devices[0].GetIsSynchronized());
             Assert.Equal(3, loaded.Devices[0].GetTags().Count);

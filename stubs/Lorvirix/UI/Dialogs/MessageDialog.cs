@@ -1,5 +1,6 @@
 // Stand-in for the maker's framework (Lorvirix), written from the callers in this project.
 using System.Windows.Forms;
+using Lorvirix.Globalization;
 
 namespace Lorvirix.Dialogs
 {
@@ -13,7 +14,10 @@ namespace Lorvirix.Dialogs
         No
     }
 
-    /// <summary>Message boxes captioned with the application's name.</summary>
+    /// <summary>
+    /// Message boxes captioned with the application's name. The text is translated (a text
+    /// without an entry shows as given).
+    /// </summary>
     public static class MessageDialog
     {
         public static MessageDialogResult ShowInformation(string text)
@@ -59,6 +63,7 @@ namespace Lorvirix.Dialogs
 
         internal static MessageDialogResult Show(IWin32Window owner, string text, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
+            text = LocalizationManager.Localize(text);
             DialogResult result = owner == null
                 ? MessageBox.Show(text, LorvirixApplication.Name, buttons, icon)
                 : MessageBox.Show(owner, text, LorvirixApplication.Name, buttons, icon);

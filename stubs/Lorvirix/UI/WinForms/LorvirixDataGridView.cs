@@ -34,6 +34,19 @@ namespace Lorvirix.UI.WinForms
         protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
         {
             CurrencyManager manager = GetDataManager();
+            // When another list takes the place of the bound one, Mono's grid rebuilds its rows
+            // while the list position and the edit still belong to the old list: the edit is
+            // dropped and the position reset, as for a newly bound list. The old rows are not
+            // laid out meanwhile, as the columns need not fit the new list's items.
+            if (IsMono && manager != null && manager.Position >= manager.Count)
+            {
+                typeof(CurrencyManager).GetField("listposition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, -1);
+                SuspendLayout();
+                adjusting = true;
+                CancelEdit();
+                adjusting = false;
+                ResumeLayout(false);
+            }
             if (adjusting || manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && manager.Position == rowIndex)
             {
                 return false;
@@ -90,6 +103,19 @@ namespace Lorvirix.UI.WinForms
 
         protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
+            // Mono's combo-box editing control gets the cell's list but is not set to the cell's
+            // value: it shows the item last chosen in any row, and leaving the cell writes that.
+            ComboBox combo = e.Control as ComboBox;
+            if (IsMono && combo != null && combo.DataSource != null)
+            {
+                adjusting = true;
+                combo.SelectedIndex = -1;
+                if (CurrentCell.Value != null)
+                {
+                    combo.SelectedValue = CurrentCell.Value;
+                }
+                adjusting = false;
+            }
             base.OnEditingControlShowing(e);
             if (editor != e.Control)
             {

@@ -1,6 +1,7 @@
 // Stand-in for the maker's framework (Lorvirix), written from the callers in this project.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Lorvirix.UI.WinForms
@@ -11,6 +12,8 @@ namespace Lorvirix.UI.WinForms
     /// </summary>
     public class LorvirixNumericUpDown : NumericUpDown
     {
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
         [Bindable(true)]
         public new decimal Value
         {
@@ -24,6 +27,15 @@ namespace Lorvirix.UI.WinForms
                 return base.Value;
             }
             set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
+        }
+
+        /// <summary>
+        /// Mono measures an up-down box like an empty container, with no height, so an auto-sized
+        /// one is drawn as a flat line; it is measured at its width and its text line's height.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return IsMono ? new Size(Width, PreferredHeight) : base.GetPreferredSize(proposedSize);
         }
 
         protected override void UpdateEditText()

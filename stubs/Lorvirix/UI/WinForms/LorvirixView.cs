@@ -1,5 +1,6 @@
 // Stand-in for the maker's framework (Lorvirix), written from the callers in this project.
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Lorvirix.UI.WinForms
@@ -7,18 +8,27 @@ namespace Lorvirix.UI.WinForms
     /// <summary>Base form of the application's windows.</summary>
     public class LorvirixView : Form
     {
+        private static readonly PropertyInfo ChangingText = typeof(UpDownBase).GetProperty("ChangingText", BindingFlags.Instance | BindingFlags.NonPublic);
+
         /// <summary>
         /// Mono lays a tool strip text box out at its text box's preferred width (none), not at the
         /// width it was given; the given width is kept as the least one before the strip's layout.
+        /// Mono's up-down box takes the first text typed after code set its value to the text it
+        /// already showed for a change made by code, and drops it; a key typed into the box ends
+        /// that mark (LorvirixNumericUpDown ends it itself).
         /// </summary>
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
-            KeepTextBoxWidths(e.Control);
+            MakeUpForMono(e.Control);
         }
 
-        private static void KeepTextBoxWidths(Control control)
+        private static void MakeUpForMono(Control control)
         {
+            if (control is NumericUpDown)
+            {
+                control.KeyDown += (sender, e) => ChangingText.SetValue(sender, false, null);
+            }
             ToolStrip strip = control as ToolStrip;
             if (strip != null)
             {
@@ -33,7 +43,7 @@ namespace Lorvirix.UI.WinForms
             }
             foreach (Control child in control.Controls)
             {
-                KeepTextBoxWidths(child);
+                MakeUpForMono(child);
             }
         }
     }
