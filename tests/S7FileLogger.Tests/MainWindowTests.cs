@@ -167,4 +167,51 @@ public class MainWindowTests
         }
         Assert.False(ui.IsAlive, "the window did not close");
     }
+
+    [Fact]
+    public void AnUnreadableRecentProjectIsWarnedOfAndANewProjectStarts()
+    {
+        if (!(LorvirixApplication.Root is MainApplication))
+            new MainApplication();
+        // A file as the program saves it: its version is the hidden text, which does not parse.
+        string path = Path.Combine(Path.GetTempPath(), "S7FileLoggerRecent" + Guid.NewGuid().ToString("N") + ".7fl");
+        new ProjectConfiguration("Plant").Save(path);
+        ApplicationSettings settings = ((MainApplication)LorvirixApplication.Root).Settings;
+        settings.RecentProjectFilePath = path;
+
+        // The warning box comes up while the window is shown and is answered here.
+        bool warned = false;
+        Thread dismiss = new Thread(() => warned = WaitFor(() =>
+        {
+            try
+            {
+                Form box = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is ProjectView) && f.IsHandleCreated);
+                if (box != null)
+                    box.Invoke(new Action(box.Close));
+                return box != null;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+        }, 60));
+        dismiss.Start();
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
+        try
+        {
+            dismiss.Join();
+            Assert.True(warned, "no warning was shown");
+            ProjectViewModel project = Field<LoggerViewModel>(view, "projectHandle").Project;
+            Assert.NotNull(project);
+            Assert.Null(project.Project.FilePath);
+        }
+        finally
+        {
+            settings.RecentProjectFilePath = null;
+            view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
+            File.Delete(path);
+        }
+    }
 }
