@@ -14,8 +14,6 @@ namespace Lorvirix.UI.WinForms
     /// </summary>
     public class LorvirixDataGridView : DataGridView
     {
-        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
-
         private Rectangle dragBox = Rectangle.Empty;
         private bool adjusting;
         private Control editor;
@@ -38,7 +36,7 @@ namespace Lorvirix.UI.WinForms
             // while the list position and the edit still belong to the old list: the edit is
             // dropped and the position reset, as for a newly bound list. The old rows are not
             // laid out meanwhile, as the columns need not fit the new list's items.
-            if (IsMono && manager != null && manager.Position >= manager.Count)
+            if (ProcessStarter.IsMono && manager != null && manager.Position >= manager.Count)
             {
                 typeof(CurrencyManager).GetField("listposition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(manager, -1);
                 SuspendLayout();
@@ -58,7 +56,7 @@ namespace Lorvirix.UI.WinForms
             }
             // Entering the new-row line, Mono moves the list position to the last item and then
             // follows it to that item's row; the position is moved here first, unfollowed.
-            if (IsMono && manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && manager.Count > 0)
+            if (ProcessStarter.IsMono && manager != null && rowIndex >= 0 && rowIndex == NewRowIndex && manager.Count > 0)
             {
                 adjusting = true;
                 manager.Position = manager.Count - 1;
@@ -106,7 +104,7 @@ namespace Lorvirix.UI.WinForms
             // Mono's combo-box editing control gets the cell's list but is not set to the cell's
             // value: it shows the item last chosen in any row, and leaving the cell writes that.
             ComboBox combo = e.Control as ComboBox;
-            if (IsMono && combo != null && combo.DataSource != null)
+            if (ProcessStarter.IsMono && combo != null && combo.DataSource != null)
             {
                 adjusting = true;
                 combo.SelectedIndex = -1;
@@ -171,7 +169,7 @@ namespace Lorvirix.UI.WinForms
 
         private bool IsNewRowEdit()
         {
-            return IsMono && IsCurrentCellInEditMode && CurrentCellAddress.Y == NewRowIndex && GetDataManager() != null;
+            return ProcessStarter.IsMono && IsCurrentCellInEditMode && CurrentCellAddress.Y == NewRowIndex && GetDataManager() != null;
         }
 
         private CurrencyManager GetDataManager()

@@ -12,8 +12,6 @@ namespace Lorvirix.UI.WinForms
     /// </summary>
     public class LorvirixNumericUpDown : NumericUpDown
     {
-        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
-
         [Bindable(true)]
         public new decimal Value
         {
@@ -35,7 +33,7 @@ namespace Lorvirix.UI.WinForms
         /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            return IsMono ? new Size(Width, PreferredHeight) : base.GetPreferredSize(proposedSize);
+            return ProcessStarter.IsMono ? new Size(Width, PreferredHeight) : base.GetPreferredSize(proposedSize);
         }
 
         protected override void UpdateEditText()
