@@ -178,6 +178,44 @@ public class UiPartsTests
     }
 
     [Fact]
+    public void EndedEvaluationStaysEndedWhileSeveralThreadsReadIt()
+    {
+        Application();
+        ILicense license = LorvirixApplication.License;
+        const string FirstStart = "S7FileLogger.FirstStart";
+        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Lorvirix\Licensing"))
+        {
+            object saved = key.GetValue(FirstStart);
+            string ended = DateTime.UtcNow.AddDays(-40).ToString("o");
+            try
+            {
+                key.SetValue(FirstStart, ended);
+                // The writers and the device monitor ask the licence from their own threads.
+                int fulfilled = 0;
+                DateTime until = DateTime.UtcNow.AddSeconds(2);
+                System.Threading.Thread[] readers = Enumerable.Range(0, 4).Select(i => new System.Threading.Thread(() =>
+                {
+                    while (DateTime.UtcNow < until)
+                        if (license.IsFulfilled)
+                            System.Threading.Interlocked.Increment(ref fulfilled);
+                })).ToArray();
+                Array.ForEach(readers, r => r.Start());
+                Array.ForEach(readers, r => r.Join());
+
+                Assert.Equal(0, fulfilled);
+                Assert.Equal(ended, key.GetValue(FirstStart));
+            }
+            finally
+            {
+                if (saved == null)
+                    key.DeleteValue(FirstStart, false);
+                else
+                    key.SetValue(FirstStart, saved);
+            }
+        }
+    }
+
+    [Fact]
     public void TextTableTranslatesIntoBothCulturesAndFallsBack()
     {
         MainApplication application = Application();

@@ -224,17 +224,22 @@ namespace Lorvirix
 
         private void Evaluate()
         {
-            if (!this.isEvaluated)
+            // One evaluation at a time: Mono shares a registry key's handle between threads, so
+            // a read beside another thread's read can miss the record and write a new one.
+            lock (this.sources)
             {
-                this.validSource = this.sources.FirstOrDefault(s => s != null && s.IsValid);
-                this.isEvaluated = true;
-            }
-            if (this.validSource == null)
-            {
-                DateTime firstStart = EvaluationRecord.GetFirstStart(this.productAssembly.GetName().Name);
-                int days = (int)Math.Floor((DateTime.UtcNow - firstStart).TotalDays);
-                // A first start that lies ahead (a clock set back) counts as expired.
-                this.remainingUsageDays = days < 0 ? 0 : Math.Max(0, EvaluationDays - days);
+                if (!this.isEvaluated)
+                {
+                    this.validSource = this.sources.FirstOrDefault(s => s != null && s.IsValid);
+                    this.isEvaluated = true;
+                }
+                if (this.validSource == null)
+                {
+                    DateTime firstStart = EvaluationRecord.GetFirstStart(this.productAssembly.GetName().Name);
+                    int days = (int)Math.Floor((DateTime.UtcNow - firstStart).TotalDays);
+                    // A first start that lies ahead (a clock set back) counts as expired.
+                    this.remainingUsageDays = days < 0 ? 0 : Math.Max(0, EvaluationDays - days);
+                }
             }
         }
     }
