@@ -152,29 +152,17 @@ public class UiPartsTests
         // Started as the service host leaves it (its start needs the host's machine settings).
         typeof(Service).GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(service, ServiceState.Started);
         MethodInfo check = typeof(ProjectWatchService).GetMethod("OnCheckLicense", BindingFlags.Instance | BindingFlags.NonPublic);
-        const string FirstStart = "S7FileLogger.FirstStart";
-        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Lorvirix\Licensing"))
+        WithFirstStartRecord(setFirstStart =>
         {
-            object saved = key.GetValue(FirstStart);
-            try
-            {
-                key.SetValue(FirstStart, DateTime.UtcNow.AddDays(-29).ToString("o"));
-                check.Invoke(service, new object[] { null });
-                Assert.Equal(ServiceState.Started, service.State);
+            setFirstStart(DateTime.UtcNow.AddDays(-29).ToString("o"));
+            check.Invoke(service, new object[] { null });
+            Assert.Equal(ServiceState.Started, service.State);
 
-                key.SetValue(FirstStart, DateTime.UtcNow.AddDays(-40).ToString("o"));
-                check.Invoke(service, new object[] { null });
-                Assert.Equal(ServiceState.Stopped, service.State);
-                Assert.Equal(entriesBefore + 1, expiryEntries());
-            }
-            finally
-            {
-                if (saved == null)
-                    key.DeleteValue(FirstStart, false);
-                else
-                    key.SetValue(FirstStart, saved);
-            }
-        }
+            setFirstStart(DateTime.UtcNow.AddDays(-40).ToString("o"));
+            check.Invoke(service, new object[] { null });
+            Assert.Equal(ServiceState.Stopped, service.State);
+            Assert.Equal(entriesBefore + 1, expiryEntries());
+        });
     }
 
     [Fact]
@@ -182,35 +170,50 @@ public class UiPartsTests
     {
         Application();
         ILicense license = LorvirixApplication.License;
-        const string FirstStart = "S7FileLogger.FirstStart";
-        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Lorvirix\Licensing"))
+        string ended = DateTime.UtcNow.AddDays(-40).ToString("o");
+        WithFirstStartRecord(setFirstStart =>
         {
-            object saved = key.GetValue(FirstStart);
-            string ended = DateTime.UtcNow.AddDays(-40).ToString("o");
+            setFirstStart(ended);
+            // The writers and the device monitor ask the licence from their own threads.
+            int fulfilled = 0;
+            DateTime until = DateTime.UtcNow.AddSeconds(2);
+            System.Threading.Thread[] readers = Enumerable.Range(0, 4).Select(i => new System.Threading.Thread(() =>
+            {
+                while (DateTime.UtcNow < until)
+                    if (license.IsFulfilled)
+                        System.Threading.Interlocked.Increment(ref fulfilled);
+            })).ToArray();
+            Array.ForEach(readers, r => r.Start());
+            Array.ForEach(readers, r => r.Join());
+
+            Assert.Equal(0, fulfilled);
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(LicensingKey))
+                Assert.Equal(ended, key.GetValue(FirstStartValue));
+        });
+    }
+
+    private const string LicensingKey = @"SOFTWARE\Lorvirix\Licensing";
+    private const string FirstStartValue = "S7FileLogger.FirstStart";
+
+    /// <summary>
+    /// Runs a test that sets the first start recorded in the machine registry, and puts the
+    /// record back as it was afterwards.
+    /// </summary>
+    private static void WithFirstStartRecord(Action<Action<string>> test)
+    {
+        using (RegistryKey key = Registry.LocalMachine.CreateSubKey(LicensingKey))
+        {
+            object saved = key.GetValue(FirstStartValue);
             try
             {
-                key.SetValue(FirstStart, ended);
-                // The writers and the device monitor ask the licence from their own threads.
-                int fulfilled = 0;
-                DateTime until = DateTime.UtcNow.AddSeconds(2);
-                System.Threading.Thread[] readers = Enumerable.Range(0, 4).Select(i => new System.Threading.Thread(() =>
-                {
-                    while (DateTime.UtcNow < until)
-                        if (license.IsFulfilled)
-                            System.Threading.Interlocked.Increment(ref fulfilled);
-                })).ToArray();
-                Array.ForEach(readers, r => r.Start());
-                Array.ForEach(readers, r => r.Join());
-
-                Assert.Equal(0, fulfilled);
-                Assert.Equal(ended, key.GetValue(FirstStart));
+                test(value => key.SetValue(FirstStartValue, value));
             }
             finally
             {
                 if (saved == null)
-                    key.DeleteValue(FirstStart, false);
+                    key.DeleteValue(FirstStartValue, false);
                 else
-                    key.SetValue(FirstStart, saved);
+                    key.SetValue(FirstStartValue, saved);
             }
         }
     }
