@@ -193,8 +193,10 @@ internal sealed class LoggerPanelItem : ListPanelItem
         if (sender == _serviceDelete)
         {
             // Each button calls its own handler, and the item's Click event is raised afterwards
-            // for every sender.
-            _serviceConnector.StartLogging(ChannelData.Siemens);
+            // for every sender. A logging channel is stopped, then removed from its project.
+            _serviceConnector.StartWorkerThread();
+            _serviceConnector.Project.CurrentChannel = _serviceConnector;
+            _serviceConnector.Project.RemoveChannel();
         }
         else if (sender == _serviceDetails)
         {
