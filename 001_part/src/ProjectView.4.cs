@@ -83,7 +83,14 @@ internal sealed partial class ProjectView : LorvirixView
         ProjectViewModel project = projectHandle.Project;
         ServiceSettingsForm page = new ServiceSettingsForm(project);
         
-        page.ShowDialog();
+        // Cancel leaves the project as it was. The dialog's view model stays readable once the
+        // form is disposed.
+        DialogResult result = page.ShowDialog();
+        page.Dispose();
+        if (result != DialogResult.OK)
+        {
+            return;
+        }
 
         // A changed project file path needs the full license check; otherwise only the control
         // states are refreshed.
@@ -96,8 +103,7 @@ internal sealed partial class ProjectView : LorvirixView
             UpdateControlStates();
         }
 
-        // The pool flag is copied from the dialog's service model whether or not the dialog was
-        // confirmed.
+        // The pool flag is copied from the confirmed dialog's service model.
         project.Project.UsePool = page.GetServiceModel().UsePool;
     }
 

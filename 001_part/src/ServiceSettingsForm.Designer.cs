@@ -273,7 +273,8 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 			serviceProjectFilePathMoreButton.Enabled = isChecked;
 		}
 		
-		if ((sender == null && eventName == null) || eventName == nameof(_preferences.IsServiceStarted) || eventName == nameof(_preferences.IsServiceInstalled))
+		if ((sender == null && eventName == null) || eventName == nameof(_preferences.IsServiceStarted) || eventName == nameof(_preferences.IsServiceStarting)
+			|| eventName == nameof(_preferences.IsServiceStopping) || eventName == nameof(_preferences.IsServiceStopped) || eventName == nameof(_preferences.IsServiceInstalled))
 		{
 			var buttonLabel = Resources.ServicePreferencesView_PathLabelNotInstalled;
 			var serviceStateText = Resources.UtilityView_ServiceStarted;
@@ -391,7 +392,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 	    // saveButton
 	    // 
 	    this.saveButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-	    this.saveButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+	    this.saveButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 	    this.saveButton.Location = new System.Drawing.Point(325, 255);
 	    this.saveButton.Margin = new System.Windows.Forms.Padding(0);
 	    this.saveButton.Name = "saveButton";

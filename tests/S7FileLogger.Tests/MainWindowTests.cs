@@ -169,6 +169,84 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void ALoggersDeleteButtonRemovesThatLogger()
+    {
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
+        try
+        {
+            view.Invoke(new Action(() =>
+            {
+                LoggerViewModel handle = Field<LoggerViewModel>(view, "projectHandle");
+                handle.CreateNewProject();
+                handle.Project.AddChannel();
+                ChannelViewModel one = handle.Project.CurrentChannel;
+                handle.Project.AddChannel();
+                ChannelViewModel two = handle.Project.CurrentChannel;
+                LoggerPanelItem item = Field<TriggerListPanel>(view, "logModel").Items.OfType<LoggerPanelItem>().Single(i => i.Value == one);
+                Field<Button>(item, "_serviceDelete").PerformClick();
+                Assert.Equal(new[] { two }, handle.Project.Channels);
+            }));
+        }
+        finally
+        {
+            view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
+        }
+        Assert.False(ui.IsAlive, "the window did not close");
+    }
+
+    [Fact]
+    public void SettingsDialogAppliesThePoolingOnOkOnly()
+    {
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
+        try
+        {
+            ProjectViewModel project = null;
+            view.Invoke(new Action(() =>
+            {
+                Field<LoggerViewModel>(view, "projectHandle").CreateNewProject();
+                project = Field<LoggerViewModel>(view, "projectHandle").Project;
+            }));
+            bool usePool = project.Project.UsePool;
+            MethodInfo edit = typeof(ProjectView).GetMethod("EditProjectSettings", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (string button in new[] { "cancelButton", "saveButton" })
+            {
+                ManualResetEvent edited = new ManualResetEvent(false);
+                view.BeginInvoke(new Action(() => { edit.Invoke(view, null); edited.Set(); }));
+                Form dialog = null;
+                Assert.True(WaitFor(() =>
+                {
+                    try
+                    {
+                        dialog = System.Windows.Forms.Application.OpenForms.OfType<ServiceSettingsForm>().FirstOrDefault(f => f.Visible);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
+                    return dialog != null;
+                }, 30), "the settings did not open");
+                dialog.Invoke(new Action(() =>
+                {
+                    // The hint shows its own text with the installation state.
+                    Assert.StartsWith("Runs a local service instance. ", Field<Label>(dialog, "hintLabel").Text);
+                    Field<CheckBox>(dialog, "enablePoolingCheckBox").Checked = !usePool;
+                    Field<Button>(dialog, button).PerformClick();
+                }));
+                Assert.True(edited.WaitOne(TimeSpan.FromSeconds(30)), "the settings did not close");
+                Assert.Equal(button == "saveButton" ? !usePool : usePool, project.Project.UsePool);
+            }
+        }
+        finally
+        {
+            view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
+        }
+        Assert.False(ui.IsAlive, "the window did not close");
+    }
+
+    [Fact]
     public void AnUnreadableRecentProjectIsWarnedOfAndANewProjectStarts()
     {
         if (!(LorvirixApplication.Root is MainApplication))
