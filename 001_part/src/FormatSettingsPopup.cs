@@ -17,18 +17,19 @@ sealed partial class FormatSettingsPopup : UserControl, INotifyPopupClose
 		InitializeComponent();
 		InitializeView();
 
-		// The handler stays subscribed for the lifetime of the static event, and each culture
-		// change relocalizes the popup.
+		// The handler stays subscribed until the popup is disposed, and each culture change
+		// relocalizes the popup.
 		Lorvirix.Globalization.LocalizationManager.CultureChanged += LocalizationManager_CultureChanged;
+		Disposed += (sender, e) => Lorvirix.Globalization.LocalizationManager.CultureChanged -= LocalizationManager_CultureChanged;
 	}
 
 	/// <summary>
-	/// This returns the popup's working copy, edits included. The caller reads it after Close
-	/// reports OK.
+	/// This returns a copy of the popup's working copy, edits included. The caller reads it after
+	/// Close reports OK.
 	/// </summary>
 	public DataFormatter GetFormatSettings()
 	{
-		return format;
+		return format == null ? null : format.CloneFormat();
 	}
 
 	public void SetFormatSettings(DataFormatter value)

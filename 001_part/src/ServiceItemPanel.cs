@@ -97,8 +97,11 @@ internal sealed class ServiceItemPanel
     }
 
     // The click is raised before the model is written, so the list selects this item even when
-    // only the checkbox was toggled.
-    RaiseClick(sender, e);
+    // only the checkbox was toggled. A box set from the model already matches it and selects nothing.
+    if (_enabledCheckBox.Checked != _service.IsEnabled)
+    {
+      RaiseClick(sender, e);
+    }
 
     if (sender == _enabledCheckBox)
     {

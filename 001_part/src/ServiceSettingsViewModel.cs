@@ -309,6 +309,7 @@ internal sealed class ServiceSettingsViewModel
     {
       this.EventLogDirectoryPath = dialog.SelectedPath;
     }
+    dialog.Dispose();
   }
 
   public void PickServiceProjectFile()

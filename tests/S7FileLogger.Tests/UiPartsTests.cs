@@ -60,6 +60,19 @@ public class UiPartsTests
     }
 
     [Fact]
+    public void FormatPopupKeepsACancelledEditOffTheResultItGaveBefore()
+    {
+        using (FormatSettingsPopup popup = new FormatSettingsPopup())
+        {
+            popup.SetFormatSettings(new DataFormatter());
+            DataFormatter stored = popup.GetFormatSettings();
+            popup.SetFormatSettings(stored);
+            ((System.Windows.Forms.RadioButton)typeof(FormatSettingsPopup).GetField("radioButton_String", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup)).Checked = true;
+            Assert.Equal(FormatType.Binary, stored.FormatType);
+        }
+    }
+
+    [Fact]
     public void VariableRefusesAnEmptyNameAndAnnouncesItsType()
     {
         VariableViewModel variable = new VariableViewModel("Temperature");
@@ -133,6 +146,24 @@ public class UiPartsTests
             settings.Save();
             LocalizationManager.Culture = culture;
         }
+    }
+
+    [Fact]
+    public void ServiceSettingsHearNoServiceChangesOnceUnsubscribed()
+    {
+        Application();
+        ServiceSettingsViewModel model = new ServiceSettingsViewModel();
+        List<string> changes = new List<string>();
+        model.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+        MethodInfo controllerChanged = typeof(ServiceLauncher).GetMethod("OnControllerChanged", BindingFlags.Static | BindingFlags.NonPublic);
+
+        controllerChanged.Invoke(null, new object[] { EventArgs.Empty });
+        Assert.Contains("IsServiceInstalled", changes);
+
+        changes.Clear();
+        model.UnsubscribeServiceEvents();
+        controllerChanged.Invoke(null, new object[] { EventArgs.Empty });
+        Assert.Empty(changes);
     }
 
     [Fact]
