@@ -498,9 +498,15 @@ public sealed partial class DataFormatter
 		else if (_binFormat == BinaryFormat.Bit32)
 			partitionSize = 32;
 
+		// Unsigned 32-bit and 64-bit values take the 64-bit conversion; an unsigned 64-bit value
+		// keeps its bits.
+		string bits = value is uint || value is long || value is ulong
+			? Convert.ToString(value is ulong ? unchecked((long)(ulong)value) : Convert.ToInt64(value), 2)
+			: Convert.ToString(Convert.ToInt32(value), 2);
+
 		return
 		 StringHelper.Partition
-		 (Convert.ToString(Convert.ToInt32(value), 2).PadLeft(partitionSize, '0'),
+		 (bits.PadLeft(partitionSize, '0'),
 		 4,
 		 '0');
 	}
@@ -557,7 +563,7 @@ public sealed partial class DataFormatter
 		else if (_decimalFormat == DecimalFormat.Float)
 			return Convert.ToDouble(value).ToString((_decimalPlaceCount == 0 ? "G" : "F") + strDecCount);
 		else if (_decimalFormat == DecimalFormat.ScienceFloat)
-			return Convert.ToDouble(value).ToString("E" + strDecCount);
+			return Convert.ToDouble(value).ToString(_decimalPlaceCount == 0 ? "E" : "E" + strDecCount);
 
 		return value.ToString();
 	}
@@ -604,7 +610,7 @@ public sealed partial class DataFormatter
 		}
 
 		string strr = StringHelper.Partition
-			 (StringHelper.Format(formStr, Convert.ToInt64(value)),
+			 (StringHelper.Format(formStr, value is ulong ? unchecked((long)(ulong)value) : Convert.ToInt64(value)),
 			 part,
 			 '0');
 

@@ -118,6 +118,25 @@ namespace S7FileLogger.Tests
         }
 
         [Fact]
+        public void CsvWriterWritesWideValuesInBinaryHexadecimalAndScientificNotation()
+        {
+            LoggedVariable bits = TestData.Variable("Bits", VariableType.DWord, "DB1.DBD 0");
+            bits.Format = new DataFormatter(FormatType.Binary);
+            bits.Format.BinaryFormat = BinaryFormat.Bit32;
+            LoggedVariable big = TestData.Variable("Big", VariableType.LWord, "DB1.DBB 4");
+            big.Format = new DataFormatter(FormatType.Hexadecimal);
+            big.Format.HexadecimalFormat = HexadecimalFormat.Hex16;
+            LoggedVariable temp = TestData.Variable("Temp", VariableType.Real, "DB1.DBD 12");
+            temp.Format = new DataFormatter(FormatType.Decimal);
+            temp.Format.DecimalFormat = DecimalFormat.ScienceFloat;
+            DelimitedFileLogger csv = Csv("data");
+
+            Run(csv, Row(new[] { bits, big, temp }, 0x80000001u, ulong.MaxValue, 1234.5f));
+
+            Assert.EndsWith(";1000 0000 0000 0000 0000 0000 0000 0001;ffff ffff ffff ffff;1.234500E+003;", File.ReadAllLines(Path.Combine(dir, "data.csv"))[1]);
+        }
+
+        [Fact]
         public void CsvWriterAppendsRunsToOneFileBesideAnotherLoggersNumberedFiles()
         {
             LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
