@@ -16,6 +16,7 @@ internal abstract class ReadBatcher : BaseTagProcessor
 	private DeviceHandle _Mode;
 	private int _RecordsPerFile;
 	private List<PlcVariableCollection> _Cache;
+	private int _Passed;
 
 	protected ReadBatcher()
 		: base()
@@ -67,11 +68,14 @@ internal abstract class ReadBatcher : BaseTagProcessor
 				_Cache.RemoveAt(0);
 				recordsWriten.Add(record);
 
-				// In OnRecord mode every single record is passed through as well as the combined
-				// one.
+				// In OnRecord mode every single record is passed through once as well as the
+				// combined one; the ones passed by an earlier call are not passed again.
 				if (_Mode == DeviceHandle.OnRecord)
 				{
-					yield return record;
+					if (_Passed > 0)
+						_Passed--;
+					else
+						yield return record;
 				}
 			}
 
@@ -110,11 +114,11 @@ internal abstract class ReadBatcher : BaseTagProcessor
 		}
 		else if (_Mode == DeviceHandle.OnRecord)
 		{
-			// Below a full batch, OnRecord mode yields every cached record, including ones already
-			// yielded by earlier calls.
-			foreach (var record in _Cache)
+			// Below a full batch, OnRecord mode yields the cached records not yet yielded by earlier
+			// calls.
+			while (_Passed < _Cache.Count)
 			{
-				yield return record;
+				yield return _Cache[_Passed++];
 			}
 		}
 	}
