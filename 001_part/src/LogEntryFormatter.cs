@@ -75,6 +75,7 @@ sealed class LogEntryFormatter : ItemFilter
         }
         sb.AppendLine(); // Close cluster
       }
+      Console.Write(sb.ToString());
       return truncationCounter;
     }
     return 0;
