@@ -106,7 +106,8 @@ internal abstract class PlcDataReader2 : PlcDataReader {
             foreach (System.Data.DataColumn column in schemaTable.Columns) {
                 column.ReadOnly = true;
             }
-            foreach (IPS7Lnk.Advanced.PlcType type in rows[0]) {
+            // With no rows the table stays empty.
+            foreach (IPS7Lnk.Advanced.PlcType type in System.Linq.Enumerable.SelectMany(System.Linq.Enumerable.Take(rows, 1), first => first)) {
                 System.Data.DataRow row = schemaTable.NewRow();
                 row[nameColumn] = type.Address.ToString();
                 // Reads the row count before Add, so the ordinals run 0, 1, 2 in column order.
