@@ -46,6 +46,8 @@ public static class XmlCopier
             {
               writer.WriteAttributeString(reader.Prefix, reader.LocalName, reader.NamespaceURI, reader.Value);
             } while (reader.MoveToNextAttribute());
+
+            reader.MoveToElement();
           }
 
           if (isEmpty)
