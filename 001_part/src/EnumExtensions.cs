@@ -13,7 +13,7 @@ public static class EnumExtensions
 	{
 		Guard.DenyNull(value, "value");
 		if(!Enum.IsDefined(value.GetType(), value))
-			throw new InvalidEnumArgumentException(argument, (int)(Object)value, value.GetType());
+			throw new InvalidEnumArgumentException(argument, unchecked((int)Convert.ToInt64(value)), value.GetType());
 	}
 	/// <summary>
 	/// Returns null when the value has no declared name.
