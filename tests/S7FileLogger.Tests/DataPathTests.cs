@@ -71,6 +71,7 @@ namespace S7FileLogger.Tests
 
             Assert.Equal(new[] { "1 0.5", "2 1.5", "3 2.5" }, views.Rows().Select(r => string.Join(" ", r.GetValues())));
             Assert.Equal("DB1.DBW 12", views.Rows()[2].GetTag(0).Address.ToString());
+            Assert.Equal("DB1.DBW 12", views.Rows()[2].GetTag(0).Value.Type.Address.ToString());
         }
 
         [Fact]
@@ -92,9 +93,12 @@ namespace S7FileLogger.Tests
             views.WaitForRows(3);
             PlcInt16 readCounter = new PlcInt16(PlcAddress.Parse("DB11.DBW 0"));
             WaitUntil(() => Get(channel, readCounter) == 3);
+            // With the counters equal a read finds no new block.
+            channel.BuildRecorder().RefreshConnectionState();
             Stop(channel);
 
             Assert.Equal(new object[] { (short)10, (short)20, (short)30 }, views.Rows().Select(r => r[0]).ToArray());
+            Assert.DoesNotContain(views.Events(), e => e.Exception != null);
             Assert.True(Get(channel, new PlcBoolean(PlcAddress.Parse("DB11.DBX 4.0"))));
         }
 
