@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml;
 
 using S7FileLogger.Resources;
 using Lorvirix;
@@ -164,6 +165,11 @@ internal sealed class ProjectViewModel: ViewModel
 			{
 				filename = dlg.FileName;
 			}
+			else
+			{
+				// A cancelled dialog opens nothing, also when the given path no longer exists.
+				filename = null;
+			}
 		}
 
 		if (!filename.IsNullOrEmpty())
@@ -172,7 +178,7 @@ internal sealed class ProjectViewModel: ViewModel
 			{
 				retval = new ProjectViewModel(ProjectConfiguration.Load(filename));
 			}
-			catch (NotSupportedException)
+			catch (Exception e) when (e is NotSupportedException || e is IOException || e is UnauthorizedAccessException || e is XmlException)
 			{
 				MessageDialog.ShowWarning(R.ErrE_ProjectOpen);
 			}
@@ -209,7 +215,8 @@ internal sealed class ProjectViewModel: ViewModel
 	{
 		bool canAdd = this.channels.Count < LicenseLimits.GetFlagLimit();
 		this.channels.AllowNew = canAdd;
-		if (canAdd)
+		// With no current channel there is nothing to copy.
+		if (canAdd && this.currentChannel != null)
 		{
 			// Generieren eines neuen Anzeigenamens basierend aus dem aktuellen Namen, Trennung des Nutzdaten-Teils
 			string baseName = this.currentChannel.Name;

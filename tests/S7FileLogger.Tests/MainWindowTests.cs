@@ -292,4 +292,43 @@ public class MainWindowTests
             File.Delete(path);
         }
     }
+
+    [Fact]
+    public void ADamagedProjectFileIsWarnedOfAndOpensNothing()
+    {
+        if (!(LorvirixApplication.Root is MainApplication))
+            new MainApplication();
+        string path = Path.Combine(Path.GetTempPath(), "S7FileLoggerDamaged" + Guid.NewGuid().ToString("N") + ".7fl");
+        File.WriteAllText(path, "not a project");
+
+        // The warning box is answered here.
+        int closed = 0;
+        Thread dismiss = new Thread(() => WaitFor(() =>
+        {
+            try
+            {
+                Form box = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.IsHandleCreated && f.Visible);
+                if (box != null)
+                {
+                    box.Invoke(new Action(box.Close));
+                    closed++;
+                }
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            return closed == 1;
+        }, 60));
+        dismiss.Start();
+        try
+        {
+            Assert.Null(ProjectViewModel.OpenProject(path, null));
+        }
+        finally
+        {
+            dismiss.Join();
+            File.Delete(path);
+        }
+        Assert.Equal(1, closed);
+    }
 }

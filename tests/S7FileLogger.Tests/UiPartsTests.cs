@@ -112,6 +112,14 @@ public class UiPartsTests
     }
 
     [Fact]
+    public void CopyingWithNoChannelAddsNone()
+    {
+        ProjectViewModel project = new ProjectViewModel("Empty");
+        project.CopyChannel();
+        Assert.Empty(project.Channels);
+    }
+
+    [Fact]
     public void ServiceSettingsSaveAndLoadBackAndShowAMissingService()
     {
         ApplicationSettings settings = Application().Settings;
