@@ -158,8 +158,9 @@ internal sealed partial class ProjectView : LorvirixView
 	}
 
 	/// <summary>
-	/// Cell 0 holds the time stamp. Each record item i is written to the first visible column at
-	/// index i + 1 or later. With every column visible, item 0 goes to cell 1 and item 1 to cell 2.
+	/// Cell 0 holds the time stamp. Each record item goes to the first visible column after the one
+	/// the item before it took, since a record holds only the enabled variables. With every column
+	/// visible, item 0 goes to cell 1 and item 1 to cell 2.
 	/// </summary>
 	DataGridViewRow CreateRecordRow(PlcVariableCollection record)
 	{
@@ -187,9 +188,10 @@ internal sealed partial class ProjectView : LorvirixView
 				break;
 		}
 
+		var j = 0;
 		for (var i = 0; i < count; ++i)
 		{
-			for (var j = i + 1; j < cells.Count; ++j)
+			for (++j; j < cells.Count; ++j)
 			{
 				var cell = cells[j];
 

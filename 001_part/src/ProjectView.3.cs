@@ -149,7 +149,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
                 UnsubscribeChannel(currentChannel);
         }
 
-        if (triggerChanging && currentTrigger != null)
+        // A new channel brings a new current trigger, so the shown one is released as well.
+        if ((triggerChanging || channelChanging) && currentTrigger != null)
             UnsubscribeTrigger(currentTrigger);
 
         // Save buttons stay off until the matching changed event enables them again.
@@ -176,7 +177,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             return;
 
         case ListChangedType.ItemAdded:
-            items.Add(CreateRecentFileMenuItem(filePaths[e.NewIndex]));
+            items.Insert(e.NewIndex, CreateRecentFileMenuItem(filePaths[e.NewIndex]));
             return;
 
         case ListChangedType.ItemDeleted:
@@ -217,6 +218,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         settings.MainViewWindowState = this.WindowState;
 
         this.projectHandle.SaveRecentProjects();
+
+        base.OnClosed(e);
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -237,6 +238,64 @@ public class MainWindowTests
                 Assert.True(edited.WaitOne(TimeSpan.FromSeconds(30)), "the settings did not close");
                 Assert.Equal(button == "saveButton" ? !usePool : usePool, project.Project.UsePool);
             }
+        }
+        finally
+        {
+            view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
+        }
+        Assert.False(ui.IsAlive, "the window did not close");
+    }
+
+    [Fact]
+    public void RecordRowsSkipTheColumnsOfDisabledVariables()
+    {
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
+        try
+        {
+            view.Invoke(new Action(() =>
+            {
+                LoggerViewModel handle = Field<LoggerViewModel>(view, "projectHandle");
+                handle.CreateNewProject();
+                handle.Project.AddChannel();
+                ChannelViewModel channel = handle.Project.CurrentChannel;
+                for (int i = 0; i < 4; i++)
+                    channel.AddVariable();
+                channel.Variables[1].IsEnabled = false;
+
+                // A record holds the enabled variables only.
+                LoggedVariable[] enabled = channel.Variables.Where(v => v.IsEnabled).Select(v => v.Variable).ToArray();
+                PlcVariableCollection record = new PlcVariableCollection(new PlcDeviceHost(), enabled, new object[] { true, false, true });
+                channel.Records.Add(record);
+                DataGridViewRow row = Field<DataGridView>(view, "historyGrid").Rows[0];
+                Assert.Equal(record.GetItem(1).GetFormattedValue(), row.Cells[3].Value);
+                Assert.Equal(record.GetItem(2).GetFormattedValue(), row.Cells[4].Value);
+            }));
+        }
+        finally
+        {
+            view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
+        }
+        Assert.False(ui.IsAlive, "the window did not close");
+    }
+
+    [Fact]
+    public void RecentFilesMenuKeepsTheListsOrder()
+    {
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
+        try
+        {
+            view.Invoke(new Action(() =>
+            {
+                BindingList<string> paths = Field<LoggerViewModel>(view, "projectHandle").RecentProjectFilePaths;
+                ToolStripItemCollection items = Field<ToolStripSplitButton>(view, "exportSplitButton").DropDownItems;
+                paths.Add("/tmp/second.7fl");
+                paths.Insert(0, "/tmp/first.7fl");
+                Assert.Equal(paths, items.Cast<ToolStripItem>().Select(i => (string)i.Tag));
+            }));
         }
         finally
         {
