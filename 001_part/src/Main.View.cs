@@ -348,6 +348,8 @@ sealed partial class ProjectView
         this.resetTimeLabel.Enabled = lifeCounterEnabled;
         this.resetValueUpDown.Enabled = lifeCounterEnabled;
         this.resetValueLabel.Enabled = lifeCounterEnabled;
+        this.resetTagText.Text = null;
+        this.triggerTag.Text = null;
 
         this.addressBox.Text = null;
         this.unitCombo.SelectedValue = DirectoryNameFormat.None;
@@ -760,7 +762,7 @@ sealed partial class ProjectView
                     this.moreSplitButton.Enabled = up;
                     this.copyMenuItem.Enabled = up;
                     this.pasteMenuItem.Enabled = up;
-                    this.clearButton.Visible = p.Channels.Any(k => true);
+                    this.clearButton.Visible = p != null && p.Channels.Any(k => true);
                     break;
                 }
             case "DeviceInfo":
