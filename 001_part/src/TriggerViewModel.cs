@@ -586,7 +586,8 @@ sealed class TriggerViewModel : ViewModel
         }
         else
         {
-          _triggerSettings.ItemId = value;
+          // The trigger's own ID is refused by StartTrigger, so the dependency kept is stored.
+          _triggerSettings.ItemId = _startTriggerModel.Id;
         }
 
         RaisePropertyChanged(nameof(StartTriggerId));
@@ -641,7 +642,7 @@ sealed class TriggerViewModel : ViewModel
         }
         else
         {
-          _triggerSettings.GroupId = value;
+          _triggerSettings.GroupId = _stopTriggerModel.Id;
         }
 
         RaisePropertyChanged(nameof(StopTriggerId));
