@@ -1832,7 +1832,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 
 	public void BrowseDirectory()
 	{
-		FolderBrowserDialog val = new FolderBrowserDialog();
+		using FolderBrowserDialog val = new FolderBrowserDialog();
 		val.Description = LocalizationManager.Localize("Directory Path", (string)null);
 		val.ShowNewFolderButton = true;
 		if (!string.IsNullOrEmpty(DirectoryPath))
