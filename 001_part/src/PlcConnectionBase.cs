@@ -254,12 +254,16 @@ internal abstract class PlcConnectionBase {
   }
 
   public void SetPrimary(PlcConnectionBase value) {
-    // Only the old primary's handler is removed; the new one is subscribed on the next Start.
+    // The old primary's handler is removed; a running manager subscribes the new one at once,
+    // a stopped one on the next Start.
     if (this.primary != null) {
       this.primary.RemoveDeviceUpdated(this.OnPrimaryDeviceUpdated);
     }
 
     this.primary = value;
+    if (this.running && this.primary != null) {
+      this.primary.AddDeviceUpdated(this.OnPrimaryDeviceUpdated);
+    }
   }
 
   public PlcStatusCode GetLastStatus() {
@@ -281,6 +285,9 @@ internal abstract class PlcConnectionBase {
       }
 
       this.secondary = value;
+      if (this.running && this.secondary != null) {
+        this.secondary.AddDeviceUpdated(this.OnSecondaryDeviceUpdated);
+      }
     }
   }
 
@@ -307,22 +314,23 @@ internal abstract class PlcConnectionBase {
   }
 
   public void DetachAll() {
-    lock (this.syncRoot)
-    {
-      // Connections of this manager are also taken out of the chained managers before the list is
-      // cleared.
-      if (this.primary != null || this.secondary != null) {
-        foreach (var item in this.connections) {
-          if (this.primary != null) {
-            this.primary.RemoveConnection(item);
-          }
+    // Connections of this manager are also taken out of the chained managers before the list is
+    // cleared. Their locks are not taken under this one: a chained manager's poll calls into this
+    // manager while holding its own lock.
+    if (this.primary != null || this.secondary != null) {
+      foreach (var item in this.GetConnections()) {
+        if (this.primary != null) {
+          this.primary.RemoveConnection(item);
+        }
 
-          if (this.secondary != null) {
-            this.secondary.RemoveConnection(item);
-          }
+        if (this.secondary != null) {
+          this.secondary.RemoveConnection(item);
         }
       }
+    }
 
+    lock (this.syncRoot)
+    {
       this.connections.Clear();
     }
   }

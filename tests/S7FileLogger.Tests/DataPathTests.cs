@@ -161,6 +161,39 @@ namespace S7FileLogger.Tests
         }
 
         [Fact]
+        public void SettingTheSamePrimaryAgainKeepsItStartingTheRunningTrigger()
+        {
+            ActionRunner start;
+            IntervalTimer cyclic = Chained(8, out start);
+            int polls = 0;
+            cyclic.AddDeviceUpdated(new EventHandler<ConnectionEventArgs>((s, e) => Interlocked.Increment(ref polls)));
+            cyclic.Start();
+
+            cyclic.SetPrimary(start);
+            start.Execute();
+            WaitUntil(() => polls > 0);
+            cyclic.Stop();
+        }
+
+        [Fact]
+        public void DetachingWhileThePrimaryPollsEnds()
+        {
+            ActionRunner start;
+            IntervalTimer cyclic = Chained(9, out start);
+            ManualResetEventSlim polling = new ManualResetEventSlim();
+            start.AddDeviceUpdated(new EventHandler<ConnectionEventArgs>((s, e) => { polling.Set(); Thread.Sleep(300); }));
+            cyclic.Start();
+
+            Thread poll = new Thread(start.Execute) { IsBackground = true };
+            poll.Start();
+            polling.Wait();
+            Thread detach = new Thread(cyclic.DetachAll) { IsBackground = true };
+            detach.Start();
+            Assert.True(poll.Join(5000) && detach.Join(5000));
+            cyclic.Stop();
+        }
+
+        [Fact]
         public void FailedReadBecomesADeviceEventAndLoggingGoesOn()
         {
             S7FileLoggerSettings channel = Channel(7, StorageType.Direct, TestData.Variable("Stamp", VariableType.DateTime, "DB1.DBB 0"));
@@ -188,6 +221,25 @@ namespace S7FileLogger.Tests
             foreach (LoggedVariable variable in variables)
                 channel.GetMappings().Add(variable);
             return channel;
+        }
+
+        /// <summary>
+        /// A running interval trigger whose primary, a running manager, polls the same connection.
+        /// </summary>
+        private IntervalTimer Chained(int host, out ActionRunner start)
+        {
+            PlcDeviceConnection plc = Channel(host, StorageType.Direct).GetDevice().CreateConnection(true);
+            start = new ActionRunner("Start");
+            IntervalTimer cyclic = new IntervalTimer("Cyclic");
+            cyclic.SetInterval(TimeSpan.FromMilliseconds(20));
+            foreach (PlcConnectionBase manager in new PlcConnectionBase[] { start, cyclic })
+            {
+                manager.AddConnection(plc);
+                manager.SetAutoStart(true);
+            }
+            cyclic.SetPrimary(start);
+            start.Start();
+            return cyclic;
         }
 
         private static TriggerConfig Trigger(string name, TriggerType kind, string address)
