@@ -122,7 +122,15 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                 checkTimer.Change(-1, -1);
                 watcher.EnableRaisingEvents = false;
                 UnloadProject();
-                LoadProject(e.FullPath);
+                // A file still being written fails to load; the next change loads it.
+                try
+                {
+                    LoadProject(e.FullPath);
+                }
+                catch (System.Exception exception)
+                {
+                    Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(exception.Message, System.Diagnostics.EventLogEntryType.Error);
+                }
                 watcher.EnableRaisingEvents = true;
                 checkTimer.Change(System.TimeSpan.Zero, checkInterval);
             }
@@ -165,9 +173,17 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                             UnloadProject();
                             watcher.Path = System.IO.Path.GetDirectoryName(path);
                             watcher.Filter = System.IO.Path.GetFileName(path);
-                            LoadProject(path);
+                            // A file that fails to load is tried again on the next poll.
+                            try
+                            {
+                                LoadProject(path);
+                            }
+                            catch (System.Exception exception)
+                            {
+                                Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(exception.Message, System.Diagnostics.EventLogEntryType.Error);
+                            }
                             watcher.EnableRaisingEvents = true;
-                            checkTimer.Change(System.TimeSpan.Zero, checkInterval);
+                            checkTimer.Change(checkInterval, checkInterval);
                         }
                     }
                 }
