@@ -100,15 +100,17 @@ namespace Lorvirix.Service
             }
 
             /// <summary>
-            /// Bridges the control manager's start and stop callbacks to the IService; their
-            /// boolean results are ignored.
+            /// Bridges the control manager's start and stop callbacks to the IService; a failed
+            /// start is reported to the control manager, the stop's result is ignored.
             /// </summary>
             protected override void OnStart( String[] args )
             {
                 base.OnStart( args );
 
-                this.service.Start();
-
+                if ( !this.service.Start() )
+                {
+                    throw new InvalidOperationException();
+                }
             }
 
             protected override void OnStop()

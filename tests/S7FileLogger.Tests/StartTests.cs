@@ -281,6 +281,60 @@ namespace S7FileLogger.Tests
             Assert.Equal(2 * loads, Count(log, StartupVerifier.app(-867723182)));
         }
 
+        [Fact]
+        public void ServiceGoesOnThroughAnUnreadableProjectAndLoadsItOnceWritten()
+        {
+            string project = CreateProject();
+            SetServiceProject(project);
+            string loaded = StartupVerifier.app(-867723131);
+
+            using (Process service = StartService())
+            try
+            {
+                Assert.True(WaitFor(() => Count(EventLogText(), loaded) == 1));
+                // Written in place in two steps: the first change finds the file half written.
+                byte[] content = File.ReadAllBytes(project);
+                File.WriteAllText(project, "<?xml version=\"1.0\"?><Pro");
+                Assert.True(WaitFor(() => EventLogText().Contains("EntryType: 1")));
+                Thread.Sleep(500);
+                Overwrite(project, content);
+                Assert.True(WaitFor(() => Count(EventLogText(), loaded) == 2));
+
+                // A new path in the machine settings to a file that does not load yet.
+                string other = Path.Combine(dir, "plant2.7fl");
+                File.WriteAllText(other, "no project");
+                SetServiceProject(other);
+                Thread.Sleep(3000);
+                Overwrite(other, content);
+                Assert.True(WaitFor(() => Count(EventLogText(), loaded) == 3));
+
+                Assert.False(service.HasExited);
+                Process.Start("kill", service.Id.ToString()).WaitForExit();
+                Assert.True(service.WaitForExit(30000));
+            }
+            finally
+            {
+                if (!service.HasExited)
+                    service.Kill();
+            }
+        }
+
+        [Fact]
+        public void ServiceThatCannotStartEnds()
+        {
+            string project = Path.Combine(dir, "plant.7fl");
+            File.WriteAllText(project, "no project");
+            SetServiceProject(project);
+
+            using (Process service = StartService())
+            {
+                bool ended = service.WaitForExit(30000);
+                if (!ended)
+                    service.Kill();
+                Assert.True(ended);
+            }
+        }
+
         // --- helpers ---
 
         private static ArgumentsSettings Parse(params string[] args)
@@ -419,6 +473,13 @@ namespace S7FileLogger.Tests
                 Thread.Sleep(100);
             }
             return false;
+        }
+
+        private static void Overwrite(string path, byte[] content)
+        {
+            // One write over the start of the file, which is shorter than the content.
+            using (FileStream file = new FileStream(path, FileMode.Open))
+                file.Write(content, 0, content.Length);
         }
 
         private static int Count(string text, string part)
