@@ -859,7 +859,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 new XAttribute("ReplaceFile", this.mIncludeHeader),
                 new XAttribute("Directory", this.mOutputDirectory ?? String.Empty),
                 new XAttribute("Office", this.mLabel ?? String.Empty),
-                new XAttribute("File", this.mFileName),
+                new XAttribute("File", this.mFileName ?? this.mDelimitedLogger.GetFileBaseName()),
                 new XAttribute("CreateAuxiliaryFile", this.mIsActive),
                 new XAttribute("TimeStampType", EnumExtensions.GetEnumName(this.mTimeStamp)),
                 new XAttribute("ErrorCodeDescription", this.mSourceName),

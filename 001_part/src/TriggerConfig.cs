@@ -507,8 +507,7 @@ class TriggerConfig : IdentifiedElement
         if (triggerKind == TriggerType.Conditional)
         {
             // Only the flags that are set are written, together with their limit value, so an
-            // unset flag comes back as false when loaded. When upperNegated is set it is saved
-            // instead of useUpper, and the same holds for lowerNegated and useLower.
+            // unset flag comes back as false when loaded.
             if (useValueMatch)
             {
                 element.Add(new XAttribute(Constants.ConditionIsFixedAttributeName, this.useValueMatch), new XAttribute(Constants.ConditionValueAttributeName, this.compareValue));
@@ -517,7 +516,7 @@ class TriggerConfig : IdentifiedElement
             {
                 if (upperNegated)
                     element.Add(new XAttribute(Constants.LessThanValueIsFixedAttributeName, this.upperNegated));
-                else if (useUpper)
+                if (useUpper)
                     element.Add(new XAttribute(Constants.GreaterThanValueIsFixedAttributeName, this.useUpper));
 
                 element.Add(new XAttribute(Constants.ConditionMaskAttributeName, this.upperValue));
@@ -527,7 +526,7 @@ class TriggerConfig : IdentifiedElement
             {
                 if (lowerNegated)
                     element.Add(new XAttribute(Constants.MinValueIsFixedAttributeName, this.lowerNegated));
-                else if (useLower)
+                if (useLower)
                     element.Add(new XAttribute(Constants.MaxValueIsFixedAttributeName, this.useLower));
 
                 element.Add(new XAttribute(Constants.ConditionDelayAttributeName, this.lowerValue));

@@ -64,6 +64,18 @@ namespace S7FileLogger.Tests
             Assert.Equal(HexadecimalFormat.HexZero4, loaded.Devices[1].GetMappings()[0].Format.HexadecimalFormat);
         }
 
+        [Fact]
+        public void ChannelWithoutAFileNameSavesAndLoadsBack()
+        {
+            ProjectConfiguration project = new ProjectConfiguration("Plant");
+            project.Devices.Add(new S7FileLoggerSettings(project, "Line"));
+            string path = Path.Combine(dir, "plant.7fl");
+            project.Save(path);
+            SetVersion(path, "2.1");
+
+            Assert.NotEmpty(ProjectConfiguration.Load(path).Devices[0].GetFileName());
+        }
+
         [Theory]
         [InlineData("2.1", true)]
         [InlineData("1.9", false)]
@@ -93,6 +105,18 @@ namespace S7FileLogger.Tests
 
             Assert.True(filter.Matches((short)5));
             Assert.False(filter.Matches((short)4));
+        }
+
+        [Fact]
+        public void ConditionWithBothFlagsOfALimitLoadsBackBoth()
+        {
+            TriggerConfig level = new TriggerConfig("Level");
+            level.TriggerKind = TriggerType.Conditional;
+            level.UseUpper = level.UpperNegated = level.UseLower = level.LowerNegated = true;
+
+            TriggerConfig loaded = new TriggerConfig(level.ToXElement());
+
+            Assert.True(loaded.UseUpper && loaded.UpperNegated && loaded.UseLower && loaded.LowerNegated);
         }
 
         [Fact]
