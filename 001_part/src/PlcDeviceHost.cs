@@ -134,12 +134,13 @@ internal sealed class PlcDeviceHost : IPlcDevice
 
 	public PlcBlockInfo GetBlock(PlcOperand operand)
 	{
-		// Unlike the other members, this reads activeDevice without taking the lock.
-		if (activeDevice == null)
+		// Unlike the other members, this reads activeDevice without taking the lock, once.
+		IPlcDevice device = activeDevice;
+		if (device == null)
 		{
 			return null;
 		}
-		return activeDevice.GetBlock(operand);
+		return device.GetBlock(operand);
 	}
 
 	public IPlcDeviceInfo GetInfo()
