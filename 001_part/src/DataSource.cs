@@ -131,7 +131,12 @@ internal abstract class DataSource<TRecord> : IDisposable
 				// before any update event arrives.
 				StartEntries();
 			} catch (Exception ex) {
-				HandleErrorsOccurred(ex);
+				// What LoadResources took is released here: a Closed source is not unloaded again.
+				try {
+					HandleErrorsOccurred(ex);
+				} finally {
+					UnloadResources();
+				}
 			}
 
 			// HandleErrorsOccurred sets Closed, so this check keeps a failed load from being
@@ -307,15 +312,18 @@ internal abstract class DataSource<TRecord> : IDisposable
 	}
 
 	/// <summary>
-	/// Runs from Load or Unload failures. The finally block makes Closed and the Error event happen
-	/// even if stopping entries or notifying views throws again.
+	/// Runs from Load or Unload failures. The finally blocks close the views, and make Closed and
+	/// the Error event happen, even if stopping entries or notifying views throws again.
 	/// </summary>
 	private void HandleErrorsOccurred(Exception e)
 	{
 		try {
 			StopEntries();
-			PublishError(e);
-			CloseObservers();
+			try {
+				PublishError(e);
+			} finally {
+				CloseObservers();
+			}
 		} finally {
 			lock (syncRoot) {
 				state = ConnectionState.Closed;
