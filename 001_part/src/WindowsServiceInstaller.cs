@@ -77,6 +77,11 @@ public sealed class WindowsServiceInstaller : Installer
     {
         string configPath;
         string assemblyPath = this.Context.Parameters["assemblypath"];
+        // After OnBeforeInstall the parameter holds the quoted path and the switch.
+        if (assemblyPath != null && assemblyPath.StartsWith("\""))
+        {
+            assemblyPath = assemblyPath.Substring(1, assemblyPath.IndexOf('"', 1) - 1);
+        }
         if (!EnumerableExtensions.IsNullOrEmpty(assemblyPath))
         {
             string name = System.IO.Path.GetFileNameWithoutExtension(assemblyPath);
