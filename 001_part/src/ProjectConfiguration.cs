@@ -184,22 +184,24 @@ internal sealed class ProjectConfiguration : IdentifiedElement
 
 		ObservableSettings.GetInstance().SetLabel(StringHelper.Format(LocalizationManager.Localize("Loading file: {0}", (string)null), new object[] { Path.GetFileNameWithoutExtension(fileName) }));
 
-		XElement element = XDocument.Load(fileName).Element(RootElementName);
-		// A missing root or version attribute throws NullReferenceException, which is not among
-		// the documented exceptions.
-		Version version;
+		try {
+			XElement element = XDocument.Load(fileName).Element(RootElementName);
+			// A missing root or version attribute throws NullReferenceException, which is not among
+			// the documented exceptions.
+			Version version;
 
-		// Only versions 2.0 through 2.1 inclusive are accepted; 2.1.1 compares above 2.1 and is
-		// rejected, as is a version text that does not parse.
-		if (!Version.TryParse(element.Attribute(VersionAttributeName).Value, out version) || version < new Version(2, 0) || version > new Version(2, 1)) {
-			throw new NotSupportedException();
+			// Only versions 2.0 through 2.1 inclusive are accepted; 2.1.1 compares above 2.1 and is
+			// rejected, as is a version text that does not parse.
+			if (!Version.TryParse(element.Attribute(VersionAttributeName).Value, out version) || version < new Version(2, 0) || version > new Version(2, 1)) {
+				throw new NotSupportedException();
+			}
+
+			result = new ProjectConfiguration(element);
+			result.filePath = fileName;
+		} finally {
+			// Also on an exception, so the progress label set above does not stay visible.
+			ObservableSettings.GetInstance().Reset();
 		}
-
-		result = new ProjectConfiguration(element);
-		result.filePath = fileName;
-
-		// Reached only on success; on an exception the progress label set above stays visible.
-		ObservableSettings.GetInstance().Reset();
 
 		return result;
 	}
