@@ -186,13 +186,11 @@ internal sealed class ProjectConfiguration : IdentifiedElement
 
 		try {
 			XElement element = XDocument.Load(fileName).Element(RootElementName);
-			// A missing root or version attribute throws NullReferenceException, which is not among
-			// the documented exceptions.
 			Version version;
 
 			// Only versions 2.0 through 2.1 inclusive are accepted; 2.1.1 compares above 2.1 and is
-			// rejected, as is a version text that does not parse.
-			if (!Version.TryParse(element.Attribute(VersionAttributeName).Value, out version) || version < new Version(2, 0) || version > new Version(2, 1)) {
+			// rejected, as is a version text that does not parse or a missing root or version attribute.
+			if (!Version.TryParse(element?.Attribute(VersionAttributeName)?.Value, out version) || version < new Version(2, 0) || version > new Version(2, 1)) {
 				throw new NotSupportedException();
 			}
 

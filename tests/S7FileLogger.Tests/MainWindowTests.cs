@@ -358,9 +358,9 @@ public class MainWindowTests
         if (!(LorvirixApplication.Root is MainApplication))
             new MainApplication();
         string path = Path.Combine(Path.GetTempPath(), "S7FileLoggerDamaged" + Guid.NewGuid().ToString("N") + ".7fl");
-        File.WriteAllText(path, "not a project");
 
-        // The warning box is answered here.
+        // The warning box is answered here, once for a file that is no XML and once for XML
+        // without the project's root.
         int closed = 0;
         Thread dismiss = new Thread(() => WaitFor(() =>
         {
@@ -376,18 +376,22 @@ public class MainWindowTests
             catch (InvalidOperationException)
             {
             }
-            return closed == 1;
+            return closed == 2;
         }, 60));
         dismiss.Start();
         try
         {
-            Assert.Null(ProjectViewModel.OpenProject(path, null));
+            foreach (string text in new[] { "not a project", "<other />" })
+            {
+                File.WriteAllText(path, text);
+                Assert.Null(ProjectViewModel.OpenProject(path, null));
+            }
         }
         finally
         {
             dismiss.Join();
             File.Delete(path);
         }
-        Assert.Equal(1, closed);
+        Assert.Equal(2, closed);
     }
 }
