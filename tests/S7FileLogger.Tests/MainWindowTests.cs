@@ -61,6 +61,23 @@ public class MainWindowTests
         return view;
     }
 
+    // Runs a test on the shown main window, then closes the window and checks that it closed.
+    private static void WithWindow(Action<ProjectView> test)
+    {
+        Thread ui;
+        ProjectView view = OpenWindow(out ui);
+        try
+        {
+            test(view);
+        }
+        finally
+        {
+            view.Invoke(new Action(view.Close));
+            ui.Join(TimeSpan.FromSeconds(30));
+        }
+        Assert.False(ui.IsAlive, "the window did not close");
+    }
+
     [Fact]
     public void WindowStartsAndStopsOneChannel()
     {
@@ -138,9 +155,7 @@ public class MainWindowTests
     [Fact]
     public void SwitchingLoggersKeepsTheWindow()
     {
-        Thread ui;
-        ProjectView view = OpenWindow(out ui);
-        try
+        WithWindow(view =>
         {
             view.Invoke(new Action(() =>
             {
@@ -160,21 +175,13 @@ public class MainWindowTests
                 handle.Project.CurrentChannel = one;
                 Assert.Equal(2, grid.Rows.Count);
             }));
-        }
-        finally
-        {
-            view.Invoke(new Action(view.Close));
-            ui.Join(TimeSpan.FromSeconds(30));
-        }
-        Assert.False(ui.IsAlive, "the window did not close");
+        });
     }
 
     [Fact]
     public void ALoggersDeleteButtonRemovesThatLogger()
     {
-        Thread ui;
-        ProjectView view = OpenWindow(out ui);
-        try
+        WithWindow(view =>
         {
             view.Invoke(new Action(() =>
             {
@@ -188,21 +195,13 @@ public class MainWindowTests
                 Field<Button>(item, "_serviceDelete").PerformClick();
                 Assert.Equal(new[] { two }, handle.Project.Channels);
             }));
-        }
-        finally
-        {
-            view.Invoke(new Action(view.Close));
-            ui.Join(TimeSpan.FromSeconds(30));
-        }
-        Assert.False(ui.IsAlive, "the window did not close");
+        });
     }
 
     [Fact]
     public void SettingsDialogAppliesThePoolingOnOkOnly()
     {
-        Thread ui;
-        ProjectView view = OpenWindow(out ui);
-        try
+        WithWindow(view =>
         {
             ProjectViewModel project = null;
             view.Invoke(new Action(() =>
@@ -238,21 +237,13 @@ public class MainWindowTests
                 Assert.True(edited.WaitOne(TimeSpan.FromSeconds(30)), "the settings did not close");
                 Assert.Equal(button == "saveButton" ? !usePool : usePool, project.Project.UsePool);
             }
-        }
-        finally
-        {
-            view.Invoke(new Action(view.Close));
-            ui.Join(TimeSpan.FromSeconds(30));
-        }
-        Assert.False(ui.IsAlive, "the window did not close");
+        });
     }
 
     [Fact]
     public void RecordRowsSkipTheColumnsOfDisabledVariables()
     {
-        Thread ui;
-        ProjectView view = OpenWindow(out ui);
-        try
+        WithWindow(view =>
         {
             view.Invoke(new Action(() =>
             {
@@ -272,21 +263,13 @@ public class MainWindowTests
                 Assert.Equal(record.GetItem(1).GetFormattedValue(), row.Cells[3].Value);
                 Assert.Equal(record.GetItem(2).GetFormattedValue(), row.Cells[4].Value);
             }));
-        }
-        finally
-        {
-            view.Invoke(new Action(view.Close));
-            ui.Join(TimeSpan.FromSeconds(30));
-        }
-        Assert.False(ui.IsAlive, "the window did not close");
+        });
     }
 
     [Fact]
     public void RecentFilesMenuKeepsTheListsOrder()
     {
-        Thread ui;
-        ProjectView view = OpenWindow(out ui);
-        try
+        WithWindow(view =>
         {
             view.Invoke(new Action(() =>
             {
@@ -296,13 +279,7 @@ public class MainWindowTests
                 paths.Insert(0, "/tmp/first.7fl");
                 Assert.Equal(paths, items.Cast<ToolStripItem>().Select(i => (string)i.Tag));
             }));
-        }
-        finally
-        {
-            view.Invoke(new Action(view.Close));
-            ui.Join(TimeSpan.FromSeconds(30));
-        }
-        Assert.False(ui.IsAlive, "the window did not close");
+        });
     }
 
     [Fact]
