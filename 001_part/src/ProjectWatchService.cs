@@ -123,14 +123,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                 watcher.EnableRaisingEvents = false;
                 UnloadProject();
                 // A file still being written fails to load; the next change loads it.
-                try
-                {
-                    LoadProject(e.FullPath);
-                }
-                catch (System.Exception exception)
-                {
-                    Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(exception.Message, System.Diagnostics.EventLogEntryType.Error);
-                }
+                TryLoadProject(e.FullPath);
                 watcher.EnableRaisingEvents = true;
                 checkTimer.Change(System.TimeSpan.Zero, checkInterval);
             }
@@ -174,14 +167,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                             watcher.Path = System.IO.Path.GetDirectoryName(path);
                             watcher.Filter = System.IO.Path.GetFileName(path);
                             // A file that fails to load is tried again on the next poll.
-                            try
-                            {
-                                LoadProject(path);
-                            }
-                            catch (System.Exception exception)
-                            {
-                                Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(exception.Message, System.Diagnostics.EventLogEntryType.Error);
-                            }
+                            TryLoadProject(path);
                             watcher.EnableRaisingEvents = true;
                             checkTimer.Change(checkInterval, checkInterval);
                         }
@@ -252,6 +238,22 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         else
         {
             Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867720646), project.FilePath), System.Diagnostics.EventLogEntryType.Warning);
+        }
+    }
+
+    /// <summary>
+    /// A project that fails to load is written to the event log as an error instead of ending the
+    /// service; the caller tries it again later.
+    /// </summary>
+    private void TryLoadProject(string path)
+    {
+        try
+        {
+            LoadProject(path);
+        }
+        catch (System.Exception exception)
+        {
+            Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(exception.Message, System.Diagnostics.EventLogEntryType.Error);
         }
     }
 
