@@ -287,11 +287,13 @@ namespace S7FileLogger.Tests
             string project = CreateProject();
             SetServiceProject(project);
             string loaded = StartupVerifier.app(-867723131);
+            string csv = Path.Combine(dir, "out", "Press.csv");
 
             using (Process service = StartService())
             try
             {
-                Assert.True(WaitFor(() => Count(EventLogText(), loaded) == 1));
+                // Rows are written once the start is through and the file is watched.
+                Assert.True(WaitFor(() => Count(EventLogText(), loaded) == 1 && File.Exists(csv) && File.ReadAllLines(csv).Length > 2));
                 // Written in place in two steps: the first change finds the file half written.
                 byte[] content = File.ReadAllBytes(project);
                 File.WriteAllText(project, "<?xml version=\"1.0\"?><Pro");
