@@ -107,7 +107,7 @@ internal abstract class PlcDataReader2 : PlcDataReader {
                 column.ReadOnly = true;
             }
             // With no rows the table stays empty.
-            foreach (IPS7Lnk.Advanced.PlcType type in System.Linq.Enumerable.SelectMany(System.Linq.Enumerable.Take(rows, 1), first => first)) {
+            foreach (IPS7Lnk.Advanced.PlcType type in rows.Length == 0 ? System.Linq.Enumerable.Empty<IPS7Lnk.Advanced.PlcType>() : rows[0]) {
                 System.Data.DataRow row = schemaTable.NewRow();
                 row[nameColumn] = type.Address.ToString();
                 // Reads the row count before Add, so the ordinals run 0, 1, 2 in column order.
