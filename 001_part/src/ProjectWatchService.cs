@@ -118,7 +118,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         {
             if (LicensedApplication.GetLicense().IsFulfilled)
             {
-                Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722815), project.FilePath), System.Diagnostics.EventLogEntryType.Information);
+                Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722815), e.FullPath), System.Diagnostics.EventLogEntryType.Information);
                 checkTimer.Change(-1, -1);
                 watcher.EnableRaisingEvents = false;
                 UnloadProject();

@@ -285,19 +285,31 @@ namespace S7FileLogger.Tests
         public void ServiceGoesOnThroughAnUnreadableProjectAndLoadsItOnceWritten()
         {
             string project = CreateProject();
+            byte[] content = File.ReadAllBytes(project);
+            File.Delete(project);
             SetServiceProject(project);
             string loaded = StartupVerifier.app(-867723131);
+            string error = "EntryType: 1";
             string csv = Path.Combine(dir, "out", "Press.csv");
 
             using (Process service = StartService())
             try
             {
-                // Rows are written once the start is through and the file is watched.
+                // Started on a missing file that first appears half written: the poll fails to load
+                // it, and the change that completes it loads it.
+                Assert.True(WaitFor(() => Count(EventLogText(), error) == 1));
+                File.WriteAllText(project, "<?xml version=\"1.0\"?><Pro");
+                Assert.True(WaitFor(() => Count(EventLogText(), error) >= 2));
+                // The watcher is armed just after the failed load's entry, the next poll 2 s later.
+                Thread.Sleep(1000);
+                Overwrite(project, content);
+                Assert.True(WaitFor(() => EventLogText().Contains(StartupVerifier.app(-867722815))));
+                // Rows are written once the load is through and the file is watched.
                 Assert.True(WaitFor(() => Count(EventLogText(), loaded) == 1 && File.Exists(csv) && File.ReadAllLines(csv).Length > 2));
                 // Written in place in two steps: the first change finds the file half written.
-                byte[] content = File.ReadAllBytes(project);
+                int errors = Count(EventLogText(), error);
                 File.WriteAllText(project, "<?xml version=\"1.0\"?><Pro");
-                Assert.True(WaitFor(() => EventLogText().Contains("EntryType: 1")));
+                Assert.True(WaitFor(() => Count(EventLogText(), error) > errors));
                 Thread.Sleep(500);
                 Overwrite(project, content);
                 Assert.True(WaitFor(() => Count(EventLogText(), loaded) == 2));
