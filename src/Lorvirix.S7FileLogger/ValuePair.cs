@@ -20,12 +20,12 @@ using Lorvirix.S7FileLogger;
 /// <summary>
 /// Value-type pair; default arguments let either item be omitted, leaving it at the type's default.
 /// </summary>
-public struct Pair3<T0, T1>
+public struct ValuePair<T0, T1>
 {
    private T0 item0;
    private T1 item1;
 
-   public Pair3(T0 item0 = default(T0), T1 item1 = default(T1)) { this.item0 = item0;this.item1 = item1; }
+   public ValuePair(T0 item0 = default(T0), T1 item1 = default(T1)) { this.item0 = item0;this.item1 = item1; }
 
    public T0 First() { return this.item0; }
 
