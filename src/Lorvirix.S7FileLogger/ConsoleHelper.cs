@@ -36,7 +36,7 @@ internal static partial class ConsoleHelper {
         Lorvirix.Configuration.ArgumentsPropertyCollection properties = arguments.Properties;
         // Keeps the matching arguments, pairs each with its names, sorts by name and turns each
         // pair into a help entry.
-        System.Collections.Generic.IEnumerable<Pair4<Lorvirix.Configuration.ArgumentsProperty, string>> entries = System.Linq.Enumerable.Select(
+        System.Collections.Generic.IEnumerable<OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string>> entries = System.Linq.Enumerable.Select(
             System.Linq.Enumerable.OrderBy(
                 System.Linq.Enumerable.Select(
                     System.Linq.Enumerable.Where<Lorvirix.Configuration.ArgumentsProperty>(properties, DelegateCache.FilterArgument ?? (DelegateCache.FilterArgument = DelegateCache.Instance.bcx)),
@@ -46,7 +46,7 @@ internal static partial class ConsoleHelper {
         // Pads to the longest entry plus 4 spaces; for example, a longest entry of 12 characters
         // gives a column width of 16. Max throws if no argument passes the filter.
         int width = System.Linq.Enumerable.Max(entries, DelegateCache.MeasureEntry ?? (DelegateCache.MeasureEntry = DelegateCache.Instance.bcx)) + 4;
-        foreach (Pair4<Lorvirix.Configuration.ArgumentsProperty, string> entry in entries) {
+        foreach (OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> entry in entries) {
             Lorvirix.Configuration.ArgumentsProperty property = entry.First;
             builder.AppendFormat(StartupVerifier.app(-867751460), entry.Second.PadRight(width), property.Description);
             builder.AppendLine();
@@ -95,8 +95,8 @@ internal static partial class ConsoleHelper {
         public static System.Func<string, string> TrimText;
         public static System.Func<Lorvirix.Configuration.ArgumentsProperty, KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>>> ToNameValues;
         public static System.Func<KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>>, string> SelectName;
-        public static System.Func<KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>>, Pair4<Lorvirix.Configuration.ArgumentsProperty, string>> ToEntry;
-        public static System.Func<Pair4<Lorvirix.Configuration.ArgumentsProperty, string>, int> MeasureEntry;
+        public static System.Func<KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>>, OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string>> ToEntry;
+        public static System.Func<OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string>, int> MeasureEntry;
         public static readonly DelegateCache Instance = new DelegateCache();
 
         // Internal switches are left out of the help.
@@ -113,11 +113,11 @@ internal static partial class ConsoleHelper {
         }
 
         // The switch's names as they are typed, e.g. "/c, /capture".
-        internal Pair4<Lorvirix.Configuration.ArgumentsProperty, string> bcy(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
-            return new Pair4<Lorvirix.Configuration.ArgumentsProperty, string>(names.Left(), string.Join(", ", System.Linq.Enumerable.Select(names.Right(), name => "/" + name)));
+        internal OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> bcy(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
+            return new OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string>(names.Left(), string.Join(", ", System.Linq.Enumerable.Select(names.Right(), name => "/" + name)));
         }
 
-        internal int bcx(Pair4<Lorvirix.Configuration.ArgumentsProperty, string> entry) {
+        internal int bcx(OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> entry) {
             return entry.Second.Length;
         }
     }

@@ -5,7 +5,7 @@ using System.Diagnostics;
 /// <summary>
 /// Immutable two-value pair compared by value, so it can serve as a dictionary key.
 /// </summary>
-internal sealed class Pair4<T0, T1>
+internal sealed class OrderedPair<T0, T1>
 {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private readonly T0 item1;
@@ -13,7 +13,7 @@ internal sealed class Pair4<T0, T1>
     private readonly T1 item2;
 
     [DebuggerHidden()]
-    public Pair4(T0 item1, T1 item2)
+    public OrderedPair(T0 item1, T1 item2)
     {
         this.item1 = item1;
         this.item2 = item2;
@@ -34,11 +34,11 @@ internal sealed class Pair4<T0, T1>
     [DebuggerHidden()]
     public override bool Equals(object obj)
     {
-        Pair4<T0, T1> tuple = null;
+        OrderedPair<T0, T1> tuple = null;
 
         // Assignment inside the test also casts obj; a null or foreign type leaves tuple null and
         // falls through to false.
-        if (ReferenceEquals(this, tuple = obj as Pair4<T0, T1>))
+        if (ReferenceEquals(this, tuple = obj as OrderedPair<T0, T1>))
             return true;
 
         return (tuple != null && EqualityComparer<T0>.Default.Equals(this.item1, tuple.item1) && EqualityComparer<T1>.Default.Equals(this.item2, tuple.item2));
