@@ -12,7 +12,7 @@ internal partial class IntervalTimer : PlcConnectionBase
    {
       // Created without a due time, so no callback runs until OnStarting sets the period.
       _timer = new Executioner(OnTimerExecution);
-      _interval = DefaultInterval2;
+      _interval = DefaultTimerInterval;
    }
 
    #region Private Fields
@@ -24,7 +24,7 @@ internal partial class IntervalTimer : PlcConnectionBase
    /// <summary>
    /// One second, used until SetInterval is called.
    /// </summary>
-   public static readonly System.TimeSpan DefaultInterval2 = System.TimeSpan.FromSeconds(1);
+   public static readonly System.TimeSpan DefaultTimerInterval = System.TimeSpan.FromSeconds(1);
 
    #region Public Events
    public void AddElapsed(EventHandler value)
@@ -54,7 +54,7 @@ internal partial class IntervalTimer : PlcConnectionBase
 
    #region Public Properties
 
-   public System.TimeSpan GetInterval2()
+   public System.TimeSpan GetTimerInterval()
    {
       return _interval;
    }

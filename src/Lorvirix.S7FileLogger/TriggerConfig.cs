@@ -558,7 +558,7 @@ class TriggerConfig : IdentifiedElement
         triggerAddress = (PlcAddress)Constants.TriggerM0_0_legacy;
         // If the base class has no default interval, the timeout falls back to zero.
         timeout = PlcConnectionBase.DefaultInterval ?? TimeSpan.Zero;
-        interval = IntervalTimer.DefaultInterval2;
+        interval = IntervalTimer.DefaultTimerInterval;
     }
 
     #endregion
