@@ -1,17 +1,16 @@
 using System;
 using System.Threading;
-using Executioner = System.Threading.Timer;
 using TimerCallback = System.Threading.TimerCallback;
 
 internal partial class IntervalTimer : PlcConnectionBase
 {
    private System.TimeSpan _interval;
-   private Executioner _timer;
+   private Timer _timer;
 
    public IntervalTimer(string propertyPath) : base(propertyPath)
    {
       // Created without a due time, so no callback runs until OnStarting sets the period.
-      _timer = new Executioner(OnTimerExecution);
+      _timer = new Timer(OnTimerExecution);
       _interval = DefaultTimerInterval;
    }
 
