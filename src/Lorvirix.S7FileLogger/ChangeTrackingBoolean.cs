@@ -63,7 +63,7 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
    {
       bool isSatisfied = base.CanPoll(device);
 
-      if(isSatisfied == true)
+      if(isSatisfied)
       {
          this.BlockDataEvents();
 

@@ -45,7 +45,7 @@ internal sealed class KeyPair<T0, T1>
       if(Object.ReferenceEquals(this, other))
       { return true; }
 
-      return (other != null && EqualityComparer<T0>.Default.Equals(this.item0, other.item0) == true && EqualityComparer<T1>.Default.Equals(this.item1, other.item1) == true);
+      return (other != null && EqualityComparer<T0>.Default.Equals(this.item0, other.item0) && EqualityComparer<T1>.Default.Equals(this.item1, other.item1));
    }
 
    /// <summary>
