@@ -60,10 +60,7 @@ internal sealed class KeyPair<T0, T1>
    public override String ToString()
    {
       // A null provider makes String.Format use the current culture for formatting.
-      IFormatProvider formatter = null;
-      String format = "[{0}, {1}]";
       // Null items print as empty text, so a pair of nulls renders as "[, ]".
-      Object[] args = new Object[] { this.item0 == null ? String.Empty : this.item0.ToString(), this.item1 == null ? String.Empty : this.item1.ToString() };
-      return String.Format(formatter, format, args);
+      return String.Format(null, "[{0}, {1}]", this.item0 == null ? String.Empty : this.item0.ToString(), this.item1 == null ? String.Empty : this.item1.ToString());
    }
 }

@@ -64,12 +64,8 @@ internal sealed class Pair<T0, T1>
    [DebuggerHidden]
    public override string ToString()
    {
-      string text = "{{ Key = '{0}', Value = '{1}' }}";
-      object[] array = new object[2];
       // Null parts print as empty text between the quotes.
-      array[0] = key?.ToString();
-      array[1] = value?.ToString();
-      return string.Format(null, text, array);
+      return string.Format(null, "{{ Key = '{0}', Value = '{1}' }}", key?.ToString(), value?.ToString());
    }
 
    #endregion Public Methods
