@@ -61,17 +61,17 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
    /// </summary>
    protected override bool CanPoll(PlcDeviceConnection device)
    {
-      bool isSatisfied = base.CanPoll(device);
+      bool canPoll = base.CanPoll(device);
 
-      if(isSatisfied)
+      if(canPoll)
       {
          this.BlockDataEvents();
 
-         try { isSatisfied = this.data.GetValue(device) == this.isSatisfied; }
+         try { canPoll = this.data.GetValue(device) == this.isSatisfied; }
          finally { this.DontBlockDataEvents(); }
       }
 
-      return isSatisfied;
+      return canPoll;
    }
 
    private void data_Changed(object sender, ValueChangedEventArgs<bool> e)

@@ -7,7 +7,7 @@ internal partial class IntervalTimer : PlcConnectionBase
    private System.TimeSpan _interval;
    private Timer _timer;
 
-   public IntervalTimer(string propertyPath) : base(propertyPath)
+   public IntervalTimer(string name) : base(name)
    {
       // Created without a due time, so no callback runs until OnStarting sets the period.
       _timer = new Timer(OnTimerExecution);
@@ -29,25 +29,25 @@ internal partial class IntervalTimer : PlcConnectionBase
    public void AddElapsed(EventHandler value)
    {
       EventHandler eventHandler = Elapsed;
-      EventHandler eventHandler2;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler)Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref Elapsed, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = eventHandler;
+         EventHandler combined = (EventHandler)Delegate.Combine(expected, value);
+         eventHandler = Interlocked.CompareExchange(ref Elapsed, combined, expected);
+      } while (eventHandler != expected);
    }
 
    public void RemoveElapsed(EventHandler value)
    {
       EventHandler eventHandler = Elapsed;
-      EventHandler eventHandler2;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler)Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref Elapsed, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = eventHandler;
+         EventHandler removed = (EventHandler)Delegate.Remove(expected, value);
+         eventHandler = Interlocked.CompareExchange(ref Elapsed, removed, expected);
+      } while (eventHandler != expected);
    }
    #endregion Public Events
 

@@ -7,13 +7,13 @@ using System.Collections.Generic;
 /// </summary>
 internal sealed class ItemsEventArgs<T0> : EventArgs where T0 : DataRecord
 {
-    private IEnumerable<T0> backupItems;
+    private IEnumerable<T0> items;
 
-    public ItemsEventArgs(IEnumerable<T0> backupItems)
+    public ItemsEventArgs(IEnumerable<T0> items)
     {
-        this.backupItems = backupItems;
+        this.items = items;
     }
 
     public IEnumerable<T0> Items
-    { get { return this.backupItems; } }
+    { get { return this.items; } }
 }

@@ -37,16 +37,16 @@ internal sealed class Pair<T0, T1>
    [DebuggerHidden]
    public override bool Equals(object obj)
    {
-      Pair<T0, T1> keyValuePair = obj as Pair<T0, T1>;
-      if (ReferenceEquals(this, keyValuePair))
+      Pair<T0, T1> other = obj as Pair<T0, T1>;
+      if (ReferenceEquals(this, other))
       {
          return true;
       }
       // Equal only when both parts match under their default comparers; null or another type gives
       // false.
-      if (keyValuePair != null && EqualityComparer<T0>.Default.Equals(key, keyValuePair.key))
+      if (other != null && EqualityComparer<T0>.Default.Equals(key, other.key))
       {
-         return EqualityComparer<T1>.Default.Equals(value, keyValuePair.value);
+         return EqualityComparer<T1>.Default.Equals(value, other.value);
       }
       return false;
    }
@@ -56,9 +56,9 @@ internal sealed class Pair<T0, T1>
    {
       // Multiply-and-add mix of both hashes, so swapping key and value usually yields a different
       // hash.
-      int num = -979410813;
-      num = (num + EqualityComparer<T0>.Default.GetHashCode(key)) * -1521134295;
-      return num + EqualityComparer<T1>.Default.GetHashCode(value);
+      int hash = -979410813;
+      hash = (hash + EqualityComparer<T0>.Default.GetHashCode(key)) * -1521134295;
+      return hash + EqualityComparer<T1>.Default.GetHashCode(value);
    }
 
    [DebuggerHidden]

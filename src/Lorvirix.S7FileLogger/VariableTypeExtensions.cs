@@ -10,25 +10,25 @@ public static class VariableTypeExtensions
     /// Maps each logger variable type to the PLC raw type that carries it; any type not listed
     /// throws ArgumentException.
     /// </summary>
-    public static PlcRawType GetPlcRawType(VariableType e)
+    public static PlcRawType GetPlcRawType(VariableType type)
     {
-        if (e == VariableType.Bool)
+        if (type == VariableType.Bool)
         {
             return PlcRawType.Bit;
         }
-        if (e == VariableType.Byte || e == VariableType.Char || e == VariableType.DateTime || e == VariableType.String)
+        if (type == VariableType.Byte || type == VariableType.Char || type == VariableType.DateTime || type == VariableType.String)
         {
             return PlcRawType.Byte;
         }
-        if (e == VariableType.Int || e == VariableType.Word || e == VariableType.Date)
+        if (type == VariableType.Int || type == VariableType.Word || type == VariableType.Date)
         {
             return PlcRawType.Word;
         }
-        if (e == VariableType.DInt || e == VariableType.DWord || e == VariableType.Real || e == VariableType.Double || e == VariableType.Time || e == VariableType.TimeOfDay)
+        if (type == VariableType.DInt || type == VariableType.DWord || type == VariableType.Real || type == VariableType.Double || type == VariableType.Time || type == VariableType.TimeOfDay)
         {
             return PlcRawType.DWord;
         }
-        if (e == VariableType.LInt || e == VariableType.LWord || e == VariableType.LReal)
+        if (type == VariableType.LInt || type == VariableType.LWord || type == VariableType.LReal)
         {
             return PlcRawType.LWord;
         }
@@ -37,8 +37,8 @@ public static class VariableTypeExtensions
     /// <summary>
     /// Size of the raw type for the variable type, so a type without a mapping throws here as well.
     /// </summary>
-    public static int GetSize(VariableType e, bool useExtensions)
+    public static int GetSize(VariableType type, bool useExtensions)
     {
-        return PlcRawTypes.GetSize(GetPlcRawType(e), useExtensions);
+        return PlcRawTypes.GetSize(GetPlcRawType(type), useExtensions);
     }
 }
