@@ -68,7 +68,7 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
          this.BlockDataEvents();
 
          try { canPoll = this.data.GetValue(device) == this.isSatisfied; }
-         finally { this.DontBlockDataEvents(); }
+         finally { this.UnblockDataEvents(); }
       }
 
       return canPoll;
@@ -81,7 +81,7 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
    /// Removing the handler before adding it keeps it subscribed exactly once, even if it was
    /// already attached.
    /// </summary>
-   private void DontBlockDataEvents()
+   private void UnblockDataEvents()
    {
       this.BlockDataEvents();
       this.data.Changed += this.data_Changed;
