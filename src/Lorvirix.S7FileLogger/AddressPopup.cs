@@ -22,7 +22,7 @@ internal sealed class AddressPopup : Lorvirix.UI.WinForms.Popup
             if (!object.ReferenceEquals(variable, value))
             {
                 variable = value;
-                editor.bim(variable.Address);
+                editor.SetAddress(variable.Address);
             }
         }
     }
@@ -32,12 +32,12 @@ internal sealed class AddressPopup : Lorvirix.UI.WinForms.Popup
         // close reason discards the edit.
         if (e.CloseReason == System.Windows.Forms.ToolStripDropDownCloseReason.ItemClicked && !object.ReferenceEquals(variable, null))
         {
-            variable.Address = editor.bil();
+            variable.Address = editor.GetAddress();
         }
         else if (!object.ReferenceEquals(variable, null))
         {
             // A discarded edit is not shown again when the popup reopens for the same variable.
-            editor.bim(variable.Address);
+            editor.SetAddress(variable.Address);
         }
         base.OnClosed(e);
     }

@@ -22,7 +22,7 @@ internal sealed class AddressPopup2 : Lorvirix.UI.WinForms.Popup {
             // The editor is updated only when the address really changes.
             if (address != value) {
                 address = value;
-                editor.bim(address);
+                editor.SetAddress(address);
             }
         }
     }
@@ -42,7 +42,7 @@ internal sealed class AddressPopup2 : Lorvirix.UI.WinForms.Popup {
                     // cast directly.
                     width = (PlcAddressEditor.DataWidth)rawType.Value;
                 }
-                editor.bim(width);
+                editor.RestrictDataWidth(width);
             }
         }
     }
@@ -51,10 +51,10 @@ internal sealed class AddressPopup2 : Lorvirix.UI.WinForms.Popup {
         // The edited address is taken back only when an item was clicked and an address had been
         // set; other ways of closing keep the old one.
         if (e.CloseReason == System.Windows.Forms.ToolStripDropDownCloseReason.ItemClicked && address != null) {
-            address = editor.bil();
+            address = editor.GetAddress();
         } else if (address != null) {
             // A discarded edit is not shown again when the popup reopens for the same address.
-            editor.bim(address);
+            editor.SetAddress(address);
         }
         base.OnClosed(e);
     }

@@ -52,7 +52,7 @@ internal sealed partial class PlcAddressEditor : UserControl, INotifyPopupClose
     /// <summary>
     /// Loads an address into the controls; the width stays as restricted when a restriction is set.
     /// </summary>
-    internal void bim(PlcAddress value)
+    internal void SetAddress(PlcAddress value)
     {
         this.address = value;
         this.isUpdating = true;
@@ -74,7 +74,7 @@ internal sealed partial class PlcAddressEditor : UserControl, INotifyPopupClose
     /// <summary>
     /// Restricts the width to one value (the width box is then locked); null lifts the restriction.
     /// </summary>
-    internal void bim(DataWidth? width)
+    internal void RestrictDataWidth(DataWidth? width)
     {
         this.dataWidth = width;
         if (width.HasValue)
@@ -88,7 +88,7 @@ internal sealed partial class PlcAddressEditor : UserControl, INotifyPopupClose
     /// <summary>
     /// Builds the address the controls show; only data blocks carry a number, only bits a bit.
     /// </summary>
-    internal PlcAddress bil()
+    internal PlcAddress GetAddress()
     {
         PlcOperandType operandType = (PlcOperandType)Enum.Parse(typeof(PlcOperandType), ((MemoryArea)this.area_ComboBox.SelectedValue).ToString());
         PlcRawType rawType = (PlcRawType)(DataWidth)this.type_ComboBox.SelectedValue;

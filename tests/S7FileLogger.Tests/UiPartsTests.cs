@@ -38,8 +38,8 @@ public class UiPartsTests
             };
             foreach (PlcAddress address in addresses)
             {
-                editor.bim(address);
-                Assert.Equal(address.ToString(), editor.bil().ToString());
+                editor.SetAddress(address);
+                Assert.Equal(address.ToString(), editor.GetAddress().ToString());
             }
         }
     }
@@ -49,13 +49,13 @@ public class UiPartsTests
     {
         using (PlcAddressEditor editor = new PlcAddressEditor())
         {
-            editor.bim((PlcAddressEditor.DataWidth?)PlcAddressEditor.DataWidth.Bit);
-            editor.bim(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Word, 6));
-            Assert.Equal(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Bit, 6, 0).ToString(), editor.bil().ToString());
+            editor.RestrictDataWidth((PlcAddressEditor.DataWidth?)PlcAddressEditor.DataWidth.Bit);
+            editor.SetAddress(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Word, 6));
+            Assert.Equal(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Bit, 6, 0).ToString(), editor.GetAddress().ToString());
 
-            editor.bim((PlcAddressEditor.DataWidth?)null);
-            editor.bim(new PlcAddress(PlcOperandType.Input, PlcRawType.Byte, 1));
-            Assert.Equal(PlcRawType.Byte, editor.bil().RawType);
+            editor.RestrictDataWidth((PlcAddressEditor.DataWidth?)null);
+            editor.SetAddress(new PlcAddress(PlcOperandType.Input, PlcRawType.Byte, 1));
+            Assert.Equal(PlcRawType.Byte, editor.GetAddress().RawType);
         }
     }
 
