@@ -288,7 +288,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.dataBindingSource = new System.Windows.Forms.BindingSource(this.components);
         this.fileTarget = new AddressPopup();
         this.historyModel = new FormatPopup();
-        this.tagPicker = new AddressPopup2();
+        this.tagPicker = new PlcAddressPopup();
         this.projectHandle = new LoggerViewModel();
         this.toolStripContainer.BottomToolStripPanel.SuspendLayout();
         this.toolStripContainer.ContentPanel.SuspendLayout();
@@ -3114,6 +3114,6 @@ internal sealed partial class ProjectView : LorvirixView
     private System.Windows.Forms.BindingSource dataBindingSource;
     private AddressPopup fileTarget;
     private FormatPopup historyModel;
-    private AddressPopup2 tagPicker;
+    private PlcAddressPopup tagPicker;
     private LoggerViewModel projectHandle;
 }

@@ -1,4 +1,4 @@
-internal sealed class AddressPopup2 : Lorvirix.UI.WinForms.Popup {
+internal sealed class PlcAddressPopup : Lorvirix.UI.WinForms.Popup {
     private IPS7Lnk.Advanced.PlcAddress address;
     private PlcAddressEditor editor;
     private System.Nullable<IPS7Lnk.Advanced.PlcRawType> rawType;
@@ -6,7 +6,7 @@ internal sealed class AddressPopup2 : Lorvirix.UI.WinForms.Popup {
     /// <summary>
     /// The editor is created once and kept as the popup content for its whole life.
     /// </summary>
-    public AddressPopup2() {
+    public PlcAddressPopup() {
         editor = new PlcAddressEditor();
         Content = editor;
     }
