@@ -9,7 +9,7 @@ internal sealed class AddressPopup : Lorvirix.UI.WinForms.Popup
     }
     [System.ComponentModel.Browsable(false)]
     [System.ComponentModel.DefaultValue((string)null)]
-    public VariableViewModel SelectedAddress
+    public VariableViewModel Variable
     {
         get
         {

@@ -29,7 +29,7 @@ internal sealed class FormatPopup : Popup {
   /// <summary>The value whose format is edited.</summary>
   [Browsable(false)]
   [DefaultValue(null)]
-  public VariableViewModel Settings {
+  public VariableViewModel Variable {
     get { return this.settings; }
     set {
       Guard.DenyNull(value, "value", false);

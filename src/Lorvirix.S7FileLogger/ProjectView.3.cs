@@ -563,8 +563,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
             // Both popups get the clicked variable before either is shown, so the one that opens
             // works on that row.
-            this.fileTarget.SelectedAddress = variable;
-            this.historyModel.Settings = variable;
+            this.fileTarget.Variable = variable;
+            this.historyModel.Variable = variable;
 
             var point = dataGridView.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, true).Location;
             point = dataGridView.PointToScreen(point);
