@@ -11,7 +11,7 @@ internal sealed class FormatPopup : Popup {
   #region Fields
 
   private FormatSettingsPopup settingsPopup;
-  private VariableViewModel settings;
+  private VariableViewModel variable;
 
   #endregion
 
@@ -30,15 +30,15 @@ internal sealed class FormatPopup : Popup {
   [Browsable(false)]
   [DefaultValue(null)]
   public VariableViewModel Variable {
-    get { return this.settings; }
+    get { return this.variable; }
     set {
       Guard.DenyNull(value, "value", false);
       // Assigning the same instance again does not reload the settings view, so edits in progress
       // stay.
-      if (!ReferenceEquals(this.settings, value))
+      if (!ReferenceEquals(this.variable, value))
        {
-        this.settings = value;
-        this.settingsPopup.SetFormatSettings(this.settings.Format);
+        this.variable = value;
+        this.settingsPopup.SetFormatSettings(this.variable.Format);
       }
     }
   }
@@ -51,15 +51,15 @@ internal sealed class FormatPopup : Popup {
   protected override void OnClosed(ToolStripDropDownClosedEventArgs value) {
     // Closing by any other reason, such as clicking outside, discards the edits.
     if (value.CloseReason == ToolStripDropDownCloseReason.ItemClicked &&
-        this.settings != null)
+        this.variable != null)
      {
       // A copy is handed over, so the popup's working copy never becomes the variable's format.
-      this.settings.Format = this.settingsPopup.GetFormatSettings().CloneFormat();
+      this.variable.Format = this.settingsPopup.GetFormatSettings().CloneFormat();
     }
-    else if (this.settings != null)
+    else if (this.variable != null)
      {
       // A discarded edit is not shown again when the popup reopens for the same value.
-      this.settingsPopup.SetFormatSettings(this.settings.Format);
+      this.settingsPopup.SetFormatSettings(this.variable.Format);
     }
 
     base.OnClosed(value);
