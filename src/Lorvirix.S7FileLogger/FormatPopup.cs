@@ -48,9 +48,9 @@ internal sealed class FormatPopup : Popup {
   #region Instance Methods
 
   /// <summary>Called when the current item has been closed.</summary>
-  protected override void OnClosed(ToolStripDropDownClosedEventArgs value) {
+  protected override void OnClosed(ToolStripDropDownClosedEventArgs e) {
     // Closing by any other reason, such as clicking outside, discards the edits.
-    if (value.CloseReason == ToolStripDropDownCloseReason.ItemClicked &&
+    if (e.CloseReason == ToolStripDropDownCloseReason.ItemClicked &&
         this.variable != null)
      {
       // A copy is handed over, so the popup's working copy never becomes the variable's format.
@@ -62,7 +62,7 @@ internal sealed class FormatPopup : Popup {
       this.settingsPopup.SetFormatSettings(this.variable.Format);
     }
 
-    base.OnClosed(value);
+    base.OnClosed(e);
   }
 
   #endregion
