@@ -381,7 +381,7 @@ sealed partial class FormatSettingsPopup
 		// 
 		// button_cancel
 		// 
-		this.button_cancel.Image = ImageResources.GetBitmap06();
+		this.button_cancel.Image = ImageResources.GetS7penCaution();
 		this.button_cancel.Location = new System.Drawing.Point(27, 0);
 		this.button_cancel.Name = "button_cancel";
 		this.button_cancel.Size = new System.Drawing.Size(24, 24);
@@ -391,7 +391,7 @@ sealed partial class FormatSettingsPopup
 		// 
 		// button_ok
 		// 
-		this.button_ok.Image = ImageResources.GetBitmap02();
+		this.button_ok.Image = ImageResources.GetAccessDenied();
 		this.button_ok.Location = new System.Drawing.Point(0, 0);
 		this.button_ok.Name = "button_ok";
 		this.button_ok.Size = new System.Drawing.Size(24, 24);

@@ -39,91 +39,91 @@ internal sealed class ImageResources {
     /// The cast fails with an exception if the stored object is not a bitmap, and gives null if the
     /// name is missing.
     /// </summary>
-    internal static System.Drawing.Bitmap GetBitmap01() {
+    internal static System.Drawing.Bitmap GetA03() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("A03", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap02() {
+    internal static System.Drawing.Bitmap GetAccessDenied() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("access_denied", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap03() {
+    internal static System.Drawing.Bitmap GetBlank16x16() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("blank_16x16", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap04() {
+    internal static System.Drawing.Bitmap GetCheck10x10() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("check_10x10", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap05() {
+    internal static System.Drawing.Bitmap GetCross10x10() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("cross_10x10", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap06() {
+    internal static System.Drawing.Bitmap GetS7penCaution() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penCaution", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap07() {
+    internal static System.Drawing.Bitmap GetS7penCherry() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penCherry", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap08() {
+    internal static System.Drawing.Bitmap GetS7penDarkblue() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penDarkblue", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap09() {
+    internal static System.Drawing.Bitmap GetS7penDarkgreen() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penDarkgreen", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap10() {
+    internal static System.Drawing.Bitmap GetS7penDarkred() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penDarkred", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap11() {
+    internal static System.Drawing.Bitmap GetS7penError() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penError", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap12() {
+    internal static System.Drawing.Bitmap GetS7penIlluminated() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penIlluminated", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap13() {
+    internal static System.Drawing.Bitmap GetS7penInformation() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penInformation", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap14() {
+    internal static System.Drawing.Bitmap GetS7penLightblue() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penLightblue", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap15() {
+    internal static System.Drawing.Bitmap GetS7penLightgreen() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penLightgreen", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap16() {
+    internal static System.Drawing.Bitmap GetS7penLightred() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penLightred", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap17() {
+    internal static System.Drawing.Bitmap GetS7penPink() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penPink", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap18() {
+    internal static System.Drawing.Bitmap GetS7penRed() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penRed", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap19() {
+    internal static System.Drawing.Bitmap GetS7penTurquoise() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penTurquoise", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap20() {
+    internal static System.Drawing.Bitmap GetS7penWarning() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penWarning", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap21() {
+    internal static System.Drawing.Bitmap GetS7penYellow() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penYellow", resourceCulture);
     }
     
-    internal static System.Drawing.Bitmap GetBitmap22() {
+    internal static System.Drawing.Bitmap GetS7penYellowgreen() {
         return (System.Drawing.Bitmap)GetResourceManager().GetObject("S7penYellowgreen", resourceCulture);
     }
     

@@ -36,7 +36,7 @@ internal abstract partial class LicensedApplication : LorvirixApplication
 
    public virtual ArgumentsSettings GetSettings() => ArgumentsSettings.Instance();
 
-   public override object ProductIcon => ImageResources.GetBitmap05();
+   public override object ProductIcon => ImageResources.GetCross10x10();
 
    public override ILicense ProductLicense => license;
 

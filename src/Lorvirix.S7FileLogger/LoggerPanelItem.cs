@@ -378,7 +378,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         // _functionImageList
         // 
         this._functionImageList.TransparentColor = System.Drawing.Color.Transparent;
-        this._functionImageList.Images.Add(ImageResources.GetBitmap22());
+        this._functionImageList.Images.Add(ImageResources.GetS7penYellowgreen());
         this._functionImageList.Images.Add(ImageResources.GetBitmap25());
         this._functionImageList.Images.SetKeyName(0, "startservice.png");
         this._functionImageList.Images.SetKeyName(1, "stopservice.png");
@@ -399,7 +399,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         // _serviceDelete
         // 
         this._serviceDelete.Anchor = System.Windows.Forms.AnchorStyles.Right;
-        this._serviceDelete.Image = ((System.Drawing.Image)(ImageResources.GetBitmap17()));
+        this._serviceDelete.Image = ((System.Drawing.Image)(ImageResources.GetS7penPink()));
         this._serviceDelete.Location = new System.Drawing.Point(160, 6);
         this._serviceDelete.Margin = new System.Windows.Forms.Padding(0);
         this._serviceDelete.Name = "_serviceDelete";
@@ -412,7 +412,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         // 
         this._serviceDetails.Anchor = System.Windows.Forms.AnchorStyles.Right;
         this._serviceDetails.AutoSize = true;
-        this._serviceDetails.Image = ((System.Drawing.Image)(ImageResources.GetBitmap09()));
+        this._serviceDetails.Image = ((System.Drawing.Image)(ImageResources.GetS7penDarkgreen()));
         this._serviceDetails.Location = new System.Drawing.Point(210, 6);
         this._serviceDetails.Margin = new System.Windows.Forms.Padding(0);
         this._serviceDetails.Name = "_serviceDetails";
@@ -431,7 +431,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         // 
         // _startWithIPLiveItem
         // 
-        this._startWithIPLiveItem.Image = ((System.Drawing.Image)(ImageResources.GetBitmap22()));
+        this._startWithIPLiveItem.Image = ((System.Drawing.Image)(ImageResources.GetS7penYellowgreen()));
         this._startWithIPLiveItem.Name = "_startWithIPLiveItem";
         this._startWithIPLiveItem.Size = new System.Drawing.Size(158, 22);
         this._startWithIPLiveItem.Text = "<Start with IPLive>";

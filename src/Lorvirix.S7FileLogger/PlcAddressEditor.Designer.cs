@@ -146,7 +146,7 @@ internal sealed partial class PlcAddressEditor
         // 
         // ok_Button
         // 
-        this.ok_Button.Image = ImageResources.GetBitmap02();
+        this.ok_Button.Image = ImageResources.GetAccessDenied();
         this.ok_Button.Location = new System.Drawing.Point(0, 0);
         this.ok_Button.Name = "ok_Button";
         this.ok_Button.Size = new System.Drawing.Size(24, 24);
@@ -165,7 +165,7 @@ internal sealed partial class PlcAddressEditor
         // 
         // cancel_Button
         // 
-        this.cancel_Button.Image = ImageResources.GetBitmap06();
+        this.cancel_Button.Image = ImageResources.GetS7penCaution();
         this.cancel_Button.Location = new System.Drawing.Point(70, 0);
         this.cancel_Button.Name = "cancel_Button";
         this.cancel_Button.Size = new System.Drawing.Size(24, 24);

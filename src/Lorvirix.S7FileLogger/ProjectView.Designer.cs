@@ -460,14 +460,14 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         // newButton
         // 
-        this.newButton.Image = ImageResources.GetBitmap03();
+        this.newButton.Image = ImageResources.GetBlank16x16();
         resources.ApplyResources(this.newButton, "newButton");
         this.newButton.Name = "newButton";
         this.newButton.Click += new System.EventHandler(this.OnViewStateChanged);
         // 
         // saveButton
         // 
-        this.saveButton.Image = ImageResources.GetBitmap17();
+        this.saveButton.Image = ImageResources.GetS7penPink();
         resources.ApplyResources(this.saveButton, "saveButton");
         this.saveButton.Name = "saveButton";
         this.saveButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -480,7 +480,7 @@ internal sealed partial class ProjectView : LorvirixView
         // exportButton
         // 
         this.exportButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.exportButton.Image = ImageResources.GetBitmap08();
+        this.exportButton.Image = ImageResources.GetS7penDarkblue();
         resources.ApplyResources(this.exportButton, "exportButton");
         this.exportButton.Name = "exportButton";
         this.exportButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -1105,7 +1105,7 @@ internal sealed partial class ProjectView : LorvirixView
         // searchButton
         // 
         this.searchButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.searchButton.Image = ImageResources.GetBitmap10();
+        this.searchButton.Image = ImageResources.GetS7penDarkred();
         resources.ApplyResources(this.searchButton, "searchButton");
         this.searchButton.Name = "searchButton";
         this.searchButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -1804,14 +1804,14 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         // filterAddButton
         // 
-        this.filterAddButton.Image = ImageResources.GetBitmap03();
+        this.filterAddButton.Image = ImageResources.GetBlank16x16();
         resources.ApplyResources(this.filterAddButton, "filterAddButton");
         this.filterAddButton.Name = "filterAddButton";
         this.filterAddButton.Click += new System.EventHandler(this.OnViewStateChanged);
         // 
         // filterRemoveButton
         // 
-        this.filterRemoveButton.Image = ImageResources.GetBitmap17();
+        this.filterRemoveButton.Image = ImageResources.GetS7penPink();
         resources.ApplyResources(this.filterRemoveButton, "filterRemoveButton");
         this.filterRemoveButton.Name = "filterRemoveButton";
         this.filterRemoveButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -2425,7 +2425,7 @@ internal sealed partial class ProjectView : LorvirixView
         // deleteButton
         // 
         this.deleteButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.deleteButton.Image = ImageResources.GetBitmap14();
+        this.deleteButton.Image = ImageResources.GetS7penLightblue();
         resources.ApplyResources(this.deleteButton, "deleteButton");
         this.deleteButton.Name = "deleteButton";
         this.deleteButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -2433,7 +2433,7 @@ internal sealed partial class ProjectView : LorvirixView
         // exportSplitButton
         // 
         this.exportSplitButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.exportSplitButton.Image = ImageResources.GetBitmap16();
+        this.exportSplitButton.Image = ImageResources.GetS7penLightred();
         resources.ApplyResources(this.exportSplitButton, "exportSplitButton");
         this.exportSplitButton.Name = "exportSplitButton";
         this.exportSplitButton.ButtonClick += new System.EventHandler(this.OnViewStateChanged);
@@ -2446,7 +2446,7 @@ internal sealed partial class ProjectView : LorvirixView
         // refreshButton
         // 
         this.refreshButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.refreshButton.Image = ImageResources.GetBitmap18();
+        this.refreshButton.Image = ImageResources.GetS7penRed();
         resources.ApplyResources(this.refreshButton, "refreshButton");
         this.refreshButton.Name = "refreshButton";
         this.refreshButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -2454,7 +2454,7 @@ internal sealed partial class ProjectView : LorvirixView
         // addButton
         // 
         this.addButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.addButton.Image = ImageResources.GetBitmap19();
+        this.addButton.Image = ImageResources.GetS7penTurquoise();
         resources.ApplyResources(this.addButton, "addButton");
         this.addButton.Name = "addButton";
         this.addButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -2469,14 +2469,14 @@ internal sealed partial class ProjectView : LorvirixView
         this.moreSplitButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
         this.copyMenuItem,
         this.pasteMenuItem});
-        this.moreSplitButton.Image = ImageResources.GetBitmap22();
+        this.moreSplitButton.Image = ImageResources.GetS7penYellowgreen();
         resources.ApplyResources(this.moreSplitButton, "moreSplitButton");
         this.moreSplitButton.Name = "moreSplitButton";
         this.moreSplitButton.ButtonClick += new System.EventHandler(this.OnViewStateChanged);
         // 
         // copyMenuItem
         // 
-        this.copyMenuItem.Image = ImageResources.GetBitmap22();
+        this.copyMenuItem.Image = ImageResources.GetS7penYellowgreen();
         this.copyMenuItem.Name = "copyMenuItem";
         resources.ApplyResources(this.copyMenuItem, "copyMenuItem");
         this.copyMenuItem.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -2505,7 +2505,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         this.brandButton.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
         this.brandButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.brandButton.Image = ImageResources.GetBitmap01();
+        this.brandButton.Image = ImageResources.GetA03();
         resources.ApplyResources(this.brandButton, "brandButton");
         this.brandButton.Name = "brandButton";
         this.brandButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -2514,7 +2514,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         this.deleteTriggerButton.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
         this.deleteTriggerButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.deleteTriggerButton.Image = ImageResources.GetBitmap21();
+        this.deleteTriggerButton.Image = ImageResources.GetS7penYellow();
         resources.ApplyResources(this.deleteTriggerButton, "deleteTriggerButton");
         this.deleteTriggerButton.Name = "deleteTriggerButton";
         this.deleteTriggerButton.Click += new System.EventHandler(this.OnViewStateChanged);
@@ -2523,7 +2523,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         this.startButton.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
         this.startButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-        this.startButton.Image = ImageResources.GetBitmap13();
+        this.startButton.Image = ImageResources.GetS7penInformation();
         resources.ApplyResources(this.startButton, "startButton");
         this.startButton.Name = "startButton";
         this.startButton.Click += new System.EventHandler(this.OnViewStateChanged);

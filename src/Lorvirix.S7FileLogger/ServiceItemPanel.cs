@@ -219,7 +219,7 @@ internal sealed class ServiceItemPanel
     // 
     _startConditionPictureBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
     _startConditionPictureBox.BackColor = System.Drawing.Color.Transparent;
-    _startConditionPictureBox.Image = ImageResources.GetBitmap22();
+    _startConditionPictureBox.Image = ImageResources.GetS7penYellowgreen();
     _startConditionPictureBox.Location = new System.Drawing.Point(22, 24);
     _startConditionPictureBox.Name = "_startConditionPictureBox";
     _startConditionPictureBox.Size = new System.Drawing.Size(16, 14);

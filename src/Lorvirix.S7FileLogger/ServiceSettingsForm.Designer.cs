@@ -631,7 +631,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 	    this.eventLogDirectoryPathMoreButton.Anchor = System.Windows.Forms.AnchorStyles.Left;
 	    this.eventLogDirectoryPathMoreButton.AutoSize = true;
 	    this.eventLogDirectoryPathMoreButton.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-	    this.eventLogDirectoryPathMoreButton.Image = ImageResources.GetBitmap20();
+	    this.eventLogDirectoryPathMoreButton.Image = ImageResources.GetS7penWarning();
 	    this.eventLogDirectoryPathMoreButton.Location = new System.Drawing.Point(426, 129);
 	    this.eventLogDirectoryPathMoreButton.Name = "eventLogDirectoryPathMoreButton";
 	    this.eventLogDirectoryPathMoreButton.Size = new System.Drawing.Size(22, 22);
@@ -713,7 +713,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 	    this.serviceProjectFilePathMoreButton.Anchor = System.Windows.Forms.AnchorStyles.Left;
 	    this.serviceProjectFilePathMoreButton.AutoSize = true;
 	    this.serviceProjectFilePathMoreButton.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-	    this.serviceProjectFilePathMoreButton.Image = ImageResources.GetBitmap16();
+	    this.serviceProjectFilePathMoreButton.Image = ImageResources.GetS7penLightred();
 	    this.serviceProjectFilePathMoreButton.Location = new System.Drawing.Point(426, 137);
 	    this.serviceProjectFilePathMoreButton.Name = "serviceProjectFilePathMoreButton";
 	    this.serviceProjectFilePathMoreButton.Size = new System.Drawing.Size(22, 22);
