@@ -63,8 +63,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
     /// </summary>
     public override object Value {
         get {
-            object result = base.Value;
-            return result;
+            return base.Value;
         }
         set {
             // Moving the PropertyChanged handler from the old connector to the new one keeps a
