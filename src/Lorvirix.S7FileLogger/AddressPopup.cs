@@ -8,7 +8,7 @@ internal sealed class AddressPopup : Lorvirix.UI.WinForms.Popup
         Content = editor;
     }
     [System.ComponentModel.Browsable(false)]
-    [System.ComponentModel.DefaultValue((string)null)]
+    [System.ComponentModel.DefaultValue(null)]
     public VariableViewModel Variable
     {
         get

@@ -12,7 +12,7 @@ internal sealed class PlcAddressPopup : Lorvirix.UI.WinForms.Popup {
     }
 
     [System.ComponentModel.Browsable(false)]
-    [System.ComponentModel.DefaultValue((string)null)]
+    [System.ComponentModel.DefaultValue(null)]
     public IPS7Lnk.Advanced.PlcAddress Address {
         get {
             return address;
@@ -28,7 +28,7 @@ internal sealed class PlcAddressPopup : Lorvirix.UI.WinForms.Popup {
     }
 
     [System.ComponentModel.Browsable(false)]
-    [System.ComponentModel.DefaultValue((string)null)]
+    [System.ComponentModel.DefaultValue(null)]
     public System.Nullable<IPS7Lnk.Advanced.PlcRawType> RawType {
         get {
             return rawType;
