@@ -187,12 +187,12 @@ sealed partial class FormatSettingsPopup : UserControl, INotifyPopupClose
 		obj_hexOrder_list.ValueMember    = "Value";
 	}
 
-	private void update(bool forceLayout)
+	private void update(bool sampleOnly)
 	{
 		// The sample text is refreshed on every change, whether or not the controls are rewritten.
 		label_formatSample.Text = format.ToString();
 
-		if(forceLayout) {
+		if(sampleOnly) {
 			return;
 		}
 
