@@ -3,8 +3,8 @@ using Lorvirix;
 
 internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 {
-	private string _statusLabelFormatString;
-	private string _serviceProjectFilePathFormatString;
+	private string _hintLabelFormatString;
+	private string _serviceStatusLabelFormatString;
 	private ServiceSettingsViewModel _preferences;
 
 	private System.ComponentModel.IContainer _components;
@@ -79,8 +79,8 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 	{
 		base.OnLoad(e);
 		
-		_statusLabelFormatString = hintLabel.Text;
-		_serviceProjectFilePathFormatString = serviceStatusLabel.Text;
+		_hintLabelFormatString = hintLabel.Text;
+		_serviceStatusLabelFormatString = serviceStatusLabel.Text;
 		
 		toggleServiceInstallationButton.SetElevated(true);
 		if (!Lorvirix.Security.WindowsUser.HasElevatedPrivileges)
@@ -262,7 +262,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 			{
 				label = Resources.ServicePreferencesView_PathLabelInstalled;
 			}
-			hintLabel.Text = string.Format(_statusLabelFormatString, Lorvirix.Globalization.LocalizationManager.Localize(label));
+			hintLabel.Text = string.Format(_hintLabelFormatString, Lorvirix.Globalization.LocalizationManager.Localize(label));
 
 			var isChecked = _preferences.IsServiceInstalled;
 			toggleServiceStateButton.Enabled = isChecked;
@@ -313,7 +313,7 @@ internal sealed class ServiceSettingsForm : Lorvirix.UI.WinForms.LorvirixView
 				}
 			}
 			toggleServiceStateButton.Text = Lorvirix.Globalization.LocalizationManager.Localize(serviceStateText);
-			serviceStatusLabel.Text = string.Format(_serviceProjectFilePathFormatString, Lorvirix.Globalization.LocalizationManager.Localize(buttonLabel));
+			serviceStatusLabel.Text = string.Format(_serviceStatusLabelFormatString, Lorvirix.Globalization.LocalizationManager.Localize(buttonLabel));
 			
 			indicatorBox.Invalidate();
 		}
