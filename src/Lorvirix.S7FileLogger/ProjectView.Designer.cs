@@ -271,7 +271,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.formatColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
         this.moveColumn = new System.Windows.Forms.DataGridViewButtonColumn();
         this.pollTimer = new System.Windows.Forms.Timer(this.components);
-        this.logModel = new TriggerListPanel();
+        this.logModel = new ChannelListPanel();
         this.enabledColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
         this.nameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
         this.typeColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
@@ -3097,7 +3097,7 @@ internal sealed partial class ProjectView : LorvirixView
     private System.Windows.Forms.DataGridViewComboBoxColumn formatColumn;
     private System.Windows.Forms.DataGridViewButtonColumn moveColumn;
     private System.Windows.Forms.Timer pollTimer;
-    private TriggerListPanel logModel;
+    private ChannelListPanel logModel;
     private System.Windows.Forms.DataGridViewCheckBoxColumn enabledColumn;
     private System.Windows.Forms.DataGridViewTextBoxColumn nameColumn;
     private System.Windows.Forms.DataGridViewComboBoxColumn typeColumn;

@@ -191,7 +191,7 @@ public class MainWindowTests
                 ChannelViewModel one = handle.Project.CurrentChannel;
                 handle.Project.AddChannel();
                 ChannelViewModel two = handle.Project.CurrentChannel;
-                LoggerPanelItem item = Field<TriggerListPanel>(view, "logModel").Items.OfType<LoggerPanelItem>().Single(i => i.Value == one);
+                LoggerPanelItem item = Field<ChannelListPanel>(view, "logModel").Items.OfType<LoggerPanelItem>().Single(i => i.Value == one);
                 Field<Button>(item, "_serviceDelete").PerformClick();
                 Assert.Equal(new[] { two }, handle.Project.Channels);
             }));

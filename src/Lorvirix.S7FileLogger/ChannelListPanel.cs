@@ -1,9 +1,9 @@
 using Lorvirix.UI.WinForms;
 
 /// <summary>
-/// Shows triggers stacked vertically.
+/// Shows channels stacked vertically.
 /// </summary>
-sealed class TriggerListPanel : ListPanel
+sealed class ChannelListPanel : ListPanel
 {
   protected override ListPanelOrientation DefaultOrientation
   {
