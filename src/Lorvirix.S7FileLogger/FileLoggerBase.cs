@@ -328,7 +328,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 				}
 				else if(_FileWritingMode == FileLoggerMode.TruncateOnWrite)
 					_FileStream.SetLength(0);
-				else if(_FileWritingMode == 0)
+				else if(_FileWritingMode == FileLoggerMode.Append)
 					_FileStream.Seek(0, SeekOrigin.End);
 
 				OnOpen();

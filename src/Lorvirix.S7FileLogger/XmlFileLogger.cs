@@ -113,7 +113,7 @@ internal sealed class XmlFileLogger : RecordFilterBase {
         if (Enabled) {
             System.DateTime timeStamp = record.TimeStamp;
             Lorvirix.Diagnostics.TimeStampType type = TimeStamp;
-            if (type == default(Lorvirix.Diagnostics.TimeStampType)) {
+            if (type == Lorvirix.Diagnostics.TimeStampType.Compound) {
                 string text = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
                 writer.WriteAttributeString(StartupVerifier.app(-867713383), text);
             } else if (type == Lorvirix.Diagnostics.TimeStampType.Partitioned) {
