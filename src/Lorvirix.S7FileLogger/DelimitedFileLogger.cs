@@ -102,7 +102,7 @@ internal sealed class DelimitedFileLogger
           }
           else
           {
-            WriteEntryItems((IEnumerable<FieldValue>)variableCollection, item => item.GetFormattedValues());
+            WriteEntryItems(variableCollection, item => item.GetFormattedValues());
           }
 
           result++;

@@ -101,7 +101,7 @@ sealed partial class FileLogSink : RecordFilterBase
                 {
                     var last = lastEvent;
 
-                    if (item.EventID == last.EventID && item.Source == last.Source && item.Type == last.Type && (object)item.Variable == (object)last.Variable)
+                    if (item.EventID == last.EventID && item.Source == last.Source && item.Type == last.Type && item.Variable == last.Variable)
                     {
                         if (item.Exception?.Message == last.Exception?.Message)
                         {

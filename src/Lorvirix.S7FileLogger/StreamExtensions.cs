@@ -31,7 +31,7 @@ public static class StreamExtensions
 
             // A read returning 0 before length is reached would loop forever.
             while (position < length)
-                position += me.Read(buffer, position, (Int32)length - position);
+                position += me.Read(buffer, position, length - position);
         }
         else
             me.CopyTo(stream);
