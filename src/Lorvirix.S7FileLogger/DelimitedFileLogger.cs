@@ -132,14 +132,11 @@ internal sealed class DelimitedFileLogger
 
   private void WriteEntryItems<T>(IEnumerable<T> items, Func<T, string[]> transformItem)
   {
-    var itemEntry = default(T);
     var sb = new StringBuilder();
 
     foreach (var item in items)
     {
-      itemEntry = item;
-
-      var metaEntryStrings = transformItem.Invoke(itemEntry);
+      var metaEntryStrings = transformItem.Invoke(item);
 
       for (int i = 0; i < metaEntryStrings.Length; i++)
       {
