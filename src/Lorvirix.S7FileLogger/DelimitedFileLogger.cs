@@ -81,10 +81,10 @@ internal sealed class DelimitedFileLogger
             }
             else if (timeStampType == TimeStampType.Partitioned)
             {
-              var timeStampPartition1Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Title);
-              var timeStampPartition2Text = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Description);
+              var dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Title);
+              var timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Description);
 
-              _writer.Write(timeStampPartition1Text + Separator + timeStampPartition2Text + Separator);
+              _writer.Write(dateText + Separator + timeText + Separator);
             }
           }
 
@@ -136,30 +136,30 @@ internal sealed class DelimitedFileLogger
 
     foreach (var item in items)
     {
-      var metaEntryStrings = transformItem.Invoke(item);
+      var columnTexts = transformItem.Invoke(item);
 
-      for (int i = 0; i < metaEntryStrings.Length; i++)
+      for (int i = 0; i < columnTexts.Length; i++)
       {
         if (i > 0)
         {
           sb.Append(Separator);
         }
 
-        string metaEntryText = metaEntryStrings[i];
+        string columnText = columnTexts[i];
 
         for (int j = 0; j < ReplacedChars.Length; j++)
         {
-          metaEntryText = metaEntryText.Replace(ReplacedChars[j], ' ');
+          columnText = columnText.Replace(ReplacedChars[j], ' ');
         }
 
         for (int j = 0; j < QuoteChars.Length; j++)
         {
           string cText = QuoteChars[j].ToString();
 
-          metaEntryText = metaEntryText.Replace(cText, "\"" + cText + "\"");
+          columnText = columnText.Replace(cText, "\"" + cText + "\"");
         }
 
-        sb.Append(metaEntryText);
+        sb.Append(columnText);
       }
 
       // Every item, including the last, is followed by a separator, so a row of items a and b
