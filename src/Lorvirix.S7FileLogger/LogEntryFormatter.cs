@@ -12,21 +12,21 @@ sealed class LogEntryFormatter : ItemFilter
   /// </summary>
   public override bool HasValue(object value)
   {
-    bool canValidate = base.HasValue(value);
-    if (canValidate)
+    bool result = base.HasValue(value);
+    if (result)
     {
-      canValidate = ((IEnumerable<LogRecord>) value).OfType<PlcVariableCollection>().Any();
+      result = ((IEnumerable<LogRecord>) value).OfType<PlcVariableCollection>().Any();
     }
-    return canValidate;
+    return result;
   }
 
   /// <summary>
   /// Writes the report and returns how many records were written, or 0 when there are none.
   /// </summary>
-  protected override int CountItems(IEnumerable<LogRecord> validationModels)
+  protected override int CountItems(IEnumerable<LogRecord> records)
   {
-    var validationResultModels = validationModels.OfType<PlcVariableCollection>();
-    if (validationResultModels.Any())
+    var collections = records.OfType<PlcVariableCollection>();
+    if (collections.Any())
     {
       StringBuilder sb = new StringBuilder();
       TimeStampType timeStampType;
@@ -35,48 +35,48 @@ sealed class LogEntryFormatter : ItemFilter
       // The date header uses the first record's timestamp only.
       if (Enabled)
       {
-        timeStamp = validationResultModels.First().TimeStamp;
+        timeStamp = collections.First().TimeStamp;
         timeStampType = TimeStamp;
 
         if (timeStampType == TimeStampType.Compound)
         {
-          string daySection = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
-          sb.AppendFormat(Literals.Content.DateInfoLog, daySection);
+          string timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
+          sb.AppendFormat(Literals.Content.DateInfoLog, timeStampText);
         }
         else if (timeStampType == TimeStampType.Partitioned)
         {
-          string startString = DateTimeExtensions.ToUICultureFormat(timeStamp, Title);
-          string endString = DateTimeExtensions.ToUICultureFormat(timeStamp, Description);
-          sb.AppendFormat(Literals.Content.DateInfoPartitionedLog, startString, endString);
+          string dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, Title);
+          string timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, Description);
+          sb.AppendFormat(Literals.Content.DateInfoPartitionedLog, dateText, timeText);
         }
         sb.AppendLine();
       }
 
-      int truncationCounter = 0;
-      foreach (var validationResultModel in validationResultModels)
+      int count = 0;
+      foreach (var collection in collections)
       {
         // The number of records stops at the license limit. With a limit of 3 and 5 records, only
         // 3 are written. A limit of 0 writes none.
-        if (truncationCounter == LicenseLimits.GetIntervalLimit())
+        if (count == LicenseLimits.GetIntervalLimit())
         {
           break;
         }
 
         // Records are numbered from 1.
-        sb.AppendFormat(Literals.Content.TriggerValidity, ++truncationCounter);
+        sb.AppendFormat(Literals.Content.TriggerValidity, ++count);
         sb.AppendLine();
         sb.AppendLine(Literals.Content.PackageValidity);
 
-        foreach (FieldValue validationModel in validationResultModel)
+        foreach (FieldValue field in collection)
         {
-          LoggedVariable variable = validationModel.GetColumn();
-          sb.AppendFormat(Literals.Content.TriggerRuleResult, variable.Name, variable.Address, validationModel.GetFormattedValue());
+          LoggedVariable variable = field.GetColumn();
+          sb.AppendFormat(Literals.Content.TriggerRuleResult, variable.Name, variable.Address, field.GetFormattedValue());
           sb.AppendLine();
         }
         sb.AppendLine(); // Close cluster
       }
       Console.Write(sb.ToString());
-      return truncationCounter;
+      return count;
     }
     return 0;
   }
