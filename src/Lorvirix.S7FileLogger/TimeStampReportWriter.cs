@@ -8,49 +8,49 @@ using Lorvirix.Diagnostics;
 /// </summary>
 internal sealed class TimeStampReportWriter : ItemFilter
 {
-    public override Boolean HasValue(Object obj)
+    public override Boolean HasValue(Object value)
     {
-        Boolean isMatching = base.HasValue(obj);
+        Boolean isMatching = base.HasValue(value);
 
         if (isMatching)
-            isMatching = ((IEnumerable<LogRecord>)obj).OfType<PlcVariableCollection>().Any();
+            isMatching = ((IEnumerable<LogRecord>)value).OfType<PlcVariableCollection>().Any();
 
         return isMatching;
     }
 
-    protected override Int32 CountItems(IEnumerable<LogRecord> traceMessageList)
+    protected override Int32 CountItems(IEnumerable<LogRecord> records)
     {
-        IEnumerable<PlcVariableCollection> files = traceMessageList.OfType<PlcVariableCollection>();
+        IEnumerable<PlcVariableCollection> collections = records.OfType<PlcVariableCollection>();
 
-        if (files.Any())
+        if (collections.Any())
         {
-            DateTime now;
+            DateTime timeStamp;
             TimeStampType type;
 
             if (Enabled)
             {
                 // The heading uses the timestamp of the first transmission only.
-                now = files.First().TimeStamp;
+                timeStamp = collections.First().TimeStamp;
                 type = TimeStamp;
 
                 if (type == TimeStampType.Compound)
                 {
-                    String fileDateTimeString = now.ToUICultureFormat(Category);
+                    String timeStampText = timeStamp.ToUICultureFormat(Category);
 
-                    Console.WriteLine("Title=S7FileLogger: {0}", fileDateTimeString);
+                    Console.WriteLine("Title=S7FileLogger: {0}", timeStampText);
                 }
                 else if (type == TimeStampType.Partitioned)
                 {
-                    String directoryDateTimeString = now.ToUICultureFormat(Title);
-                    String directoryFileDateTimeString = now.ToUICultureFormat(Description);
+                    String dateText = timeStamp.ToUICultureFormat(Title);
+                    String timeText = timeStamp.ToUICultureFormat(Description);
 
-                    Console.WriteLine("Title=S7FileLogger: {0} - {1}", directoryDateTimeString, directoryFileDateTimeString);
+                    Console.WriteLine("Title=S7FileLogger: {0} - {1}", dateText, timeText);
                 }
             }
 
             Int32 i = 0;
 
-            foreach (PlcVariableCollection item in files)
+            foreach (PlcVariableCollection item in collections)
             {
                 // The count stops at the license interval limit; a limit of 0 prints nothing.
                 if (i == LicenseLimits.GetIntervalLimit())
