@@ -18,7 +18,7 @@ public sealed partial class DataFormatter
 	int _decimalPlaceCount;
 	DecimalFormat _decimalFormat;
 	HexadecimalFormat _hexFormat;
-	bool _arrayExpand;
+	bool _joinArrays;
 	string _arrayItemDelimiter;
 	FormatType _type;
 
@@ -177,11 +177,11 @@ public sealed partial class DataFormatter
 	{
 		get
 		{
-			return _arrayExpand;
+			return _joinArrays;
 		}
 		set
 		{
-			_arrayExpand = value;
+			_joinArrays = value;
 		}
 	}
 
@@ -261,7 +261,7 @@ public sealed partial class DataFormatter
 		clone._decimalPlaceCount= this._decimalPlaceCount;
 		clone._decimalFormat    = this._decimalFormat;
 		clone._hexFormat        = this._hexFormat;
-		clone._arrayExpand       = this._arrayExpand;
+		clone._joinArrays       = this._joinArrays;
 		clone._timeFormat       = this._timeFormat;
 		clone._arrayItemDelimiter = this._arrayItemDelimiter;
 		clone._type             = this._type;
@@ -324,7 +324,7 @@ public sealed partial class DataFormatter
 		for (int index = 0; index < values.Length; index++)
 			texts[index] = Format(values.GetValue(index));
 
-		if (_arrayExpand)
+		if (_joinArrays)
 			return new string[] { String.Join(Separator, texts) };
 
 		return texts;
@@ -332,9 +332,9 @@ public sealed partial class DataFormatter
 
 	public override string ToString()
 	{
-		string typeString = null, decimalString = null;
+		string typeString = null, detailString = null;
 
-		// Notations without a matching case, such as an undefined sub-format, leave decimalString
+		// Notations without a matching case, such as an undefined sub-format, leave detailString
 		// null and return only the type name.
 		switch (_type)
 		{
@@ -344,54 +344,54 @@ public sealed partial class DataFormatter
 				switch (_binFormat)
 				{
 					case BinaryFormat.Automatic:
-						decimalString = Resources.BinaryFormat_Automatic;
+						detailString = Resources.BinaryFormat_Automatic;
 						break;
 
 					case BinaryFormat.Bit2:
-						decimalString = Resources.BinaryFormat_2Bit;
+						detailString = Resources.BinaryFormat_2Bit;
 						break;
 
 					case BinaryFormat.Bit4:
-						decimalString = Resources.BinaryFormat_4Bit;
+						detailString = Resources.BinaryFormat_4Bit;
 						break;
 
 					case BinaryFormat.Bit8:
-						decimalString = Resources.BinaryFormat_8Bit;
+						detailString = Resources.BinaryFormat_8Bit;
 						break;
 
 					case BinaryFormat.Bit16:
-						decimalString = Resources.BinaryFormat_16Bit;
+						detailString = Resources.BinaryFormat_16Bit;
 						break;
 
 					case BinaryFormat.Bit32:
-						decimalString = Resources.BinaryFormat_32Bit;
+						detailString = Resources.BinaryFormat_32Bit;
 						break;
 				}
 				break;
 
 			case FormatType.Boolean:
 				typeString = Resources.FormatType_Boolean;
-				decimalString = _booleanTrueString + " " + _booleanFalseString;
+				detailString = _booleanTrueString + " " + _booleanFalseString;
 				break;
 
 			case FormatType.Character:
 				typeString = Resources.FormatType_Character;
-				decimalString = Resources.FormatType_Character_Description;
+				detailString = Resources.FormatType_Character_Description;
 				break;
 
 			case FormatType.String:
 				typeString = Resources.FormatType_String;
-				decimalString = Resources.FormatType_String_Description;
+				detailString = Resources.FormatType_String_Description;
 				break;
 
 			case FormatType.Date:
 				typeString = Resources.FormatType_Date;
-				decimalString = _dateFormat;
+				detailString = _dateFormat;
 				break;
 
 			case FormatType.DateTime:
 				typeString = Resources.FormatType_DateTime;
-				decimalString = _dateTimeFormat;
+				detailString = _dateTimeFormat;
 				break;
 
 			case FormatType.Decimal:
@@ -400,25 +400,25 @@ public sealed partial class DataFormatter
 				switch (_decimalFormat)
 				{
 					case DecimalFormat.UFixed:
-						decimalString = Resources.DecimalFormat_UFixed;
+						detailString = Resources.DecimalFormat_UFixed;
 						break;
 
 					case DecimalFormat.Integer:
-						decimalString = Resources.DecimalFormat_Integer;
+						detailString = Resources.DecimalFormat_Integer;
 						break;
 
 					case DecimalFormat.Float:
 						if (_decimalPlaceCount == 0)
-							decimalString = Resources.DecimalFormat_DefaultFloat;
+							detailString = Resources.DecimalFormat_DefaultFloat;
 						else
-							decimalString = Resources.DecimalFormat_Float;
+							detailString = Resources.DecimalFormat_Float;
 						break;
 
 					case DecimalFormat.ScienceFloat:
 						if (_decimalPlaceCount == 0)
-							decimalString = Resources.DecimalFormat_DefaultScienceFloat;
+							detailString = Resources.DecimalFormat_DefaultScienceFloat;
 						else
-							decimalString = Resources.DecimalFormat_ScienceFloat;
+							detailString = Resources.DecimalFormat_ScienceFloat;
 						break;
 				}
 
@@ -430,52 +430,52 @@ public sealed partial class DataFormatter
 				switch (_hexFormat)
 				{
 					case HexadecimalFormat.Automatic:
-						decimalString = Resources.HexadecimalFormat_Automatic;
+						detailString = Resources.HexadecimalFormat_Automatic;
 						break;
 
 					case HexadecimalFormat.HexZero:
-						decimalString = Resources.HexFormat_HexZero;
+						detailString = Resources.HexFormat_HexZero;
 						break;
 
 					case HexadecimalFormat.Hex2:
-						decimalString = Resources.HexadecimalFormat_2Hex;
+						detailString = Resources.HexadecimalFormat_2Hex;
 						break;
 
 					case HexadecimalFormat.HexZero2:
-						decimalString = Resources.HexadecimalFormat_2HexZero;
+						detailString = Resources.HexadecimalFormat_2HexZero;
 						break;
 
 					case HexadecimalFormat.Hex4:
-						decimalString = Resources.HexadecimalFormat_4Hex;
+						detailString = Resources.HexadecimalFormat_4Hex;
 						break;
 
 					case HexadecimalFormat.HexZero4:
-						decimalString = Resources.HexadecimalFormat_4HexZero;
+						detailString = Resources.HexadecimalFormat_4HexZero;
 						break;
 
 					case HexadecimalFormat.Hex8:
-						decimalString = Resources.HexadecimalFormat_8Hex;
+						detailString = Resources.HexadecimalFormat_8Hex;
 						break;
 
 					case HexadecimalFormat.HexZero8:
-						decimalString = Resources.HexadecimalFormat_8HexZero;
+						detailString = Resources.HexadecimalFormat_8HexZero;
 						break;
 				}
 				break;
 
 			case FormatType.Time:
 				typeString = Resources.FormatType_Time;
-				decimalString = _timeFormat;
+				detailString = _timeFormat;
 				break;
 		}
 
-		if (decimalString == null)
+		if (detailString == null)
 			return typeString;
 
 		// The chosen text may hold a placeholder for the decimal place count, which is filled in
 		// before it is combined with the type name.
-		decimalString = StringHelper.Format(decimalString, _decimalPlaceCount);
-		return StringHelper.Format(Resources.FormatType_MixedFormat, typeString, decimalString);
+		detailString = StringHelper.Format(detailString, _decimalPlaceCount);
+		return StringHelper.Format(Resources.FormatType_MixedFormat, typeString, detailString);
 	}
 
 	/// <summary>
@@ -485,18 +485,18 @@ public sealed partial class DataFormatter
 	/// </summary>
 	string ExpandBinary(object value)
 	{
-		int partitionSize = 0;
+		int width = 0;
 
 		if (_binFormat == BinaryFormat.Bit2)
-			partitionSize = 2;
+			width = 2;
 		else if (_binFormat == BinaryFormat.Bit4)
-			partitionSize = 4;
+			width = 4;
 		else if (_binFormat == BinaryFormat.Bit8)
-			partitionSize = 8;
+			width = 8;
 		else if (_binFormat == BinaryFormat.Bit16)
-			partitionSize = 16;
+			width = 16;
 		else if (_binFormat == BinaryFormat.Bit32)
-			partitionSize = 32;
+			width = 32;
 
 		// Unsigned 32-bit and 64-bit values take the 64-bit conversion; an unsigned 64-bit value
 		// keeps its bits.
@@ -506,7 +506,7 @@ public sealed partial class DataFormatter
 
 		return
 		 StringHelper.Partition
-		 (bits.PadLeft(partitionSize, '0'),
+		 (bits.PadLeft(width, '0'),
 		 4,
 		 '0');
 	}
@@ -574,50 +574,50 @@ public sealed partial class DataFormatter
 	string ExpandHexadecimal(object value)
 	{
 		string formStr = null;
-		bool addNull = false;
-		int part = 4;
+		bool addPrefix = false;
+		int groupSize = 4;
 
 		// Automatic and HexZero use no fixed width and a group size of 1.
 		if (_hexFormat == HexadecimalFormat.Automatic || _hexFormat == HexadecimalFormat.HexZero)
 		{
 			formStr = "{0:x}";
-			part = 1;
-			addNull = _hexFormat == HexadecimalFormat.HexZero;
+			groupSize = 1;
+			addPrefix = _hexFormat == HexadecimalFormat.HexZero;
 		}
 		else if (_hexFormat == HexadecimalFormat.Hex2 || _hexFormat == HexadecimalFormat.HexZero2)
 		{
 			formStr = "{0:x2}";
-			part = 2;
-			addNull = _hexFormat == HexadecimalFormat.HexZero2;
+			groupSize = 2;
+			addPrefix = _hexFormat == HexadecimalFormat.HexZero2;
 		}
 		else if (_hexFormat == HexadecimalFormat.Hex4 || _hexFormat == HexadecimalFormat.HexZero4)
 		{
 			formStr = "{0:x4}";
-			part = 4;
-			addNull = _hexFormat == HexadecimalFormat.HexZero4;
+			groupSize = 4;
+			addPrefix = _hexFormat == HexadecimalFormat.HexZero4;
 		}
 		else if (_hexFormat == HexadecimalFormat.Hex8 || _hexFormat == HexadecimalFormat.HexZero8)
 		{
 			formStr = "{0:x8}";
-			part = 4;
-			addNull = _hexFormat == HexadecimalFormat.HexZero8;
+			groupSize = 4;
+			addPrefix = _hexFormat == HexadecimalFormat.HexZero8;
 		}
 		else if (_hexFormat == HexadecimalFormat.Hex16 || _hexFormat == HexadecimalFormat.HexZero16)
 		{
 			formStr = "{0:x16}";
-			part = 4;
-			addNull = _hexFormat == HexadecimalFormat.HexZero16;
+			groupSize = 4;
+			addPrefix = _hexFormat == HexadecimalFormat.HexZero16;
 		}
 
-		string strr = StringHelper.Partition
+		string text = StringHelper.Partition
 			 (StringHelper.Format(formStr, value is ulong ? unchecked((long)(ulong)value) : Convert.ToInt64(value)),
-			 part,
+			 groupSize,
 			 '0');
 
-		if (addNull)
-			strr = "0x" + strr;
+		if (addPrefix)
+			text = "0x" + text;
 
-		return strr;
+		return text;
 	}
 
 	#endregion
