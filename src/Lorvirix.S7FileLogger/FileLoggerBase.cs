@@ -157,7 +157,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 		base.OnSubmitted(state);
 
 		if(!_KeepFileOpen)
-			ReloadFileStream();
+			CloseFileStream();
 	}
 	/// <summary>
 	/// Before each write, decides whether the target path changed; a new path closes the old stream
@@ -177,18 +177,18 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 
 		if(lastFilePath != newFilePath)
 		{
-			ReloadFileStream();
+			CloseFileStream();
 			ResetCompleted(false);
 		}
 
-		ValidateFileStream(newFilePath);
+		OpenFileStream(newFilePath);
 	}
 
 	protected virtual void OnClose() { }
 	/// <summary>
 	/// Closes the open stream, if any, so the next write opens the file again.
 	/// </summary>
-	private void ReloadFileStream()
+	private void CloseFileStream()
 	{
 		if(_FileStream == null)
 			return;
@@ -224,7 +224,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 	protected override void Execute()
 	{
 		base.Execute();
-		ReloadFileStream();
+		CloseFileStream();
 		_FileIndex = 0;
 		_ValidFilePath = null;
 		_FileIsOpened = false;
@@ -290,10 +290,10 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 
 					if(index < end)
 					{
-						var tmp = item.Substring(index + 1, end - (index + 1));
+						var indexText = item.Substring(index + 1, end - (index + 1));
 
 						var currentIndex = 0;
-						if(Int32.TryParse(tmp, out currentIndex) && (result < currentIndex))
+						if(Int32.TryParse(indexText, out currentIndex) && (result < currentIndex))
 							result = currentIndex;
 					}
 				}
@@ -301,7 +301,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 		}
 		return result;
 	}
-	private void ValidateFileStream(String path)
+	private void OpenFileStream(String path)
 	{
 		if(_FileStream == null)
 		{
