@@ -122,46 +122,46 @@ sealed partial class FileLogSink : RecordFilterBase
     /// </summary>
     protected override int CountRecords(IEnumerable<LogRecord> logData)
     {
-        IEnumerable<DeviceEvent> data;
+        IEnumerable<DeviceEvent> events;
 
         var stream = this.GetStream();
         stream.Seek(0, SeekOrigin.Begin);
 
-        var dataset = new List<string>();
+        var lines = new List<string>();
         var streamReader = new StreamReader(stream);
         while (!streamReader.EndOfStream)
         {
-            dataset.Add(streamReader.ReadLine());
+            lines.Add(streamReader.ReadLine());
         }
 
-        data = logData.OfType<DeviceEvent>();
-        var rows = data.Select(i => i.CreateGridRowString()).ToArray();
+        events = logData.OfType<DeviceEvent>();
+        var rows = events.Select(i => i.CreateGridRowString()).ToArray();
         // While under the cap, only the new rows are written, after the existing content.
-        if (dataset.Count + rows.Length <= this.maxEntries)
+        if (lines.Count + rows.Length <= this.maxEntries)
         {
-            dataset.Clear();
-            dataset.AddRange(rows);
+            lines.Clear();
+            lines.AddRange(rows);
         }
         else
         {
-            dataset.AddRange(rows);
+            lines.AddRange(rows);
             // Over the cap, the oldest lines are dropped and the stream is truncated so the whole
             // set is rewritten.
-            dataset.RemoveRange(0, dataset.Count - this.maxEntries);
+            lines.RemoveRange(0, lines.Count - this.maxEntries);
             stream.SetLength(0);
         }
 
-        var split = new StringBuilder();
-        foreach (var row in dataset)
+        var text = new StringBuilder();
+        foreach (var row in lines)
         {
-            split.AppendLine(row);
+            text.AppendLine(row);
         }
 
-        writer.Write(split.ToString());
+        writer.Write(text.ToString());
         writer.Flush();
 
         // Remembered so that HasValue can suppress a duplicate in the next batch.
-        lastEvent = data.LastOrDefault();
+        lastEvent = events.LastOrDefault();
 
         return rows.Length;
     }
