@@ -31,7 +31,7 @@ sealed partial class FileLogSink : RecordFilterBase
 
     #endregion
 
-    #region LogWorkerBase
+    #region RecordFilterBase
 
     protected override string GetExtension() => LorvirixApplication.DataLoggerFilePath;
 
