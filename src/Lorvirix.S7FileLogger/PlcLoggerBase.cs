@@ -12,7 +12,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 
 	IPlcDevice _device;
 	string _jobTitle;
-	PlcDataReader2 _external;
+	PlcDataReader2 _reader;
 	LoggedVariable[][] _reads;
 	ItemByIdCollection _jobJournal;
 
@@ -42,7 +42,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 		=> _jobJournal;
 
 	protected PlcDataReader2 ActiveDevice
-		=> _external;
+		=> _reader;
 
 	/// <summary>
 	/// Announces the job start, then warns when the journal is empty or holds no readable entries;
@@ -87,15 +87,15 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 	/// </summary>
 	protected override void LoadResources()
 	{
-		_external = CreateDevice();
+		_reader = CreateDevice();
 
-		if (_external != null)
+		if (_reader != null)
 		{
-			PlcDeviceConnection link = _external.GetConnection();
+			PlcDeviceConnection link = _reader.GetConnection();
 
 			OnConnectionOpening(link);
 
-			if (!(_external is CyclicInt16Block))
+			if (!(_reader is CyclicInt16Block))
 			{
 				foreach (PlcConnectionBase entry in GetEntries())
 					entry.AddConnection(link);
@@ -107,11 +107,11 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 
 	protected override void UnloadResources()
 	{
-		if (_external != null)
+		if (_reader != null)
 		{
-			PlcDeviceConnection link = _external.GetConnection();
+			PlcDeviceConnection link = _reader.GetConnection();
 
-			if (!(_external is CyclicInt16Block))
+			if (!(_reader is CyclicInt16Block))
 			{
 				foreach (PlcConnectionBase entry in GetEntries())
 					entry.RemoveConnection(link);
@@ -127,45 +127,45 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 	/// </summary>
 	protected override IEnumerable<LogRecord> LoadItems()
 	{
-		if (_external == null)
+		if (_reader == null)
 			yield break;
 
-		if (!_external.GetConnection().IsConnected)
-			_external.GetConnection().Connect();
+		if (!_reader.GetConnection().IsConnected)
+			_reader.GetConnection().Connect();
 
-		_external.Rewind();
-		CyclicInt16Block cyclicBlock = _external as CyclicInt16Block;
+		_reader.Rewind();
+		CyclicInt16Block cyclicBlock = _reader as CyclicInt16Block;
 
-		while (_external.Read())
+		while (_reader.Read())
 		{
-			int arrayLevel = _external.GetRowIndex();
+			int rowIndex = _reader.GetRowIndex();
 
 			// The read table is rebuilt at every row index 0, so each pass picks up the current
 			// journal and layout.
-			if (arrayLevel == 0)
+			if (rowIndex == 0)
 				CreateReadArray();
 
 			// A cyclic block picks its own slot in the table instead of using the row index.
 			if (cyclicBlock != null)
-				arrayLevel = cyclicBlock.NextIndex;
+				rowIndex = cyclicBlock.NextIndex;
 
-			var operations = _reads[arrayLevel];
-			LoggedVariable operation;
+			var variables = _reads[rowIndex];
+			LoggedVariable variable;
 
-			for (int itemIndex = 0; itemIndex < operations.Length; itemIndex++)
+			for (int itemIndex = 0; itemIndex < variables.Length; itemIndex++)
 			{
-				operation = operations[itemIndex];
-				var status = _external.GetConnection().GetStatus(operation.Value.Type);
-				operation.Status = status;
+				variable = variables[itemIndex];
+				var status = _reader.GetConnection().GetStatus(variable.Value.Type);
+				variable.Status = status;
 
 				if (status.Code != PlcStatusCode.NoError)
-					yield return new DeviceEvent(Device, status, operation);
+					yield return new DeviceEvent(Device, status, variable);
 			}
 
-			object[] data = new object[_external.FieldCount];
-			_external.GetValues(data);
+			object[] data = new object[_reader.FieldCount];
+			_reader.GetValues(data);
 
-			yield return new PlcVariableCollection(Device, operations, data);
+			yield return new PlcVariableCollection(Device, variables, data);
 		}
 	}
 
@@ -178,10 +178,10 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 	{
 		int repetition, itemIndex;
 		var journalItems = _jobJournal.Where(item => item.IsEnabled).ToArray();
-		LoggedVariable journal;
-		AddressTable table = _external.GetLayout().GetAddressMap();
+		LoggedVariable variable;
+		AddressTable table = _reader.GetLayout().GetAddressMap();
 
-		int repeatCount = _external.GetLayout().GetCount();
+		int repeatCount = _reader.GetLayout().GetCount();
 		_reads = new LoggedVariable[repeatCount][];
 
 		for (repetition = 0; repetition < repeatCount; repetition++)
@@ -192,8 +192,8 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 				_reads[repetition] = new LoggedVariable[journalItems.Length];
 				for (itemIndex = 0; itemIndex < journalItems.Length; itemIndex++)
 				{
-					journal = _reads[repetition - 1][itemIndex];
-					_reads[repetition][itemIndex] = journal.WithOffset(table[journal.Address.Operand].ByteOffset);
+					variable = _reads[repetition - 1][itemIndex];
+					_reads[repetition][itemIndex] = variable.WithOffset(table[variable.Address.Operand].ByteOffset);
 				}
 			}
 	}
