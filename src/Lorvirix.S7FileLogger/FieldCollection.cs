@@ -10,14 +10,14 @@ public sealed class FieldCollection : Collection<NamedVariableSet> {
   /// <summary>
   /// Creates the field, appends it and returns it so the caller can keep configuring it.
   /// </summary>
-  public NamedVariableSet AddField(string name, string type, IEnumerable<LocaleTag> source) {
-    var field = new NamedVariableSet(name, type, source);
+  public NamedVariableSet AddField(string name, string description, IEnumerable<LocaleTag> source) {
+    var field = new NamedVariableSet(name, description, source);
     this.Add(field);
     return field;
   }
 
-  public NamedVariableSet AddField(string name, string type, LocaleTag[] source) {
-    var field = new NamedVariableSet(name, type, source);
+  public NamedVariableSet AddField(string name, string description, LocaleTag[] source) {
+    var field = new NamedVariableSet(name, description, source);
     this.Add(field);
     return field;
   }

@@ -9,14 +9,14 @@ public sealed class SectionCollection : KeyedCollection<string, NamedEntryGroup>
   /// <summary>
   /// Adding a section whose name is already a key throws ArgumentException from KeyedCollection.
   /// </summary>
-  public NamedEntryGroup AddSection(string type, IEnumerable<NamedVariableSet> source) {
-    var section = new NamedEntryGroup(type, source);
+  public NamedEntryGroup AddSection(string name, IEnumerable<NamedVariableSet> source) {
+    var section = new NamedEntryGroup(name, source);
     this.Add(section);
     return section;
   }
 
-  public NamedEntryGroup AddSection(string type, NamedVariableSet[] source) {
-    var section = new NamedEntryGroup(type, source);
+  public NamedEntryGroup AddSection(string name, NamedVariableSet[] source) {
+    var section = new NamedEntryGroup(name, source);
     this.Add(section);
     return section;
   }
