@@ -255,7 +255,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 			_FileIndex = GetFileIndex(directory, fileName, extension);
 
 		if(_FileIndex != 0)
-			newPath = StringHelper.Format(@"{0}({1})", new Object[] { basePath, _FileIndex });
+			newPath = StringHelper.Format(@"{0}({1})", basePath, _FileIndex);
 
 		// Example: base "log", highest existing "log(2).csv", appending not allowed: the index
 		// becomes 3 and the result is "log(3).csv".
@@ -263,7 +263,7 @@ internal abstract partial class FileLoggerBase : TrackedOperation
 			_FileIndex++;
 
 		if(_FileIndex != 0)
-			newPath = StringHelper.Format(@"{0}({1})", new Object[] { basePath, _FileIndex });
+			newPath = StringHelper.Format(@"{0}({1})", basePath, _FileIndex);
 
 		return newPath + extension;
 	}

@@ -37,6 +37,6 @@ public sealed class NamedEntryGroup
 	}
 	public override String ToString()
 	{
-		return StringHelper.Format(@"File ""{0}""", new Object[] { _Name });
+		return StringHelper.Format(@"File ""{0}""", _Name);
 	}
 }

@@ -41,6 +41,6 @@ public sealed class NamedVariableSet
 
 	public override String ToString()
 	{
-		return StringHelper.Format(@"{0} ({1})", new Object[] { _Name, _Description });
+		return StringHelper.Format(@"{0} ({1})", _Name, _Description);
 	}
 }
