@@ -84,7 +84,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	/// Only selected variables become reader types. A storage type outside Direct, Stack and Ring
 	/// returns null.
 	/// </summary>
-	protected override PlcDataReader2 CreateDevice()
+	protected override PlcDataReader2 CreateReader()
 	{
 		// The filter and converter delegates are created on first use and then reused.
 		if (SelectionCache.WhereFilter == null)
@@ -131,7 +131,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 				PlcAddress acknowledgeFlagAddress = this.settings.GetControlAddress();
 				AcknowledgementType acknowledgementType = this.settings.GetAcknowledgement();
 
-				PlcDeviceConnection connection = this.ActiveDevice.GetConnection();
+				PlcDeviceConnection connection = this.Reader.GetConnection();
 
 				if (acknowledgementType == AcknowledgementType.ClearFlag)
 					connection.WriteBoolean(acknowledgeFlagAddress, false);
@@ -171,7 +171,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	{
 		base.LoadResources();
 
-		CyclicInt16Block block = this.ActiveDevice as CyclicInt16Block;
+		CyclicInt16Block block = this.Reader as CyclicInt16Block;
 		if (block != null)
 		{
 			this.counterTimer.SetInterval(this.settings.GetPollInterval());
@@ -201,7 +201,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		this.heartBeatSignal?.Dispose();
 		this.heartBeatSignal = null;
 
-		CyclicInt16Block block = this.ActiveDevice as CyclicInt16Block;
+		CyclicInt16Block block = this.Reader as CyclicInt16Block;
 		if (block != null)
 		{
 			this.counterTimer.Stop();
@@ -287,7 +287,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 
 	private void CounterTimer_DeviceUpdated(object sender, ConnectionEventArgs e)
 	{
-		CyclicInt16Block block = (CyclicInt16Block)this.ActiveDevice;
+		CyclicInt16Block block = (CyclicInt16Block)this.Reader;
 
 		// Both counters are read in one request; a snapshot is taken only when they differ. A failed
 		// read is published like a failed snapshot.
@@ -321,7 +321,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	/// </summary>
 	private void WriteHeartBeat(bool reset)
 	{
-		PlcDeviceConnection connection = this.ActiveDevice?.GetConnection();
+		PlcDeviceConnection connection = this.Reader?.GetConnection();
 		if (connection != null)
 		{
 			if (reset)

@@ -41,7 +41,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 	public ItemByIdCollection Records
 		=> _jobJournal;
 
-	protected PlcDataReader2 ActiveDevice
+	protected PlcDataReader2 Reader
 		=> _reader;
 
 	/// <summary>
@@ -75,7 +75,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 		});
 	}
 
-	protected abstract PlcDataReader2 CreateDevice();
+	protected abstract PlcDataReader2 CreateReader();
 
 	protected virtual void OnConnectionOpening(PlcDeviceConnection link)
 	{
@@ -87,7 +87,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 	/// </summary>
 	protected override void LoadResources()
 	{
-		_reader = CreateDevice();
+		_reader = CreateReader();
 
 		if (_reader != null)
 		{
