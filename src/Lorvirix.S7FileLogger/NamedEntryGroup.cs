@@ -8,10 +8,10 @@ using Lorvirix;
 /// </summary>
 public sealed class NamedEntryGroup
 {
-	private FieldCollection _S7Variables;
+	private FieldCollection _Entries;
 	private String _Name;
 
-	public NamedEntryGroup(String name, IEnumerable<NamedVariableSet> variables)
+	public NamedEntryGroup(String name, IEnumerable<NamedVariableSet> entries)
 		: this()
 	{
 		// Only null is refused here; an empty name is accepted.
@@ -19,16 +19,16 @@ public sealed class NamedEntryGroup
 
 		_Name = name;
 
-		CollectionHelper.AddRange<NamedVariableSet>(_S7Variables, variables);
+		CollectionHelper.AddRange<NamedVariableSet>(_Entries, entries);
 	}
 	private NamedEntryGroup()
 	{
-		_S7Variables = new FieldCollection();
+		_Entries = new FieldCollection();
 	}
 
 	public FieldCollection GetEntries()
 	{
-		return _S7Variables;
+		return _Entries;
 	}
 
 	public String GetName()
