@@ -518,7 +518,7 @@ internal sealed partial class ProjectView : LorvirixView
 	/// Control changes reach the model only while isInitialized is false. Channel and trigger edits
 	/// are dropped while the current channel is logging.
 	/// </summary>
-	void RefreshAllControls(object sender, EventArgs e)
+	void ApplyControlChange(object sender, EventArgs e)
 	{
 		if (!isInitialized)
 		{

@@ -1028,7 +1028,7 @@ sealed partial class ProjectView
         mi.ToolTipText = path;
         mi.Tag = path;
         mi.Click += new EventHandler(
-            this.OnViewStateChanged);
+            this.OnCommandClick);
 
         return mi;
     }

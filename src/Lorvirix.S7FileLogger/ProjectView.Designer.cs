@@ -463,14 +463,14 @@ internal sealed partial class ProjectView : LorvirixView
         this.newButton.Image = ImageResources.GetBlank16x16();
         resources.ApplyResources(this.newButton, "newButton");
         this.newButton.Name = "newButton";
-        this.newButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.newButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // saveButton
         // 
         this.saveButton.Image = ImageResources.GetS7penPink();
         resources.ApplyResources(this.saveButton, "saveButton");
         this.saveButton.Name = "saveButton";
-        this.saveButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.saveButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // separatorFour
         // 
@@ -483,7 +483,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.exportButton.Image = ImageResources.GetS7penDarkblue();
         resources.ApplyResources(this.exportButton, "exportButton");
         this.exportButton.Name = "exportButton";
-        this.exportButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.exportButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // mainTabs
         // 
@@ -536,13 +536,13 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.resetEnabledCheck, "resetEnabledCheck");
         this.resetEnabledCheck.Name = "resetEnabledCheck";
         this.resetEnabledCheck.UseVisualStyleBackColor = true;
-        this.resetEnabledCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.resetEnabledCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // resetTagText
         // 
         resources.ApplyResources(this.resetTagText, "resetTagText");
         this.resetTagText.Name = "resetTagText";
-        this.resetTagText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.resetTagText.TextChanged += new System.EventHandler(this.OnControlChanged);
         this.resetTagText.Validating += new System.ComponentModel.CancelEventHandler(this.ValidateLifeCounterAddress);
         this.resetTagText.Validated += new System.EventHandler(this.ApplyLifeCounterAddress);
         // 
@@ -562,7 +562,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.resetValueUpDown.Name = "resetValueUpDown";
-        this.resetValueUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.resetValueUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // resetValueLabel
         // 
@@ -581,7 +581,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.resetTimePicker.Name = "resetTimePicker";
         this.resetTimePicker.ShowUpDown = true;
         this.resetTimePicker.Value = new System.DateTime(2013, 6, 24, 0, 0, 1, 0);
-        this.resetTimePicker.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.resetTimePicker.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // resetTimeLabel
         // 
@@ -641,7 +641,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.countUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.countUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // durationLabel
         // 
@@ -667,7 +667,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.delayUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.delayUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // thresholdLabel
         // 
@@ -693,7 +693,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.limitUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.limitUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // operatorLabel
         // 
@@ -710,7 +710,7 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.enableCheck, "enableCheck");
         this.enableCheck.Name = "enableCheck";
         this.enableCheck.UseVisualStyleBackColor = true;
-        this.enableCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.enableCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // lowerUpDown
         // 
@@ -731,7 +731,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.lowerUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.lowerUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // lowerLabel
         // 
@@ -788,13 +788,13 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         resources.ApplyResources(this.pathText, "pathText");
         this.pathText.Name = "pathText";
-        this.pathText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.pathText.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // fileNameText
         // 
         resources.ApplyResources(this.fileNameText, "fileNameText");
         this.fileNameText.Name = "fileNameText";
-        this.fileNameText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.fileNameText.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // rotateCombo
         // 
@@ -804,7 +804,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.rotateCombo.FormattingEnabled = true;
         this.rotateCombo.Name = "rotateCombo";
         this.rotateCombo.ValueMember = "Index";
-        this.rotateCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.rotateCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // sizeCombo
         // 
@@ -812,7 +812,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.sizeCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
         this.sizeCombo.FormattingEnabled = true;
         this.sizeCombo.Name = "sizeCombo";
-        this.sizeCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.sizeCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // retainLabel
         // 
@@ -828,7 +828,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.retainUpDown.Name = "retainUpDown";
-        this.retainUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.retainUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // maxFilesLabel
         // 
@@ -844,7 +844,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.maxFilesUpDown.Name = "maxFilesUpDown";
-        this.maxFilesUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.maxFilesUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // bottomPanel
         // 
@@ -987,7 +987,7 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.encodingButton, "encodingButton");
         this.encodingButton.Name = "encodingButton";
         this.encodingButton.UseVisualStyleBackColor = true;
-        this.encodingButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.encodingButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // triggerTab
         // 
@@ -1108,7 +1108,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.searchButton.Image = ImageResources.GetS7penDarkred();
         resources.ApplyResources(this.searchButton, "searchButton");
         this.searchButton.Name = "searchButton";
-        this.searchButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.searchButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // columnsTab
         // 
@@ -1191,7 +1191,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.optionsGridLayout.SetColumnSpan(this.autoStartCheck, 3);
         this.autoStartCheck.Name = "autoStartCheck";
         this.autoStartCheck.UseVisualStyleBackColor = true;
-        this.autoStartCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.autoStartCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerInvertCheck
         // 
@@ -1199,7 +1199,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.optionsGridLayout.SetColumnSpan(this.triggerInvertCheck, 2);
         this.triggerInvertCheck.Name = "triggerInvertCheck";
         this.triggerInvertCheck.UseVisualStyleBackColor = true;
-        this.triggerInvertCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerInvertCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerRisingRadio
         // 
@@ -1207,7 +1207,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.triggerRisingRadio.Name = "triggerRisingRadio";
         this.triggerRisingRadio.TabStop = true;
         this.triggerRisingRadio.UseVisualStyleBackColor = true;
-        this.triggerRisingRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerRisingRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerFallingRadio
         // 
@@ -1215,7 +1215,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.triggerFallingRadio.Name = "triggerFallingRadio";
         this.triggerFallingRadio.TabStop = true;
         this.triggerFallingRadio.UseVisualStyleBackColor = true;
-        this.triggerFallingRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerFallingRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerLevelLabel
         // 
@@ -1226,7 +1226,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         resources.ApplyResources(this.commentText, "commentText");
         this.commentText.Name = "commentText";
-        this.commentText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.commentText.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerHoldLabel
         // 
@@ -1237,7 +1237,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         resources.ApplyResources(this.triggerHoldText, "triggerHoldText");
         this.triggerHoldText.Name = "triggerHoldText";
-        this.triggerHoldText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerHoldText.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerDelayLabel
         // 
@@ -1248,28 +1248,28 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         resources.ApplyResources(this.triggerDelayText, "triggerDelayText");
         this.triggerDelayText.Name = "triggerDelayText";
-        this.triggerDelayText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerDelayText.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // commentLink
         // 
         resources.ApplyResources(this.commentLink, "commentLink");
         this.commentLink.Name = "commentLink";
         this.commentLink.TabStop = true;
-        this.commentLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.commentLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // triggerHelpLink
         // 
         resources.ApplyResources(this.triggerHelpLink, "triggerHelpLink");
         this.triggerHelpLink.Name = "triggerHelpLink";
         this.triggerHelpLink.TabStop = true;
-        this.triggerHelpLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.triggerHelpLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // triggerDocsLink
         // 
         resources.ApplyResources(this.triggerDocsLink, "triggerDocsLink");
         this.triggerDocsLink.Name = "triggerDocsLink";
         this.triggerDocsLink.TabStop = true;
-        this.triggerDocsLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.triggerDocsLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // triggerWarnLabel
         // 
@@ -1289,7 +1289,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.optionsGridLayout.SetColumnSpan(this.resetOnceCheck, 3);
         this.resetOnceCheck.Name = "resetOnceCheck";
         this.resetOnceCheck.UseVisualStyleBackColor = true;
-        this.resetOnceCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.resetOnceCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // fileGroup
         // 
@@ -1314,7 +1314,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.formatCombo.FormattingEnabled = true;
         this.formatCombo.Name = "formatCombo";
         this.formatCombo.ValueMember = "Index";
-        this.formatCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.formatCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // formatLabel
         // 
@@ -1326,7 +1326,7 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.appendCheck, "appendCheck");
         this.appendCheck.Name = "appendCheck";
         this.appendCheck.UseVisualStyleBackColor = true;
-        this.appendCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.appendCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // advancedGroup
         // 
@@ -1367,14 +1367,14 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.retryBox.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.retryBox.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // resetCheck
         // 
         resources.ApplyResources(this.resetCheck, "resetCheck");
         this.resetCheck.Name = "resetCheck";
         this.resetCheck.UseVisualStyleBackColor = true;
-        this.resetCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.resetCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerGroup
         // 
@@ -1398,13 +1398,13 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.triggerEnabledCheck, "triggerEnabledCheck");
         this.triggerEnabledCheck.Name = "triggerEnabledCheck";
         this.triggerEnabledCheck.UseVisualStyleBackColor = true;
-        this.triggerEnabledCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerEnabledCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerTag
         // 
         resources.ApplyResources(this.triggerTag, "triggerTag");
         this.triggerTag.Name = "triggerTag";
-        this.triggerTag.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerTag.TextChanged += new System.EventHandler(this.OnControlChanged);
         this.triggerTag.Validating += new System.ComponentModel.CancelEventHandler(this.ValidateAcknowledgementAddress);
         this.triggerTag.Validated += new System.EventHandler(this.ApplyAcknowledgementAddress);
         // 
@@ -1428,7 +1428,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.triggerEdgeCombo.FormattingEnabled = true;
         this.triggerEdgeCombo.Name = "triggerEdgeCombo";
         this.triggerEdgeCombo.ValueMember = "Index";
-        this.triggerEdgeCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerEdgeCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // filterTab
         // 
@@ -1460,7 +1460,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.risingRadio.Name = "risingRadio";
         this.risingRadio.TabStop = true;
         this.risingRadio.UseVisualStyleBackColor = true;
-        this.risingRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.risingRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // dataLayout
         // 
@@ -1491,7 +1491,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.sampleRateUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.sampleRateUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // bufferUpDown
         // 
@@ -1502,7 +1502,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.bufferUpDown.Name = "bufferUpDown";
-        this.bufferUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.bufferUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // sampleLabel
         // 
@@ -1514,7 +1514,7 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.negatedCheck, "negatedCheck");
         this.negatedCheck.Name = "negatedCheck";
         this.negatedCheck.UseVisualStyleBackColor = true;
-        this.negatedCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.negatedCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // fallingRadio
         // 
@@ -1523,7 +1523,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.fallingRadio.Name = "fallingRadio";
         this.fallingRadio.TabStop = true;
         this.fallingRadio.UseVisualStyleBackColor = true;
-        this.fallingRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.fallingRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // manualRadio
         // 
@@ -1532,7 +1532,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.manualRadio.Name = "manualRadio";
         this.manualRadio.TabStop = true;
         this.manualRadio.UseVisualStyleBackColor = true;
-        this.manualRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.manualRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // numericLayout
         // 
@@ -1572,7 +1572,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.manualUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.manualUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // manualLabel
         // 
@@ -1603,7 +1603,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.secondsBox.Name = "secondsBox";
-        this.secondsBox.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.secondsBox.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // millisecondsLabel
         // 
@@ -1619,7 +1619,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.millisecondsBox.Name = "millisecondsBox";
-        this.millisecondsBox.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.millisecondsBox.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // timeLabel
         // 
@@ -1635,7 +1635,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.secondsUpDown.Name = "secondsUpDown";
-        this.secondsUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.secondsUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // datePicker
         // 
@@ -1644,7 +1644,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.datePicker.Name = "datePicker";
         this.datePicker.ShowUpDown = true;
         this.datePicker.Value = new System.DateTime(2013, 6, 24, 0, 0, 1, 0);
-        this.datePicker.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.datePicker.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // pulseLabel
         // 
@@ -1685,7 +1685,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.hoursBox.Name = "hoursBox";
-        this.hoursBox.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.hoursBox.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // minutesLabel
         // 
@@ -1701,7 +1701,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.minutesBox.Name = "minutesBox";
-        this.minutesBox.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.minutesBox.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // unitLabel2
         // 
@@ -1713,7 +1713,7 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.logOnceCheck, "logOnceCheck");
         this.logOnceCheck.Name = "logOnceCheck";
         this.logOnceCheck.UseVisualStyleBackColor = true;
-        this.logOnceCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.logOnceCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // pulseUpDown
         // 
@@ -1724,28 +1724,28 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.pulseUpDown.Name = "pulseUpDown";
-        this.pulseUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.pulseUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // resetLink
         // 
         resources.ApplyResources(this.resetLink, "resetLink");
         this.resetLink.Name = "resetLink";
         this.resetLink.TabStop = true;
-        this.resetLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.resetLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // helpLink
         // 
         resources.ApplyResources(this.helpLink, "helpLink");
         this.helpLink.Name = "helpLink";
         this.helpLink.TabStop = true;
-        this.helpLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.helpLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // moreLink
         // 
         resources.ApplyResources(this.moreLink, "moreLink");
         this.moreLink.Name = "moreLink";
         this.moreLink.TabStop = true;
-        this.moreLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.moreLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // hintLabel
         // 
@@ -1807,14 +1807,14 @@ internal sealed partial class ProjectView : LorvirixView
         this.filterAddButton.Image = ImageResources.GetBlank16x16();
         resources.ApplyResources(this.filterAddButton, "filterAddButton");
         this.filterAddButton.Name = "filterAddButton";
-        this.filterAddButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.filterAddButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // filterRemoveButton
         // 
         this.filterRemoveButton.Image = ImageResources.GetS7penPink();
         resources.ApplyResources(this.filterRemoveButton, "filterRemoveButton");
         this.filterRemoveButton.Name = "filterRemoveButton";
-        this.filterRemoveButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.filterRemoveButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // detailLayout
         // 
@@ -1862,14 +1862,14 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.enabledCheck, "enabledCheck");
         this.enabledCheck.Name = "enabledCheck";
         this.enabledCheck.UseVisualStyleBackColor = true;
-        this.enabledCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.enabledCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // triggerNameText
         // 
         resources.ApplyResources(this.triggerNameText, "triggerNameText");
         this.detailLayout.SetColumnSpan(this.triggerNameText, 5);
         this.triggerNameText.Name = "triggerNameText";
-        this.triggerNameText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerNameText.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // stopLabel
         // 
@@ -1888,7 +1888,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.triggerTypeCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
         this.triggerTypeCombo.FormattingEnabled = true;
         this.triggerTypeCombo.Name = "triggerTypeCombo";
-        this.triggerTypeCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerTypeCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // intervalCaption
         // 
@@ -1902,7 +1902,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.intervalPicker.Name = "intervalPicker";
         this.intervalPicker.ShowUpDown = true;
         this.intervalPicker.Value = new System.DateTime(2013, 6, 24, 0, 0, 1, 0);
-        this.intervalPicker.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.intervalPicker.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // intervalUnitLabel
         // 
@@ -1918,7 +1918,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.intervalMsUpDown.Name = "intervalMsUpDown";
-        this.intervalMsUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.intervalMsUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // intervalMsLabel
         // 
@@ -1934,7 +1934,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         resources.ApplyResources(this.addressText, "addressText");
         this.addressText.Name = "addressText";
-        this.addressText.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.addressText.TextChanged += new System.EventHandler(this.OnControlChanged);
         this.addressText.Validating += new System.ComponentModel.CancelEventHandler(this.ValidateTriggerAddress);
         this.addressText.Validated += new System.EventHandler(this.ApplyTriggerAddress);
         // 
@@ -1953,7 +1953,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.equalsUpDown.Name = "equalsUpDown";
-        this.equalsUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.equalsUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // flagRadio
         // 
@@ -1961,7 +1961,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.flagRadio.Name = "flagRadio";
         this.flagRadio.TabStop = true;
         this.flagRadio.UseVisualStyleBackColor = true;
-        this.flagRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.flagRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // equalsCheck
         // 
@@ -1969,7 +1969,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.equalsCheck.Name = "equalsCheck";
         this.equalsCheck.TabStop = true;
         this.equalsCheck.UseVisualStyleBackColor = true;
-        this.equalsCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.equalsCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // conditionPanel
         // 
@@ -1985,7 +1985,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.flagHighRadio.Name = "flagHighRadio";
         this.flagHighRadio.TabStop = true;
         this.flagHighRadio.UseVisualStyleBackColor = true;
-        this.flagHighRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.flagHighRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // flagLowRadio
         // 
@@ -1993,14 +1993,14 @@ internal sealed partial class ProjectView : LorvirixView
         this.flagLowRadio.Name = "flagLowRadio";
         this.flagLowRadio.TabStop = true;
         this.flagLowRadio.UseVisualStyleBackColor = true;
-        this.flagLowRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.flagLowRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // autoResetCheck
         // 
         resources.ApplyResources(this.autoResetCheck, "autoResetCheck");
         this.autoResetCheck.Name = "autoResetCheck";
         this.autoResetCheck.UseVisualStyleBackColor = true;
-        this.autoResetCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.autoResetCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // conditionalRadio
         // 
@@ -2008,7 +2008,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.conditionalRadio.Name = "conditionalRadio";
         this.conditionalRadio.TabStop = true;
         this.conditionalRadio.UseVisualStyleBackColor = true;
-        this.conditionalRadio.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.conditionalRadio.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // rangeLayout
         // 
@@ -2039,14 +2039,14 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.greaterCheck, "greaterCheck");
         this.greaterCheck.Name = "greaterCheck";
         this.greaterCheck.UseVisualStyleBackColor = true;
-        this.greaterCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.greaterCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // greaterEqualsCheck
         // 
         resources.ApplyResources(this.greaterEqualsCheck, "greaterEqualsCheck");
         this.greaterEqualsCheck.Name = "greaterEqualsCheck";
         this.greaterEqualsCheck.UseVisualStyleBackColor = true;
-        this.greaterEqualsCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.greaterEqualsCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // greaterUpDown
         // 
@@ -2057,21 +2057,21 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.greaterUpDown.Name = "greaterUpDown";
-        this.greaterUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.greaterUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // lowerCheck
         // 
         resources.ApplyResources(this.lowerCheck, "lowerCheck");
         this.lowerCheck.Name = "lowerCheck";
         this.lowerCheck.UseVisualStyleBackColor = true;
-        this.lowerCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.lowerCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // lowerEqualsCheck
         // 
         resources.ApplyResources(this.lowerEqualsCheck, "lowerEqualsCheck");
         this.lowerEqualsCheck.Name = "lowerEqualsCheck";
         this.lowerEqualsCheck.UseVisualStyleBackColor = true;
-        this.lowerEqualsCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.lowerEqualsCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // lowerLimitUpDown
         // 
@@ -2082,7 +2082,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.lowerLimitUpDown.Name = "lowerLimitUpDown";
-        this.lowerLimitUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.lowerLimitUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // equalsLabel
         // 
@@ -2096,7 +2096,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.stopTriggerCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
         this.stopTriggerCombo.FormattingEnabled = true;
         this.stopTriggerCombo.Name = "stopTriggerCombo";
-        this.stopTriggerCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.stopTriggerCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // browseAddressButton
         // 
@@ -2117,14 +2117,14 @@ internal sealed partial class ProjectView : LorvirixView
         this.startTriggerCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
         this.startTriggerCombo.FormattingEnabled = true;
         this.startTriggerCombo.Name = "startTriggerCombo";
-        this.startTriggerCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.startTriggerCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // infiniteCheck
         // 
         resources.ApplyResources(this.infiniteCheck, "infiniteCheck");
         this.infiniteCheck.Name = "infiniteCheck";
         this.infiniteCheck.UseVisualStyleBackColor = true;
-        this.infiniteCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.infiniteCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // durationPicker
         // 
@@ -2133,7 +2133,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.durationPicker.Name = "durationPicker";
         this.durationPicker.ShowUpDown = true;
         this.durationPicker.Value = new System.DateTime(2013, 6, 24, 0, 5, 0, 0);
-        this.durationPicker.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.durationPicker.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // durationCaption
         // 
@@ -2149,7 +2149,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0});
         this.durationMsUpDown.Name = "durationMsUpDown";
-        this.durationMsUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.durationMsUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // durationUnitLabel
         // 
@@ -2162,7 +2162,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.detailLayout.SetColumnSpan(this.verboseCheck, 2);
         this.verboseCheck.Name = "verboseCheck";
         this.verboseCheck.UseVisualStyleBackColor = true;
-        this.verboseCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.verboseCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // fileCreationCheck
         // 
@@ -2170,21 +2170,21 @@ internal sealed partial class ProjectView : LorvirixView
         this.detailLayout.SetColumnSpan(this.fileCreationCheck, 2);
         this.fileCreationCheck.Name = "fileCreationCheck";
         this.fileCreationCheck.UseVisualStyleBackColor = true;
-        this.fileCreationCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.fileCreationCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // invertedCheck
         // 
         resources.ApplyResources(this.invertedCheck, "invertedCheck");
         this.invertedCheck.Name = "invertedCheck";
         this.invertedCheck.UseVisualStyleBackColor = true;
-        this.invertedCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.invertedCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // useRunCountCheck
         // 
         resources.ApplyResources(this.useRunCountCheck, "useRunCountCheck");
         this.useRunCountCheck.Name = "useRunCountCheck";
         this.useRunCountCheck.UseVisualStyleBackColor = true;
-        this.useRunCountCheck.CheckedChanged += new System.EventHandler(this.OnProjectChanged);
+        this.useRunCountCheck.CheckedChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // runCountUpDown
         // 
@@ -2205,7 +2205,7 @@ internal sealed partial class ProjectView : LorvirixView
         0,
         0,
         0});
-        this.runCountUpDown.ValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.runCountUpDown.ValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // runCountLabel
         // 
@@ -2242,14 +2242,14 @@ internal sealed partial class ProjectView : LorvirixView
         resources.ApplyResources(this.addressBox, "addressBox");
         this.triggerLayout.SetColumnSpan(this.addressBox, 3);
         this.addressBox.Name = "addressBox";
-        this.addressBox.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.addressBox.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // browseButton
         // 
         resources.ApplyResources(this.browseButton, "browseButton");
         this.browseButton.Name = "browseButton";
         this.browseButton.UseVisualStyleBackColor = true;
-        this.browseButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.browseButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // unitLabel
         // 
@@ -2264,14 +2264,14 @@ internal sealed partial class ProjectView : LorvirixView
         this.unitCombo.FormattingEnabled = true;
         this.unitCombo.Name = "unitCombo";
         this.unitCombo.ValueMember = "Index";
-        this.unitCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.unitCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // valueBox
         // 
         resources.ApplyResources(this.valueBox, "valueBox");
         this.triggerLayout.SetColumnSpan(this.valueBox, 3);
         this.valueBox.Name = "valueBox";
-        this.valueBox.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.valueBox.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // supportLink
         // 
@@ -2279,7 +2279,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.triggerLayout.SetColumnSpan(this.supportLink, 3);
         this.supportLink.Name = "supportLink";
         this.supportLink.TabStop = true;
-        this.supportLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.supportLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // stopGroup
         // 
@@ -2312,7 +2312,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.triggerCombo.FormattingEnabled = true;
         this.triggerCombo.Name = "triggerCombo";
         this.triggerCombo.ValueMember = "Index";
-        this.triggerCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // typeCombo
         // 
@@ -2322,7 +2322,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.typeCombo.FormattingEnabled = true;
         this.typeCombo.Name = "typeCombo";
         this.typeCombo.ValueMember = "Index";
-        this.typeCombo.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.typeCombo.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // typeLabel
         // 
@@ -2333,7 +2333,7 @@ internal sealed partial class ProjectView : LorvirixView
         // 
         resources.ApplyResources(this.triggerNameBox, "triggerNameBox");
         this.triggerNameBox.Name = "triggerNameBox";
-        this.triggerNameBox.TextChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerNameBox.TextChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // docsLink
         // 
@@ -2341,7 +2341,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.startLayout.SetColumnSpan(this.docsLink, 2);
         this.docsLink.Name = "docsLink";
         this.docsLink.TabStop = true;
-        this.docsLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnViewStateChanged);
+        this.docsLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnCommandClick);
         // 
         // historyTab
         // 
@@ -2428,7 +2428,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.deleteButton.Image = ImageResources.GetS7penLightblue();
         resources.ApplyResources(this.deleteButton, "deleteButton");
         this.deleteButton.Name = "deleteButton";
-        this.deleteButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.deleteButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // exportSplitButton
         // 
@@ -2436,7 +2436,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.exportSplitButton.Image = ImageResources.GetS7penLightred();
         resources.ApplyResources(this.exportSplitButton, "exportSplitButton");
         this.exportSplitButton.Name = "exportSplitButton";
-        this.exportSplitButton.ButtonClick += new System.EventHandler(this.OnViewStateChanged);
+        this.exportSplitButton.ButtonClick += new System.EventHandler(this.OnCommandClick);
         // 
         // separatorOne
         // 
@@ -2449,7 +2449,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.refreshButton.Image = ImageResources.GetS7penRed();
         resources.ApplyResources(this.refreshButton, "refreshButton");
         this.refreshButton.Name = "refreshButton";
-        this.refreshButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.refreshButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // addButton
         // 
@@ -2457,7 +2457,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.addButton.Image = ImageResources.GetS7penTurquoise();
         resources.ApplyResources(this.addButton, "addButton");
         this.addButton.Name = "addButton";
-        this.addButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.addButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // separatorTwo
         // 
@@ -2472,21 +2472,21 @@ internal sealed partial class ProjectView : LorvirixView
         this.moreSplitButton.Image = ImageResources.GetS7penYellowgreen();
         resources.ApplyResources(this.moreSplitButton, "moreSplitButton");
         this.moreSplitButton.Name = "moreSplitButton";
-        this.moreSplitButton.ButtonClick += new System.EventHandler(this.OnViewStateChanged);
+        this.moreSplitButton.ButtonClick += new System.EventHandler(this.OnCommandClick);
         // 
         // copyMenuItem
         // 
         this.copyMenuItem.Image = ImageResources.GetS7penYellowgreen();
         this.copyMenuItem.Name = "copyMenuItem";
         resources.ApplyResources(this.copyMenuItem, "copyMenuItem");
-        this.copyMenuItem.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.copyMenuItem.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // pasteMenuItem
         // 
         this.pasteMenuItem.Image = ImageResources.GetBitmap24();
         this.pasteMenuItem.Name = "pasteMenuItem";
         resources.ApplyResources(this.pasteMenuItem, "pasteMenuItem");
-        this.pasteMenuItem.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.pasteMenuItem.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // separatorThree
         // 
@@ -2499,7 +2499,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.clearButton.Image = ImageResources.GetBitmap25();
         resources.ApplyResources(this.clearButton, "clearButton");
         this.clearButton.Name = "clearButton";
-        this.clearButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.clearButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // brandButton
         // 
@@ -2508,7 +2508,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.brandButton.Image = ImageResources.GetA03();
         resources.ApplyResources(this.brandButton, "brandButton");
         this.brandButton.Name = "brandButton";
-        this.brandButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.brandButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // deleteTriggerButton
         // 
@@ -2517,7 +2517,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.deleteTriggerButton.Image = ImageResources.GetS7penYellow();
         resources.ApplyResources(this.deleteTriggerButton, "deleteTriggerButton");
         this.deleteTriggerButton.Name = "deleteTriggerButton";
-        this.deleteTriggerButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.deleteTriggerButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // startButton
         // 
@@ -2526,7 +2526,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.startButton.Image = ImageResources.GetS7penInformation();
         resources.ApplyResources(this.startButton, "startButton");
         this.startButton.Name = "startButton";
-        this.startButton.Click += new System.EventHandler(this.OnViewStateChanged);
+        this.startButton.Click += new System.EventHandler(this.OnCommandClick);
         // 
         // refreshTimer
         // 
@@ -2567,7 +2567,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.logModel.Orientation = Lorvirix.UI.WinForms.ListPanelOrientation.Vertical;
         this.logModel.SelectedItem = null;
         this.logModel.SelectedValue = null;
-        this.logModel.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.logModel.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // enabledColumn
         // 
@@ -2616,7 +2616,7 @@ internal sealed partial class ProjectView : LorvirixView
         this.triggerSelector.Orientation = Lorvirix.UI.WinForms.ListPanelOrientation.Vertical;
         this.triggerSelector.SelectedItem = null;
         this.triggerSelector.SelectedValue = null;
-        this.triggerSelector.SelectedValueChanged += new System.EventHandler(this.OnProjectChanged);
+        this.triggerSelector.SelectedValueChanged += new System.EventHandler(this.OnControlChanged);
         // 
         // commentColumn
         // 

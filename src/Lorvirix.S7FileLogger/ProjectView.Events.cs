@@ -797,12 +797,12 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         }
     }
 
-    private void OnProjectChanged(object sender, EventArgs e)
+    private void OnControlChanged(object sender, EventArgs e)
     {
-        this.RefreshAllControls(sender, e);
+        this.ApplyControlChange(sender, e);
     }
 
-    private void OnViewStateChanged(object sender, EventArgs e)
+    private void OnCommandClick(object sender, EventArgs e)
     {
         this.HandleCommandClick(sender, e);
     }

@@ -330,11 +330,11 @@ internal sealed partial class ProjectView : LorvirixView
 		// The handler is detached while the data source and selection are replaced. Rebinding and
 		// setting SelectedItem raise SelectedValueChanged, and that would otherwise write the
 		// start trigger back into the model while the view is only being filled.
-		startTriggerCombo.SelectedValueChanged -= OnProjectChanged;
+		startTriggerCombo.SelectedValueChanged -= OnControlChanged;
 		startTriggerCombo.DisplayMember = "Name";
 		startTriggerCombo.DataSource = startTriggers.ToArray();
 		startTriggerCombo.SelectedItem = trigger.StartTrigger;
-		startTriggerCombo.SelectedValueChanged += OnProjectChanged;
+		startTriggerCombo.SelectedValueChanged += OnControlChanged;
 		if (trigger.StartTrigger == TriggerViewModel.DefaultStartTrigger())
 		{
 			startLabel.Text = LocalizationManager.Localize("StartImmediately", null);
@@ -358,11 +358,11 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		// Same detach and reattach as for the start combo, so that filling the list does not set
 		// StopTriggerId.
-		stopTriggerCombo.SelectedValueChanged -= OnProjectChanged;
+		stopTriggerCombo.SelectedValueChanged -= OnControlChanged;
 		stopTriggerCombo.DisplayMember = "Name";
 		stopTriggerCombo.DataSource = stopTriggers.ToArray();
 		stopTriggerCombo.SelectedItem = trigger.StopTrigger;
-		stopTriggerCombo.SelectedValueChanged += OnProjectChanged;
+		stopTriggerCombo.SelectedValueChanged += OnControlChanged;
 		if (trigger.StopTrigger == TriggerViewModel.DefaultStopTrigger())
 		{
 			stopLabel.Text = LocalizationManager.Localize("StopNever", null);
