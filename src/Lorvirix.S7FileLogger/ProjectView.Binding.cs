@@ -515,12 +515,12 @@ internal sealed partial class ProjectView : LorvirixView
 	}
 
 	/// <summary>
-	/// Control changes reach the model only while isInitialized is false. Channel and trigger edits
-	/// are dropped while the current channel is logging.
+	/// Control changes reach the model only while isFillingControls is false. Channel and trigger
+	/// edits are dropped while the current channel is logging.
 	/// </summary>
 	void ApplyControlChange(object sender, EventArgs e)
 	{
-		if (!isInitialized)
+		if (!isFillingControls)
 		{
 			var project = projectHandle.Project;
 

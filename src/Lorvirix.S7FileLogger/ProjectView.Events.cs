@@ -42,8 +42,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
     private void OnProjectPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
         // Controls filled from the model here do not write back to it.
-        var wasInitialized = this.isInitialized;
-        this.isInitialized = true;
+        var wasFillingControls = this.isFillingControls;
+        this.isFillingControls = true;
 
         bool projectChanged = sender is LoggerViewModel && e.PropertyName == LoggerViewModel.ProjectPropertyName;
 
@@ -109,7 +109,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         // ViewModel.
         UpdateSaveButtons((ViewModel)sender, e.PropertyName);
 
-        this.isInitialized = wasInitialized;
+        this.isFillingControls = wasFillingControls;
     }
 
     /// <summary>
@@ -120,7 +120,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
     private void OnProjectPropertyChanging(object sender, PropertyChangingEventArgs e)
     {
         // The flag is set only while the unsubscribe runs and cleared at the end of the handler.
-        this.isInitialized = true;
+        this.isFillingControls = true;
 
         bool projectChanging = sender is LoggerViewModel && e.PropertyName == LoggerViewModel.ProjectPropertyName;
 
@@ -156,7 +156,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         // Save buttons stay off until the matching changed event enables them again.
         DisableSaveButtons();
 
-        this.isInitialized = false;
+        this.isFillingControls = false;
     }
 
     /// <summary>

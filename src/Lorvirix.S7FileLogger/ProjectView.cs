@@ -10,7 +10,7 @@ using Lorvirix.UI.WinForms;
 
 internal sealed partial class ProjectView : LorvirixView
 {
-	bool isInitialized;
+	bool isFillingControls;
 	Dictionary<VariableViewModel, DataGridViewColumn> columnsByKey;
 
 	/// <summary>
