@@ -381,7 +381,7 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == exportSplitButton)
 		{
-			RunWithWaitCursor(projectHandle.RunInBackground, ResetProjectState);
+			RunWithWaitCursor(projectHandle.RunInBackground, OpenProject);
 		}
 		else if (sender == refreshButton)
 		{

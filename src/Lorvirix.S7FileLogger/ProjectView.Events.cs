@@ -328,7 +328,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
     private void OnAddressMenuClosed(object sender, ToolStripDropDownClosedEventArgs e)
     {
         var target = this.tagPicker.Tag as string;
-        if (target == LifeCounterIsNotInCycleAddressTargetName)
+        if (target == LifeCounterAddressTargetName)
         {
             var channel = GetCurrentChannel();
             if (channel != null)
@@ -408,7 +408,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             point = this.resetBrowseButton.Parent.PointToScreen(point);
             point.Y += this.resetBrowseButton.Height;
 
-            this.tagPicker.Tag = LifeCounterIsNotInCycleAddressTargetName;
+            this.tagPicker.Tag = LifeCounterAddressTargetName;
             this.tagPicker.Show(point);
         }
     }

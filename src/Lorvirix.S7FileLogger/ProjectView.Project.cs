@@ -13,7 +13,7 @@ using Lorvirix.UI.WinForms;
 internal sealed partial class ProjectView : LorvirixView
 {
     // Names of the fields the address picker writes back to (kept in tagPicker.Tag).
-    private const string LifeCounterIsNotInCycleAddressTargetName = "LifeCounterAddress";
+    private const string LifeCounterAddressTargetName = "LifeCounterAddress";
     private const string AcknowledgementAddressTargetName = "AcknowledgementAddress";
     private const string TriggerAddressTargetName = "TriggerAddress";
 
@@ -70,10 +70,10 @@ internal sealed partial class ProjectView : LorvirixView
         base.OnShown(e);
     }
 
-    private void ResetProjectState()
+    private void OpenProject()
     {
-        // Opening a null project clears the current one, so the license check that follows sees
-        // the reset state.
+        // A null path lets the user pick the project file in the open dialog; the license check
+        // that follows sees the project that was opened.
         projectHandle.OpenProject(null);
         CheckProjectLicense();
     }
