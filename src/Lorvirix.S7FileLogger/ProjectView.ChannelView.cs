@@ -16,7 +16,7 @@ sealed partial class ProjectView
     /// its own variables, and so its own set of columns.
     /// </summary>
     void LoadChannel(
-        ChannelViewModel e)
+        ChannelViewModel channel)
     {
         this.saveButton.Enabled = true;
         this.exportButton.Enabled = true;
@@ -25,26 +25,26 @@ sealed partial class ProjectView
 
         // CanEdit gates only the editing areas. The buttons and tabs above stay enabled so a
         // channel that cannot be edited can still be viewed.
-        this.settingsPanel.Enabled = e.CanEdit;
-        this.mainGrid.Enabled = e.CanEdit;
-        this.columnsPanel.Enabled = e.CanEdit;
+        this.settingsPanel.Enabled = channel.CanEdit;
+        this.mainGrid.Enabled = channel.CanEdit;
+        this.columnsPanel.Enabled = channel.CanEdit;
 
         // Selecting the channel in the logger list keeps the list in step with the channel shown
         // in the editor.
-        this.logModel.SelectedValue = e;
+        this.logModel.SelectedValue = channel;
 
         this.triggerSelector.Items.Clear();
 
-        foreach (var i in e.Triggers)
-            this.triggerSelector.Items.Add(new ServiceItemPanel(i));
+        foreach (var trigger in channel.Triggers)
+            this.triggerSelector.Items.Add(new ServiceItemPanel(trigger));
 
         // Selection is set after the items are refilled; otherwise there would be no item to match
         // CurrentTrigger.
-        this.triggerSelector.SelectedValue = e.CurrentTrigger;
+        this.triggerSelector.SelectedValue = channel.CurrentTrigger;
 
-        this.mainBindingSource.DataSource = e.Variables;
+        this.mainBindingSource.DataSource = channel.Variables;
 
-        this.dataBindingSource.DataSource = e.EventRecords;
+        this.dataBindingSource.DataSource = channel.EventRecords;
 
         // Rows and columns are both removed because the column layout of the previous channel does
         // not fit this one.
@@ -59,200 +59,200 @@ sealed partial class ProjectView
                 "DatabaseColumn0Caption",
                 null));
 
-        foreach (var i in e.Variables)
+        foreach (var variable in channel.Variables)
             this.historyGrid.Columns.Add(
-                this.CreateVariableColumn(i));
+                this.CreateVariableColumn(variable));
 
         // Runs after all variable columns exist and before rows are added, so the column lookup is
         // complete when records are filled in.
         this.MapColumnsToVariables();
 
-        foreach (var i in e.Records)
+        foreach (var record in channel.Records)
             this.historyGrid.Rows.Add(
-                this.CreateRecordRow(i));
+                this.CreateRecordRow(record));
 
-        this.pathText.Text = e.Name;
-        this.fileNameText.Text = e.AddressValue;
-        this.retainUpDown.Value = e.Rack;
-        this.maxFilesUpDown.Value = e.Slot;
-        this.rotateCombo.SelectedValue = e.DeviceType;
-        this.sizeCombo.SelectedValue = e.Type;
-        this.countUpDown.Value = e.ConnectTimeout;
-        this.delayUpDown.Value = e.TransmitTimeout;
-        this.limitUpDown.Value = e.ReceiveTimeout;
-        this.lowerUpDown.Value = e.BreakDetectionTimeout;
+        this.pathText.Text = channel.Name;
+        this.fileNameText.Text = channel.AddressValue;
+        this.retainUpDown.Value = channel.Rack;
+        this.maxFilesUpDown.Value = channel.Slot;
+        this.rotateCombo.SelectedValue = channel.DeviceType;
+        this.sizeCombo.SelectedValue = channel.Type;
+        this.countUpDown.Value = channel.ConnectTimeout;
+        this.delayUpDown.Value = channel.TransmitTimeout;
+        this.limitUpDown.Value = channel.ReceiveTimeout;
+        this.lowerUpDown.Value = channel.BreakDetectionTimeout;
 
         // One flag drives the check box and enables the timeout field and its label, so they
         // cannot disagree.
         var breakDetectionEnabled =
-            e.UseBreakDetection;
+            channel.UseBreakDetection;
 
         this.enableCheck.Checked = breakDetectionEnabled;
         this.lowerUpDown.Enabled = breakDetectionEnabled;
         this.lowerLabel.Enabled = breakDetectionEnabled;
 
         var lifeCounterEnabled =
-            e.UseLifeCounter;
+            channel.UseLifeCounter;
 
         this.resetEnabledCheck.Checked = lifeCounterEnabled;
         this.resetTagText.Enabled = lifeCounterEnabled;
-        this.resetTagText.Text = e.LifeCounterAddressValue;
+        this.resetTagText.Text = channel.LifeCounterAddressValue;
         this.resetBrowseButton.Enabled = lifeCounterEnabled;
         this.resetUnitLabel.Enabled = lifeCounterEnabled;
         this.resetTimePicker.Enabled = lifeCounterEnabled;
         // The picker and the millisecond box show the same life-counter interval in two forms.
-        this.resetTimePicker.Value = e.LifeCounterInterval;
+        this.resetTimePicker.Value = channel.LifeCounterInterval;
         this.resetTimeLabel.Enabled = lifeCounterEnabled;
         this.resetValueUpDown.Enabled = lifeCounterEnabled;
-        this.resetValueUpDown.Value = (decimal)e.LifeCounterIntervalInMilliseconds;
+        this.resetValueUpDown.Value = (decimal)channel.LifeCounterIntervalInMilliseconds;
         this.resetValueLabel.Enabled = lifeCounterEnabled;
 
 
-        this.retryBox.Value = e.EventLogRecordLimit;
-        this.resetCheck.Checked = e.LogRecurringEvents;
+        this.retryBox.Value = channel.EventLogRecordLimit;
+        this.resetCheck.Checked = channel.LogRecurringEvents;
 
-        this.addressBox.Text = e.DirectoryPath;
+        this.addressBox.Text = channel.DirectoryPath;
         this.unitCombo.SelectedValue =
-            e.SubDirectoryNameFormat;
-        this.valueBox.Text = e.SubDirectoryName;
+            channel.SubDirectoryNameFormat;
+        this.valueBox.Text = channel.SubDirectoryName;
         // The sub-directory name is read-only when the system supplies the name.
-        this.valueBox.ReadOnly = e.IsSystemSubDirectoryName;
-        this.supportLink.Text = e.PreviewDirectoryPath;
+        this.valueBox.ReadOnly = channel.IsSystemSubDirectoryName;
+        this.supportLink.Text = channel.PreviewDirectoryPath;
 
-        this.triggerCombo.SelectedValue = e.FileNameFormat;
-        this.triggerNameBox.Text = e.FileName;
-        this.triggerNameBox.ReadOnly = e.IsSystemFileName;
-        this.docsLink.Text = e.PreviewFilePath;
-        this.typeCombo.SelectedValue = e.FileFormat;
+        this.triggerCombo.SelectedValue = channel.FileNameFormat;
+        this.triggerNameBox.Text = channel.FileName;
+        this.triggerNameBox.ReadOnly = channel.IsSystemFileName;
+        this.docsLink.Text = channel.PreviewFilePath;
+        this.typeCombo.SelectedValue = channel.FileFormat;
 
         var includeTimeStamp =
-            e.IncludeTimeStamp;
+            channel.IncludeTimeStamp;
 
         this.triggerInvertCheck.Checked = includeTimeStamp;
 
         // This value is overwritten further down by the DoNotIncludeHeader bit of LoggerOptions;
         // the value set there is the one that stays.
         this.resetOnceCheck.Checked =
-            e.DoNotIncludeHeader;
+            channel.DoNotIncludeHeader;
 
         // The format fields of a time stamp layout are editable only when time stamps are included
         // and that layout is selected. The radio buttons themselves depend only on
         // IncludeTimeStamp.
         var compound =
-            TimeStampType.Compound == e.TimeStampType;
+            TimeStampType.Compound == channel.TimeStampType;
 
         this.triggerRisingRadio.Checked = compound;
         this.triggerRisingRadio.Enabled = includeTimeStamp;
         this.triggerLevelLabel.Enabled = includeTimeStamp && compound;
         this.commentText.Enabled = includeTimeStamp && compound;
-        this.commentText.Text = e.DateTimeFormat;
+        this.commentText.Text = channel.DateTimeFormat;
         this.commentLink.Enabled = includeTimeStamp && compound;
 
         var partitioned =
-            TimeStampType.Partitioned == e.TimeStampType;
+            TimeStampType.Partitioned == channel.TimeStampType;
 
         this.triggerFallingRadio.Checked = partitioned;
         this.triggerFallingRadio.Enabled = includeTimeStamp;
         this.triggerHoldLabel.Enabled = includeTimeStamp && partitioned;
         this.triggerHoldText.Enabled = includeTimeStamp && partitioned;
-        this.triggerHoldText.Text = e.DateFormat;
+        this.triggerHoldText.Text = channel.DateFormat;
         this.triggerHelpLink.Enabled = includeTimeStamp && partitioned;
         this.triggerDelayLabel.Enabled = includeTimeStamp && partitioned;
         this.triggerDelayText.Enabled = includeTimeStamp && partitioned;
-        this.triggerDelayText.Text = e.TimeFormat;
+        this.triggerDelayText.Text = channel.TimeFormat;
         this.triggerDocsLink.Enabled = includeTimeStamp && partitioned;
 
-        this.formatCombo.SelectedValue = e.LoggerMode;
-        this.appendCheck.Checked = e.AutostartIsEnabled;
+        this.formatCombo.SelectedValue = channel.LoggerMode;
+        this.appendCheck.Checked = channel.AutostartIsEnabled;
 
         // The Disabled bit is inverted, so the check box is ticked when the logger is not
         // disabled.
-        this.autoStartCheck.Checked = (e.LoggerOptions & LoggerOptions.Disabled)
+        this.autoStartCheck.Checked = (channel.LoggerOptions & LoggerOptions.Disabled)
             != LoggerOptions.Disabled;
 
         // The DoNotIncludeHeader bit is tested with a mask, so other option bits do not affect it.
-        this.resetOnceCheck.Checked = (e.LoggerOptions & LoggerOptions.DoNotIncludeHeader)
+        this.resetOnceCheck.Checked = (channel.LoggerOptions & LoggerOptions.DoNotIncludeHeader)
             == LoggerOptions.DoNotIncludeHeader;
 
         var useAcknowledgement =
-            e.UseAcknowledgement;
+            channel.UseAcknowledgement;
 
         this.triggerEnabledCheck.Checked = useAcknowledgement;
         this.triggerTag.Enabled = useAcknowledgement;
-        this.triggerTag.Text = e.AcknowledgementAddressValue;
+        this.triggerTag.Text = channel.AcknowledgementAddressValue;
         this.triggerBrowseButton.Enabled = useAcknowledgement;
         this.triggerTagLabel.Enabled = useAcknowledgement;
         this.triggerEdgeCombo.Enabled = useAcknowledgement;
         this.triggerEdgeCombo.SelectedValue =
-            e.AcknowledgementType;
+            channel.AcknowledgementType;
 
         this.risingRadio.Checked =
-            e.StorageType == StorageType.Struct;
+            channel.StorageType == StorageType.Struct;
 
         // The stack controls are active only for stack storage under a license that is not basic.
         // On a basic license the stack radio is left unchecked even when the channel uses stack
         // storage.
         var isStack =
-            e.StorageType == StorageType.Stack &&
+            channel.StorageType == StorageType.Stack &&
             LicenseLimits.IsNotBasicLicense();
         this.fallingRadio.Checked = isStack;
         this.sampleLabel.Enabled = isStack;
         this.sampleRateUpDown.Enabled = isStack;
         this.negatedCheck.Enabled = isStack;
         this.bufferUpDown.Enabled = isStack;
-        this.sampleRateUpDown.Value = e.StackStorageRecords;
+        this.sampleRateUpDown.Value = channel.StackStorageRecords;
 
         this.bufferUpDown.Value =
-            e.StackStorageManualRecordByteOffset;
+            channel.StackStorageManualRecordByteOffset;
 
         this.negatedCheck.Checked =
-            e.UseStackStorageManualRecordByteOffset;
+            channel.UseStackStorageManualRecordByteOffset;
         // Replaces the enabled state set just above. The manual byte offset is editable only when
         // stack storage is active and the manual offset is switched on.
         this.bufferUpDown.Enabled = isStack &&
-            e.UseStackStorageManualRecordByteOffset;
+            channel.UseStackStorageManualRecordByteOffset;
 
         // Ring storage requires a license that is not basic, as in UpdateChannelField.
         var isRing =
-            e.StorageType == StorageType.Ring &&
+            channel.StorageType == StorageType.Ring &&
             LicenseLimits.IsNotBasicLicense();
         this.manualRadio.Checked = isRing;
         this.manualLabel.Enabled = isRing;
         this.manualUpDown.Enabled = isRing;
         this.logOnceCheck.Enabled = isRing;
         this.pulseUpDown.Enabled = isRing;
-        this.manualUpDown.Value = e.RingStorageRecords;
+        this.manualUpDown.Value = channel.RingStorageRecords;
 
         this.pulseUpDown.Value =
-            e.RingStorageManualRecordByteOffset;
+            channel.RingStorageManualRecordByteOffset;
 
         this.logOnceCheck.Checked =
-            e.UseRingStorageManualRecordByteOffset;
+            channel.UseRingStorageManualRecordByteOffset;
 
         // The same pattern as for stack storage: this line decides the final enabled state of the
         // ring manual offset box.
         this.pulseUpDown.Enabled = isRing &&
-            e.UseRingStorageManualRecordByteOffset;
+            channel.UseRingStorageManualRecordByteOffset;
         this.pulseLabel.Enabled = isRing;
         this.datePicker.Enabled = isRing;
-        this.datePicker.Value = e.RingStorageInterval;
+        this.datePicker.Value = channel.RingStorageInterval;
         this.dateLabel.Enabled = isRing;
         this.timeLabel.Enabled = isRing;
         this.secondsUpDown.Enabled = isRing;
-        this.secondsUpDown.Value = (decimal)e.RingStorageIntervalInMilliseconds;
+        this.secondsUpDown.Value = (decimal)channel.RingStorageIntervalInMilliseconds;
         this.secondsLabel.Enabled = isRing;
         this.timeFlow.Enabled = isRing;
         // The start and end pointer values are written even when ring storage is inactive, so
         // switching to ring shows the stored numbers.
-        this.hoursBox.Value = e.RingStorageStartPointerOperandNumber;
-        this.minutesBox.Value = e.RingStorageStartPointerByteNumber;
+        this.hoursBox.Value = channel.RingStorageStartPointerOperandNumber;
+        this.minutesBox.Value = channel.RingStorageStartPointerByteNumber;
         this.unitLabel2.Enabled = isRing;
         this.secondsFlow.Enabled = isRing;
-        this.secondsBox.Value = e.RingStorageEndPointerOperandNumber;
-        this.millisecondsBox.Value = e.RingStorageEndPointerByteNumber;
+        this.secondsBox.Value = channel.RingStorageEndPointerOperandNumber;
+        this.millisecondsBox.Value = channel.RingStorageEndPointerByteNumber;
 
         var info =
-            e.DeviceInfo;
+            channel.DeviceInfo;
 
         // A channel with no device information clears all device fields, so values from the
         // previously shown channel do not remain.
@@ -455,40 +455,40 @@ sealed partial class ProjectView
     /// ignored.
     /// </summary>
     void UpdateChannelField(
-        ChannelViewModel e,
+        ChannelViewModel channel,
         string name)
     {
         switch (name)
         {
             case "Name":
-                this.pathText.Text = e.Name;
+                this.pathText.Text = channel.Name;
                 break;
             case "AddressValue":
-                this.fileNameText.Text = e.AddressValue;
+                this.fileNameText.Text = channel.AddressValue;
                 break;
             case "Rack":
-                this.retainUpDown.Value = e.Rack;
+                this.retainUpDown.Value = channel.Rack;
                 break;
             case "Slot":
-                this.maxFilesUpDown.Value = e.Slot;
+                this.maxFilesUpDown.Value = channel.Slot;
                 break;
             case "DeviceType":
-                this.rotateCombo.SelectedValue = e.DeviceType;
+                this.rotateCombo.SelectedValue = channel.DeviceType;
                 break;
             case "Type":
-                this.sizeCombo.SelectedValue = e.Type;
+                this.sizeCombo.SelectedValue = channel.Type;
                 break;
             case "ConnectTimeout":
-                this.countUpDown.Value = e.ConnectTimeout;
+                this.countUpDown.Value = channel.ConnectTimeout;
                 break;
             case "TransmitTimeout":
-                this.delayUpDown.Value = e.TransmitTimeout;
+                this.delayUpDown.Value = channel.TransmitTimeout;
                 break;
             case "ReceiveTimeout":
-                this.limitUpDown.Value = e.ReceiveTimeout;
+                this.limitUpDown.Value = channel.ReceiveTimeout;
                 break;
             case "BreakDetectionTimeout":
-                this.lowerUpDown.Value = e.BreakDetectionTimeout;
+                this.lowerUpDown.Value = channel.BreakDetectionTimeout;
                 break;
             case "UseBreakDetection":
                 {
@@ -496,8 +496,8 @@ sealed partial class ProjectView
                     // turned off.
                     var breakDetectionEnabled = false;
 
-                    if (e != null)
-                        breakDetectionEnabled = e.UseBreakDetection;
+                    if (channel != null)
+                        breakDetectionEnabled = channel.UseBreakDetection;
 
                     this.enableCheck.Checked = breakDetectionEnabled;
                     this.lowerUpDown.Enabled = breakDetectionEnabled;
@@ -508,8 +508,8 @@ sealed partial class ProjectView
                 {
                     var lifeCounterEnabled = false;
 
-                    if (e != null)
-                        lifeCounterEnabled = e.UseLifeCounter;
+                    if (channel != null)
+                        lifeCounterEnabled = channel.UseLifeCounter;
 
                     this.resetEnabledCheck.Checked = lifeCounterEnabled;
                     this.resetTagText.Enabled = lifeCounterEnabled;
@@ -522,153 +522,153 @@ sealed partial class ProjectView
                 }
                 break;
             case "LifeCounterAddressValue":
-                this.resetTagText.Text = e.LifeCounterAddressValue;
+                this.resetTagText.Text = channel.LifeCounterAddressValue;
                 break;
             case "LifeCounterInterval":
-                this.resetTimePicker.Value = e.LifeCounterInterval;
+                this.resetTimePicker.Value = channel.LifeCounterInterval;
                 break;
             case "LifeCounterIntervalInMilliseconds":
-                this.resetValueUpDown.Value = (decimal)e.LifeCounterIntervalInMilliseconds;
+                this.resetValueUpDown.Value = (decimal)channel.LifeCounterIntervalInMilliseconds;
                 break;
             case "EventLogRecordLimit":
-                this.retryBox.Value = e.EventLogRecordLimit;
+                this.retryBox.Value = channel.EventLogRecordLimit;
                 break;
             case "LogRecurringEvents":
-                this.resetCheck.Checked = e.LogRecurringEvents;
+                this.resetCheck.Checked = channel.LogRecurringEvents;
                 break;
             case "UseAcknowledgement":
-                this.triggerEnabledCheck.Checked = e.UseAcknowledgement;
-                this.triggerTag.Enabled = e.UseAcknowledgement;
-                this.triggerBrowseButton.Enabled = e.UseAcknowledgement;
-                this.triggerTagLabel.Enabled = e.UseAcknowledgement;
-                this.triggerEdgeCombo.Enabled = e.UseAcknowledgement;
+                this.triggerEnabledCheck.Checked = channel.UseAcknowledgement;
+                this.triggerTag.Enabled = channel.UseAcknowledgement;
+                this.triggerBrowseButton.Enabled = channel.UseAcknowledgement;
+                this.triggerTagLabel.Enabled = channel.UseAcknowledgement;
+                this.triggerEdgeCombo.Enabled = channel.UseAcknowledgement;
                 break;
             case "AcknowledgementAddressValue":
-                this.triggerTag.Text = e.AcknowledgementAddressValue;
+                this.triggerTag.Text = channel.AcknowledgementAddressValue;
                 break;
             case "AcknowledgementType":
-                this.triggerEdgeCombo.SelectedValue = e.AcknowledgementType;
+                this.triggerEdgeCombo.SelectedValue = channel.AcknowledgementType;
                 break;
             case "DirectoryPath":
-                this.addressBox.Text = e.DirectoryPath;
+                this.addressBox.Text = channel.DirectoryPath;
                 break;
             case "SubDirectoryNameFormat":
-                this.unitCombo.SelectedValue = e.SubDirectoryNameFormat;
+                this.unitCombo.SelectedValue = channel.SubDirectoryNameFormat;
                 break;
             case "SubDirectoryName":
-                this.valueBox.Text = e.SubDirectoryName;
+                this.valueBox.Text = channel.SubDirectoryName;
                 break;
             case "IsSystemSubDirectoryName":
-                this.valueBox.ReadOnly = e.IsSystemSubDirectoryName;
+                this.valueBox.ReadOnly = channel.IsSystemSubDirectoryName;
                 break;
             case "Records":
-                this.supportLink.Text = e.PreviewDirectoryPath;
+                this.supportLink.Text = channel.PreviewDirectoryPath;
                 break;
             case "FileNameFormat":
-                this.triggerCombo.SelectedValue = e.FileNameFormat;
+                this.triggerCombo.SelectedValue = channel.FileNameFormat;
                 break;
             case "FileName":
-                this.triggerNameBox.Text = e.FileName;
+                this.triggerNameBox.Text = channel.FileName;
                 break;
             case "IsSystemFileName":
-                this.triggerNameBox.ReadOnly = e.IsSystemFileName;
+                this.triggerNameBox.ReadOnly = channel.IsSystemFileName;
                 break;
             case "FileTasks":
-                this.docsLink.Text = e.PreviewFilePath;
+                this.docsLink.Text = channel.PreviewFilePath;
                 break;
             case "FileFormat":
-                this.typeCombo.SelectedValue = e.FileFormat;
+                this.typeCombo.SelectedValue = channel.FileFormat;
                 break;
             case "IncludeTimeStamp":
                 {
                     // Uses the radio buttons' current checked state instead of TimeStampType, so
                     // it depends on the radio buttons already matching the channel.
-                    var up = e.IncludeTimeStamp;
-                    this.triggerInvertCheck.Checked = up;
+                    var includeTimeStamp = channel.IncludeTimeStamp;
+                    this.triggerInvertCheck.Checked = includeTimeStamp;
 
                     var compoundEnabled = this.triggerRisingRadio.Checked;
 
-                    this.triggerRisingRadio.Enabled = up;
-                    this.triggerLevelLabel.Enabled = up && compoundEnabled;
-                    this.commentText.Enabled = up && compoundEnabled;
-                    this.commentLink.Enabled = up && compoundEnabled;
+                    this.triggerRisingRadio.Enabled = includeTimeStamp;
+                    this.triggerLevelLabel.Enabled = includeTimeStamp && compoundEnabled;
+                    this.commentText.Enabled = includeTimeStamp && compoundEnabled;
+                    this.commentLink.Enabled = includeTimeStamp && compoundEnabled;
 
                     var partitionedEnabled = this.triggerFallingRadio.Checked;
 
-                    this.triggerFallingRadio.Enabled = up;
-                    this.triggerHoldLabel.Enabled = up && partitionedEnabled;
-                    this.triggerHoldText.Enabled = up && partitionedEnabled;
-                    this.triggerHelpLink.Enabled = up && partitionedEnabled;
-                    this.triggerDelayLabel.Enabled = up && partitionedEnabled;
-                    this.triggerDelayText.Enabled = up && partitionedEnabled;
-                    this.triggerDocsLink.Enabled = up && partitionedEnabled;
+                    this.triggerFallingRadio.Enabled = includeTimeStamp;
+                    this.triggerHoldLabel.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerHoldText.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerHelpLink.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerDelayLabel.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerDelayText.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerDocsLink.Enabled = includeTimeStamp && partitionedEnabled;
                     break;
                 }
             case "TimeStampType":
                 {
-                    var tst = e.TimeStampType;
+                    var timeStampType = channel.TimeStampType;
 
                     // The radio buttons are set first, because the enabled states below are read
                     // back from them.
-                    this.triggerRisingRadio.Checked = TimeStampType.Compound == tst;
-                    this.triggerFallingRadio.Checked = TimeStampType.Partitioned == tst;
+                    this.triggerRisingRadio.Checked = TimeStampType.Compound == timeStampType;
+                    this.triggerFallingRadio.Checked = TimeStampType.Partitioned == timeStampType;
 
-                    var up = e.IncludeTimeStamp;
+                    var includeTimeStamp = channel.IncludeTimeStamp;
 
                     var compoundEnabled = this.triggerRisingRadio.Checked;
 
-                    this.triggerRisingRadio.Enabled = up;
-                    this.triggerLevelLabel.Enabled = up && compoundEnabled;
-                    this.commentText.Enabled = up && compoundEnabled;
-                    this.commentLink.Enabled = up && compoundEnabled;
+                    this.triggerRisingRadio.Enabled = includeTimeStamp;
+                    this.triggerLevelLabel.Enabled = includeTimeStamp && compoundEnabled;
+                    this.commentText.Enabled = includeTimeStamp && compoundEnabled;
+                    this.commentLink.Enabled = includeTimeStamp && compoundEnabled;
 
                     var partitionedEnabled = this.triggerFallingRadio.Checked;
 
-                    this.triggerFallingRadio.Enabled = up;
-                    this.triggerHoldLabel.Enabled = up && partitionedEnabled;
-                    this.triggerHoldText.Enabled = up && partitionedEnabled;
-                    this.triggerHelpLink.Enabled = up && partitionedEnabled;
-                    this.triggerDelayLabel.Enabled = up && partitionedEnabled;
-                    this.triggerDelayText.Enabled = up && partitionedEnabled;
-                    this.triggerDocsLink.Enabled = up && partitionedEnabled;
+                    this.triggerFallingRadio.Enabled = includeTimeStamp;
+                    this.triggerHoldLabel.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerHoldText.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerHelpLink.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerDelayLabel.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerDelayText.Enabled = includeTimeStamp && partitionedEnabled;
+                    this.triggerDocsLink.Enabled = includeTimeStamp && partitionedEnabled;
                     break;
                 }
             case "DateTimeFormat":
-                this.commentText.Text = e.DateTimeFormat;
+                this.commentText.Text = channel.DateTimeFormat;
                 break;
             case "DateFormat":
-                this.triggerHoldText.Text = e.DateFormat;
+                this.triggerHoldText.Text = channel.DateFormat;
                 break;
             case "TimeFormat":
-                this.triggerDelayText.Text = e.TimeFormat;
+                this.triggerDelayText.Text = channel.TimeFormat;
                 break;
             case "DoNotIncludeHeader":
                 this.resetOnceCheck.Checked =
-                    e.DoNotIncludeHeader;
+                    channel.DoNotIncludeHeader;
                 break;
             case "LoggerMode":
                 this.formatCombo.SelectedValue =
-                    e.LoggerMode;
+                    channel.LoggerMode;
                 break;
             case "LoggerOptions":
                 // The Disabled bit is inverted in the same way as in LoadChannel.
-                this.autoStartCheck.Checked = (e.LoggerOptions & LoggerOptions.Disabled)
+                this.autoStartCheck.Checked = (channel.LoggerOptions & LoggerOptions.Disabled)
                     != LoggerOptions.Disabled;
 
-                this.resetOnceCheck.Checked = (e.LoggerOptions & LoggerOptions.DoNotIncludeHeader)
+                this.resetOnceCheck.Checked = (channel.LoggerOptions & LoggerOptions.DoNotIncludeHeader)
                     == LoggerOptions.DoNotIncludeHeader;
                 break;
             case "AutostartIsEnabled":
                 this.appendCheck.Checked =
-                    e.AutostartIsEnabled;
+                    channel.AutostartIsEnabled;
                 break;
             case "StorageType":
                 {
                     this.risingRadio.Checked =
-                        e.StorageType == StorageType.Struct;
+                        channel.StorageType == StorageType.Struct;
 
                     var isStack =
-                        e.StorageType == StorageType.Stack &&
+                        channel.StorageType == StorageType.Stack &&
                         LicenseLimits.IsNotBasicLicense();
                     this.fallingRadio.Checked = isStack;
                     this.sampleLabel.Enabled = isStack;
@@ -677,17 +677,17 @@ sealed partial class ProjectView
                     this.bufferUpDown.Enabled = isStack;
                     // The last write decides: the offset box is editable only when stack storage
                     // is active and the manual offset is on.
-                    this.bufferUpDown.Enabled = isStack && e.UseStackStorageManualRecordByteOffset;
+                    this.bufferUpDown.Enabled = isStack && channel.UseStackStorageManualRecordByteOffset;
 
                     // This check requires a license that is not basic, as in LoadChannel.
-                    var isRing = e.StorageType == StorageType.Ring &&
+                    var isRing = channel.StorageType == StorageType.Ring &&
                         LicenseLimits.IsNotBasicLicense();
                     this.manualRadio.Checked = isRing;
                     this.manualLabel.Enabled = isRing;
                     this.manualUpDown.Enabled = isRing;
                     this.logOnceCheck.Enabled = isRing;
                     this.pulseUpDown.Enabled = isRing;
-                    this.pulseUpDown.Enabled = isRing && e.UseRingStorageManualRecordByteOffset;
+                    this.pulseUpDown.Enabled = isRing && channel.UseRingStorageManualRecordByteOffset;
                     this.pulseLabel.Enabled = isRing;
                     this.datePicker.Enabled = isRing;
                     this.dateLabel.Enabled = isRing;
@@ -700,49 +700,49 @@ sealed partial class ProjectView
                 }
                 break;
             case "StackStorageRecords":
-                this.sampleRateUpDown.Value = e.StackStorageRecords;
+                this.sampleRateUpDown.Value = channel.StackStorageRecords;
                 break;
             case "StackStorageManualRecordByteOffset":
-                this.bufferUpDown.Value = e.StackStorageManualRecordByteOffset;
+                this.bufferUpDown.Value = channel.StackStorageManualRecordByteOffset;
                 break;
             case "UseStackStorageManualRecordByteOffset":
-                this.negatedCheck.Checked = e.UseStackStorageManualRecordByteOffset;
+                this.negatedCheck.Checked = channel.UseStackStorageManualRecordByteOffset;
                 // Follows only the flag; the stack storage state is not tested here.
-                this.bufferUpDown.Enabled = e.UseStackStorageManualRecordByteOffset;
+                this.bufferUpDown.Enabled = channel.UseStackStorageManualRecordByteOffset;
                 break;
             case "RingStorageInterval":
-                this.datePicker.Value = e.RingStorageInterval;
+                this.datePicker.Value = channel.RingStorageInterval;
                 break;
             case "RingStorageIntervalInMilliseconds":
-                this.secondsUpDown.Value = (decimal)e.RingStorageIntervalInMilliseconds;
+                this.secondsUpDown.Value = (decimal)channel.RingStorageIntervalInMilliseconds;
                 break;
             case "RingStorageRecords":
-                this.manualUpDown.Value = e.RingStorageRecords;
+                this.manualUpDown.Value = channel.RingStorageRecords;
                 break;
             case "RingStorageManualRecordByteOffset":
-                this.pulseUpDown.Value = e.RingStorageManualRecordByteOffset;
+                this.pulseUpDown.Value = channel.RingStorageManualRecordByteOffset;
                 break;
             case "UseRingStorageManualRecordByteOffset":
-                this.logOnceCheck.Checked = e.UseRingStorageManualRecordByteOffset;
+                this.logOnceCheck.Checked = channel.UseRingStorageManualRecordByteOffset;
                 // Follows only the flag; the ring storage state is not tested here.
-                this.pulseUpDown.Enabled = e.UseRingStorageManualRecordByteOffset;
+                this.pulseUpDown.Enabled = channel.UseRingStorageManualRecordByteOffset;
                 break;
             case "RingStorageStartPointerOperandNumber":
-                this.hoursBox.Value = e.RingStorageStartPointerOperandNumber;
+                this.hoursBox.Value = channel.RingStorageStartPointerOperandNumber;
                 break;
             case "RingStorageStartPointerByteNumber":
-                this.minutesBox.Value = e.RingStorageStartPointerByteNumber;
+                this.minutesBox.Value = channel.RingStorageStartPointerByteNumber;
                 break;
             case "RingStorageEndPointerOperandNumber":
-                this.secondsBox.Value = e.RingStorageEndPointerOperandNumber;
+                this.secondsBox.Value = channel.RingStorageEndPointerOperandNumber;
                 break;
             case "RingStorageEndPointerByteNumber":
-                this.millisecondsBox.Value = e.RingStorageEndPointerByteNumber;
+                this.millisecondsBox.Value = channel.RingStorageEndPointerByteNumber;
                 break;
             case "CanEdit":
-                this.settingsPanel.Enabled = e.CanEdit;
-                this.mainGrid.Enabled = e.CanEdit;
-                this.columnsPanel.Enabled = e.CanEdit;
+                this.settingsPanel.Enabled = channel.CanEdit;
+                this.mainGrid.Enabled = channel.CanEdit;
+                this.columnsPanel.Enabled = channel.CanEdit;
                 break;
             case "IsLogging":
                 {
@@ -768,7 +768,7 @@ sealed partial class ProjectView
             case "DeviceInfo":
                 {
                     var info =
-                        e.DeviceInfo;
+                        channel.DeviceInfo;
 
                     if (info == null)
                     {
@@ -873,7 +873,7 @@ sealed partial class ProjectView
     /// </summary>
     void OnChannelsListChanged(object sender, ListChangedEventArgs e)
     {
-        var bl =
+        var channels =
             (BindingList<ChannelViewModel>)sender;
 
         switch (e.ListChangedType)
@@ -881,27 +881,27 @@ sealed partial class ProjectView
             case ListChangedType.Reset:
                 // A reset rebuilds the whole list, because single indexes no longer apply.
                 this.logModel.Items.Clear();
-                foreach (var c in bl)
+                foreach (var channel in channels)
                 {
-                    var lpi =
+                    var item =
                         new LoggerPanelItem(
-                            c);
+                            channel);
 
                     this.logModel.Items.Add(
-                        lpi);
+                        item);
                 }
                 break;
             case ListChangedType.ItemAdded:
                 {
-                    var lpi =
+                    var item =
                         new LoggerPanelItem(
-                            bl[e.NewIndex]);
+                            channels[e.NewIndex]);
 
                     // Inserting at NewIndex keeps the logger list in the same order as the
                     // channels.
                     this.logModel.Items.Insert(
                         e.NewIndex,
-                        lpi);
+                        item);
                     break;
                 }
             case ListChangedType.ItemDeleted:
@@ -948,8 +948,8 @@ sealed partial class ProjectView
              " - " +
              LorvirixApplication.Name;
 
-        foreach (var i in project.Channels)
-            this.logModel.Items.Add(new LoggerPanelItem(i));
+        foreach (var channel in project.Channels)
+            this.logModel.Items.Add(new LoggerPanelItem(channel));
 
         {
             var projectLocked = project == null ?
@@ -986,7 +986,7 @@ sealed partial class ProjectView
 
     void OnProjectPropertyChanged(
         ProjectViewModel project,
-        string path)
+        string propertyName)
     {
         if (project == null)
             this.Text = LorvirixApplication.Name;
@@ -1021,15 +1021,15 @@ sealed partial class ProjectView
     ToolStripMenuItem CreateRecentFileMenuItem(
         string path)
     {
-        var mi =
+        var menuItem =
             new ToolStripMenuItem(
                 PathHelper.GetCompactPath(
                     path));
-        mi.ToolTipText = path;
-        mi.Tag = path;
-        mi.Click += new EventHandler(
+        menuItem.ToolTipText = path;
+        menuItem.Tag = path;
+        menuItem.Click += new EventHandler(
             this.OnCommandClick);
 
-        return mi;
+        return menuItem;
     }
 }
