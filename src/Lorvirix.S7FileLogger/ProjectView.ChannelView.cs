@@ -803,27 +803,20 @@ sealed partial class ProjectView
     /// </summary>
     void MapColumnsToVariables()
     {
-        DataGridViewColumn cd = null;
-        VariableViewModel vd = null;
-
-        var gvcc =
+        var columns =
             this.historyGrid.Columns;
 
         // The lookup is cleared first so that keys from an earlier layout never remain.
         this.columnsByKey.Clear();
 
-        foreach (DataGridViewColumn c in gvcc)
+        foreach (DataGridViewColumn column in columns)
         {
-            cd = c;
+            var variable = column.Tag as VariableViewModel;
 
-            var v = cd.Tag as VariableViewModel;
-
-            vd = v;
-
-            if (vd == null)
+            if (variable == null)
                 continue;
 
-            columnsByKey.Add(vd, cd);
+            columnsByKey.Add(variable, column);
         }
     }
 
