@@ -1025,15 +1025,15 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (propertyName == nameof(TriggerViewModel.EqualsCondition))
 		{
-			equalsUpDown.Value = (decimal) trigger.EqualsCondition;
+			equalsUpDown.Value = trigger.EqualsCondition;
 		}
 		else if (propertyName == nameof(TriggerViewModel.GreaterCondition))
 		{
-			greaterUpDown.Value = (decimal) trigger.GreaterCondition;
+			greaterUpDown.Value = trigger.GreaterCondition;
 		}
 		else if (propertyName == nameof(TriggerViewModel.LowerCondition))
 		{
-			lowerLimitUpDown.Value = (decimal) trigger.LowerCondition;
+			lowerLimitUpDown.Value = trigger.LowerCondition;
 		}
 		else if (propertyName == nameof(TriggerViewModel.IsGreaterConditionEnabled))
 		{
