@@ -981,16 +981,15 @@ internal sealed partial class ProjectView : LorvirixView
 			equalsUpDown.Visible = conditional;
 			equalsLabel.Visible = conditional;
 
-			var compound = (trigger.Type == TriggerType.Conditional);
-			conditionalRadio.Visible = compound;
-			greaterCheck.Visible = compound;
-			greaterEqualsCheck.Visible = compound;
-			greaterUpDown.Visible = compound;
-			greaterLabel.Visible = compound;
-			lowerCheck.Visible = compound;
-			lowerEqualsCheck.Visible = compound;
-			lowerLimitUpDown.Visible = compound;
-			lowerCaption.Visible = compound;
+			conditionalRadio.Visible = conditional;
+			greaterCheck.Visible = conditional;
+			greaterEqualsCheck.Visible = conditional;
+			greaterUpDown.Visible = conditional;
+			greaterLabel.Visible = conditional;
+			lowerCheck.Visible = conditional;
+			lowerEqualsCheck.Visible = conditional;
+			lowerLimitUpDown.Visible = conditional;
+			lowerCaption.Visible = conditional;
 		}
 		else if (propertyName == nameof(TriggerViewModel.Interval))
 		{

@@ -48,9 +48,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
         bool projectChanged = sender is LoggerViewModel && e.PropertyName == LoggerViewModel.ProjectPropertyName;
 
         ProjectViewModel project = this.projectHandle.Project;
-        var projectPropertyChanged = sender is ProjectViewModel && e.PropertyName == ProjectViewModel.CurrentChannelPropertyName;
+        var channelChanged = sender is ProjectViewModel && e.PropertyName == ProjectViewModel.CurrentChannelPropertyName;
 
-        var channelChanged = projectPropertyChanged;
         var currentChannel = project?.CurrentChannel;
         // A new project means a new current channel as well, so the channel and trigger sections
         // are reloaded even when no channel property was reported.
