@@ -305,8 +305,8 @@ internal sealed partial class ProjectView : LorvirixView
 			case ListChangedType.ItemAdded:
 				trigger = triggers[e.NewIndex];
 				UnsubscribeTrigger(trigger);
-				var item1 = new ServiceItemPanel(trigger);
-				triggerSelector.Items.Insert(e.NewIndex, item1);
+				var addedItem = new ServiceItemPanel(trigger);
+				triggerSelector.Items.Insert(e.NewIndex, addedItem);
 				SubscribeTrigger(trigger);
 				break;
 			case ListChangedType.ItemDeleted:

@@ -460,24 +460,24 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             return;
         }
 
-        var output = ObservableSettings.GetInstance();
-        this.progressBar.Maximum = (int)output.GetMaximum();
-        this.progressBar.Value = (int)output.GetNumber();
+        var progress = ObservableSettings.GetInstance();
+        this.progressBar.Maximum = (int)progress.GetMaximum();
+        this.progressBar.Value = (int)progress.GetNumber();
         // A zero value hides the bar, so an idle queue shows no empty progress indicator.
         this.progressBar.Visible = this.progressBar.Value != 0;
 
-        var log = output.GetLabel();
-        var res = output.GetText();
+        var label = progress.GetLabel();
+        var detail = progress.GetText();
 
         // Label and detail text are combined as "label [detail]" when both exist; if only one is
         // present it is shown alone, and if neither is present the localized ready text is shown.
         var text = string.Empty;
-        if (!EnumerableExtensions.IsNullOrEmpty(log) && !EnumerableExtensions.IsNullOrEmpty(res))
-            text = StringHelper.Format("{0} [{1}]", log, res);
-        else if (!EnumerableExtensions.IsNullOrEmpty(log))
-            text = log;
-        else if (!EnumerableExtensions.IsNullOrEmpty(res))
-            text = res;
+        if (!EnumerableExtensions.IsNullOrEmpty(label) && !EnumerableExtensions.IsNullOrEmpty(detail))
+            text = StringHelper.Format("{0} [{1}]", label, detail);
+        else if (!EnumerableExtensions.IsNullOrEmpty(label))
+            text = label;
+        else if (!EnumerableExtensions.IsNullOrEmpty(detail))
+            text = detail;
         else
             text = LocalizationManager.Localize("Ready", null);
 
@@ -496,15 +496,15 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
     private void FormatVariableCell(object sender, DataGridViewCellFormattingEventArgs e)
     {
-        var data = this.historyGrid.Rows[e.RowIndex].Tag as PlcVariableCollection;
-        var column = this.historyGrid.Columns[e.ColumnIndex].Tag as VariableViewModel;
-        var variable = column != null ? column.Variable : null;
+        var record = this.historyGrid.Rows[e.RowIndex].Tag as PlcVariableCollection;
+        var variableModel = this.historyGrid.Columns[e.ColumnIndex].Tag as VariableViewModel;
+        var variable = variableModel != null ? variableModel.Variable : null;
         // A value is formatted only when the row's record holds an entry for this column's
         // variable; if not, the default formatting is used.
-        var row = data != null ? data.IndexOfTag(variable) : -1;
-        if (data != null && row != -1)
+        var index = record != null ? record.IndexOfTag(variable) : -1;
+        if (record != null && index != -1)
         {
-            var value = data.GetItem(row).GetFormattedValue();
+            var value = record.GetItem(index).GetFormattedValue();
             // Very long values are cut to 5000 characters plus an ellipsis, so cell painting stays
             // fast.
             if (value.Length > 5000)
@@ -688,8 +688,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             var rows = (DataGridViewRow[])e.Data.GetData(typeof(DataGridViewRow[]));
             // Snapshot of the dragged rows; each slot is later replaced by the grid row that holds
             // the moved item, so the same items can be reselected after the move.
-            var rows2 = new DataGridViewRow[rows.Length];
-            Array.Copy(rows, rows2, rows.Length);
+            var movedRows = new DataGridViewRow[rows.Length];
+            Array.Copy(rows, movedRows, rows.Length);
 
             // Rows are only moved when the drop target lies above the new-row placeholder;
             // dropping on or below it leaves the data untouched but still restores the selection
@@ -697,7 +697,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             if (this.mainGrid.NewRowIndex > hitTest.RowIndex)
             {
                 var data = (IList)this.mainGrid.DataSource;
-                var rows3 = this.mainGrid.Rows;
+                var gridRows = this.mainGrid.Rows;
                 // Moving down, items are taken in forward order: each removal shifts later indices
                 // up by one, so inserting every item at the target index keeps the dragged block
                 // in its original order.
@@ -710,12 +710,12 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
                         data.RemoveAt(row.Index);
                         data.Insert(hitTest.RowIndex, value);
 
-                        rows2[rowIndex] = rows3[hitTest.RowIndex];
+                        movedRows[rowIndex] = gridRows[hitTest.RowIndex];
 
                         // The current row object is tracked through the move, because its index
                         // changes when the bound list is reordered.
                         if (value == currentData)
-                            currentRow = rows3[hitTest.RowIndex];
+                            currentRow = gridRows[hitTest.RowIndex];
                     }
                 }
                 else
@@ -730,10 +730,10 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
                         data.RemoveAt(row.Index);
                         data.Insert(hitTest.RowIndex, value);
 
-                        rows2[rowIndex] = rows3[hitTest.RowIndex];
+                        movedRows[rowIndex] = gridRows[hitTest.RowIndex];
 
                         if (value == currentData)
-                            currentRow = rows3[hitTest.RowIndex];
+                            currentRow = gridRows[hitTest.RowIndex];
                     }
                 }
             }
@@ -742,8 +742,8 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             // Setting the current cell must come before selecting, since making a cell current
             // changes the selection.
             this.mainGrid.CurrentCell = currentRow.Cells[0];
-            for (var rowIndex = 0; rowIndex < rows2.Length; rowIndex++)
-                rows2[rowIndex].Selected = true;
+            for (var rowIndex = 0; rowIndex < movedRows.Length; rowIndex++)
+                movedRows[rowIndex].Selected = true;
         }
     }
 
