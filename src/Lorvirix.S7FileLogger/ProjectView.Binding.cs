@@ -58,7 +58,7 @@ internal sealed partial class ProjectView : LorvirixView
 
 		// Index 1 assumes ChannelTextProperties yields at least two entries; with fewer, setting
 		// it throws.
-		filterCombo.SelectedIndex = 1;
+		filterCombo.SelectedIndex = (int)ChannelTextProperty.Address;
 
 		triggerTypeCombo.DataSource = projectHandle.TriggerTypes;
 		triggerTypeCombo.DisplayMember = "Name";
