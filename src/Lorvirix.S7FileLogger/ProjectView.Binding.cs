@@ -469,22 +469,22 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == docsLink)
 		{
-			var value = projectHandle.Project.CurrentChannel.PreviewFilePath;
+			var path = projectHandle.Project.CurrentChannel.PreviewFilePath;
 
 			// The preview file or folder is opened with the shell only when it exists. A missing
 			// path does nothing.
-			if (File.Exists(value))
+			if (File.Exists(path))
 			{
-				Process.Start(value);
+				Process.Start(path);
 			}
 		}
 		else if (sender == supportLink)
 		{
-			var value = projectHandle.Project.CurrentChannel.PreviewDirectoryPath;
+			var path = projectHandle.Project.CurrentChannel.PreviewDirectoryPath;
 
-			if (Directory.Exists(value))
+			if (Directory.Exists(path))
 			{
-				Process.Start(value);
+				Process.Start(path);
 			}
 		}
 		else if (sender == resetLink)
@@ -652,25 +652,25 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == triggerInvertCheck)
 		{
-			var value = triggerInvertCheck.Checked;
-			channel.IncludeTimeStamp = value;
+			var includeTimeStamp = triggerInvertCheck.Checked;
+			channel.IncludeTimeStamp = includeTimeStamp;
 
 			// Both time stamp format rows depend on IncludeTimeStamp and on the active
 			// TimeStampType. Only the row matching the type is enabled.
 			var compound = (channel.TimeStampType == Lorvirix.Diagnostics.TimeStampType.Compound);
-			triggerRisingRadio.Enabled = value;
-			triggerLevelLabel.Enabled = value && compound;
-			commentText.Enabled = value && compound;
-			commentLink.Enabled = value && compound;
+			triggerRisingRadio.Enabled = includeTimeStamp;
+			triggerLevelLabel.Enabled = includeTimeStamp && compound;
+			commentText.Enabled = includeTimeStamp && compound;
+			commentLink.Enabled = includeTimeStamp && compound;
 
 			var partitioned = (channel.TimeStampType == Lorvirix.Diagnostics.TimeStampType.Partitioned);
-			triggerFallingRadio.Enabled = value;
-			triggerHoldLabel.Enabled = value && partitioned;
-			triggerHoldText.Enabled = value && partitioned;
-			this.triggerHelpLink.Enabled = value && partitioned;
-			triggerDelayLabel.Enabled = value && partitioned;
-			triggerDelayText.Enabled = value && partitioned;
-			triggerDocsLink.Enabled = value && partitioned;
+			triggerFallingRadio.Enabled = includeTimeStamp;
+			triggerHoldLabel.Enabled = includeTimeStamp && partitioned;
+			triggerHoldText.Enabled = includeTimeStamp && partitioned;
+			this.triggerHelpLink.Enabled = includeTimeStamp && partitioned;
+			triggerDelayLabel.Enabled = includeTimeStamp && partitioned;
+			triggerDelayText.Enabled = includeTimeStamp && partitioned;
+			triggerDocsLink.Enabled = includeTimeStamp && partitioned;
 		}
 		else if (sender == triggerRisingRadio || sender == triggerFallingRadio)
 		{
@@ -699,22 +699,22 @@ internal sealed partial class ProjectView : LorvirixView
 				}
 			}
 
-			var value = channel.IncludeTimeStamp;
+			var includeTimeStamp = channel.IncludeTimeStamp;
 
 			var compound = (channel.TimeStampType == Lorvirix.Diagnostics.TimeStampType.Compound);
-			triggerRisingRadio.Enabled = value;
-			triggerLevelLabel.Enabled = value && compound;
-			commentText.Enabled = value && compound;
-			commentLink.Enabled = value && compound;
+			triggerRisingRadio.Enabled = includeTimeStamp;
+			triggerLevelLabel.Enabled = includeTimeStamp && compound;
+			commentText.Enabled = includeTimeStamp && compound;
+			commentLink.Enabled = includeTimeStamp && compound;
 
 			var partitioned = (channel.TimeStampType == Lorvirix.Diagnostics.TimeStampType.Partitioned);
-			triggerFallingRadio.Enabled = value;
-			triggerHoldLabel.Enabled = value && partitioned;
-			triggerHoldText.Enabled = value && partitioned;
-			this.triggerHelpLink.Enabled = value && partitioned;
-			triggerDelayLabel.Enabled = value && partitioned;
-			triggerDelayText.Enabled = value && partitioned;
-			triggerDocsLink.Enabled = value && partitioned;
+			triggerFallingRadio.Enabled = includeTimeStamp;
+			triggerHoldLabel.Enabled = includeTimeStamp && partitioned;
+			triggerHoldText.Enabled = includeTimeStamp && partitioned;
+			this.triggerHelpLink.Enabled = includeTimeStamp && partitioned;
+			triggerDelayLabel.Enabled = includeTimeStamp && partitioned;
+			triggerDelayText.Enabled = includeTimeStamp && partitioned;
+			triggerDocsLink.Enabled = includeTimeStamp && partitioned;
 		}
 		else if (sender == commentText)
 		{
