@@ -49,11 +49,11 @@ public class UiPartsTests
     {
         using (PlcAddressEditor editor = new PlcAddressEditor())
         {
-            editor.RestrictDataWidth((PlcAddressEditor.DataWidth?)PlcAddressEditor.DataWidth.Bit);
+            editor.RestrictDataWidth(PlcAddressEditor.DataWidth.Bit);
             editor.SetAddress(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Word, 6));
             Assert.Equal(new PlcAddress(PlcOperandType.DataBlock, 2, PlcRawType.Bit, 6, 0).ToString(), editor.GetAddress().ToString());
 
-            editor.RestrictDataWidth((PlcAddressEditor.DataWidth?)null);
+            editor.RestrictDataWidth(null);
             editor.SetAddress(new PlcAddress(PlcOperandType.Input, PlcRawType.Byte, 1));
             Assert.Equal(PlcRawType.Byte, editor.GetAddress().RawType);
         }
