@@ -12,12 +12,8 @@ internal static class Program
         // Assembly resolution must be active before any library type is loaded.
         Lorvirix.AssemblyResolver.Activate();
 
-        Action startup = () =>
-        {
-            Application.SetCompatibleTextRenderingDefault(false);
-            Application.EnableVisualStyles();
-        };
-        startup.Invoke();
+        Application.SetCompatibleTextRenderingDefault(false);
+        Application.EnableVisualStyles();
 
         // Registered before any work so failures in the startup steps below get logged.
         AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
