@@ -28,15 +28,15 @@ internal static class Program
 
     private static void SendExceptionToRoot(Exception e)
     {
-        LorvirixApplication tApp = LorvirixApplication.Root;
+        LorvirixApplication root = LorvirixApplication.Root;
 
-        if (tApp != null)
+        if (root != null)
         {
             if (WindowsUser.HasElevatedPrivileges)
             {
                 // Writes to the event log only with elevated rights; otherwise the exception is
                 // dropped.
-                tApp.EventLog.WriteEntry("Unhandled Exception in Thread User: " + e.ToString(),
+                root.EventLog.WriteEntry("Unhandled Exception in Thread User: " + e.ToString(),
                     System.Diagnostics.EventLogEntryType.Error);
             }
         }
