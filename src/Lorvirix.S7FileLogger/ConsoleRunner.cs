@@ -60,7 +60,7 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
         ChannelList2 devices = project.Devices;
         // Nothing is started unless at least one device passes the filter; otherwise only the
         // project path is reported.
-        if (System.Linq.Enumerable.Any<S7FileLoggerSettings>(devices, ProjectFilterCache.ActiveFilter ?? (ProjectFilterCache.ActiveFilter = ProjectFilterCache.Instance.bdn))) {
+        if (System.Linq.Enumerable.Any<S7FileLoggerSettings>(devices, ProjectFilterCache.ActiveFilter ?? (ProjectFilterCache.ActiveFilter = ProjectFilterCache.Instance.IsEnabled))) {
             if (arguments.Verbosity != default(Lorvirix.Configuration.Verbosity)) {
                 System.Console.WriteLine(string.Format(StartupVerifier.app(-867720565), project.FilePath));
             }
@@ -103,7 +103,7 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
         public static readonly ProjectFilterCache Instance = new ProjectFilterCache();
 
         // The devices that run: the enabled ones.
-        internal bool bdn(S7FileLoggerSettings settings) {
+        internal bool IsEnabled(S7FileLoggerSettings settings) {
             return settings.GetIsEnabled();
         }
     }

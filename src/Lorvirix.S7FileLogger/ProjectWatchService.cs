@@ -204,7 +204,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         System.Func<S7FileLoggerSettings, bool> filter = ProjectWatchService.DelegateCache.cachedFilter;
         if (filter == null)
         {
-            filter = new System.Func<S7FileLoggerSettings, bool>(ProjectWatchService.DelegateCache.Instance.ayw);
+            filter = new System.Func<S7FileLoggerSettings, bool>(ProjectWatchService.DelegateCache.Instance.IsEnabled);
             ProjectWatchService.DelegateCache.cachedFilter = filter;
         }
         if (System.Linq.Enumerable.Any<S7FileLoggerSettings>(devices, filter))
@@ -293,7 +293,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         public static readonly ProjectWatchService.DelegateCache Instance = new ProjectWatchService.DelegateCache();
 
         // The devices that run: the enabled ones.
-        internal bool ayw(S7FileLoggerSettings settings)
+        internal bool IsEnabled(S7FileLoggerSettings settings)
         {
             return settings.GetIsEnabled();
         }
