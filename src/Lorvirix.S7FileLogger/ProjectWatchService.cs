@@ -94,7 +94,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
         // new one from starting halfway through it.
         lock (syncRoot)
         {
-            checkTimer.Change(-1, -1);
+            checkTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
             watcher.EnableRaisingEvents = false;
             UnloadProject();
             licenseTimer.Change(-1, -1);
@@ -119,7 +119,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
             if (LicensedApplication.GetLicense().IsFulfilled)
             {
                 Lorvirix.LorvirixApplication.Root.EventLog.WriteEntry(string.Format(StartupVerifier.app(-867722815), e.FullPath), System.Diagnostics.EventLogEntryType.Information);
-                checkTimer.Change(-1, -1);
+                checkTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                 watcher.EnableRaisingEvents = false;
                 UnloadProject();
                 // A file still being written fails to load; the next change loads it.
@@ -161,7 +161,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
                             // The order is: stop ticks, unload the old project, retarget the
                             // watcher, load, then re-arm both. The watcher must not fire for the
                             // new file before the load.
-                            checkTimer.Change(-1, -1);
+                            checkTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                             watcher.EnableRaisingEvents = false;
                             UnloadProject();
                             watcher.Path = System.IO.Path.GetDirectoryName(path);
