@@ -39,13 +39,13 @@ internal static partial class ConsoleHelper {
         System.Collections.Generic.IEnumerable<OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string>> entries = System.Linq.Enumerable.Select(
             System.Linq.Enumerable.OrderBy(
                 System.Linq.Enumerable.Select(
-                    System.Linq.Enumerable.Where<Lorvirix.Configuration.ArgumentsProperty>(properties, DelegateCache.FilterArgument ?? (DelegateCache.FilterArgument = DelegateCache.Instance.bcx)),
-                    DelegateCache.ToNameValues ?? (DelegateCache.ToNameValues = DelegateCache.Instance.bcy)),
-                DelegateCache.SelectName ?? (DelegateCache.SelectName = DelegateCache.Instance.bcx)),
-            DelegateCache.ToEntry ?? (DelegateCache.ToEntry = DelegateCache.Instance.bcy));
+                    System.Linq.Enumerable.Where<Lorvirix.Configuration.ArgumentsProperty>(properties, DelegateCache.FilterArgument ?? (DelegateCache.FilterArgument = DelegateCache.Instance.IsShownInHelp)),
+                    DelegateCache.ToNameValues ?? (DelegateCache.ToNameValues = DelegateCache.Instance.PairWithAliases)),
+                DelegateCache.SelectName ?? (DelegateCache.SelectName = DelegateCache.Instance.GetName)),
+            DelegateCache.ToEntry ?? (DelegateCache.ToEntry = DelegateCache.Instance.ToHelpEntry));
         // Pads to the longest entry plus 4 spaces; for example, a longest entry of 12 characters
         // gives a column width of 16. Max throws if no argument passes the filter.
-        int width = System.Linq.Enumerable.Max(entries, DelegateCache.MeasureEntry ?? (DelegateCache.MeasureEntry = DelegateCache.Instance.bcx)) + 4;
+        int width = System.Linq.Enumerable.Max(entries, DelegateCache.MeasureEntry ?? (DelegateCache.MeasureEntry = DelegateCache.Instance.GetEntryLength)) + 4;
         foreach (OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> entry in entries) {
             Lorvirix.Configuration.ArgumentsProperty property = entry.First;
             builder.AppendFormat(StartupVerifier.app(-867751460), entry.Second.PadRight(width), property.Description);
@@ -100,24 +100,24 @@ internal static partial class ConsoleHelper {
         public static readonly DelegateCache Instance = new DelegateCache();
 
         // Internal switches are left out of the help.
-        internal bool bcx(Lorvirix.Configuration.ArgumentsProperty property) {
+        internal bool IsShownInHelp(Lorvirix.Configuration.ArgumentsProperty property) {
             return (property.Options & Lorvirix.Configuration.ArgumentOptions.Internal) == 0;
         }
 
-        internal KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> bcy(Lorvirix.Configuration.ArgumentsProperty property) {
+        internal KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> PairWithAliases(Lorvirix.Configuration.ArgumentsProperty property) {
             return new KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>>(property, property.Aliases);
         }
 
-        internal string bcx(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
+        internal string GetName(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
             return names.Left().Name;
         }
 
         // The switch's names as they are typed, e.g. "/c, /capture".
-        internal OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> bcy(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
+        internal OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> ToHelpEntry(KeyPair<Lorvirix.Configuration.ArgumentsProperty, System.Collections.Generic.IEnumerable<string>> names) {
             return new OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string>(names.Left(), string.Join(", ", System.Linq.Enumerable.Select(names.Right(), name => "/" + name)));
         }
 
-        internal int bcx(OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> entry) {
+        internal int GetEntryLength(OrderedPair<Lorvirix.Configuration.ArgumentsProperty, string> entry) {
             return entry.Second.Length;
         }
     }
