@@ -19,24 +19,24 @@ internal sealed class ConsoleVerbosityReporter : ItemFilter
     {
         return this.verbosity;
     }
-    public void SetVerbosity(Verbosity e)
+    public void SetVerbosity(Verbosity value)
     {
-        this.verbosity = e;
+        this.verbosity = value;
     }
-    protected override int CountItems(IEnumerable<LogRecord> e)
+    protected override int CountItems(IEnumerable<LogRecord> collection)
     {
         int entriesWritten = 0;
-        IEnumerable<PlcVariableCollection> oee = e.OfType<PlcVariableCollection>();
+        IEnumerable<PlcVariableCollection> readings = collection.OfType<PlcVariableCollection>();
         // Only the first collection record is reported, as an exit entry stamped with its time in
         // long date form.
-        if (oee.Any())
+        if (readings.Any())
         {
-            PlcVariableCollection ee = oee.First();
-            string lm = StringHelper.Format(LocalizationManager.Localize(Strings.ExitEntry
-            , (string)null), DateTimeExtensions.ToUICultureFormat(ee.TimeStamp, LocalizedString._LongDate));
+            PlcVariableCollection reading = readings.First();
+            string message = StringHelper.Format(LocalizationManager.Localize(Strings.ExitEntry
+            , (string)null), DateTimeExtensions.ToUICultureFormat(reading.TimeStamp, LocalizedString._LongDate));
             if (this.verbosity == Verbosity.Console)
             {
-                Console.WriteLine(lm);
+                Console.WriteLine(message);
             }
             else
             {
@@ -44,22 +44,22 @@ internal sealed class ConsoleVerbosityReporter : ItemFilter
                 // still counts as written.
                 if (this.verbosity == Verbosity.Gui)
                 {
-                    MessageDialog.ShowInformation(lm);
+                    MessageDialog.ShowInformation(message);
                 }
             }
             entriesWritten++;
         }
-        IEnumerable<DeviceEvent> eest = e.OfType<DeviceEvent>();
+        IEnumerable<DeviceEvent> deviceEvents = collection.OfType<DeviceEvent>();
         // Device events are written only to the console; other verbosities skip them entirely.
-        if (eest.Any()
+        if (deviceEvents.Any()
             && (this.verbosity == Verbosity.Console))
         {
             // The count is reset here, so with device events present the exit entry is left out of
             // the returned total.
             entriesWritten = 0;
-            foreach (DeviceEvent see in eest)
+            foreach (DeviceEvent deviceEvent in deviceEvents)
             {
-                Console.WriteLine(see.ToString());
+                Console.WriteLine(deviceEvent.ToString());
                 entriesWritten++;
             }
         }
