@@ -211,21 +211,21 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 	/// </summary>
 	private static void Refresh()
 	{
-		ServiceController serviceController = ServiceLauncher.controller;
-		ServiceControllerStatus? serveurStatus;
+		ServiceController previousController = ServiceLauncher.controller;
+		ServiceControllerStatus? previousStatus;
 		try
 		{
 			// Reading Status on a controller whose service was removed throws
 			// InvalidOperationException. That case is treated as "no previous status" so the
 			// method can go on.
-			ServiceControllerStatus? result = ((serviceController != null) ? new ServiceControllerStatus?(serviceController.Status) : null);
-			serveurStatus = result;
+			ServiceControllerStatus? result = ((previousController != null) ? new ServiceControllerStatus?(previousController.Status) : null);
+			previousStatus = result;
 		}
 		catch (InvalidOperationException)
 		{
-			serveurStatus = null;
+			previousStatus = null;
 		}
-		bool flag = serveurStatus != null && serveurStatus.GetValueOrDefault() == ServiceControllerStatus.Running;
+		bool wasRunning = previousStatus != null && previousStatus.GetValueOrDefault() == ServiceControllerStatus.Running;
 		if (ServiceLauncher.controller != null)
 		{
 			ServiceLauncher.controller.Refresh();
@@ -246,11 +246,11 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			// controller stays null and IsInstalled reports false.
 			try
 			{
-				foreach (ServiceController serviceController2 in ServiceController.GetServices())
+				foreach (ServiceController candidate in ServiceController.GetServices())
 				{
-					if (serviceController2.ServiceName == ProjectWatchService.ServiceName)
+					if (candidate.ServiceName == ProjectWatchService.ServiceName)
 					{
-						ServiceLauncher.controller = serviceController2;
+						ServiceLauncher.controller = candidate;
 						break;
 					}
 				}
@@ -260,21 +260,21 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 				// No service control manager (Mono): the service reads as not installed.
 			}
 		}
-		if (serviceController != ServiceLauncher.controller)
+		if (previousController != ServiceLauncher.controller)
 		{
 			ServiceLauncher.OnControllerChanged(EventArgs.Empty);
 		}
-		ServiceControllerStatus? serviceControllerStatus = null;
+		ServiceControllerStatus? currentStatus = null;
 		if (ServiceLauncher.controller != null)
 		{
-			serviceControllerStatus = new ServiceControllerStatus?(ServiceLauncher.controller.Status);
+			currentStatus = new ServiceControllerStatus?(ServiceLauncher.controller.Status);
 		}
-		if (serveurStatus != serviceControllerStatus)
+		if (previousStatus != currentStatus)
 		{
 			ServiceLauncher.OnStatusChanged(EventArgs.Empty);
 		}
-		bool flag2 = serviceControllerStatus != null && serviceControllerStatus.GetValueOrDefault() == ServiceControllerStatus.Running;
-		if (flag != flag2)
+		bool isRunning = currentStatus != null && currentStatus.GetValueOrDefault() == ServiceControllerStatus.Running;
+		if (wasRunning != isRunning)
 		{
 			ServiceLauncher.OnRunningChanged(EventArgs.Empty);
 		}
@@ -358,28 +358,28 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 
 	private static void OnControllerChanged(EventArgs e)
 	{
-		EventHandler installed = ServiceLauncher.ControllerChanged;
-		if (installed != null)
+		EventHandler handler = ServiceLauncher.ControllerChanged;
+		if (handler != null)
 		{
-			installed(null, e);
+			handler(null, e);
 		}
 	}
 
 	private static void OnRunningChanged(EventArgs e)
 	{
-		EventHandler running = ServiceLauncher.RunningChanged;
-		if (running != null)
+		EventHandler handler = ServiceLauncher.RunningChanged;
+		if (handler != null)
 		{
-			running(null, e);
+			handler(null, e);
 		}
 	}
 
 	private static void OnStatusChanged(EventArgs e)
 	{
-		EventHandler stopped = ServiceLauncher.StatusChanged;
-		if (stopped != null)
+		EventHandler handler = ServiceLauncher.StatusChanged;
+		if (handler != null)
 		{
-			stopped(null, e);
+			handler(null, e);
 		}
 	}
 
