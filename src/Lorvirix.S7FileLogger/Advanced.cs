@@ -218,8 +218,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			// Reading Status on a controller whose service was removed throws
 			// InvalidOperationException. That case is treated as "no previous status" so the
 			// method can go on.
-			ServiceControllerStatus? result = ((previousController != null) ? new ServiceControllerStatus?(previousController.Status) : null);
-			previousStatus = result;
+			previousStatus = ((previousController != null) ? new ServiceControllerStatus?(previousController.Status) : null);
 		}
 		catch (InvalidOperationException)
 		{
