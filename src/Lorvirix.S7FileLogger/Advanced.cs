@@ -73,7 +73,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 		ServiceController controller = ServiceLauncher.GetController();
 		if (controller != null)
 		{
-			return new ServiceControllerStatus?(controller.Status);
+			return controller.Status;
 		}
 		return null;
 	}
@@ -266,7 +266,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 		ServiceControllerStatus? currentStatus = null;
 		if (ServiceLauncher.controller != null)
 		{
-			currentStatus = new ServiceControllerStatus?(ServiceLauncher.controller.Status);
+			currentStatus = ServiceLauncher.controller.Status;
 		}
 		if (previousStatus != currentStatus)
 		{
