@@ -35,7 +35,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 	}
 
 	// Switches of the elevated relaunch, named as ArgumentsSettings parses them.
-	internal const string ALTERNATE = "/uac";
+	internal const string ARG_UAC = "/uac";
 	internal const string ARG_INSTALL = "/svc.install";
 	internal const string ARG_PROJECT = "/svc.config";
 	internal const string ARG_PROJECT_FILE = "/svc.p=";
@@ -105,7 +105,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			// saved in that process, not here.
 			UserAccountControl.Start(Assembly.GetEntryAssembly(), new string[]
 			{
-				ServiceLauncher.ALTERNATE,
+				ServiceLauncher.ARG_UAC,
 				ServiceLauncher.ARG_PROJECT,
 				ServiceLauncher.ARG_PROJECT_FILE + "\"" + projectFilePath + "\""
 			});
@@ -128,7 +128,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			{
 				UserAccountControl.Start(Assembly.GetEntryAssembly(), new string[]
 				{
-					ServiceLauncher.ALTERNATE,
+					ServiceLauncher.ARG_UAC,
 					ServiceLauncher.ARG_INSTALL
 				});
 			}
@@ -152,7 +152,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			{
 				UserAccountControl.Start(Assembly.GetEntryAssembly(), new string[]
 				{
-					ServiceLauncher.ALTERNATE,
+					ServiceLauncher.ARG_UAC,
 					ServiceLauncher.ARG_START
 				});
 			}
@@ -174,7 +174,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			{
 				UserAccountControl.Start(Assembly.GetEntryAssembly(), new string[]
 				{
-					ServiceLauncher.ALTERNATE,
+					ServiceLauncher.ARG_UAC,
 					ServiceLauncher.ARG_STOP
 				});
 			}
@@ -195,7 +195,7 @@ internal sealed partial class ServiceLauncher : LicensedApplication
 			{
 				UserAccountControl.Start(Assembly.GetEntryAssembly(), new string[]
 				{
-					ServiceLauncher.ALTERNATE,
+					ServiceLauncher.ARG_UAC,
 					ServiceLauncher.ARG_UNINSTALL
 				});
 			}

@@ -75,7 +75,7 @@ internal sealed class ArgumentsSettings : ArgumentsBase
    public Boolean InstallService { get { return (Boolean)this["InstallService"]; } }
 
    /// <summary>
-   /// Set by the elevated relaunch (ServiceLauncher.ALTERNATE): the process performs the service
+   /// Set by the elevated relaunch (ServiceLauncher.ARG_UAC): the process performs the service
    /// steps and exits without a run mode.
    /// </summary>
    [ArgumentAlias("uac")]

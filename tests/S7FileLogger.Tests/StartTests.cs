@@ -144,17 +144,17 @@ namespace S7FileLogger.Tests
         [Fact]
         public void ElevatedRelaunchSwitchesSelectTheirSteps()
         {
-            ArgumentsSettings configure = Parse(ServiceLauncher.ALTERNATE, ServiceLauncher.ARG_PROJECT,
+            ArgumentsSettings configure = Parse(ServiceLauncher.ARG_UAC, ServiceLauncher.ARG_PROJECT,
                 ServiceLauncher.ARG_PROJECT_FILE + "\"/srv/a b.7fl\"");
             Assert.True(configure.IsUserAccountControlMode);
             Assert.True(configure.ConfigureService);
             Assert.Equal("/srv/a b.7fl", configure.ServiceProjectFilePath);
             Assert.Null(configure.ProjectFilePath);
 
-            Assert.True(Parse(ServiceLauncher.ALTERNATE, ServiceLauncher.ARG_INSTALL).InstallService);
-            Assert.True(Parse(ServiceLauncher.ALTERNATE, ServiceLauncher.ARG_UNINSTALL).UninstallService);
-            Assert.True(Parse(ServiceLauncher.ALTERNATE, ServiceLauncher.ARG_START).StartService);
-            Assert.True(Parse(ServiceLauncher.ALTERNATE, ServiceLauncher.ARG_STOP).StopService);
+            Assert.True(Parse(ServiceLauncher.ARG_UAC, ServiceLauncher.ARG_INSTALL).InstallService);
+            Assert.True(Parse(ServiceLauncher.ARG_UAC, ServiceLauncher.ARG_UNINSTALL).UninstallService);
+            Assert.True(Parse(ServiceLauncher.ARG_UAC, ServiceLauncher.ARG_START).StartService);
+            Assert.True(Parse(ServiceLauncher.ARG_UAC, ServiceLauncher.ARG_STOP).StopService);
         }
 
         // --- the program run as a process ---
@@ -183,7 +183,7 @@ namespace S7FileLogger.Tests
         {
             Run("/svc");
             Assert.Contains("mono-service", error);
-            Assert.Equal(string.Empty, Run(ServiceLauncher.ALTERNATE, "/svc").Trim());
+            Assert.Equal(string.Empty, Run(ServiceLauncher.ARG_UAC, "/svc").Trim());
             Assert.DoesNotContain("mono-service", error);
         }
 
