@@ -17,45 +17,45 @@ public sealed class WindowsServiceInstaller : Installer
         InitializeComponent();
     }
 
-    private static string QuotePath(string e, string @as)
+    private static string QuotePath(string path, string arguments)
     {
         // A path already starting with a quote is left as is, so quotes are never doubled; an
         // empty path gets no quotes.
-        if (e.Length > 0 && (e[0] != '"'))
+        if (path.Length > 0 && (path[0] != '"'))
         {
-            e = "\"" + e + "\"";
+            path = "\"" + path + "\"";
         }
-        if (@as != null)
+        if (arguments != null)
         {
-            e = e + " " + @as;
+            path = path + " " + arguments;
         }
-        return e;
+        return path;
     }
 
     /// <summary>
     /// Each install phase runs the base step first, then removes the leftover files.
     /// </summary>
-    public override void Commit(IDictionary e)
+    public override void Commit(IDictionary savedState)
     {
-        base.Commit(e);
+        base.Commit(savedState);
         this.DeleteInstallFiles();
     }
 
-    public override void Install(IDictionary e)
+    public override void Install(IDictionary savedState)
     {
-        base.Install(e);
+        base.Install(savedState);
         this.DeleteInstallFiles();
     }
 
-    public override void Rollback(IDictionary e)
+    public override void Rollback(IDictionary savedState)
     {
-        base.Rollback(e);
+        base.Rollback(savedState);
         this.DeleteInstallFiles();
     }
 
-    public override void Uninstall(IDictionary e)
+    public override void Uninstall(IDictionary savedState)
     {
-        base.Uninstall(e);
+        base.Uninstall(savedState);
         this.DeleteInstallFiles();
     }
 
@@ -63,10 +63,10 @@ public sealed class WindowsServiceInstaller : Installer
     /// Quoting the executable path and appending "/svc" makes the registered service command start
     /// the program in service mode, even if the path has spaces.
     /// </summary>
-    protected override void OnBeforeInstall(IDictionary e)
+    protected override void OnBeforeInstall(IDictionary savedState)
     {
         Context.Parameters["assemblypath"] = QuotePath(Context.Parameters["assemblypath"], "/svc");
-        base.OnBeforeInstall(e);
+        base.OnBeforeInstall(savedState);
     }
 
     /// <summary>
@@ -99,13 +99,13 @@ public sealed class WindowsServiceInstaller : Installer
             }
         }
     }
-    protected override void Dispose(bool e)
+    protected override void Dispose(bool disposing)
     {
-        if (e && (components != null))
+        if (disposing && (components != null))
         {
             components.Dispose();
         }
-        base.Dispose(e);
+        base.Dispose(disposing);
     }
 
     /// <summary>
