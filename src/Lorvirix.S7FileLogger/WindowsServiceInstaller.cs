@@ -75,7 +75,6 @@ public sealed class WindowsServiceInstaller : Installer
     /// </summary>
     private void DeleteInstallFiles()
     {
-        string configPath;
         string assemblyPath = this.Context.Parameters["assemblypath"];
         // After OnBeforeInstall the parameter holds the quoted path and the switch.
         if (assemblyPath != null && assemblyPath.StartsWith("\""))
@@ -86,8 +85,7 @@ public sealed class WindowsServiceInstaller : Installer
         {
             string name = System.IO.Path.GetFileNameWithoutExtension(assemblyPath);
             string directory = System.IO.Path.GetDirectoryName(assemblyPath);
-            string configFile = System.IO.Path.Combine(directory, name + ".exe.config");
-            configPath = configFile;
+            string configPath = System.IO.Path.Combine(directory, name + ".exe.config");
             if (System.IO.File.Exists(configPath))
             {
                 System.IO.File.Delete(configPath);
