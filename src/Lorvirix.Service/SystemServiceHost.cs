@@ -21,11 +21,11 @@ namespace Lorvirix.Service
         {
             this._serviceBase = new ServiceRunner( service );
 
-            var s = this._serviceBase.GetService();
+            var hostedService = this._serviceBase.GetService();
             // Opened and Closed follow the service's own Started and Stopped events, which may
             // fire on a thread of the service runtime.
-            s.Started += new EventHandler( OnStateUpdated );
-            s.Stopped += new EventHandler( OnStateUpdated );
+            hostedService.Started += new EventHandler( OnStateUpdated );
+            hostedService.Stopped += new EventHandler( OnStateUpdated );
         }
 
         public override void Close()
