@@ -33,7 +33,7 @@ internal sealed class ConsoleVerbosityReporter : ItemFilter
         {
             PlcVariableCollection reading = readings.First();
             string message = StringHelper.Format(LocalizationManager.Localize(Strings.ExitEntry
-            , null), DateTimeExtensions.ToUICultureFormat(reading.TimeStamp, LocalizedString._LongDate));
+            , null), DateTimeExtensions.ToUICultureFormat(reading.TimeStamp, LocalizedString.LongDateTime));
             if (this.verbosity == Verbosity.Console)
             {
                 Console.WriteLine(message);

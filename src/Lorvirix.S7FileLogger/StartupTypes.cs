@@ -37,5 +37,5 @@ internal static class Utils
 internal static class LocalizedString
 {
     // The long date with the long time.
-    public const string _LongDate = "F";
+    public const string LongDateTime = "F";
 }
