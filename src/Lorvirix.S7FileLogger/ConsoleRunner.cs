@@ -61,7 +61,7 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
         // Nothing is started unless at least one device passes the filter; otherwise only the
         // project path is reported.
         if (System.Linq.Enumerable.Any<S7FileLoggerSettings>(devices, ProjectFilterCache.ActiveFilter ?? (ProjectFilterCache.ActiveFilter = ProjectFilterCache.Instance.IsEnabled))) {
-            if (arguments.Verbosity != default(Lorvirix.Configuration.Verbosity)) {
+            if (arguments.Verbosity != Lorvirix.Configuration.Verbosity.None) {
                 System.Console.WriteLine(string.Format(StartupVerifier.app(-867720565), project.FilePath));
             }
             foreach (S7FileLoggerSettings settings in project.Devices) {
@@ -81,7 +81,7 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
                         if (arguments.CaptureOne) {
                             settings.BuildRecorder().RefreshConnectionState();
                         }
-                        if (arguments.Verbosity != default(Lorvirix.Configuration.Verbosity)) {
+                        if (arguments.Verbosity != Lorvirix.Configuration.Verbosity.None) {
                             System.Console.WriteLine(string.Format(StartupVerifier.app(-867720513), settings.GetLogName()));
                         }
                     }
@@ -89,7 +89,7 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
                     System.Console.WriteLine(string.Format(StartupVerifier.app(-867720618), settings.GetLogName()) + System.Environment.NewLine + exception.Message);
                 }
             }
-            if (arguments.Verbosity != default(Lorvirix.Configuration.Verbosity)) {
+            if (arguments.Verbosity != Lorvirix.Configuration.Verbosity.None) {
                 System.Console.WriteLine(string.Format(StartupVerifier.app(-867720698), project.FilePath));
             }
         } else {
