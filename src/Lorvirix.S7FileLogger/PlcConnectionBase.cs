@@ -61,7 +61,7 @@ internal abstract class PlcConnectionBase {
 
   #region Handler Registration
 
-  public void AddDeviceUpdated(EventHandler value) {
+  public void AddTicked(EventHandler value) {
     // Each Add and Remove retries a compare-and-swap until no other thread changed the delegate in
     // between, so no lock is taken.
     var snapshot = this.tickHandler;
@@ -73,7 +73,7 @@ internal abstract class PlcConnectionBase {
     } while (!ReferenceEquals(snapshot, previous));
   }
 
-  public void RemoveDeviceUpdated(EventHandler value) {
+  public void RemoveTicked(EventHandler value) {
     var snapshot = this.tickHandler;
     EventHandler previous;
     do {
@@ -123,8 +123,8 @@ internal abstract class PlcConnectionBase {
     } while (!ReferenceEquals(snapshot, previous));
   }
 
-  public void AddDeviceFailed(EventHandler value) {
-    // This overload stores into the started handler, so its handlers run from OnStarted.
+  public void AddStarted(EventHandler value) {
+    // This stores into the started handler, so its handlers run from OnStarted.
     var snapshot = this.startedHandler;
     EventHandler previous;
     do {
@@ -134,7 +134,7 @@ internal abstract class PlcConnectionBase {
     } while (!ReferenceEquals(snapshot, previous));
   }
 
-  public void RemoveDeviceFailed(EventHandler value) {
+  public void RemoveStarted(EventHandler value) {
     var snapshot = this.startedHandler;
     EventHandler previous;
     do {
@@ -230,7 +230,7 @@ internal abstract class PlcConnectionBase {
     return this.limit;
   }
 
-  public void SetInterval(int? value) {
+  public void SetLimit(int? value) {
     if (this.limit != value) {
       // A limit must be at least 1; null means polls are never counted against a limit.
       if (value != null && value < 1) {

@@ -437,7 +437,7 @@ class TriggerConfig : IdentifiedElement
             }
         }
 
-        // The order of these calls matters, because each overload sets a different setting:
+        // The order of these calls matters, because each call sets a different setting:
         // interval, then timeout (null disables it), then the count limit (null means unlimited).
         trigger.SetInterval(interval);
 
@@ -447,9 +447,9 @@ class TriggerConfig : IdentifiedElement
             trigger.SetInterval(new TimeSpan?(timeout));
 
         if (hasCountLimit)
-            trigger.SetInterval(new Nullable<int>(countLimit));
+            trigger.SetLimit(new Nullable<int>(countLimit));
         else
-            trigger.SetInterval(default(int?));
+            trigger.SetLimit(default(int?));
 
         trigger.SetAutoStart(autoStart);
 
