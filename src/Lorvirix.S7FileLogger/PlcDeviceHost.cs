@@ -100,7 +100,7 @@ internal sealed class PlcDeviceHost : IPlcDevice
 		values = new PlcValueCollection();
 	}
 
-	public IPlcDevice AddDevice()
+	public IPlcDevice GetActiveDevice()
 	{
 		return activeDevice;
 	}

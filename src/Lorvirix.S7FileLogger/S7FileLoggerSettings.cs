@@ -192,7 +192,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mDeviceKind = value;
         // The device is only updated when the host's device is a SimaticDevice. For any other
         // device, only the stored kind changes and rack and slot stay as they are.
-        SimaticDevice device = this.mDevice.AddDevice() as SimaticDevice;
+        SimaticDevice device = this.mDevice.GetActiveDevice() as SimaticDevice;
 
         if (device != null)
         {
@@ -213,7 +213,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 device.Type = SimaticDeviceType.Logo;
             }
 
-            IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.AddDevice().EndPoint;
+            IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.GetActiveDevice().EndPoint;
 
             // Rack and slot are only copied back from the endpoint when no custom value is set
             // there, so values the user chose survive a change of device kind.
@@ -1126,7 +1126,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mDevice.AddDevice<VirtualDevice>();
         this.mDevice.ActivateDevice<SimaticDevice>();
         this.mDeviceKind = DeviceType.S7300_400_1500;
-        ((SimaticDevice)this.mDevice.AddDevice()).Type = (SimaticDeviceType)this.mDeviceKind;
+        ((SimaticDevice)this.mDevice.GetActiveDevice()).Type = (SimaticDeviceType)this.mDeviceKind;
         // The endpoint starts on IPAddress.Any. Rack and slot are taken from the endpoint's
         // defaults, so the fields match what the endpoint holds.
         IPDeviceEndPoint endPoint = new IPDeviceEndPoint(IPAddress.Any);
