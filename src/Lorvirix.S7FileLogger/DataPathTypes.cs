@@ -55,7 +55,7 @@ internal interface ItemObserver<T>
     void Notify_OnSubRemove(T item);
 }
 
-internal delegate bool ff(PlcDeviceConnection connection, IPlcValue value);
+internal delegate bool PlcAccessCheck(PlcDeviceConnection connection, IPlcValue value);
 
 internal abstract class SynchronizedBase
 {

@@ -3,14 +3,14 @@ using Lorvirix;
 
 internal sealed class ValidatedPlcFilter : PlcValueBinding
 {
-    private ff accessCheck;
-    public ValidatedPlcFilter(string e, IPlcValue @as, ff by):base(e, @as)
+    private PlcAccessCheck accessCheck;
+    public ValidatedPlcFilter(string e, IPlcValue @as, PlcAccessCheck by):base(e, @as)
     {
         // A null check delegate is refused here so CanPoll can call it without testing.
         Guard.DenyNull(by, Strings.IoException);
         this.accessCheck = by;
     }
-    public ff GetAccessCheck()
+    public PlcAccessCheck GetAccessCheck()
     {
         return accessCheck;
     }
