@@ -143,7 +143,7 @@ internal sealed class AddressTable
         this.spans = new Dictionary<PlcOperand, AddressSpan>();
     }
 
-    public AddressTable(PlcTypeCollection2 types)
+    public AddressTable(PlcTypeList types)
         : this(AddressSpan.Empty)
     {
         foreach (IGrouping<PlcOperand, PlcType> group in types.GroupBy(type => type.Address.Operand))

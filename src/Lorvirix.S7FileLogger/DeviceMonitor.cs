@@ -95,7 +95,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		if (SelectionCache.SelectConverter == null)
 			SelectionCache.SelectConverter = SelectionCache.Instance.ToPlcType;
 
-		PlcTypeCollection2 types = new PlcTypeCollection2(variables.Select(SelectionCache.SelectConverter));
+		PlcTypeList types = new PlcTypeList(variables.Select(SelectionCache.SelectConverter));
 
 		StorageType storageType = this.settings.GetStorage();
 		if (storageType == StorageType.Direct)
@@ -211,7 +211,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		base.UnloadResources();
 	}
 
-	private PlcDataReader2 CreateRingReader(PlcTypeCollection2 types)
+	private PlcDataReader2 CreateRingReader(PlcTypeList types)
 	{
 		// An empty span counts as zero, so the address table is built from the types unless the
 		// span was set from the offset.
@@ -227,7 +227,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		return reader;
 	}
 
-	private PlcDataReader2 CreateStackReader(PlcTypeCollection2 types)
+	private PlcDataReader2 CreateStackReader(PlcTypeList types)
 	{
 		AddressSpan span = AddressSpan.Empty;
 		if (this.settings.GetIsStrict())
@@ -238,7 +238,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		return new PlcBatchReader(this.Device, blocks);
 	}
 
-	private PlcDataReader2 CreateDirectReader(PlcTypeCollection2 types)
+	private PlcDataReader2 CreateDirectReader(PlcTypeList types)
 	{
 		// The last argument is 1 when there are items and 0 for an empty type collection.
 		if (types.CountItems() != 0)

@@ -12,7 +12,7 @@ internal sealed class PlcBatchReader : PlcDataReader2
 	/// <summary>
 	/// Reads `count` copies of the types, each block following the one before.
 	/// </summary>
-	public PlcBatchReader(IPlcDevice device, PlcTypeCollection2 types, int count)
+	public PlcBatchReader(IPlcDevice device, PlcTypeList types, int count)
 		: base(device, new RelocatedBlockSet(types, count, new AddressTable(types)))
 	{
 	}

@@ -4,7 +4,7 @@
 /// </summary>
 internal abstract class PlcDataReader2 : PlcDataReader {
     private RelocatedBlockSet layout;
-    private PlcTypeCollection2[] rows;
+    private PlcTypeList[] rows;
     private System.Data.DataTable schemaTable;
 
     protected PlcDataReader2(IPS7Lnk.Advanced.IPlcDevice device, RelocatedBlockSet layout) : base(device) {

@@ -3,13 +3,13 @@
 /// and each later block is the previous one relocated once more, using the table entry for each
 /// type's operand.
 /// </summary>
-internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable<PlcTypeCollection2>, System.Collections.IEnumerable
+internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable<PlcTypeList>, System.Collections.IEnumerable
 {
     #region Felder
     private int count;
 
-    private PlcTypeCollection2 source;
-    private PlcTypeCollection2[] blocks;
+    private PlcTypeList source;
+    private PlcTypeList[] blocks;
 
     private AddressTable addressMap;
     
@@ -18,7 +18,7 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
 
 
     #region Konstruktoren
-    public RelocatedBlockSet(PlcTypeCollection2 source, int count, AddressTable addressMap)
+    public RelocatedBlockSet(PlcTypeList source, int count, AddressTable addressMap)
     {
         Lorvirix.Guard.DenyNull(source, StartupVerifier.app(-867749967), false);
         Lorvirix.Guard.DenyOutOfRange<int>(count, StartupVerifier.app(-867750076), 0, int.MaxValue);
@@ -29,12 +29,12 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
         // This array is a working copy. Each outer pass overwrites its entries, so block n carries
         // n successive relocations.
         IPS7Lnk.Advanced.PlcType[] types = this.source.ToArray();
-        blocks = new PlcTypeCollection2[this.count];
+        blocks = new PlcTypeList[this.count];
         // A count of zero leaves `blocks` empty, so enumeration yields nothing and the loop below
         // never runs.
         if (this.count > 0)
         {
-            blocks[0] = new PlcTypeCollection2(types);
+            blocks[0] = new PlcTypeList(types);
             for (int blockIndex = 1; blockIndex < count; blockIndex++)
             {
                 for (int typeIndex = 0; typeIndex < types.Length; typeIndex++)
@@ -43,7 +43,7 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
                     IPS7Lnk.Advanced.PlcOperand operand = type.Address.Operand;
                     types[typeIndex] = type.Relocate(0, this.addressMap[operand].ByteOffset);
                 }
-                blocks[blockIndex] = new PlcTypeCollection2(types);
+                blocks[blockIndex] = new PlcTypeList(types);
             }
         }
     }
@@ -58,7 +58,7 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
         return count;
     }
 
-    public PlcTypeCollection2 GetSource()
+    public PlcTypeList GetSource()
     {
         return source;
     }
@@ -68,7 +68,7 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
         return addressMap;
     }
 
-    public PlcTypeCollection2 this[int index]
+    public PlcTypeList this[int index]
     {
         get
         {
@@ -82,9 +82,9 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
 
     #region Methoden
     #region Öffentlich
-    public System.Collections.Generic.IEnumerator<PlcTypeCollection2> GetEnumerator()
+    public System.Collections.Generic.IEnumerator<PlcTypeList> GetEnumerator()
     {
-        return new System.Collections.Generic.List<PlcTypeCollection2>(blocks).GetEnumerator();
+        return new System.Collections.Generic.List<PlcTypeList>(blocks).GetEnumerator();
     }
 
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
@@ -92,10 +92,10 @@ internal sealed class RelocatedBlockSet : System.Collections.Generic.IEnumerable
         return GetEnumerator();
     }
     
-    public PlcTypeCollection2[] ToArray()
+    public PlcTypeList[] ToArray()
     {
         // Returns a new array, so callers can't replace the stored blocks.
-        PlcTypeCollection2[] result = new PlcTypeCollection2[count];
+        PlcTypeList[] result = new PlcTypeList[count];
         System.Array.Copy(blocks, result, count);
         return result;
     }

@@ -5,13 +5,13 @@ using IPS7Lnk.Advanced;
 using Lorvirix.IO;
 using Lorvirix;
 
-internal sealed class PlcTypeCollection2 : IEnumerable<PlcType>
+internal sealed class PlcTypeList : IEnumerable<PlcType>
 {
 
     private int totalSize;
 
     private List<PlcType> items = new List<PlcType>();
-    public PlcTypeCollection2(IEnumerable<PlcType> e) : this()
+    public PlcTypeList(IEnumerable<PlcType> e) : this()
     {
         PlcType type = null;
 
@@ -36,7 +36,7 @@ internal sealed class PlcTypeCollection2 : IEnumerable<PlcType>
             items.Add(type);
         }
     }
-    protected PlcTypeCollection2() { }
+    protected PlcTypeList() { }
     public int CountItems()
     {
         return items.Count;
