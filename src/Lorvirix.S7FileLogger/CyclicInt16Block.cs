@@ -8,7 +8,7 @@ using IPS7Lnk.Advanced;
 /// Reads a ring buffer of blocks from the PLC, bounded by a write counter and a read counter, and
 /// acknowledges progress by writing the counter back.
 /// </summary>
-internal sealed class CyclicInt16Block : PlcDataReader2
+internal sealed class CyclicInt16Block : PlcBlockDataReader
 {
     private PlcInt16 plcLengthRead;
     private Int16 blockLengthSendToPlc;

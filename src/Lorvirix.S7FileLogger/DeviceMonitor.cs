@@ -84,7 +84,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	/// Only selected variables become reader types. A storage type outside Direct, Stack and Ring
 	/// returns null.
 	/// </summary>
-	protected override PlcDataReader2 CreateReader()
+	protected override PlcBlockDataReader CreateReader()
 	{
 		// The filter and converter delegates are created on first use and then reused.
 		if (SelectionCache.WhereFilter == null)
@@ -211,7 +211,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		base.UnloadResources();
 	}
 
-	private PlcDataReader2 CreateRingReader(PlcTypeList types)
+	private PlcBlockDataReader CreateRingReader(PlcTypeList types)
 	{
 		// An empty span counts as zero, so the address table is built from the types unless the
 		// span was set from the offset.
@@ -227,7 +227,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		return reader;
 	}
 
-	private PlcDataReader2 CreateStackReader(PlcTypeList types)
+	private PlcBlockDataReader CreateStackReader(PlcTypeList types)
 	{
 		AddressSpan span = AddressSpan.Empty;
 		if (this.settings.GetIsStrict())
@@ -238,7 +238,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		return new PlcBatchReader(this.Device, blocks);
 	}
 
-	private PlcDataReader2 CreateDirectReader(PlcTypeList types)
+	private PlcBlockDataReader CreateDirectReader(PlcTypeList types)
 	{
 		// The last argument is 1 when there are items and 0 for an empty type collection.
 		if (types.CountItems() != 0)

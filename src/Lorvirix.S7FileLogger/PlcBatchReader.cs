@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using IPS7Lnk.Advanced;
 
-internal sealed class PlcBatchReader : PlcDataReader2
+internal sealed class PlcBatchReader : PlcBlockDataReader
 {
 	public PlcBatchReader(IPlcDevice device, RelocatedBlockSet layout)
 		: base(device, layout)

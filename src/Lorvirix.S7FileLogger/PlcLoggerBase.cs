@@ -12,7 +12,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 
 	IPlcDevice _device;
 	string _jobTitle;
-	PlcDataReader2 _reader;
+	PlcBlockDataReader _reader;
 	LoggedVariable[][] _reads;
 	ItemByIdCollection _jobJournal;
 
@@ -41,7 +41,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 	public ItemByIdCollection Records
 		=> _jobJournal;
 
-	protected PlcDataReader2 Reader
+	protected PlcBlockDataReader Reader
 		=> _reader;
 
 	/// <summary>
@@ -75,7 +75,7 @@ abstract class PlcLoggerBase : DataSource<LogRecord>
 		});
 	}
 
-	protected abstract PlcDataReader2 CreateReader();
+	protected abstract PlcBlockDataReader CreateReader();
 
 	protected virtual void OnConnectionOpening(PlcDeviceConnection link)
 	{

@@ -2,12 +2,12 @@
 /// Exposes a set of controller rows as a data reader; the first row defines the columns for all
 /// rows.
 /// </summary>
-internal abstract class PlcDataReader2 : PlcDataReader {
+internal abstract class PlcBlockDataReader : PlcDataReader {
     private RelocatedBlockSet layout;
     private PlcTypeList[] rows;
     private System.Data.DataTable schemaTable;
 
-    protected PlcDataReader2(IPS7Lnk.Advanced.IPlcDevice device, RelocatedBlockSet layout) : base(device) {
+    protected PlcBlockDataReader(IPS7Lnk.Advanced.IPlcDevice device, RelocatedBlockSet layout) : base(device) {
         Lorvirix.Guard.DenyNull(layout, StartupVerifier.app(-867749967), false);
         this.layout = layout;
         // Snapshot taken once, so later changes to the layout do not change the row count or the
@@ -15,7 +15,7 @@ internal abstract class PlcDataReader2 : PlcDataReader {
         rows = layout.ToArray();
     }
 
-    protected PlcDataReader2(IPS7Lnk.Advanced.PlcDeviceConnection connection, RelocatedBlockSet layout) : base(connection) {
+    protected PlcBlockDataReader(IPS7Lnk.Advanced.PlcDeviceConnection connection, RelocatedBlockSet layout) : base(connection) {
         Lorvirix.Guard.DenyNull(layout, StartupVerifier.app(-867749967), false);
         this.layout = layout;
         rows = layout.ToArray();
