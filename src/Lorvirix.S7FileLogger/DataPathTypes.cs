@@ -206,7 +206,7 @@ internal enum AckState
     Acknowledged = Batch
 }
 
-internal enum DeviceHandle
+internal enum PassThroughMode
 {
     None,
     OnRecord

@@ -13,7 +13,7 @@ using IPS7Lnk.Advanced;
 /// </summary>
 internal abstract class ReadBatcher : BaseTagProcessor
 {
-	private DeviceHandle _Mode;
+	private PassThroughMode _Mode;
 	private int _RecordsPerFile;
 	private List<PlcVariableCollection> _Cache;
 	private int _Passed;
@@ -24,11 +24,11 @@ internal abstract class ReadBatcher : BaseTagProcessor
 		_Cache = new List<PlcVariableCollection>();
 	}
 
-	public DeviceHandle GetDevice()
+	public PassThroughMode GetMode()
 	{
 		return _Mode;
 	}
-	public void SetDevice(DeviceHandle value)
+	public void SetMode(PassThroughMode value)
 	{
 		_Mode = value;
 	}
@@ -70,7 +70,7 @@ internal abstract class ReadBatcher : BaseTagProcessor
 
 				// In OnRecord mode every single record is passed through once as well as the
 				// combined one; the ones passed by an earlier call are not passed again.
-				if (_Mode == DeviceHandle.OnRecord)
+				if (_Mode == PassThroughMode.OnRecord)
 				{
 					if (_Passed > 0)
 						_Passed--;
@@ -112,7 +112,7 @@ internal abstract class ReadBatcher : BaseTagProcessor
 			}
 			recordsWriten = null;
 		}
-		else if (_Mode == DeviceHandle.OnRecord)
+		else if (_Mode == PassThroughMode.OnRecord)
 		{
 			// Below a full batch, OnRecord mode yields the cached records not yet yielded by earlier
 			// calls.
