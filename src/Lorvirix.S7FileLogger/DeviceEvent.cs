@@ -25,7 +25,7 @@ internal sealed class DeviceEvent : EventRecord, LogRecord, DataRecord
    private IPlcDevice device;
    private LoggedVariable variable;
 
-   public DeviceEvent(IPlcDevice device, String message, String source, EventRecordType type = EventRecordType.Information, Int32 id = 0, Exception exception = null, LoggedVariable variable = null) : base(message, source, type, id, exception)
+   public DeviceEvent(IPlcDevice device, String source, String message, EventRecordType type = EventRecordType.Information, Int32 id = 0, Exception exception = null, LoggedVariable variable = null) : base(source, message, type, id, exception)
    {
       // The device is required; the variable may be null for events that concern the device as a
       // whole.
