@@ -28,11 +28,8 @@ internal sealed class PlcDeviceHost : IPlcDevice
 	{
 		get
 		{
-			object obj = syncRoot;
-			bool flag = false;
-			try
+			lock (syncRoot)
 			{
-				Monitor.Enter(obj, ref flag);
 				// Reads from any registered device, since the setter keeps them all on the same
 				// endpoint. Returns null when none is registered.
 				IPlcDevice plcDevice = devices.Values.FirstOrDefault();
@@ -42,31 +39,14 @@ internal sealed class PlcDeviceHost : IPlcDevice
 				}
 				return plcDevice.EndPoint;
 			}
-			finally
-			{
-				if (flag)
-				{
-					Monitor.Exit(obj);
-				}
-			}
 		}
 		set
 		{
-			object obj = syncRoot;
-			bool flag = false;
-			try
+			lock (syncRoot)
 			{
-				Monitor.Enter(obj, ref flag);
 				foreach (IPlcDevice device in devices.Values)
 				{
 					device.EndPoint = value;
-				}
-			}
-			finally
-			{
-				if (flag)
-				{
-					Monitor.Exit(obj);
 				}
 			}
 		}
@@ -112,23 +92,13 @@ internal sealed class PlcDeviceHost : IPlcDevice
 
 	public PlcDeviceConnection CreateConnection(bool tryToConnect = true)
 	{
-		object obj = syncRoot;
-		bool flag = false;
-		try
+		lock (syncRoot)
 		{
-			Monitor.Enter(obj, ref flag);
 			if (activeDevice == null)
 			{
 				return null;
 			}
 			return activeDevice.CreateConnection(tryToConnect);
-		}
-		finally
-		{
-			if (flag)
-			{
-				Monitor.Exit(obj);
-			}
 		}
 	}
 
@@ -145,33 +115,20 @@ internal sealed class PlcDeviceHost : IPlcDevice
 
 	public IPlcDeviceInfo GetInfo()
 	{
-		object obj = syncRoot;
-		bool flag = false;
-		try
+		lock (syncRoot)
 		{
-			Monitor.Enter(obj, ref flag);
 			if (activeDevice == null)
 			{
 				return null;
 			}
 			return activeDevice.GetInfo();
 		}
-		finally
-		{
-			if (flag)
-			{
-				Monitor.Exit(obj);
-			}
-		}
 	}
 
 	public void AddDevice<T>() where T : IPlcDevice, new()
 	{
-		object obj = syncRoot;
-		bool flag = false;
-		try
+		lock (syncRoot)
 		{
-			Monitor.Enter(obj, ref flag);
 			Type typeFromHandle = typeof(T);
 			if (!devices.ContainsKey(typeFromHandle))
 			{
@@ -185,40 +142,20 @@ internal sealed class PlcDeviceHost : IPlcDevice
 				ActivateDevice<T>();
 			}
 		}
-		finally
-		{
-			if (flag)
-			{
-				Monitor.Exit(obj);
-			}
-		}
 	}
 
 	public bool ActivateDevice<T>() where T : IPlcDevice
 	{
-		object obj = syncRoot;
-		bool flag = false;
-		try
+		lock (syncRoot)
 		{
-			Monitor.Enter(obj, ref flag);
 			return TryActivate(typeof(T));
-		}
-		finally
-		{
-			if (flag)
-			{
-				Monitor.Exit(obj);
-			}
 		}
 	}
 
 	public void RemoveDevice<T>() where T : IPlcDevice
 	{
-		object obj = syncRoot;
-		bool flag = false;
-		try
+		lock (syncRoot)
 		{
-			Monitor.Enter(obj, ref flag);
 			Type typeFromHandle = typeof(T);
 			if (devices.ContainsKey(typeFromHandle))
 			{
@@ -233,13 +170,6 @@ internal sealed class PlcDeviceHost : IPlcDevice
 			if (devices.Count > 0)
 			{
 				TryActivate(devices.First().Key);
-			}
-		}
-		finally
-		{
-			if (flag)
-			{
-				Monitor.Exit(obj);
 			}
 		}
 	}
