@@ -129,11 +129,11 @@ internal sealed class PlcDeviceHost : IPlcDevice
 	{
 		lock (syncRoot)
 		{
-			Type typeFromHandle = typeof(T);
-			if (!devices.ContainsKey(typeFromHandle))
+			Type type = typeof(T);
+			if (!devices.ContainsKey(type))
 			{
 				// A second add of the same type keeps the existing instance.
-				devices.Add(typeFromHandle, new T());
+				devices.Add(type, new T());
 			}
 			if (activeDevice == null)
 			{
@@ -156,12 +156,12 @@ internal sealed class PlcDeviceHost : IPlcDevice
 	{
 		lock (syncRoot)
 		{
-			Type typeFromHandle = typeof(T);
-			if (devices.ContainsKey(typeFromHandle))
+			Type type = typeof(T);
+			if (devices.ContainsKey(type))
 			{
-				devices.Remove(typeFromHandle);
+				devices.Remove(type);
 			}
-			if (activeDevice != null && activeDevice.GetType() == typeFromHandle)
+			if (activeDevice != null && activeDevice.GetType() == type)
 			{
 				activeDevice = null;
 			}
