@@ -12,30 +12,30 @@ internal struct AddressSpan
 
 	#region Fields
 
-	int _byteCount;
-	int _absoluteByteCount;
-	int _bitCount;
+	int _operandOffset;
+	int _byteOffset;
+	int _bitOffset;
 
 	#endregion
 	#region Construction
 
 	internal AddressSpan(int operandOffset)
 	{
-		_byteCount = Math.Max(0, operandOffset);
-		_absoluteByteCount = 0;
-		_bitCount = 0;
+		_operandOffset = Math.Max(0, operandOffset);
+		_byteOffset = 0;
+		_bitOffset = 0;
 	}
 
 	internal AddressSpan(int operandOffset, int byteOffset)
 		: this(operandOffset)
 	{
-		_absoluteByteCount = Math.Max(0, byteOffset);
+		_byteOffset = Math.Max(0, byteOffset);
 	}
 
 	internal AddressSpan(int operandOffset, int byteOffset, int bitOffset)
 		: this(operandOffset, byteOffset)
 	{
-		_bitCount = Math.Max(0, bitOffset);
+		_bitOffset = Math.Max(0, bitOffset);
 	}
 
 	#endregion
@@ -46,7 +46,7 @@ internal struct AddressSpan
 	/// </summary>
 	public int BitOffset
 	{
-		get { return _bitCount; }
+		get { return _bitOffset; }
 	}
 
 	/// <summary>
@@ -54,7 +54,7 @@ internal struct AddressSpan
 	/// </summary>
 	public int ByteOffset
 	{
-		get { return _absoluteByteCount; }
+		get { return _byteOffset; }
 	}
 
 	/// <summary>
@@ -65,7 +65,7 @@ internal struct AddressSpan
 	{
 		get
 		{
-			return _byteCount;
+			return _operandOffset;
 		}
 	}
 
@@ -76,7 +76,7 @@ internal struct AddressSpan
 	{
 		get
 		{
-			return _byteCount == 0 && _absoluteByteCount == 0 && _bitCount == 0;
+			return _operandOffset == 0 && _byteOffset == 0 && _bitOffset == 0;
 		}
 	}
 
@@ -120,8 +120,8 @@ internal struct AddressSpan
 	/// </summary>
 	public AddressSpan Add(AddressSpan other)
 	{
-		int by = this._byteCount + other._byteCount;
-		return new AddressSpan(by, this._absoluteByteCount + other._absoluteByteCount, _bitCount + other._bitCount);
+		int by = this._operandOffset + other._operandOffset;
+		return new AddressSpan(by, this._byteOffset + other._byteOffset, _bitOffset + other._bitOffset);
 	}
 
 	/// <summary>
@@ -131,8 +131,8 @@ internal struct AddressSpan
 	{
 		// Each difference below zero clamps to zero through the constructor; it does not borrow.
 		// Example: 3 bytes minus 5 bytes gives 0 bytes.
-		int by = this._byteCount - other._byteCount;
-		return new AddressSpan(by, this._absoluteByteCount - other._absoluteByteCount, _bitCount - other._bitCount);
+		int by = this._operandOffset - other._operandOffset;
+		return new AddressSpan(by, this._byteOffset - other._byteOffset, _bitOffset - other._bitOffset);
 	}
 
 	/// <summary>
@@ -144,7 +144,7 @@ internal struct AddressSpan
 	{
 		return StringHelper.Format
 		(
-		   "0 - {0}.{1}.{2}", _byteCount, _absoluteByteCount, _bitCount
+		   "0 - {0}.{1}.{2}", _operandOffset, _byteOffset, _bitOffset
 		);
 	}
 
