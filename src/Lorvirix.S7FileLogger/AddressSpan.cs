@@ -98,21 +98,21 @@ internal struct AddressSpan
 		// Each part is an absolute difference taken on its own, so the order of the arguments does
 		// not matter. Example: bytes 10.3 and 12.1 give 2 bytes and 2 bits, not a single combined
 		// bit distance.
-		int op, an, inj;
+		int operands, bytes, bits;
 
-		op =
+		operands =
 		  Math.Max(left.OperandNumber, right.OperandNumber) -
 		  Math.Min(left.OperandNumber, right.OperandNumber);
 
-		an =
+		bytes =
 		  Math.Max(left.ByteNumber, right.ByteNumber) -
 		  Math.Min(left.ByteNumber, right.ByteNumber);
 
-		inj =
+		bits =
 		  Math.Max(left.BitNumber, right.BitNumber) -
 		  Math.Min(left.BitNumber, right.BitNumber);
 
-		return new AddressSpan(op, an, inj);
+		return new AddressSpan(operands, bytes, bits);
 	}
 
 	/// <summary>
