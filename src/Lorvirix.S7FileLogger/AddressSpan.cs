@@ -120,8 +120,7 @@ internal struct AddressSpan
 	/// </summary>
 	public AddressSpan Add(AddressSpan other)
 	{
-		int by = this._operandOffset + other._operandOffset;
-		return new AddressSpan(by, this._byteOffset + other._byteOffset, _bitOffset + other._bitOffset);
+		return new AddressSpan(this._operandOffset + other._operandOffset, this._byteOffset + other._byteOffset, _bitOffset + other._bitOffset);
 	}
 
 	/// <summary>
@@ -131,8 +130,7 @@ internal struct AddressSpan
 	{
 		// Each difference below zero clamps to zero through the constructor; it does not borrow.
 		// Example: 3 bytes minus 5 bytes gives 0 bytes.
-		int by = this._operandOffset - other._operandOffset;
-		return new AddressSpan(by, this._byteOffset - other._byteOffset, _bitOffset - other._bitOffset);
+		return new AddressSpan(this._operandOffset - other._operandOffset, this._byteOffset - other._byteOffset, _bitOffset - other._bitOffset);
 	}
 
 	/// <summary>
