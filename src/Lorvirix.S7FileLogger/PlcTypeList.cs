@@ -11,15 +11,15 @@ internal sealed class PlcTypeList : IEnumerable<PlcType>
     private int totalSize;
 
     private List<PlcType> items = new List<PlcType>();
-    public PlcTypeList(IEnumerable<PlcType> e) : this()
+    public PlcTypeList(IEnumerable<PlcType> types) : this()
     {
         PlcType type = null;
 
         // The source sequence is required, though it may be empty, which leaves size and count at
         // zero.
-        Guard.DenyNull(e, Strings.IoException);
+        Guard.DenyNull(types, Strings.IoException);
 
-        foreach (PlcType s in e)
+        foreach (PlcType s in types)
         {
             type = s;
             // Null entries are skipped: they add nothing to the size and never appear in the list.
@@ -47,13 +47,13 @@ internal sealed class PlcTypeList : IEnumerable<PlcType>
         return totalSize;
     }
 
-    public PlcType this[int e]
+    public PlcType this[int index]
     {
         get
         {
             // Rejects indexes outside the item range before the list is read.
-            Guard.DenyOutOfRange(e, Strings.IoException, 0, items.Count);
-            return items[e];
+            Guard.DenyOutOfRange(index, Strings.IoException, 0, items.Count);
+            return items[index];
         }
     }
 
@@ -75,18 +75,18 @@ internal sealed class PlcTypeList : IEnumerable<PlcType>
     /// Yields each non-null value's type in order, so duplicates are kept for the constructor to
     /// handle.
     /// </summary>
-    private static IEnumerable<PlcType> GetTypes(IEnumerable<IPlcValue> e)
+    private static IEnumerable<PlcType> GetTypes(IEnumerable<IPlcValue> values)
     {
-        Guard.DenyNull(e, Strings.IoException);
+        Guard.DenyNull(values, Strings.IoException);
 
-        using (IEnumerator<IPlcValue> b = e.GetEnumerator())
+        using (IEnumerator<IPlcValue> enumerator = values.GetEnumerator())
         {
-            while (b.MoveNext())
+            while (enumerator.MoveNext())
             {
-                IPlcValue t = b.Current;
-                if (t != null)
+                IPlcValue value = enumerator.Current;
+                if (value != null)
                 {
-                    yield return t.Type;
+                    yield return value.Type;
                 }
             }
         }
