@@ -13,15 +13,12 @@ internal sealed class PlcTypeList : IEnumerable<PlcType>
     private List<PlcType> items = new List<PlcType>();
     public PlcTypeList(IEnumerable<PlcType> types) : this()
     {
-        PlcType type = null;
-
         // The source sequence is required, though it may be empty, which leaves size and count at
         // zero.
         Guard.DenyNull(types, Strings.IoException);
 
-        foreach (PlcType s in types)
+        foreach (PlcType type in types)
         {
-            type = s;
             // Null entries are skipped: they add nothing to the size and never appear in the list.
             if (type == null)
             {
