@@ -493,9 +493,9 @@ internal sealed class PlcVariableCollection : TimeStampedItem, IItemCollection<F
 
 	public IEnumerable<object> GetValues()
 	{
-		foreach (object obj in this.values)
+		foreach (object value in this.values)
 		{
-			yield return obj;
+			yield return value;
 		}
 		yield break;
 	}
@@ -511,9 +511,9 @@ internal sealed class PlcVariableCollection : TimeStampedItem, IItemCollection<F
 
 	public IEnumerable<LoggedVariable> GetTags()
 	{
-		foreach (LoggedVariable var in this.vars)
+		foreach (LoggedVariable variable in this.vars)
 		{
-			yield return var;
+			yield return variable;
 		}
 		yield break;
 	}
