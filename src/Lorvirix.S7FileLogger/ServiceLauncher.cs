@@ -497,7 +497,6 @@ internal sealed class PlcVariableCollection : TimeStampedItem, IItemCollection<F
 		{
 			yield return value;
 		}
-		yield break;
 	}
 
 	public LoggedVariable GetTag(int index)
@@ -515,7 +514,6 @@ internal sealed class PlcVariableCollection : TimeStampedItem, IItemCollection<F
 		{
 			yield return variable;
 		}
-		yield break;
 	}
 
 	public int IndexOfTag(LoggedVariable variable)
