@@ -78,7 +78,6 @@ internal sealed class CyclicInt16Block : PlcBlockDataReader
         }
     }
 
-    [SpecialName]
     public sealed override Int32 GetRowCount()
     {
         // After OnBeforeRead the row count is the computed span between the counters, not the base
@@ -92,7 +91,6 @@ internal sealed class CyclicInt16Block : PlcBlockDataReader
     public PlcInt16 StartCounter
     { get { return this.plcLengthWrite; } }
 
-    [SpecialName]
     protected override AckState CreateDefaultReadMode()
     {
         return AckState.Acknowledged;

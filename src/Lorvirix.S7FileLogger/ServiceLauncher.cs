@@ -430,7 +430,6 @@ internal sealed class PlcVariableCollection : TimeStampedItem, IItemCollection<F
 		return this.vars.Length;
 	}
 
-	[IndexerName("Item")]
 	public object this[int index]
 	{
 		get
