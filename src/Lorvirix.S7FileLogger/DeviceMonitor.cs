@@ -90,7 +90,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		if (SelectionCache.WhereFilter == null)
 			SelectionCache.WhereFilter = SelectionCache.Instance.IsSelected;
 
-		IEnumerable<LoggedVariable> variables = ((IEnumerable<LoggedVariable>)this.Records).Where(SelectionCache.WhereFilter);
+		IEnumerable<LoggedVariable> variables = this.Records.Where(SelectionCache.WhereFilter);
 
 		if (SelectionCache.SelectConverter == null)
 			SelectionCache.SelectConverter = SelectionCache.Instance.ToPlcType;
@@ -124,7 +124,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	{
 		// Acknowledgement runs only when the loaded items contain variable data and direct mode is
 		// on. Toggle reads the flag and writes back its inverse.
-		if (((IEnumerable)e.Items).OfType<PlcVariableCollection>().Any())
+		if (e.Items.OfType<PlcVariableCollection>().Any())
 		{
 			if (this.settings.GetIsDirect())
 			{
