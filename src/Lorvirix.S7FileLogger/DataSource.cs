@@ -227,38 +227,38 @@ internal abstract class DataSource<TRecord> : IDisposable
 
 	protected virtual void OnError(ExceptionEventArgs e)
 	{
-		EventHandler<ExceptionEventArgs> ev_h = errorHandler;
-		if (ev_h != null) ev_h(this, e);
+		EventHandler<ExceptionEventArgs> handler = errorHandler;
+		if (handler != null) handler(this, e);
 	}
 
 	protected virtual void OnDataLoaded(ItemsEventArgs<TRecord> e)
 	{
-		EventHandler<ItemsEventArgs<TRecord>> ev_h = dataLoadedHandler;
-		if (ev_h != null) ev_h(this, e);
+		EventHandler<ItemsEventArgs<TRecord>> handler = dataLoadedHandler;
+		if (handler != null) handler(this, e);
 	}
 
 	protected virtual void OnLoaded(EventArgs e)
 	{
-		EventHandler ev_h = loadedHandler;
-		if (ev_h != null) ev_h(this, e);
+		EventHandler handler = loadedHandler;
+		if (handler != null) handler(this, e);
 	}
 
 	protected virtual void OnLoading(EventArgs e)
 	{
-		EventHandler ev_h = loadingHandler;
-		if (ev_h != null) ev_h(this, e);
+		EventHandler handler = loadingHandler;
+		if (handler != null) handler(this, e);
 	}
 
 	protected virtual void OnUnloaded(EventArgs e)
 	{
-		EventHandler ev_h = unloadedHandler;
-		if (ev_h != null) ev_h(this, e);
+		EventHandler handler = unloadedHandler;
+		if (handler != null) handler(this, e);
 	}
 
 	protected virtual void OnUnloading(EventArgs e)
 	{
-		EventHandler ev_h = unloadingHandler;
-		if (ev_h != null) ev_h(this, e);
+		EventHandler handler = unloadingHandler;
+		if (handler != null) handler(this, e);
 	}
 
 	private void ThrowIfInvalid()
