@@ -512,14 +512,14 @@ internal abstract class PlcConnectionBase {
     }
   }
 
-  private void OnPrimaryDeviceUpdated(object source, ConnectionEventArgs target) {
+  private void OnPrimaryDeviceUpdated(object sender, ConnectionEventArgs e) {
     // An update from the primary arms this timer; an update from the secondary disarms it.
     if (!this.timerStarted) {
       this.StartTimer();
     }
   }
 
-  private void OnSecondaryDeviceUpdated(object source, ConnectionEventArgs target) {
+  private void OnSecondaryDeviceUpdated(object sender, ConnectionEventArgs e) {
     if (this.timerStarted) {
       this.StopTimer();
     }
