@@ -536,7 +536,7 @@ internal abstract class PlcConnectionBase {
           this.timer.Change(this.interval.Value, this.interval.Value);
         } else {
           // With no interval the timer stays disarmed but still counts as started.
-          this.timer.Change(-1, -1);
+          this.timer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         this.timerStarted = true;
@@ -549,7 +549,7 @@ internal abstract class PlcConnectionBase {
     {
       if (this.timerStarted) {
         this.OnStopping();
-        this.timer.Change(-1, -1);
+        this.timer.Change(Timeout.Infinite, Timeout.Infinite);
         this.pollCount = 0;
         this.timerStarted = false;
       }
