@@ -21,8 +21,8 @@ internal sealed class ObservableSettings
    private EventHandler AnyChanged;
    private EventHandler NumberChanged;
    private EventHandler TextChanged;
-   private EventHandler FlagChanged;
-   private EventHandler CountChanged;
+   private EventHandler LabelChanged;
+   private EventHandler MaximumChanged;
    #endregion Private Fields
 
    #region Public Events
@@ -107,51 +107,51 @@ internal sealed class ObservableSettings
       } while (eventHandler != eventHandler2);
    }
 
-   public void AddFlagChanged(EventHandler value)
+   public void AddLabelChanged(EventHandler value)
    {
-      EventHandler eventHandler = FlagChanged;
+      EventHandler eventHandler = LabelChanged;
       EventHandler eventHandler2;
       do
       {
          eventHandler2 = eventHandler;
          EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref FlagChanged, value2, eventHandler2);
+         eventHandler = Interlocked.CompareExchange(ref LabelChanged, value2, eventHandler2);
       } while (eventHandler != eventHandler2);
    }
 
-   public void RemoveFlagChanged(EventHandler value)
+   public void RemoveLabelChanged(EventHandler value)
    {
-      EventHandler eventHandler = FlagChanged;
+      EventHandler eventHandler = LabelChanged;
       EventHandler eventHandler2;
       do
       {
          eventHandler2 = eventHandler;
          EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref FlagChanged, value2, eventHandler2);
+         eventHandler = Interlocked.CompareExchange(ref LabelChanged, value2, eventHandler2);
       } while (eventHandler != eventHandler2);
    }
 
-   public void AddCountChanged(EventHandler value)
+   public void AddMaximumChanged(EventHandler value)
    {
-      EventHandler eventHandler = CountChanged;
+      EventHandler eventHandler = MaximumChanged;
       EventHandler eventHandler2;
       do
       {
          eventHandler2 = eventHandler;
          EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref CountChanged, value2, eventHandler2);
+         eventHandler = Interlocked.CompareExchange(ref MaximumChanged, value2, eventHandler2);
       } while (eventHandler != eventHandler2);
    }
 
-   public void RemoveCountChanged(EventHandler value)
+   public void RemoveMaximumChanged(EventHandler value)
    {
-      EventHandler eventHandler = CountChanged;
+      EventHandler eventHandler = MaximumChanged;
       EventHandler eventHandler2;
       do
       {
          eventHandler2 = eventHandler;
          EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref CountChanged, value2, eventHandler2);
+         eventHandler = Interlocked.CompareExchange(ref MaximumChanged, value2, eventHandler2);
       } while (eventHandler != eventHandler2);
    }
 
@@ -216,14 +216,14 @@ internal sealed class ObservableSettings
    }
 
    /// <summary>
-   /// A label change raises FlagChanged, not a label-specific event.
+   /// A label change raises LabelChanged.
    /// </summary>
    public void SetLabel(string value)
    {
       if (_Label != value)
       {
          _Label = value;
-         OnFlagChanged(EventArgs.Empty);
+         OnLabelChanged(EventArgs.Empty);
       }
    }
 
@@ -241,7 +241,7 @@ internal sealed class ObservableSettings
       if (_Maximum != value)
       {
          _Maximum = value;
-         OnCountChanged(EventArgs.Empty);
+         OnMaximumChanged(EventArgs.Empty);
       }
    }
 
@@ -310,9 +310,9 @@ internal sealed class ObservableSettings
       OnAnyChanged(e);
    }
 
-   protected void OnFlagChanged(EventArgs e)
+   protected void OnLabelChanged(EventArgs e)
    {
-      EventHandler eventHandler = FlagChanged;
+      EventHandler eventHandler = LabelChanged;
       if (eventHandler != null)
       {
          eventHandler.Invoke(this, e);
@@ -320,9 +320,9 @@ internal sealed class ObservableSettings
       OnAnyChanged(e);
    }
 
-   protected void OnCountChanged(EventArgs e)
+   protected void OnMaximumChanged(EventArgs e)
    {
-      EventHandler eventHandler = CountChanged;
+      EventHandler eventHandler = MaximumChanged;
       if (eventHandler != null)
       {
          eventHandler.Invoke(this, e);
