@@ -33,14 +33,14 @@ internal sealed class ObservableSettings
    /// </summary>
    public void AddAnyChanged(EventHandler value)
    {
-      EventHandler eventHandler = AnyChanged;
-      EventHandler eventHandler2;
+      EventHandler current = AnyChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref AnyChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Combine(expected, value);
+         current = Interlocked.CompareExchange(ref AnyChanged, updated, expected);
+      } while (current != expected);
    }
 
    /// <summary>
@@ -49,110 +49,110 @@ internal sealed class ObservableSettings
    /// </summary>
    public void RemoveAnyChanged(EventHandler value)
    {
-      EventHandler eventHandler = AnyChanged;
-      EventHandler eventHandler2;
+      EventHandler current = AnyChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref AnyChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Remove(expected, value);
+         current = Interlocked.CompareExchange(ref AnyChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void AddNumberChanged(EventHandler value)
    {
-      EventHandler eventHandler = NumberChanged;
-      EventHandler eventHandler2;
+      EventHandler current = NumberChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref NumberChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Combine(expected, value);
+         current = Interlocked.CompareExchange(ref NumberChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void RemoveNumberChanged(EventHandler value)
    {
-      EventHandler eventHandler = NumberChanged;
-      EventHandler eventHandler2;
+      EventHandler current = NumberChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref NumberChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Remove(expected, value);
+         current = Interlocked.CompareExchange(ref NumberChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void AddTextChanged(EventHandler value)
    {
-      EventHandler eventHandler = TextChanged;
-      EventHandler eventHandler2;
+      EventHandler current = TextChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref TextChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Combine(expected, value);
+         current = Interlocked.CompareExchange(ref TextChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void RemoveTextChanged(EventHandler value)
    {
-      EventHandler eventHandler = TextChanged;
-      EventHandler eventHandler2;
+      EventHandler current = TextChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref TextChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Remove(expected, value);
+         current = Interlocked.CompareExchange(ref TextChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void AddLabelChanged(EventHandler value)
    {
-      EventHandler eventHandler = LabelChanged;
-      EventHandler eventHandler2;
+      EventHandler current = LabelChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref LabelChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Combine(expected, value);
+         current = Interlocked.CompareExchange(ref LabelChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void RemoveLabelChanged(EventHandler value)
    {
-      EventHandler eventHandler = LabelChanged;
-      EventHandler eventHandler2;
+      EventHandler current = LabelChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref LabelChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Remove(expected, value);
+         current = Interlocked.CompareExchange(ref LabelChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void AddMaximumChanged(EventHandler value)
    {
-      EventHandler eventHandler = MaximumChanged;
-      EventHandler eventHandler2;
+      EventHandler current = MaximumChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Combine(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref MaximumChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Combine(expected, value);
+         current = Interlocked.CompareExchange(ref MaximumChanged, updated, expected);
+      } while (current != expected);
    }
 
    public void RemoveMaximumChanged(EventHandler value)
    {
-      EventHandler eventHandler = MaximumChanged;
-      EventHandler eventHandler2;
+      EventHandler current = MaximumChanged;
+      EventHandler expected;
       do
       {
-         eventHandler2 = eventHandler;
-         EventHandler value2 = (EventHandler) Delegate.Remove(eventHandler2, value);
-         eventHandler = Interlocked.CompareExchange(ref MaximumChanged, value2, eventHandler2);
-      } while (eventHandler != eventHandler2);
+         expected = current;
+         EventHandler updated = (EventHandler) Delegate.Remove(expected, value);
+         current = Interlocked.CompareExchange(ref MaximumChanged, updated, expected);
+      } while (current != expected);
    }
 
    #endregion Public Events
