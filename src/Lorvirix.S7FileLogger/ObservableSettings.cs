@@ -250,8 +250,7 @@ internal sealed class ObservableSettings
    /// </summary>
    public void Decrement()
    {
-      long number = GetNumber();
-      SetNumber(number - 1);
+      SetNumber(GetNumber() - 1);
    }
 
    /// <summary>
@@ -259,8 +258,7 @@ internal sealed class ObservableSettings
    /// </summary>
    public void Increment()
    {
-      long number = GetNumber();
-      SetNumber(number + 1);
+      SetNumber(GetNumber() + 1);
    }
 
    /// <summary>
