@@ -64,10 +64,10 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		_entity = new S7FileLoggerSettings(project.Project, name);
 		CreateSubDirectoryName();
 		CreateFileName();
-		TriggerViewModel v = new TriggerViewModel(LocalizationManager.Localize("Interval", (string)null), _triggers);
-		v.Type = TriggerType.Interval;
-		_triggers.Add(v);
-		_entity.GetTags().Add(v.Trigger);
+		TriggerViewModel trigger = new TriggerViewModel(LocalizationManager.Localize("Interval", (string)null), _triggers);
+		trigger.Type = TriggerType.Interval;
+		_triggers.Add(trigger);
+		_entity.GetTags().Add(trigger.Trigger);
 		_currentTrigger = _triggers.FirstOrDefault();
 	}
 
@@ -604,19 +604,19 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 					return;
 				}
 				// A space is used as the 'no invalid character found' marker.
-				char c = ' ';
+				char invalidChar = ' ';
 				char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
-				foreach (char c2 in invalidFileNameChars)
+				foreach (char ch in invalidFileNameChars)
 				{
-					if (value.IndexOf(c2) != -1)
+					if (value.IndexOf(ch) != -1)
 					{
-						c = c2;
+						invalidChar = ch;
 						break;
 					}
 				}
-				if (c != ' ')
+				if (invalidChar != ' ')
 				{
-					SetError("FileName", "@ERR_INVALID_FILENAME_CHAR", c);
+					SetError("FileName", "@ERR_INVALID_FILENAME_CHAR", invalidChar);
 					return;
 				}
 				ClearError("FileName");
@@ -1262,22 +1262,22 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			if (_entity.GetLabel() != value)
 			{
-				char c = ' ';
+				char invalidChar = ' ';
 				if (!string.IsNullOrEmpty(value))
 				{
 					char[] invalidPathChars = Path.GetInvalidPathChars();
-					foreach (char c2 in invalidPathChars)
+					foreach (char ch in invalidPathChars)
 					{
-						if (value.IndexOf(c2) != -1)
+						if (value.IndexOf(ch) != -1)
 						{
-							c = c2;
+							invalidChar = ch;
 							break;
 						}
 					}
 				}
-				if (c != ' ')
+				if (invalidChar != ' ')
 				{
-					SetError("SubDirectoryName", "@ERR_INVALID_FILENAME_CHAR", c);
+					SetError("SubDirectoryName", "@ERR_INVALID_FILENAME_CHAR", invalidChar);
 					return;
 				}
 				ClearError("SubDirectoryName");
@@ -1508,9 +1508,9 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	public void AddTrigger()
 	{
-		bool flag = _triggers.Count < LicenseLimits.GetSampleLimit();
-		Triggers.AllowNew = flag;
-		if (!flag)
+		bool canAdd = _triggers.Count < LicenseLimits.GetSampleLimit();
+		Triggers.AllowNew = canAdd;
+		if (!canAdd)
 		{
 			return;
 		}
@@ -1526,9 +1526,9 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	public void AddVariable()
 	{
-		bool flag = _variables.Count < LicenseLimits.GetRowLimit();
-		Variables.AllowNew = flag;
-		if (flag)
+		bool canAdd = _variables.Count < LicenseLimits.GetRowLimit();
+		Variables.AllowNew = canAdd;
+		if (canAdd)
 		{
 			VariableViewModel variable = _newVariable;
 			if (variable == null)
@@ -1602,27 +1602,27 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		_triggers.RaiseListChangedEvents = false;
 		_triggers.Clear();
 		_entity.GetTags().Clear();
-		TriggerViewModel viewModel;
+		TriggerViewModel source;
 		TriggerViewModel linked;
-		Dictionary<Guid, TriggerViewModel> dictionary = new Dictionary<Guid, TriggerViewModel>();
-		foreach (TriggerViewModel item in channel._triggers)
+		Dictionary<Guid, TriggerViewModel> copies = new Dictionary<Guid, TriggerViewModel>();
+		foreach (TriggerViewModel trigger in channel._triggers)
 		{
-			TriggerViewModel triggerViewModel = item.CopyWithTriggers(_triggers);
-			dictionary.Add(item.Id, triggerViewModel);
-			_triggers.Add(triggerViewModel);
-			_entity.GetTags().Add(triggerViewModel.Trigger);
+			TriggerViewModel copy = trigger.CopyWithTriggers(_triggers);
+			copies.Add(trigger.Id, copy);
+			_triggers.Add(copy);
+			_entity.GetTags().Add(copy.Trigger);
 		}
 		// Second pass: every copy exists only now, so start and stop links can be remapped from
 		// source ids to the ids of the copies. Links to the default triggers or to triggers
 		// outside the source list are left as CopyWithTriggers set them.
 		for (int i = 0; i < channel._triggers.Count; i++)
 		{
-			viewModel = channel._triggers[i];
-			if (viewModel.StartTrigger != TriggerViewModel.DefaultStartTrigger() && viewModel.StartTrigger != null && dictionary.TryGetValue(viewModel.StartTrigger.Id, out linked))
+			source = channel._triggers[i];
+			if (source.StartTrigger != TriggerViewModel.DefaultStartTrigger() && source.StartTrigger != null && copies.TryGetValue(source.StartTrigger.Id, out linked))
 			{
 				_triggers[i].StartTriggerId = linked.Id;
 			}
-			if (viewModel.StopTrigger != TriggerViewModel.DefaultStopTrigger() && viewModel.StopTrigger != null && dictionary.TryGetValue(viewModel.StopTrigger.Id, out linked))
+			if (source.StopTrigger != TriggerViewModel.DefaultStopTrigger() && source.StopTrigger != null && copies.TryGetValue(source.StopTrigger.Id, out linked))
 			{
 				_triggers[i].StopTriggerId = linked.Id;
 			}
@@ -1634,11 +1634,11 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		// Mappings are cleared and refilled by hand while list events are off, so
 		// OnVariablesListChanged does not add each variable twice.
 		_entity.GetMappings().Clear();
-		foreach (VariableViewModel item2 in channel._variables)
+		foreach (VariableViewModel variable in channel._variables)
 		{
-			VariableViewModel variableViewModel = item2.Duplicate();
-			_variables.Add(variableViewModel);
-			_entity.GetMappings().Add(variableViewModel.Variable);
+			VariableViewModel copy = variable.Duplicate();
+			_variables.Add(copy);
+			_entity.GetMappings().Add(copy.Variable);
 		}
 		_currentVariable = _variables.FirstOrDefault();
 		_variables.RaiseListChangedEvents = true;
@@ -1652,43 +1652,43 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	public VariableViewModel CreateNextVariable()
 	{
-		VariableViewModel variableViewModel = null;
+		VariableViewModel variable = null;
 		// With no previous variable there is no address to follow, so only the name is set.
 		if (_variables.Count == 0)
 		{
-			variableViewModel = new VariableViewModel(GetNewVariableName(null));
+			variable = new VariableViewModel(GetNewVariableName(null));
 		}
 		else
 		{
-			VariableViewModel variableViewModel2 = _variables[_variables.Count - 1];
-			variableViewModel = new VariableViewModel(GetNewVariableName(variableViewModel2.Name));
-			variableViewModel.IsEnabled = variableViewModel2.IsEnabled;
-			PlcAddress address = variableViewModel2.Address;
-			PlcAddress value = null;
-			int? num2 = variableViewModel2.Length;
+			VariableViewModel previous = _variables[_variables.Count - 1];
+			variable = new VariableViewModel(GetNewVariableName(previous.Name));
+			variable.IsEnabled = previous.IsEnabled;
+			PlcAddress address = previous.Address;
+			PlcAddress nextAddress = null;
+			int? length = previous.Length;
 			switch (address.RawType)
 			{
 			case PlcRawType.Bit:
-				value = ((!num2.HasValue) ? address.Offset(0, 0, 1) : address.Offset(0, 0, num2.Value));
+				nextAddress = ((!length.HasValue) ? address.Offset(0, 0, 1) : address.Offset(0, 0, length.Value));
 				break;
 			default:
 				{
 					int size = PlcRawTypes.GetSize(address.RawType);
-					if (variableViewModel2.Type == VariableType.String)
+					if (previous.Type == VariableType.String)
 					{
-						int? num = num2;
-						num2 = ((!num.HasValue) ? null : ((int?)num.GetValueOrDefault() + 2));
+						int? num = length;
+						length = ((!num.HasValue) ? null : ((int?)num.GetValueOrDefault() + 2));
 					}
-					value = ((!num2.HasValue) ? address.Offset(0, size) : address.Offset(0, num2.Value * size));
+					nextAddress = ((!length.HasValue) ? address.Offset(0, size) : address.Offset(0, length.Value * size));
 					break;
 				}
 			}
-			variableViewModel.Type = variableViewModel2.Type;
-			variableViewModel.Address = value;
-			variableViewModel.Format = variableViewModel2.Format.CloneFormat();
-			variableViewModel.Length = variableViewModel2.Length;
+			variable.Type = previous.Type;
+			variable.Address = nextAddress;
+			variable.Format = previous.Format.CloneFormat();
+			variable.Length = previous.Length;
 		}
-		return variableViewModel;
+		return variable;
 	}
 
 	void IChannelView.Close()
@@ -1705,16 +1705,16 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	void IChannelView.Write(object e)
 	{
-		IEnumerable<LogRecord> obj = e as IEnumerable<LogRecord>;
-		if (obj != null)
+		IEnumerable<LogRecord> records = e as IEnumerable<LogRecord>;
+		if (records != null)
 		{
-			AddTask(_fileTasks, obj.OfType<PlcVariableCollection>());
-			IEnumerable<DeviceEvent> source = obj.OfType<DeviceEvent>();
-			AddTask(_eventRecords, source);
-			IEnumerable<DeviceEvent> source2 = from v in source
+			AddTask(_fileTasks, records.OfType<PlcVariableCollection>());
+			IEnumerable<DeviceEvent> events = records.OfType<DeviceEvent>();
+			AddTask(_eventRecords, events);
+			IEnumerable<DeviceEvent> errors = from v in events
 				where v.Type == EventRecordType.Error
 				select v;
-			Exception = (from v in source2
+			Exception = (from v in errors
 				select v.Exception).FirstOrDefault();
 		}
 	}
@@ -1768,29 +1768,29 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	public void RemoveCurrentTrigger()
 	{
-		int num = _triggers.IndexOf(_currentTrigger);
-		if (num != -1)
+		int index = _triggers.IndexOf(_currentTrigger);
+		if (index != -1)
 		{
 			_entity.GetTags().Remove(_currentTrigger.Trigger);
-			foreach (TriggerViewModel item in _triggers)
+			foreach (TriggerViewModel trigger in _triggers)
 			{
-				if (item.StartTrigger == _currentTrigger)
+				if (trigger.StartTrigger == _currentTrigger)
 				{
-					item.StartTriggerId = Guid.Empty;
+					trigger.StartTriggerId = Guid.Empty;
 				}
-				if (item.StopTrigger == _currentTrigger)
+				if (trigger.StopTrigger == _currentTrigger)
 				{
-					item.StopTriggerId = Guid.Empty;
+					trigger.StopTriggerId = Guid.Empty;
 				}
 			}
-			_triggers.RemoveAt(num);
-			if (num < _triggers.Count)
+			_triggers.RemoveAt(index);
+			if (index < _triggers.Count)
 			{
-				CurrentTrigger = _triggers[num];
+				CurrentTrigger = _triggers[index];
 			}
-			else if (num >= _triggers.Count && _triggers.Count != 0)
+			else if (index >= _triggers.Count && _triggers.Count != 0)
 			{
-				CurrentTrigger = _triggers[--num];
+				CurrentTrigger = _triggers[--index];
 			}
 			else
 			{
@@ -1832,16 +1832,16 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 
 	public void BrowseDirectory()
 	{
-		using FolderBrowserDialog val = new FolderBrowserDialog();
-		val.Description = LocalizationManager.Localize("Directory Path", (string)null);
-		val.ShowNewFolderButton = true;
+		using FolderBrowserDialog dialog = new FolderBrowserDialog();
+		dialog.Description = LocalizationManager.Localize("Directory Path", (string)null);
+		dialog.ShowNewFolderButton = true;
 		if (!string.IsNullOrEmpty(DirectoryPath))
 		{
-			val.SelectedPath = DirectoryPath;
+			dialog.SelectedPath = DirectoryPath;
 		}
-		if (val.ShowDialog() == DialogResult.OK)
+		if (dialog.ShowDialog() == DialogResult.OK)
 		{
-			DirectoryPath = val.SelectedPath;
+			DirectoryPath = dialog.SelectedPath;
 		}
 	}
 
@@ -1912,12 +1912,12 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			_entity.SetTargetKind(data);
 			Exception = null;
 			DeviceInfo = _entity.GetDevice().GetInfo();
-			bool flag = false;
+			bool isEmpty = false;
 			if (!_deviceInfo.HasCopyright && !_deviceInfo.HasLocation && !_deviceInfo.HasMemoryCardSerial && !_deviceInfo.HasModuleName && !_deviceInfo.HasModuleSerial && !_deviceInfo.HasModuleType && !_deviceInfo.HasName && !_deviceInfo.HasPlantId && !_deviceInfo.HasTime)
 			{
-				flag = true;
+				isEmpty = true;
 			}
-			MessageDialog.ShowInformation(flag ? "NoDeviceInfoMessage" : "DeviceInfoMessage");
+			MessageDialog.ShowInformation(isEmpty ? "NoDeviceInfoMessage" : "DeviceInfoMessage");
 		}
 		catch (Exception ex)
 		{
@@ -1950,17 +1950,17 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	private int GetNewTriggerName()
 	{
-		int num = 1;
+		int number = 1;
 		foreach (TriggerViewModel trigger in _triggers)
 		{
-			int newObjectName = GetNewObjectName(trigger.Name);
-			if (newObjectName < num)
+			int trailingNumber = GetNewObjectName(trigger.Name);
+			if (trailingNumber < number)
 			{
 				continue;
 			}
-			num = newObjectName + 1;
+			number = trailingNumber + 1;
 		}
-		return num;
+		return number;
 	}
 
 	/// <summary>
@@ -1969,28 +1969,28 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	private int GetNewVariableNumber(string name)
 	{
-		int num = 1;
+		int number = 1;
 		if (string.IsNullOrEmpty(name))
 		{
 			foreach (VariableViewModel variable in _variables)
 			{
-				int newObjectName = GetNewObjectName(variable.Name);
-				if (newObjectName < num)
+				int trailingNumber = GetNewObjectName(variable.Name);
+				if (trailingNumber < number)
 				{
 					continue;
 				}
-				num = newObjectName + 1;
+				number = trailingNumber + 1;
 			}
 		}
 		else
 		{
-			int newObjectName2 = GetNewObjectName(name);
-			if (newObjectName2 >= num)
+			int trailingNumber = GetNewObjectName(name);
+			if (trailingNumber >= number)
 			{
-				num = newObjectName2 + 1;
+				number = trailingNumber + 1;
 			}
 		}
-		return num;
+		return number;
 	}
 
 	/// <summary>
@@ -2005,13 +2005,13 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			name = LocalizationManager.Localize("New Name", (string)null);
 			return Lorvirix.StringHelper.Format(name, newVariableNumber);
 		}
-		int num = name.LastIndexOf(' ');
+		int separator = name.LastIndexOf(' ');
 		int result;
-		if (num == -1 || !int.TryParse(name.Substring(num + 1), out result))
+		if (separator == -1 || !int.TryParse(name.Substring(separator + 1), out result))
 		{
 			return Lorvirix.StringHelper.Format("{0} {1}", name, newVariableNumber);
 		}
-		return Lorvirix.StringHelper.Format("{0} {1}", name.Substring(0, num), newVariableNumber);
+		return Lorvirix.StringHelper.Format("{0} {1}", name.Substring(0, separator), newVariableNumber);
 	}
 
 	/// <summary>
@@ -2020,11 +2020,11 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	private int GetNewObjectName(string name)
 	{
-		int num = name.LastIndexOf(' ');
-		if (num != -1)
+		int separator = name.LastIndexOf(' ');
+		if (separator != -1)
 		{
 			int result;
-			if (int.TryParse(name.Substring(num + 1), out result))
+			if (int.TryParse(name.Substring(separator + 1), out result))
 			{
 				return result;
 			}
