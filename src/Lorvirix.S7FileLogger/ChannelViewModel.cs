@@ -64,7 +64,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		_entity = new S7FileLoggerSettings(project.Project, name);
 		CreateSubDirectoryName();
 		CreateFileName();
-		TriggerViewModel trigger = new TriggerViewModel(LocalizationManager.Localize("Interval", (string)null), _triggers);
+		TriggerViewModel trigger = new TriggerViewModel(LocalizationManager.Localize("Interval", null), _triggers);
 		trigger.Type = TriggerType.Interval;
 		_triggers.Add(trigger);
 		_entity.GetTags().Add(trigger.Trigger);
@@ -1514,7 +1514,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			return;
 		}
-		TriggerViewModel viewModel = new TriggerViewModel(Lorvirix.StringHelper.Format(LocalizationManager.Localize("New Name", (string)null), GetNewTriggerName()), _triggers);
+		TriggerViewModel viewModel = new TriggerViewModel(Lorvirix.StringHelper.Format(LocalizationManager.Localize("New Name", null), GetNewTriggerName()), _triggers);
 		_triggers.Add(viewModel);
 		_entity.GetTags().Add(viewModel.Trigger);
 		CurrentTrigger = viewModel;
@@ -1757,7 +1757,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		}
 		if (HasException)
 		{
-			MessageDialog.ShowError(Lorvirix.StringHelper.Format(LocalizationManager.Localize("ChannelErrorMessage", (string)null), ExceptionText));
+			MessageDialog.ShowError(Lorvirix.StringHelper.Format(LocalizationManager.Localize("ChannelErrorMessage", null), ExceptionText));
 		}
 	}
 
@@ -1833,7 +1833,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	public void BrowseDirectory()
 	{
 		using FolderBrowserDialog dialog = new FolderBrowserDialog();
-		dialog.Description = LocalizationManager.Localize("Directory Path", (string)null);
+		dialog.Description = LocalizationManager.Localize("Directory Path", null);
 		dialog.ShowNewFolderButton = true;
 		if (!string.IsNullOrEmpty(DirectoryPath))
 		{
@@ -1927,7 +1927,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		message = ExceptionText;
 		if (!string.IsNullOrEmpty(message))
 		{
-			MessageDialog.ShowError(Lorvirix.StringHelper.Format(LocalizationManager.Localize("DeviceInfoErrorMessage", (string)null), message));
+			MessageDialog.ShowError(Lorvirix.StringHelper.Format(LocalizationManager.Localize("DeviceInfoErrorMessage", null), message));
 		}
 	}
 
@@ -2002,7 +2002,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		int newVariableNumber = GetNewVariableNumber(name);
 		if (string.IsNullOrEmpty(name))
 		{
-			name = LocalizationManager.Localize("New Name", (string)null);
+			name = LocalizationManager.Localize("New Name", null);
 			return Lorvirix.StringHelper.Format(name, newVariableNumber);
 		}
 		int separator = name.LastIndexOf(' ');
