@@ -1676,8 +1676,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 					int size = PlcRawTypes.GetSize(address.RawType);
 					if (previous.Type == VariableType.String)
 					{
-						int? num = length;
-						length = ((!num.HasValue) ? null : ((int?)num.GetValueOrDefault() + 2));
+						length += 2;
 					}
 					nextAddress = ((!length.HasValue) ? address.Offset(0, size) : address.Offset(0, length.Value * size));
 					break;
