@@ -1514,7 +1514,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			return;
 		}
-		TriggerViewModel viewModel = new TriggerViewModel(Lorvirix.StringHelper.Format(LocalizationManager.Localize("New Name", null), GetNewTriggerName()), _triggers);
+		TriggerViewModel viewModel = new TriggerViewModel(Lorvirix.StringHelper.Format(LocalizationManager.Localize("New Name", null), GetNewTriggerNumber()), _triggers);
 		_triggers.Add(viewModel);
 		_entity.GetTags().Add(viewModel.Trigger);
 		CurrentTrigger = viewModel;
@@ -1707,9 +1707,9 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		IEnumerable<LogRecord> records = e as IEnumerable<LogRecord>;
 		if (records != null)
 		{
-			AddTask(_fileTasks, records.OfType<PlcVariableCollection>());
+			AddRecords(_fileTasks, records.OfType<PlcVariableCollection>());
 			IEnumerable<DeviceEvent> events = records.OfType<DeviceEvent>();
-			AddTask(_eventRecords, events);
+			AddRecords(_eventRecords, events);
 			IEnumerable<DeviceEvent> errors = from v in events
 				where v.Type == EventRecordType.Error
 				select v;
@@ -1947,12 +1947,12 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// Returns one more than the highest trailing number found in the trigger names, or 1 when none
 	/// has one. For "Trigger 3" and "Trigger 7" it returns 8.
 	/// </summary>
-	private int GetNewTriggerName()
+	private int GetNewTriggerNumber()
 	{
 		int number = 1;
 		foreach (TriggerViewModel trigger in _triggers)
 		{
-			int trailingNumber = GetNewObjectName(trigger.Name);
+			int trailingNumber = GetNumber(trigger.Name);
 			if (trailingNumber < number)
 			{
 				continue;
@@ -1973,7 +1973,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			foreach (VariableViewModel variable in _variables)
 			{
-				int trailingNumber = GetNewObjectName(variable.Name);
+				int trailingNumber = GetNumber(variable.Name);
 				if (trailingNumber < number)
 				{
 					continue;
@@ -1983,7 +1983,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		}
 		else
 		{
-			int trailingNumber = GetNewObjectName(name);
+			int trailingNumber = GetNumber(name);
 			if (trailingNumber >= number)
 			{
 				number = trailingNumber + 1;
@@ -2017,7 +2017,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// Returns the integer after the last space, or -1 when there is no space or the tail is not a
 	/// number.
 	/// </summary>
-	private int GetNewObjectName(string name)
+	private int GetNumber(string name)
 	{
 		int separator = name.LastIndexOf(' ');
 		if (separator != -1)
@@ -2097,7 +2097,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// past the limit until the next call trims it. Runs on the synchronizing object's thread when
 	/// one is set, because the lists are bound to the UI.
 	/// </summary>
-	private void AddTask<T>(BindingList<T> list, IEnumerable<T> items) where T : LogRecord
+	private void AddRecords<T>(BindingList<T> list, IEnumerable<T> items) where T : LogRecord
 	{
 		Action update = () =>
 		{
