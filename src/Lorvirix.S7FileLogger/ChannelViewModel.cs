@@ -17,7 +17,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 {
 	public const string CurrentTriggerPropertyName = "CurrentTrigger";
 
-	private string _plcAddress;
+	private string _acknowledgementAddress;
 
 	private string _ipAddress;
 
@@ -43,7 +43,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 
 	private ProjectViewModel _project;
 
-	private BindingList<PlcVariableCollection> _fileTasks;
+	private BindingList<PlcVariableCollection> _records;
 
 	private DirectoryNameFormat _subdirectoryFormat;
 
@@ -88,7 +88,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		}
 		if (_entity.GetControlAddress() != null)
 		{
-			_plcAddress = _entity.GetControlAddress().ToString();
+			_acknowledgementAddress = _entity.GetControlAddress().ToString();
 		}
 		_variables.RaiseListChangedEvents = false;
 		foreach (LoggedVariable variable in _entity.GetMappings())
@@ -121,13 +121,13 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		_ipAddress = "0.0.0.0";
 		_lifeCounterAddress = "DB2.DBX0.0";
-		_plcAddress = "DB1.DBX0.0";
+		_acknowledgementAddress = "DB1.DBX0.0";
 		_variables = new BindingList<VariableViewModel>();
 		_variables.AddingNew += OnVariableAddingNew;
 		_variables.ListChanged += OnVariablesListChanged;
 		_triggers = new BindingList<TriggerViewModel>();
 		_eventRecords = new BindingList<DeviceEvent>();
-		_fileTasks = new BindingList<PlcVariableCollection>();
+		_records = new BindingList<PlcVariableCollection>();
 	}
 
 	[Category("Acknowledgement")]
@@ -149,11 +149,11 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 				_entity.SetControlAddress(value);
 				if (value == null)
 				{
-					_plcAddress = null;
+					_acknowledgementAddress = null;
 				}
 				else
 				{
-					_plcAddress = _entity.GetControlAddress().ToString();
+					_acknowledgementAddress = _entity.GetControlAddress().ToString();
 				}
 				RaisePropertyChanged("AcknowledgementAddress");
 				RaisePropertyChanged("AcknowledgementAddressValue");
@@ -167,21 +167,21 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _plcAddress;
+			return _acknowledgementAddress;
 		}
 		// The text is stored even when it does not parse, so the user can type freely; the typed
 		// address is updated only on a successful parse.
 		set
 		{
-			if (_plcAddress != value)
+			if (_acknowledgementAddress != value)
 			{
 				RaisePropertyChanging("AcknowledgementAddressValue");
-				_plcAddress = value;
+				_acknowledgementAddress = value;
 				RaisePropertyChanged("AcknowledgementAddressValue");
-				if (!string.IsNullOrEmpty(_plcAddress))
+				if (!string.IsNullOrEmpty(_acknowledgementAddress))
 				{
 					PlcAddress result;
-					if (PlcAddress.TryParse(_plcAddress, out result))
+					if (PlcAddress.TryParse(_acknowledgementAddress, out result))
 					{
 						AcknowledgementAddress = result;
 					}
@@ -1007,7 +1007,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _fileTasks;
+			return _records;
 		}
 	}
 
@@ -1707,7 +1707,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		IEnumerable<LogRecord> records = e as IEnumerable<LogRecord>;
 		if (records != null)
 		{
-			AddRecords(_fileTasks, records.OfType<PlcVariableCollection>());
+			AddRecords(_records, records.OfType<PlcVariableCollection>());
 			IEnumerable<DeviceEvent> events = records.OfType<DeviceEvent>();
 			AddRecords(_eventRecords, events);
 			IEnumerable<DeviceEvent> errors = from v in events
@@ -1860,7 +1860,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			_entity.SetTargetKind(data);
 			Exception = null;
 			_eventRecords.Clear();
-			_fileTasks.Clear();
+			_records.Clear();
 			DeviceMonitor monitor = _entity.BuildRecorder();
 			if (!monitor.GetObservers().Contains(this))
 			{
