@@ -346,9 +346,9 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			if (_currentTrigger != value)
 			{
-				RaisePropertyChanging("CurrentTrigger");
+				RaisePropertyChanging(CurrentTriggerPropertyName);
 				_currentTrigger = value;
-				RaisePropertyChanged("CurrentTrigger");
+				RaisePropertyChanged(CurrentTriggerPropertyName);
 			}
 		}
 	}

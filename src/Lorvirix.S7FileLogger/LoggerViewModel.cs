@@ -125,7 +125,7 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 		{
 			if (this.project != value)
 			{
-				this.RaisePropertyChanging("Project");
+				this.RaisePropertyChanging(ProjectPropertyName);
 
 				#region Remove
 				// The outgoing project and all its channels and variables are detached from the
@@ -170,7 +170,7 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 				}
 				#endregion
 
-				this.RaisePropertyChanged("Project");
+				this.RaisePropertyChanged(ProjectPropertyName);
 			}
 		}
 	}

@@ -73,11 +73,11 @@ internal sealed class ProjectViewModel: ViewModel
 		{
 			if (this.currentChannel != value)
 			{
-				this.RaisePropertyChanging("CurrentChannel");
+				this.RaisePropertyChanging(CurrentChannelPropertyName);
 
 				this.currentChannel = value;
 
-				this.RaisePropertyChanged("CurrentChannel");
+				this.RaisePropertyChanged(CurrentChannelPropertyName);
 			}
 		}
 	}
