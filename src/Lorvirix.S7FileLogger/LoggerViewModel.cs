@@ -139,9 +139,9 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 					{
 						channel.SynchronizingObject = null;
 
-						foreach (VariableViewModel monitor in channel.Variables)
+						foreach (VariableViewModel variable in channel.Variables)
 						{
-							monitor.SynchronizingObject = null;
+							variable.SynchronizingObject = null;
 						}
 					}
 				}
@@ -162,9 +162,9 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 					{
 						channel.SynchronizingObject = synchronizingObject;
 
-						foreach (VariableViewModel monitor in channel.Variables)
+						foreach (VariableViewModel variable in channel.Variables)
 						{
-							monitor.SynchronizingObject = synchronizingObject;
+							variable.SynchronizingObject = synchronizingObject;
 						}
 					}
 				}

@@ -379,13 +379,13 @@ internal sealed class ProjectViewModel: ViewModel
 	/// </summary>
 	private void channels_ListChanged(object sender, ListChangedEventArgs e)
 	{
-		var projection = this.project.Devices;
+		var devices = this.project.Devices;
 
 		if (e.ListChangedType == ListChangedType.Reset)
 		{
 			// A Reset rebuilds the device list completely and passes the current
 			// SynchronizingObject to every channel and variable.
-			projection.Clear();
+			devices.Clear();
 			ISynchronizeInvoke synchronization = this.SynchronizingObject;
 			foreach (ChannelViewModel channel in this.channels)
 			{
@@ -395,7 +395,7 @@ internal sealed class ProjectViewModel: ViewModel
 					variable.SynchronizingObject = synchronization;
 				}
 
-				projection.Add(channel.Channel);
+				devices.Add(channel.Channel);
 			}
 		}
 		else if (e.ListChangedType == ListChangedType.ItemAdded)
@@ -407,19 +407,19 @@ internal sealed class ProjectViewModel: ViewModel
 			{
 				variable.SynchronizingObject = synchronization;
 			}
-			projection.Add(channel.Channel);
+			devices.Add(channel.Channel);
 		}
 		else if (e.ListChangedType == ListChangedType.ItemDeleted)
 		{
 			// For ItemDeleted, BindingList reports the removed position in NewIndex.
-			projection.RemoveAt(e.NewIndex);
+			devices.RemoveAt(e.NewIndex);
 		}
 		else if (e.ListChangedType == ListChangedType.ItemMoved)
 		{
 			// The moved item is already at NewIndex in the channel list, so it is taken from there
 			// after being removed from its old position in the device list.
-			projection.RemoveAt(e.OldIndex);
-			projection.Insert(e.NewIndex, this.channels[e.NewIndex].Channel);
+			devices.RemoveAt(e.OldIndex);
+			devices.Insert(e.NewIndex, this.channels[e.NewIndex].Channel);
 		}
 	}
 }
