@@ -14,8 +14,8 @@ sealed class TriggerViewModel : ViewModel
   /// Shared by every instance and created lazily on first request. Links to the default are
   /// detected by reference comparison against these.
   /// </summary>
-  private static TriggerViewModel _startTrigger;
-  private static TriggerViewModel _stopTrigger;
+  private static TriggerViewModel _defaultStartTrigger;
+  private static TriggerViewModel _defaultStopTrigger;
 
   private string _addressValue;
   private TriggerConfig _triggerSettings;
@@ -70,20 +70,20 @@ sealed class TriggerViewModel : ViewModel
   /// </summary>
   public static TriggerViewModel DefaultStartTrigger()
   {
-    if (_startTrigger == null)
+    if (_defaultStartTrigger == null)
     {
-      _startTrigger = new TriggerViewModel(LocalizationManager.Localize(Literals.Content.DefaultStartTriggerName));
+      _defaultStartTrigger = new TriggerViewModel(LocalizationManager.Localize(Literals.Content.DefaultStartTriggerName));
     }
-    return _startTrigger;
+    return _defaultStartTrigger;
   }
 
   public static TriggerViewModel DefaultStopTrigger()
   {
-    if (_stopTrigger == null)
+    if (_defaultStopTrigger == null)
     {
-      _stopTrigger = new TriggerViewModel(LocalizationManager.Localize(Literals.Content.DefaultStopTriggerName));
+      _defaultStopTrigger = new TriggerViewModel(LocalizationManager.Localize(Literals.Content.DefaultStopTriggerName));
     }
-    return _stopTrigger;
+    return _defaultStopTrigger;
   }
 
   [Category("Flag/Value/Conditional Trigger")]
