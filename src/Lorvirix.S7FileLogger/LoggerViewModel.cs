@@ -261,11 +261,11 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 		}
 	}
 
-	public void SetProjectFlag(bool flag)
+	public void SaveProject(bool saveAs)
 	{
 		if (this.project != null)
 		{
-			this.project.SaveProject(flag);
+			this.project.SaveProject(saveAs);
 
 			this.AddRecentProjectFilePath();
 		}

@@ -385,11 +385,11 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == refreshButton)
 		{
-			projectHandle.SetProjectFlag(false);
+			projectHandle.SaveProject(false);
 		}
 		else if (sender == addButton)
 		{
-			projectHandle.SetProjectFlag(true);
+			projectHandle.SaveProject(true);
 		}
 		else if (sender == moreSplitButton)
 		{

@@ -283,13 +283,13 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
         if (keyData == (Keys.S | Keys.Control) && this.refreshButton.Enabled)
         {
-            this.projectHandle.SetProjectFlag(false);
+            this.projectHandle.SaveProject(false);
             return true;
         }
 
         if (keyData == (Keys.S | Keys.Shift| Keys.Control) && this.addButton.Enabled)
         {
-            this.projectHandle.SetProjectFlag(true);
+            this.projectHandle.SaveProject(true);
             return true;
         }
 
