@@ -1887,7 +1887,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// Unloading runs on a separate thread so the caller is not blocked; returns null when not
 	/// logging.
 	/// </summary>
-	public Thread StartWorkerThread()
+	public Thread StopLoggingInBackground()
 	{
 		if (_isLogging)
 		{
@@ -2042,12 +2042,12 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			synchronizingObject.BeginInvoke(new Action(() =>
 			{
-				StartWorkerThread();
+				StopLoggingInBackground();
 				Exception = e.Error;
 			}), null);
 			return;
 		}
-		StartWorkerThread();
+		StopLoggingInBackground();
 		Exception = e.Error;
 	}
 

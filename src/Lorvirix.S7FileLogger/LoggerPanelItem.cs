@@ -193,7 +193,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         {
             // Each button calls its own handler, and the item's Click event is raised afterwards
             // for every sender. A logging channel is stopped, then removed from its project.
-            _serviceConnector.StartWorkerThread();
+            _serviceConnector.StopLoggingInBackground();
             _serviceConnector.Project.CurrentChannel = _serviceConnector;
             _serviceConnector.Project.RemoveChannel();
         }
@@ -215,7 +215,7 @@ internal sealed class LoggerPanelItem : ListPanelItem
         {
             if (_serviceConnector.IsLogging)
             {
-                _serviceConnector.StartWorkerThread();
+                _serviceConnector.StopLoggingInBackground();
             }
             else
             {

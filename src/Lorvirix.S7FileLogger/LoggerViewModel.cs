@@ -382,7 +382,7 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 		{
 			try
 			{
-				Thread[] threads = this.Owner.project.Channels.Where(c => c.IsLogging).Select(c => c.StartWorkerThread()).Where(t => t != null).ToArray();
+				Thread[] threads = this.Owner.project.Channels.Where(c => c.IsLogging).Select(c => c.StopLoggingInBackground()).Where(t => t != null).ToArray();
 				foreach (Thread thread in threads)
 					thread.Join();
 				ObservableSettings.GetInstance().Reset();

@@ -426,7 +426,7 @@ internal sealed partial class ProjectView : LorvirixView
 		else if (sender == saveButton)
 		{
 			// CurrentChannel may be null here. The remove call still runs in that case.
-			projectHandle.Project.CurrentChannel?.StartWorkerThread();
+			projectHandle.Project.CurrentChannel?.StopLoggingInBackground();
 			projectHandle.Project.RemoveChannel();
 		}
 		else if (sender == exportButton)
