@@ -299,7 +299,7 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 	/// Does nothing, not even starting the thread, when no project is loaded; the callback is
 	/// handed to the thread state.
 	/// </summary>
-	public void RunInBackground(Action deviceDisconnectedDelegate)
+	public void StopLoggingInBackground(Action deviceDisconnectedDelegate)
 	{
 		ThreadLaunchState state = new ThreadLaunchState();
 		state.Owner = this;

@@ -377,11 +377,11 @@ internal sealed partial class ProjectView : LorvirixView
 
 		if (sender == deleteButton)
 		{
-			RunWithWaitCursor(projectHandle.RunInBackground, projectHandle.CreateNewProject);
+			RunWithWaitCursor(projectHandle.StopLoggingInBackground, projectHandle.CreateNewProject);
 		}
 		else if (sender == exportSplitButton)
 		{
-			RunWithWaitCursor(projectHandle.RunInBackground, OpenProject);
+			RunWithWaitCursor(projectHandle.StopLoggingInBackground, OpenProject);
 		}
 		else if (sender == refreshButton)
 		{
@@ -405,7 +405,7 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == clearButton)
 		{
-			RunWithWaitCursor(projectHandle.RunInBackground, UpdateControlStates);
+			RunWithWaitCursor(projectHandle.StopLoggingInBackground, UpdateControlStates);
 		}
 		else if (sender == browseButton)
 		{
@@ -445,7 +445,7 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == deleteTriggerButton)
 		{
-			RunWithWaitCursor(projectHandle.RunInBackground, EditProjectSettings);
+			RunWithWaitCursor(projectHandle.StopLoggingInBackground, EditProjectSettings);
 		}
 		else if (sender == brandButton)
 		{

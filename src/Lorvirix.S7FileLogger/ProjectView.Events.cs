@@ -242,7 +242,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
                 e.Cancel = true;
                 this.Visible = false;
 
-                RunWithWaitCursor(this.projectHandle.RunInBackground, Close);
+                RunWithWaitCursor(this.projectHandle.StopLoggingInBackground, Close);
             }
         }
     }
@@ -307,7 +307,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
         if (keyData == (Keys.F5 | Keys.Shift) && this.clearButton.Visible)
         {
-            RunWithWaitCursor(this.projectHandle.RunInBackground, UpdateControlStates);
+            RunWithWaitCursor(this.projectHandle.StopLoggingInBackground, UpdateControlStates);
             return true;
         }
 
@@ -906,7 +906,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
             try
             {
                 if (!lic.HasMaxInstancesExceeded)
-                    this.RunWithWaitCursor(this.projectHandle.RunInBackground, RefreshAll);
+                    this.RunWithWaitCursor(this.projectHandle.StopLoggingInBackground, RefreshAll);
             }
             finally
             {
@@ -922,7 +922,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
         if (LicensedApplication.GetLicense().HasMaxInstancesExceeded)
         {
-            this.RunWithWaitCursor(this.projectHandle.RunInBackground, ShowLoadWarning);
+            this.RunWithWaitCursor(this.projectHandle.StopLoggingInBackground, ShowLoadWarning);
             return;
         }
 
@@ -933,7 +933,7 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
     {
         if (this.projectHandle.Project?.Project.IsCurrentProject == true)
         {
-            this.RunWithWaitCursor(this.projectHandle.RunInBackground, ShowUnloadWarning);
+            this.RunWithWaitCursor(this.projectHandle.StopLoggingInBackground, ShowUnloadWarning);
             return;
         }
 
