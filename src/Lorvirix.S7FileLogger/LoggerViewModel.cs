@@ -286,7 +286,7 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 			settings.RecentProjectFilePath = this.project.Project.FilePath;
 	}
 
-	public void ApplyToChannels(ChannelData data)
+	public void StartLoggingAllChannels(ChannelData data)
 	{
 		if (this.project != null)
 		{

@@ -393,15 +393,15 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == moreSplitButton)
 		{
-			projectHandle.ApplyToChannels(ChannelData.Siemens);
+			projectHandle.StartLoggingAllChannels(ChannelData.Siemens);
 		}
 		else if (sender == copyMenuItem)
 		{
-			projectHandle.ApplyToChannels(ChannelData.Siemens);
+			projectHandle.StartLoggingAllChannels(ChannelData.Siemens);
 		}
 		else if (sender == pasteMenuItem)
 		{
-			projectHandle.ApplyToChannels(ChannelData.Virtual);
+			projectHandle.StartLoggingAllChannels(ChannelData.Virtual);
 		}
 		else if (sender == clearButton)
 		{

@@ -295,13 +295,13 @@ internal sealed partial class ProjectView : Lorvirix.UI.WinForms.LorvirixView
 
         if (keyData == Keys.F5 && this.moreSplitButton.Enabled)
         {
-            this.projectHandle.ApplyToChannels(ChannelData.Siemens);
+            this.projectHandle.StartLoggingAllChannels(ChannelData.Siemens);
             return true;
         }
 
         if (keyData == (Keys.F5 | Keys.Alt) && this.pasteMenuItem.Enabled)
         {
-            this.projectHandle.ApplyToChannels(ChannelData.Virtual);
+            this.projectHandle.StartLoggingAllChannels(ChannelData.Virtual);
             return true;
         }
 
