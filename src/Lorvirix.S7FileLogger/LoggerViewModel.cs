@@ -315,7 +315,7 @@ internal sealed partial class LoggerViewModel: Lorvirix.ComponentModel.ViewModel
 		}
 	}
 
-	public void ApplyToCurrentChannel(ChannelData data)
+	public void ReadCurrentDeviceInfo(ChannelData data)
 	{
 		if (this.project != null)
 		{

@@ -453,7 +453,7 @@ internal sealed partial class ProjectView : LorvirixView
 		}
 		else if (sender == encodingButton)
 		{
-			projectHandle.ApplyToCurrentChannel(ChannelData.Siemens);
+			projectHandle.ReadCurrentDeviceInfo(ChannelData.Siemens);
 		}
 		else if (sender == commentLink)
 		{
