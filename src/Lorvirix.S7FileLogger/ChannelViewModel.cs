@@ -1722,7 +1722,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// Refreshes the connection state without staying in logging mode: IsLogging is set only for
 	/// the duration of the refresh and reset in finally when it was not already set.
 	/// </summary>
-	public void StartLogging(ChannelData data)
+	public void RefreshConnectionState(ChannelData data)
 	{
 		bool wasLogging = _isLogging;
 		if (!wasLogging)
