@@ -222,10 +222,10 @@ internal sealed class ProjectViewModel: ViewModel
 			string baseName = this.currentChannel.Name;
 			// The text after the last space is dropped as the number part. For example, "Pump 3"
 			// yields "Pump", and with "Pump 3" and "Pump 7" present the copy is named "Pump 8".
-			int i = baseName.LastIndexOf(' ');
-			if (i != -1)
+			int separator = baseName.LastIndexOf(' ');
+			if (separator != -1)
 			{
-				baseName = baseName.Substring(0, i);
+				baseName = baseName.Substring(0, separator);
 			}
 
 			// Bestimmen des ersten freien Schlüssels
