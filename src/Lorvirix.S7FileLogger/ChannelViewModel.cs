@@ -67,7 +67,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		TriggerViewModel trigger = new TriggerViewModel(LocalizationManager.Localize("Interval", null), _triggers);
 		trigger.Type = TriggerType.Interval;
 		_triggers.Add(trigger);
-		_entity.GetTags().Add(trigger.Trigger);
+		_entity.GetTriggers().Add(trigger.Trigger);
 		_currentTrigger = _triggers.FirstOrDefault();
 	}
 
@@ -100,7 +100,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		// Dependencies are resolved only after every trigger is loaded, because start and stop
 		// links may point at later triggers.
 		_triggers.RaiseListChangedEvents = false;
-		foreach (TriggerConfig trigger in _entity.GetTags())
+		foreach (TriggerConfig trigger in _entity.GetTriggers())
 		{
 			_triggers.Add(new TriggerViewModel(trigger, _triggers));
 		}
@@ -1516,7 +1516,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		}
 		TriggerViewModel viewModel = new TriggerViewModel(Lorvirix.StringHelper.Format(LocalizationManager.Localize("New Name", null), GetNewTriggerNumber()), _triggers);
 		_triggers.Add(viewModel);
-		_entity.GetTags().Add(viewModel.Trigger);
+		_entity.GetTriggers().Add(viewModel.Trigger);
 		CurrentTrigger = viewModel;
 	}
 
@@ -1601,7 +1601,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		// and variables are added to the entity by hand alongside the lists.
 		_triggers.RaiseListChangedEvents = false;
 		_triggers.Clear();
-		_entity.GetTags().Clear();
+		_entity.GetTriggers().Clear();
 		TriggerViewModel source;
 		TriggerViewModel linked;
 		Dictionary<Guid, TriggerViewModel> copies = new Dictionary<Guid, TriggerViewModel>();
@@ -1610,7 +1610,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			TriggerViewModel copy = trigger.CopyWithTriggers(_triggers);
 			copies.Add(trigger.Id, copy);
 			_triggers.Add(copy);
-			_entity.GetTags().Add(copy.Trigger);
+			_entity.GetTriggers().Add(copy.Trigger);
 		}
 		// Second pass: every copy exists only now, so start and stop links can be remapped from
 		// source ids to the ids of the copies. Links to the default triggers or to triggers
@@ -1770,7 +1770,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		int index = _triggers.IndexOf(_currentTrigger);
 		if (index != -1)
 		{
-			_entity.GetTags().Remove(_currentTrigger.Trigger);
+			_entity.GetTriggers().Remove(_currentTrigger.Trigger);
 			foreach (TriggerViewModel trigger in _triggers)
 			{
 				if (trigger.StartTrigger == _currentTrigger)

@@ -730,7 +730,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mWriteTimeout = value;
     }
 
-    public IdentifiedCollection GetTags()
+    public IdentifiedCollection GetTriggers()
     {
         return this.mTriggers;
     }

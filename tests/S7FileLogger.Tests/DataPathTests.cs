@@ -41,7 +41,7 @@ namespace S7FileLogger.Tests
         public void DirectStorageLogsTheValuesInMemoryToViewsAndCsv()
         {
             S7FileLoggerSettings channel = Channel(1, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"), TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
-            channel.GetTags().Add(Trigger("Cyclic", TriggerType.Interval, null));
+            channel.GetTriggers().Add(Trigger("Cyclic", TriggerType.Interval, null));
             Put(channel, new PlcInt16(PlcAddress.Parse("DB1.DBW 0")) { Value = 12 });
             Put(channel, new PlcReal(PlcAddress.Parse("DB1.DBD 2")) { Value = 21.5f });
 
@@ -106,7 +106,7 @@ namespace S7FileLogger.Tests
         public void ValueChangeTriggerLogsOnlyWhenTheValueChanges()
         {
             S7FileLoggerSettings channel = Channel(4, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
-            channel.GetTags().Add(Trigger("Changed", TriggerType.ValueChange, "DB1.DBW 20"));
+            channel.GetTriggers().Add(Trigger("Changed", TriggerType.ValueChange, "DB1.DBW 20"));
 
             Views views = Start(channel);
             views.WaitForRows(1);
@@ -122,7 +122,7 @@ namespace S7FileLogger.Tests
         public void FlagTriggerLogsWhileTheFlagIsSet()
         {
             S7FileLoggerSettings channel = Channel(5, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
-            channel.GetTags().Add(Trigger("Flag", TriggerType.Flag, "M 0.0"));
+            channel.GetTriggers().Add(Trigger("Flag", TriggerType.Flag, "M 0.0"));
 
             Views views = Start(channel);
             Thread.Sleep(300);
@@ -142,9 +142,9 @@ namespace S7FileLogger.Tests
             TriggerConfig cyclic = Trigger("Cyclic", TriggerType.Interval, null);
             cyclic.ItemId = start.Id;
             cyclic.GroupId = stop.Id;
-            channel.GetTags().Add(start);
-            channel.GetTags().Add(stop);
-            channel.GetTags().Add(cyclic);
+            channel.GetTriggers().Add(start);
+            channel.GetTriggers().Add(stop);
+            channel.GetTriggers().Add(cyclic);
 
             Views views = Start(channel);
             Thread.Sleep(300);
@@ -197,7 +197,7 @@ namespace S7FileLogger.Tests
         public void FailedReadBecomesADeviceEventAndLoggingGoesOn()
         {
             S7FileLoggerSettings channel = Channel(7, StorageType.Direct, TestData.Variable("Stamp", VariableType.DateTime, "DB1.DBB 0"));
-            channel.GetTags().Add(Trigger("Cyclic", TriggerType.Interval, null));
+            channel.GetTriggers().Add(Trigger("Cyclic", TriggerType.Interval, null));
             // 0xFF is no BCD month: the PLC refuses to read it as DATE_AND_TIME.
             Put(channel, new PlcByte(PlcAddress.Parse("DB1.DBB 1")) { Value = 0xFF });
 

@@ -59,7 +59,7 @@ namespace S7FileLogger.Tests
             Assert.Equal(project.Devices[0].GetOptions(), loaded.Devices[0].GetOptions());
             Assert.Equal(2, loaded.Devices.Count);
             Assert.True(loaded.Devices[0].GetIsSynchronized());
-            Assert.Equal(3, loaded.Devices[0].GetTags().Count);
+            Assert.Equal(3, loaded.Devices[0].GetTriggers().Count);
             Assert.Equal(VariableType.Real, loaded.Devices[0].GetMappings()[1].DataType);
             Assert.Equal(HexadecimalFormat.HexZero4, loaded.Devices[1].GetMappings()[0].Format.HexadecimalFormat);
         }
@@ -237,7 +237,7 @@ namespace S7FileLogger.Tests
             channel.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             TriggerConfig cycle = new TriggerConfig("Cycle");
             cycle.Interval = TimeSpan.FromMilliseconds(100);
-            channel.GetTags().Add(cycle);
+            channel.GetTriggers().Add(cycle);
 
             DeviceMonitor recorder = channel.BuildRecorder();
             recorder.Load();
@@ -299,17 +299,17 @@ namespace S7FileLogger.Tests
             press.GetMappings().Add(valve);
             TriggerConfig cycle = new TriggerConfig("Cycle");
             cycle.Interval = TimeSpan.FromMilliseconds(500);
-            press.GetTags().Add(cycle);
+            press.GetTriggers().Add(cycle);
             TriggerConfig door = new TriggerConfig("Door");
             door.TriggerKind = TriggerType.Flag;
             door.TriggerAddress = PlcAddress.Parse("M0.1");
-            press.GetTags().Add(door);
+            press.GetTriggers().Add(door);
             TriggerConfig level = new TriggerConfig("Level");
             level.TriggerKind = TriggerType.Conditional;
             level.TriggerAddress = PlcAddress.Parse("DB2.DBW 0");
             level.LowerNegated = true;
             level.LowerValue = 5;
-            press.GetTags().Add(level);
+            press.GetTriggers().Add(level);
             project.Devices.Add(press);
 
             S7FileLoggerSettings oven = new S7FileLoggerSettings(project, "Oven");
@@ -327,7 +327,7 @@ namespace S7FileLogger.Tests
             TriggerConfig change = new TriggerConfig("Change");
             change.TriggerKind = TriggerType.ValueChange;
             change.TriggerAddress = PlcAddress.Parse("DB3.DBW 0");
-            oven.GetTags().Add(change);
+            oven.GetTriggers().Add(change);
             project.Devices.Add(oven);
 
             return project;

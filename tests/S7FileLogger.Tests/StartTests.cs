@@ -385,7 +385,7 @@ namespace S7FileLogger.Tests
                 channel.GetMappings().Add(TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
                 TriggerConfig cycle = new TriggerConfig("Cycle");
                 cycle.Interval = TimeSpan.FromMilliseconds(500);
-                channel.GetTags().Add(cycle);
+                channel.GetTriggers().Add(cycle);
                 project.Devices.Add(channel);
             }
             string path = Path.Combine(dir, "plant.7fl");
