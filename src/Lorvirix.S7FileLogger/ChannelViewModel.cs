@@ -86,9 +86,9 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			_lifeCounterAddress = _entity.GetTriggerAddress().ToString();
 		}
-		if (_entity.GetControlAddress() != null)
+		if (_entity.GetAcknowledgementAddress() != null)
 		{
-			_acknowledgementAddress = _entity.GetControlAddress().ToString();
+			_acknowledgementAddress = _entity.GetAcknowledgementAddress().ToString();
 		}
 		_variables.RaiseListChangedEvents = false;
 		foreach (LoggedVariable variable in _entity.GetMappings())
@@ -138,22 +138,22 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetControlAddress();
+			return _entity.GetAcknowledgementAddress();
 		}
 		set
 		{
-			if (_entity.GetControlAddress() != value)
+			if (_entity.GetAcknowledgementAddress() != value)
 			{
 				RaisePropertyChanging("AcknowledgementAddress");
 				RaisePropertyChanging("AcknowledgementAddressValue");
-				_entity.SetControlAddress(value);
+				_entity.SetAcknowledgementAddress(value);
 				if (value == null)
 				{
 					_acknowledgementAddress = null;
 				}
 				else
 				{
-					_acknowledgementAddress = _entity.GetControlAddress().ToString();
+					_acknowledgementAddress = _entity.GetAcknowledgementAddress().ToString();
 				}
 				RaisePropertyChanged("AcknowledgementAddress");
 				RaisePropertyChanged("AcknowledgementAddressValue");

@@ -128,7 +128,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		{
 			if (this.settings.GetIsDirect())
 			{
-				PlcAddress acknowledgeFlagAddress = this.settings.GetControlAddress();
+				PlcAddress acknowledgeFlagAddress = this.settings.GetAcknowledgementAddress();
 				AcknowledgementType acknowledgementType = this.settings.GetAcknowledgement();
 
 				PlcDeviceConnection connection = this.Reader.GetConnection();

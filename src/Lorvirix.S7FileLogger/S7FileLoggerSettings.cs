@@ -74,12 +74,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.Initialize(project, element);
     }
 
-    public PlcAddress GetControlAddress()
+    public PlcAddress GetAcknowledgementAddress()
     {
         return this.mControlAddress;
     }
 
-    public void SetControlAddress(PlcAddress value)
+    public void SetAcknowledgementAddress(PlcAddress value)
     {
         this.mControlAddress = value;
     }

@@ -83,7 +83,7 @@ namespace S7FileLogger.Tests
             channel.SetStatusAddress(PlcAddress.Parse("DB11.DBW 2"));
             channel.SetPollInterval(TimeSpan.FromMilliseconds(50));
             channel.SetIsDirect(true);
-            channel.SetControlAddress(PlcAddress.Parse("DB11.DBX 4.0"));
+            channel.SetAcknowledgementAddress(PlcAddress.Parse("DB11.DBX 4.0"));
             channel.SetAcknowledgement(AcknowledgementType.SetFlag);
             for (int block = 0; block < 3; block++)
                 Put(channel, new PlcInt16(PlcAddress.Parse("DB10.DBW " + block * 2)) { Value = (short)(10 * (block + 1)) });
