@@ -1121,14 +1121,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetBlockSize();
+			return _entity.GetRingStorageRecords();
 		}
 		set
 		{
-			if (_entity.GetBlockSize() != value)
+			if (_entity.GetRingStorageRecords() != value)
 			{
 				RaisePropertyChanging("RingStorageRecords");
-				_entity.SetBlockSize(value);
+				_entity.SetRingStorageRecords(value);
 				RaisePropertyChanged("RingStorageRecords");
 			}
 		}

@@ -219,7 +219,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		if (this.settings.GetIsVerbose())
 			span = new AddressSpan(0, this.settings.GetOffset());
 
-		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetBlockSize(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
+		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetRingStorageRecords(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
 
 		CyclicInt16Block reader = new CyclicInt16Block(this.Device, blocks, new PlcInt16(this.settings.GetDataAddress()), new PlcInt16(this.settings.GetStatusAddress()));
 		reader.SetReadMode(AckState.None);

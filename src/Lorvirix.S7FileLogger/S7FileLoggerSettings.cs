@@ -606,12 +606,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mOffset = value;
     }
 
-    public int GetBlockSize()
+    public int GetRingStorageRecords()
     {
         return this.mBlockSize;
     }
 
-    public void SetBlockSize(int value)
+    public void SetRingStorageRecords(int value)
     {
         // The block size, like the length, must be at least 1.
         Guard.DenyOutOfRange(value, "value", 1, Int32.MaxValue);
@@ -1029,7 +1029,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 if (dataAreaSizeElement != null)
                 {
                     // As with the error area, the fields are set directly, bypassing the minimum
-                    // of 1 that SetBlockSize enforces.
+                    // of 1 that SetRingStorageRecords enforces.
                     this.mBlockSize = dataAreaSizeElement.AttributeValue("Addtiontal", this.mBlockSize);
                     this.mOffset = dataAreaSizeElement.AttributeValue("Msd", this.mOffset);
                     this.mIsVerbose = dataAreaSizeElement.AttributeValue("Strict", this.mIsVerbose);
