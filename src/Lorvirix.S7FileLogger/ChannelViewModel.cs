@@ -506,14 +506,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetBufferSize();
+			return _entity.GetEventLogRecordLimit();
 		}
 		set
 		{
-			if (_entity.GetBufferSize() != value)
+			if (_entity.GetEventLogRecordLimit() != value)
 			{
 				RaisePropertyChanging("EventLogRecordLimit");
-				_entity.SetBufferSize(value);
+				_entity.SetEventLogRecordLimit(value);
 				RaisePropertyChanged("EventLogRecordLimit");
 			}
 		}

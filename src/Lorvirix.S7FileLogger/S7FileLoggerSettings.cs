@@ -244,12 +244,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mXmlLogger.SetDirectory(this.mOutputDirectory);
     }
 
-    public int GetBufferSize()
+    public int GetEventLogRecordLimit()
     {
         return this.mBufferSize;
     }
 
-    public void SetBufferSize(int value)
+    public void SetEventLogRecordLimit(int value)
     {
         this.mBufferSize = value;
     }
