@@ -286,14 +286,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetConnectTimeout();
+			return _entity.GetBreakDetectionTimeout();
 		}
 		set
 		{
-			if (_entity.GetConnectTimeout() != value)
+			if (_entity.GetBreakDetectionTimeout() != value)
 			{
 				RaisePropertyChanging("BreakDetectionTimeout");
-				_entity.SetConnectTimeout(value);
+				_entity.SetBreakDetectionTimeout(value);
 				RaisePropertyChanged("BreakDetectionTimeout");
 			}
 		}

@@ -163,7 +163,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		connection.ReceiveTimeout = this.settings.GetRetryCount();
 		connection.TransmitTimeout = this.settings.GetWriteTimeout();
 
-		connection.BreakDetectionTimeout = this.settings.GetConnectTimeout();
+		connection.BreakDetectionTimeout = this.settings.GetBreakDetectionTimeout();
 		connection.UseBreakDetection = this.settings.GetIsSynchronized();
 	}
 

@@ -119,12 +119,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mIsEnabled = value;
     }
 
-    public int GetConnectTimeout()
+    public int GetBreakDetectionTimeout()
     {
         return this.mConnectTimeout;
     }
 
-    public void SetConnectTimeout(int value)
+    public void SetBreakDetectionTimeout(int value)
     {
         // A timeout of 0 is accepted. Negative values are rejected.
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
@@ -959,7 +959,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetReadTimeout(channelElement.AttributeValue("TransferTimeout", this.mReadTimeout));
                 this.SetWriteTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
                 this.SetRetryCount(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
-                this.SetConnectTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
+                this.SetBreakDetectionTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
                 this.SetIsSynchronized(channelElement.AttributeValue("EntireDBTransferEnabled", this.mIsSynchronized));
             }
 
