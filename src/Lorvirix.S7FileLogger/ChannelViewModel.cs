@@ -323,14 +323,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetReadTimeout();
+			return _entity.GetConnectTimeout();
 		}
 		set
 		{
-			if (_entity.GetReadTimeout() != value)
+			if (_entity.GetConnectTimeout() != value)
 			{
 				RaisePropertyChanging("ConnectTimeout");
-				_entity.SetReadTimeout(value);
+				_entity.SetConnectTimeout(value);
 				RaisePropertyChanged("ConnectTimeout");
 			}
 		}

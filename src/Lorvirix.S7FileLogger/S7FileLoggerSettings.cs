@@ -131,12 +131,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mConnectTimeout = value;
     }
 
-    public int GetReadTimeout()
+    public int GetConnectTimeout()
     {
         return this.mReadTimeout;
     }
 
-    public void SetReadTimeout(int value)
+    public void SetConnectTimeout(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
         this.mReadTimeout = value;
@@ -956,7 +956,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
             if (channelElement != null)
             {
                 this.SetChannel(channelElement.AttributeValue("Type", this.mChannel));
-                this.SetReadTimeout(channelElement.AttributeValue("TransferTimeout", this.mReadTimeout));
+                this.SetConnectTimeout(channelElement.AttributeValue("TransferTimeout", this.mReadTimeout));
                 this.SetWriteTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
                 this.SetRetryCount(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
                 this.SetBreakDetectionTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
