@@ -990,14 +990,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetRetryCount();
+			return _entity.GetReceiveTimeout();
 		}
 		set
 		{
-			if (_entity.GetRetryCount() != value)
+			if (_entity.GetReceiveTimeout() != value)
 			{
 				RaisePropertyChanging("ReceiveTimeout");
-				_entity.SetRetryCount(value);
+				_entity.SetReceiveTimeout(value);
 				RaisePropertyChanged("ReceiveTimeout");
 			}
 		}

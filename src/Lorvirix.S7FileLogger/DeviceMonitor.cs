@@ -160,7 +160,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		// Each connection timeout is taken from the settings getter assigned here, and the break
 		// detection switch from GetIsSynchronized.
 		connection.ConnectTimeout = this.settings.GetConnectTimeout();
-		connection.ReceiveTimeout = this.settings.GetRetryCount();
+		connection.ReceiveTimeout = this.settings.GetReceiveTimeout();
 		connection.TransmitTimeout = this.settings.GetWriteTimeout();
 
 		connection.BreakDetectionTimeout = this.settings.GetBreakDetectionTimeout();

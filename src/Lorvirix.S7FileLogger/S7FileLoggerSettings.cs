@@ -564,12 +564,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         endPoint.Rack = this.mRack;
     }
 
-    public int GetRetryCount()
+    public int GetReceiveTimeout()
     {
         return this.mRetryCount;
     }
 
-    public void SetRetryCount(int value)
+    public void SetReceiveTimeout(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
         this.mRetryCount = value;
@@ -958,7 +958,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetChannel(channelElement.AttributeValue("Type", this.mChannel));
                 this.SetConnectTimeout(channelElement.AttributeValue("TransferTimeout", this.mReadTimeout));
                 this.SetWriteTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
-                this.SetRetryCount(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
+                this.SetReceiveTimeout(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
                 this.SetBreakDetectionTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
                 this.SetIsSynchronized(channelElement.AttributeValue("EntireDBTransferEnabled", this.mIsSynchronized));
             }
