@@ -1358,14 +1358,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetWriteTimeout();
+			return _entity.GetTransmitTimeout();
 		}
 		set
 		{
-			if (_entity.GetWriteTimeout() != value)
+			if (_entity.GetTransmitTimeout() != value)
 			{
 				RaisePropertyChanging("TransmitTimeout");
-				_entity.SetWriteTimeout(value);
+				_entity.SetTransmitTimeout(value);
 				RaisePropertyChanged("TransmitTimeout");
 			}
 		}

@@ -161,7 +161,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		// detection switch from GetIsSynchronized.
 		connection.ConnectTimeout = this.settings.GetConnectTimeout();
 		connection.ReceiveTimeout = this.settings.GetReceiveTimeout();
-		connection.TransmitTimeout = this.settings.GetWriteTimeout();
+		connection.TransmitTimeout = this.settings.GetTransmitTimeout();
 
 		connection.BreakDetectionTimeout = this.settings.GetBreakDetectionTimeout();
 		connection.UseBreakDetection = this.settings.GetIsSynchronized();

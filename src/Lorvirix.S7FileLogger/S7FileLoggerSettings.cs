@@ -719,12 +719,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         }
     }
 
-    public int GetWriteTimeout()
+    public int GetTransmitTimeout()
     {
         return this.mWriteTimeout;
     }
 
-    public void SetWriteTimeout(int value)
+    public void SetTransmitTimeout(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
         this.mWriteTimeout = value;
@@ -957,7 +957,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
             {
                 this.SetChannel(channelElement.AttributeValue("Type", this.mChannel));
                 this.SetConnectTimeout(channelElement.AttributeValue("TransferTimeout", this.mReadTimeout));
-                this.SetWriteTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
+                this.SetTransmitTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
                 this.SetReceiveTimeout(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
                 this.SetBreakDetectionTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
                 this.SetIsSynchronized(channelElement.AttributeValue("EntireDBTransferEnabled", this.mIsSynchronized));
