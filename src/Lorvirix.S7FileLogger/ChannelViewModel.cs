@@ -1140,14 +1140,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetDataAddress().ByteNumber;
+			return _entity.GetRingStorageStartPointerAddress().ByteNumber;
 		}
 		set
 		{
-			if (_entity.GetDataAddress().ByteNumber != value)
+			if (_entity.GetRingStorageStartPointerAddress().ByteNumber != value)
 			{
 				RaisePropertyChanging("RingStorageStartPointerByteNumber");
-				_entity.SetDataAddress(new PlcAddress(PlcOperand.DataBlock(_entity.GetDataAddress().OperandNumber), PlcRawType.Word, value));
+				_entity.SetRingStorageStartPointerAddress(new PlcAddress(PlcOperand.DataBlock(_entity.GetRingStorageStartPointerAddress().OperandNumber), PlcRawType.Word, value));
 				RaisePropertyChanged("RingStorageStartPointerByteNumber");
 			}
 		}
@@ -1159,14 +1159,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetDataAddress().OperandNumber;
+			return _entity.GetRingStorageStartPointerAddress().OperandNumber;
 		}
 		set
 		{
-			if (_entity.GetDataAddress().OperandNumber != value)
+			if (_entity.GetRingStorageStartPointerAddress().OperandNumber != value)
 			{
 				RaisePropertyChanging("RingStorageStartPointerOperandNumber");
-				_entity.SetDataAddress(new PlcAddress(PlcOperand.DataBlock(value), PlcRawType.Word, _entity.GetDataAddress().ByteNumber));
+				_entity.SetRingStorageStartPointerAddress(new PlcAddress(PlcOperand.DataBlock(value), PlcRawType.Word, _entity.GetRingStorageStartPointerAddress().ByteNumber));
 				RaisePropertyChanged("RingStorageStartPointerOperandNumber");
 			}
 		}

@@ -618,12 +618,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mBlockSize = value;
     }
 
-    public PlcAddress GetDataAddress()
+    public PlcAddress GetRingStorageStartPointerAddress()
     {
         return this.mDataAddress;
     }
 
-    public void SetDataAddress(PlcAddress value)
+    public void SetRingStorageStartPointerAddress(PlcAddress value)
     {
         this.mDataAddress = value;
     }
