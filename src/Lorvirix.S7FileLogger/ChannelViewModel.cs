@@ -1017,16 +1017,16 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetStatusAddress().ByteNumber;
+			return _entity.GetRingStorageEndPointerAddress().ByteNumber;
 		}
 		set
 		{
-			if (_entity.GetStatusAddress().ByteNumber != value)
+			if (_entity.GetRingStorageEndPointerAddress().ByteNumber != value)
 			{
 				RaisePropertyChanging("RingStorageEndPointerByteNumber");
 				// The end pointer is always rebuilt as a Word in a data block, keeping the other
 				// part of the address.
-				_entity.SetStatusAddress(new PlcAddress(PlcOperand.DataBlock(_entity.GetStatusAddress().OperandNumber), PlcRawType.Word, value));
+				_entity.SetRingStorageEndPointerAddress(new PlcAddress(PlcOperand.DataBlock(_entity.GetRingStorageEndPointerAddress().OperandNumber), PlcRawType.Word, value));
 				RaisePropertyChanged("RingStorageEndPointerByteNumber");
 			}
 		}
@@ -1038,14 +1038,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetStatusAddress().OperandNumber;
+			return _entity.GetRingStorageEndPointerAddress().OperandNumber;
 		}
 		set
 		{
-			if (_entity.GetStatusAddress().OperandNumber != value)
+			if (_entity.GetRingStorageEndPointerAddress().OperandNumber != value)
 			{
 				RaisePropertyChanging("RingStorageEndPointerOperandNumber");
-				_entity.SetStatusAddress(new PlcAddress(PlcOperand.DataBlock(value), PlcRawType.Word, _entity.GetStatusAddress().ByteNumber));
+				_entity.SetRingStorageEndPointerAddress(new PlcAddress(PlcOperand.DataBlock(value), PlcRawType.Word, _entity.GetRingStorageEndPointerAddress().ByteNumber));
 				RaisePropertyChanged("RingStorageEndPointerOperandNumber");
 			}
 		}

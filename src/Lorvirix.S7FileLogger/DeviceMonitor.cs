@@ -221,7 +221,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 
 		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetRingStorageRecords(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
 
-		CyclicInt16Block reader = new CyclicInt16Block(this.Device, blocks, new PlcInt16(this.settings.GetRingStorageStartPointerAddress()), new PlcInt16(this.settings.GetStatusAddress()));
+		CyclicInt16Block reader = new CyclicInt16Block(this.Device, blocks, new PlcInt16(this.settings.GetRingStorageStartPointerAddress()), new PlcInt16(this.settings.GetRingStorageEndPointerAddress()));
 		reader.SetReadMode(AckState.None);
 
 		return reader;

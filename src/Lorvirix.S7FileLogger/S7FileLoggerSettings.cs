@@ -575,12 +575,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mRetryCount = value;
     }
 
-    public PlcAddress GetStatusAddress()
+    public PlcAddress GetRingStorageEndPointerAddress()
     {
         return this.mStatusAddress;
     }
 
-    public void SetStatusAddress(PlcAddress value)
+    public void SetRingStorageEndPointerAddress(PlcAddress value)
     {
         this.mStatusAddress = value;
     }

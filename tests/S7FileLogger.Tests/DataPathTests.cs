@@ -80,7 +80,7 @@ namespace S7FileLogger.Tests
             S7FileLoggerSettings channel = Channel(3, StorageType.Ring, TestData.Variable("Speed", VariableType.Int, "DB10.DBW 0"));
             channel.SetRingStorageRecords(4);
             channel.SetRingStorageStartPointerAddress(PlcAddress.Parse("DB11.DBW 0"));
-            channel.SetStatusAddress(PlcAddress.Parse("DB11.DBW 2"));
+            channel.SetRingStorageEndPointerAddress(PlcAddress.Parse("DB11.DBW 2"));
             channel.SetPollInterval(TimeSpan.FromMilliseconds(50));
             channel.SetIsDirect(true);
             channel.SetAcknowledgementAddress(PlcAddress.Parse("DB11.DBX 4.0"));
