@@ -376,14 +376,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetDeviceName();
+			return _entity.GetDateFormat();
 		}
 		set
 		{
-			if (_entity.GetDeviceName() != value)
+			if (_entity.GetDateFormat() != value)
 			{
 				RaisePropertyChanging("DateFormat");
-				_entity.SetDeviceName(value);
+				_entity.SetDateFormat(value);
 				RaisePropertyChanged("DateFormat");
 			}
 		}

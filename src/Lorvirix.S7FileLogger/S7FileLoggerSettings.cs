@@ -142,12 +142,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mReadTimeout = value;
     }
 
-    public string GetDeviceName()
+    public string GetDateFormat()
     {
         return this.mDeviceName;
     }
 
-    public void SetDeviceName(string value)
+    public void SetDateFormat(string value)
     {
         // Writers are only touched when the value actually changes.
         if (this.mDeviceName != value)
@@ -1069,7 +1069,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetIsActive(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIsActive));
                 this.SetTimeStamp(formatElement.AttributeValue("TimeStampType", this.mTimeStamp));
                 this.SetSourceName(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
-                this.SetDeviceName(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
+                this.SetDateFormat(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
                 this.SetGroup(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
                 this.SetFlushOnWrite(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
                 // Only the header choice is saved; the options' DoNotIncludeHeader bit follows it.
