@@ -395,14 +395,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetSourceName();
+			return _entity.GetDateTimeFormat();
 		}
 		set
 		{
-			if (_entity.GetSourceName() != value)
+			if (_entity.GetDateTimeFormat() != value)
 			{
 				RaisePropertyChanging("DateTimeFormat");
-				_entity.SetSourceName(value);
+				_entity.SetDateTimeFormat(value);
 				RaisePropertyChanged("DateTimeFormat");
 			}
 		}

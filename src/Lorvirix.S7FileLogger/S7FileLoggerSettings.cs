@@ -159,12 +159,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         }
     }
 
-    public string GetSourceName()
+    public string GetDateTimeFormat()
     {
         return this.mSourceName;
     }
 
-    public void SetSourceName(string value)
+    public void SetDateTimeFormat(string value)
     {
         if (this.mSourceName != value)
         {
@@ -1068,7 +1068,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetFileName(formatElement.AttributeValue("File", this.mFileName));
                 this.SetIsActive(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIsActive));
                 this.SetTimeStamp(formatElement.AttributeValue("TimeStampType", this.mTimeStamp));
-                this.SetSourceName(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
+                this.SetDateTimeFormat(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
                 this.SetDateFormat(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
                 this.SetGroup(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
                 this.SetFlushOnWrite(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
