@@ -1320,14 +1320,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetGroup();
+			return _entity.GetTimeFormat();
 		}
 		set
 		{
-			if (_entity.GetGroup() != value)
+			if (_entity.GetTimeFormat() != value)
 			{
 				RaisePropertyChanging("TimeFormat");
-				_entity.SetGroup(value);
+				_entity.SetTimeFormat(value);
 				RaisePropertyChanged("TimeFormat");
 			}
 		}

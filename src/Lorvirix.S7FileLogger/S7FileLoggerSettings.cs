@@ -687,12 +687,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mXmlLogger.SetSubDirectory(this.mLabel);
     }
 
-    public string GetGroup()
+    public string GetTimeFormat()
     {
         return this.mGroup;
     }
 
-    public void SetGroup(string value)
+    public void SetTimeFormat(string value)
     {
         if (this.mGroup != value)
         {
@@ -1070,7 +1070,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetTimeStamp(formatElement.AttributeValue("TimeStampType", this.mTimeStamp));
                 this.SetDateTimeFormat(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
                 this.SetDateFormat(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
-                this.SetGroup(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
+                this.SetTimeFormat(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
                 this.SetFlushOnWrite(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
                 // Only the header choice is saved; the options' DoNotIncludeHeader bit follows it.
                 if (this.mFlushOnWrite)
