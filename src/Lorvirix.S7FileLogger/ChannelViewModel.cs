@@ -486,14 +486,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetFlushOnWrite();
+			return _entity.GetDoNotIncludeHeader();
 		}
 		set
 		{
-			if (_entity.GetFlushOnWrite() != value)
+			if (_entity.GetDoNotIncludeHeader() != value)
 			{
 				RaisePropertyChanging("DoNotIncludeHeader");
-				_entity.SetFlushOnWrite(value);
+				_entity.SetDoNotIncludeHeader(value);
 				RaisePropertyChanged("DoNotIncludeHeader");
 			}
 		}

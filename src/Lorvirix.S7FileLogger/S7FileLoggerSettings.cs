@@ -288,12 +288,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         }
     }
 
-    public bool GetFlushOnWrite()
+    public bool GetDoNotIncludeHeader()
     {
         return this.mFlushOnWrite;
     }
 
-    public void SetFlushOnWrite(bool value)
+    public void SetDoNotIncludeHeader(bool value)
     {
         if (this.mFlushOnWrite != value)
         {
@@ -1071,7 +1071,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetDateTimeFormat(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
                 this.SetDateFormat(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
                 this.SetTimeFormat(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
-                this.SetFlushOnWrite(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
+                this.SetDoNotIncludeHeader(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
                 // Only the header choice is saved; the options' DoNotIncludeHeader bit follows it.
                 if (this.mFlushOnWrite)
                     this.SetOptions(this.GetOptions() | LoggerOptions.DoNotIncludeHeader);

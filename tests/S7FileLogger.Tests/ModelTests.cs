@@ -48,7 +48,7 @@ namespace S7FileLogger.Tests
             ProjectConfiguration project = CreateProject();
             // The header option as the window sets it.
             project.Devices[0].SetOptions(project.Devices[0].GetOptions() | LoggerOptions.DoNotIncludeHeader);
-            project.Devices[0].SetFlushOnWrite(true);
+            project.Devices[0].SetDoNotIncludeHeader(true);
             string path = Path.Combine(dir, "plant.7fl");
             project.Save(path);
             SetVersion(path, "2.1");
