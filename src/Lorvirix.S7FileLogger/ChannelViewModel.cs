@@ -885,14 +885,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetIncludeHeader();
+			return _entity.GetLogRecurringEvents();
 		}
 		set
 		{
-			if (_entity.GetIncludeHeader() != value)
+			if (_entity.GetLogRecurringEvents() != value)
 			{
 				RaisePropertyChanging("LogRecurringEvents");
-				_entity.SetIncludeHeader(value);
+				_entity.SetLogRecurringEvents(value);
 				RaisePropertyChanged("LogRecurringEvents");
 			}
 		}

@@ -367,12 +367,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mXmlLogger.SetOptions(this.mOptions);
     }
 
-    public bool GetIncludeHeader()
+    public bool GetLogRecurringEvents()
     {
         return this.mIncludeHeader;
     }
 
-    public void SetIncludeHeader(bool value)
+    public void SetLogRecurringEvents(bool value)
     {
         this.mIncludeHeader = value;
         this.mLogSink.Aborted = this.mIncludeHeader;
@@ -1062,7 +1062,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                     this.SetOptions(this.GetOptions() & ~LoggerOptions.AppendToFile);
                 }
 
-                this.SetIncludeHeader(formatElement.AttributeValue("ReplaceFile", this.mIncludeHeader));
+                this.SetLogRecurringEvents(formatElement.AttributeValue("ReplaceFile", this.mIncludeHeader));
                 this.SetOutputDirectory(formatElement.AttributeValue("Directory", this.mOutputDirectory));
                 this.SetLabel(formatElement.AttributeValue("Office", this.mLabel));
                 this.SetFileName(formatElement.AttributeValue("File", this.mFileName));
