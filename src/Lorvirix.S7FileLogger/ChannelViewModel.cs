@@ -801,17 +801,17 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		get
 		{
 			DateTime now = DateTime.Now;
-			TimeSpan timeOfDay = _entity.GetInterval();
+			TimeSpan timeOfDay = _entity.GetLifeCounterInterval();
 			return new DateTime(now.Year, now.Month, now.Day, timeOfDay.Hours, timeOfDay.Minutes, timeOfDay.Seconds, timeOfDay.Milliseconds);
 		}
 		set
 		{
 			TimeSpan timeOfDay = value.TimeOfDay;
-			if (_entity.GetInterval() != timeOfDay)
+			if (_entity.GetLifeCounterInterval() != timeOfDay)
 			{
 				RaisePropertyChanging("LifeCounterInterval");
 				RaisePropertyChanging("LifeCounterIntervalInMilliseconds");
-				_entity.SetInterval(timeOfDay);
+				_entity.SetLifeCounterInterval(timeOfDay);
 				RaisePropertyChanged("LifeCounterInterval");
 				RaisePropertyChanged("LifeCounterIntervalInMilliseconds");
 			}
@@ -824,15 +824,15 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetInterval().TotalMilliseconds;
+			return _entity.GetLifeCounterInterval().TotalMilliseconds;
 		}
 		set
 		{
-			if (_entity.GetInterval().TotalMilliseconds != value)
+			if (_entity.GetLifeCounterInterval().TotalMilliseconds != value)
 			{
 				RaisePropertyChanging("LifeCounterIntervalInMilliseconds");
 				RaisePropertyChanging("LifeCounterInterval");
-				_entity.SetInterval(TimeSpan.FromMilliseconds(value));
+				_entity.SetLifeCounterInterval(TimeSpan.FromMilliseconds(value));
 				RaisePropertyChanged("LifeCounterIntervalInMilliseconds");
 				RaisePropertyChanged("LifeCounterInterval");
 			}

@@ -281,7 +281,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	{
 		// Writes a heartbeat on every interval that passes without a signal; the first release of
 		// the semaphore ends the loop.
-		while (!this.heartBeatSignal.Wait(this.settings.GetInterval()))
+		while (!this.heartBeatSignal.Wait(this.settings.GetLifeCounterInterval()))
 			this.WriteHeartBeat(false);
 	}
 

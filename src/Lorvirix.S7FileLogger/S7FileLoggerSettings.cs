@@ -330,12 +330,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mTriggerAddress = value;
     }
 
-    public TimeSpan GetInterval()
+    public TimeSpan GetLifeCounterInterval()
     {
         return this.mInterval;
     }
 
-    public void SetInterval(TimeSpan value)
+    public void SetLifeCounterInterval(TimeSpan value)
     {
         this.mInterval = value;
     }
@@ -969,7 +969,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
             {
                 this.SetIsPaused(heartbeatElement.AttributeValue("HeartbeatEnable", this.mIsPaused));
                 this.SetTriggerAddress(PlcAddress.Parse(heartbeatElement.AttributeValue("HeartbeatAddress", this.mTriggerAddress.ToString())));
-                this.SetInterval(TimeSpan.FromMilliseconds(heartbeatElement.AttributeValue("HeartbeatTimeout", this.mInterval.TotalMilliseconds)));
+                this.SetLifeCounterInterval(TimeSpan.FromMilliseconds(heartbeatElement.AttributeValue("HeartbeatTimeout", this.mInterval.TotalMilliseconds)));
             }
         }
 
