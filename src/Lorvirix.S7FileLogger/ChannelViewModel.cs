@@ -82,9 +82,9 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		{
 			_ipAddress = _entity.GetIpAddress().ToString();
 		}
-		if (_entity.GetTriggerAddress() != null)
+		if (_entity.GetLifeCounterAddress() != null)
 		{
-			_lifeCounterAddress = _entity.GetTriggerAddress().ToString();
+			_lifeCounterAddress = _entity.GetLifeCounterAddress().ToString();
 		}
 		if (_entity.GetAcknowledgementAddress() != null)
 		{
@@ -742,22 +742,22 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetTriggerAddress();
+			return _entity.GetLifeCounterAddress();
 		}
 		set
 		{
-			if (_entity.GetTriggerAddress() != value)
+			if (_entity.GetLifeCounterAddress() != value)
 			{
 				RaisePropertyChanging("LifeCounterAddress");
 				RaisePropertyChanging("LifeCounterAddressValue");
-				_entity.SetTriggerAddress(value);
+				_entity.SetLifeCounterAddress(value);
 				if (value == null)
 				{
 					_lifeCounterAddress = null;
 				}
 				else
 				{
-					_lifeCounterAddress = _entity.GetTriggerAddress().ToString();
+					_lifeCounterAddress = _entity.GetLifeCounterAddress().ToString();
 				}
 				RaisePropertyChanged("LifeCounterAddress");
 				RaisePropertyChanged("LifeCounterAddressValue");

@@ -329,7 +329,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 			else
 				this.heartBeatValue++;
 
-			PlcAddress address = this.settings.GetTriggerAddress();
+			PlcAddress address = this.settings.GetLifeCounterAddress();
 			try
 			{
 				if (address.RawType == PlcRawType.Bit)

@@ -320,12 +320,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         }
     }
 
-    public PlcAddress GetTriggerAddress()
+    public PlcAddress GetLifeCounterAddress()
     {
         return this.mTriggerAddress;
     }
 
-    public void SetTriggerAddress(PlcAddress value)
+    public void SetLifeCounterAddress(PlcAddress value)
     {
         this.mTriggerAddress = value;
     }
@@ -968,7 +968,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
             if (heartbeatElement != null)
             {
                 this.SetIsPaused(heartbeatElement.AttributeValue("HeartbeatEnable", this.mIsPaused));
-                this.SetTriggerAddress(PlcAddress.Parse(heartbeatElement.AttributeValue("HeartbeatAddress", this.mTriggerAddress.ToString())));
+                this.SetLifeCounterAddress(PlcAddress.Parse(heartbeatElement.AttributeValue("HeartbeatAddress", this.mTriggerAddress.ToString())));
                 this.SetLifeCounterInterval(TimeSpan.FromMilliseconds(heartbeatElement.AttributeValue("HeartbeatTimeout", this.mInterval.TotalMilliseconds)));
             }
         }
