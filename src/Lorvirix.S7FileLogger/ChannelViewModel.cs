@@ -721,14 +721,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetIsActive();
+			return _entity.GetIncludeTimeStamp();
 		}
 		set
 		{
-			if (_entity.GetIsActive() != value)
+			if (_entity.GetIncludeTimeStamp() != value)
 			{
 				RaisePropertyChanging("IncludeTimeStamp");
-				_entity.SetIsActive(value);
+				_entity.SetIncludeTimeStamp(value);
 				RaisePropertyChanged("IncludeTimeStamp");
 			}
 		}

@@ -304,12 +304,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         }
     }
 
-    public bool GetIsActive()
+    public bool GetIncludeTimeStamp()
     {
         return this.mIsActive;
     }
 
-    public void SetIsActive(bool value)
+    public void SetIncludeTimeStamp(bool value)
     {
         if (this.mIsActive != value)
         {
@@ -1066,7 +1066,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetOutputDirectory(formatElement.AttributeValue("Directory", this.mOutputDirectory));
                 this.SetLabel(formatElement.AttributeValue("Office", this.mLabel));
                 this.SetFileName(formatElement.AttributeValue("File", this.mFileName));
-                this.SetIsActive(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIsActive));
+                this.SetIncludeTimeStamp(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIsActive));
                 this.SetTimeStamp(formatElement.AttributeValue("TimeStampType", this.mTimeStamp));
                 this.SetDateTimeFormat(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
                 this.SetDateFormat(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
