@@ -1405,14 +1405,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetIsDirect();
+			return _entity.GetUseAcknowledgement();
 		}
 		set
 		{
-			if (_entity.GetIsDirect() != value)
+			if (_entity.GetUseAcknowledgement() != value)
 			{
 				RaisePropertyChanging("UseAcknowledgement");
-				_entity.SetIsDirect(value);
+				_entity.SetUseAcknowledgement(value);
 				RaisePropertyChanged("UseAcknowledgement");
 			}
 		}

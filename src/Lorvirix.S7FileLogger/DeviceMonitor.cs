@@ -126,7 +126,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		// on. Toggle reads the flag and writes back its inverse.
 		if (e.Items.OfType<PlcVariableCollection>().Any())
 		{
-			if (this.settings.GetIsDirect())
+			if (this.settings.GetUseAcknowledgement())
 			{
 				PlcAddress acknowledgeFlagAddress = this.settings.GetAcknowledgementAddress();
 				AcknowledgementType acknowledgementType = this.settings.GetAcknowledgement();

@@ -746,12 +746,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mChannel = value;
     }
 
-    public bool GetIsDirect()
+    public bool GetUseAcknowledgement()
     {
         return this.mIsDirect;
     }
 
-    public void SetIsDirect(bool value)
+    public void SetUseAcknowledgement(bool value)
     {
         this.mIsDirect = value;
     }

@@ -82,7 +82,7 @@ namespace S7FileLogger.Tests
             channel.SetRingStorageStartPointerAddress(PlcAddress.Parse("DB11.DBW 0"));
             channel.SetRingStorageEndPointerAddress(PlcAddress.Parse("DB11.DBW 2"));
             channel.SetPollInterval(TimeSpan.FromMilliseconds(50));
-            channel.SetIsDirect(true);
+            channel.SetUseAcknowledgement(true);
             channel.SetAcknowledgementAddress(PlcAddress.Parse("DB11.DBX 4.0"));
             channel.SetAcknowledgement(AcknowledgementType.SetFlag);
             for (int block = 0; block < 3; block++)
