@@ -1443,14 +1443,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetIsPaused();
+			return _entity.GetUseLifeCounter();
 		}
 		set
 		{
-			if (_entity.GetIsPaused() != value)
+			if (_entity.GetUseLifeCounter() != value)
 			{
 				RaisePropertyChanging("UseLifeCounter");
-				_entity.SetIsPaused(value);
+				_entity.SetUseLifeCounter(value);
 				RaisePropertyChanged("UseLifeCounter");
 			}
 		}

@@ -180,7 +180,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		}
 
 		// The heartbeat starts at ulong.MaxValue, so the first increment wraps it to 0.
-		if (LicenseLimits.HasAdvancedLicenseOrHigher() && this.settings.GetIsPaused())
+		if (LicenseLimits.HasAdvancedLicenseOrHigher() && this.settings.GetUseLifeCounter())
 		{
 			this.WriteHeartBeat(true);
 

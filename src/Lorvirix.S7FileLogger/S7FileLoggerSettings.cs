@@ -766,12 +766,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mIsSynchronized = value;
     }
 
-    public bool GetIsPaused()
+    public bool GetUseLifeCounter()
     {
         return this.mIsPaused;
     }
 
-    public void SetIsPaused(bool value)
+    public void SetUseLifeCounter(bool value)
     {
         this.mIsPaused = value;
     }
@@ -967,7 +967,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
             if (heartbeatElement != null)
             {
-                this.SetIsPaused(heartbeatElement.AttributeValue("HeartbeatEnable", this.mIsPaused));
+                this.SetUseLifeCounter(heartbeatElement.AttributeValue("HeartbeatEnable", this.mIsPaused));
                 this.SetLifeCounterAddress(PlcAddress.Parse(heartbeatElement.AttributeValue("HeartbeatAddress", this.mTriggerAddress.ToString())));
                 this.SetLifeCounterInterval(TimeSpan.FromMilliseconds(heartbeatElement.AttributeValue("HeartbeatTimeout", this.mInterval.TotalMilliseconds)));
             }
