@@ -1481,14 +1481,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetIsStrict();
+			return _entity.GetUseStackStorageManualRecordByteOffset();
 		}
 		set
 		{
-			if (_entity.GetIsStrict() != value)
+			if (_entity.GetUseStackStorageManualRecordByteOffset() != value)
 			{
 				RaisePropertyChanging("UseStackStorageManualRecordByteOffset");
-				_entity.SetIsStrict(value);
+				_entity.SetUseStackStorageManualRecordByteOffset(value);
 				RaisePropertyChanged("UseStackStorageManualRecordByteOffset");
 			}
 		}

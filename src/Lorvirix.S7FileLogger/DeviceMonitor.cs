@@ -230,7 +230,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	private PlcBlockDataReader CreateStackReader(PlcTypeList types)
 	{
 		AddressSpan span = AddressSpan.Empty;
-		if (this.settings.GetIsStrict())
+		if (this.settings.GetUseStackStorageManualRecordByteOffset())
 			span = new AddressSpan(0, this.settings.GetStartOffset());
 
 		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetLength(), span.IsZero ? new AddressTable(types) : new AddressTable(span));

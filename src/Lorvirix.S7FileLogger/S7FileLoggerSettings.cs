@@ -786,12 +786,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mIsVerbose = value;
     }
 
-    public bool GetIsStrict()
+    public bool GetUseStackStorageManualRecordByteOffset()
     {
         return this.mIsStrict;
     }
 
-    public void SetIsStrict(bool value)
+    public void SetUseStackStorageManualRecordByteOffset(bool value)
     {
         this.mIsStrict = value;
     }
