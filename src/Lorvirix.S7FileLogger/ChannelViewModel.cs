@@ -1424,14 +1424,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetIsSynchronized();
+			return _entity.GetUseBreakDetection();
 		}
 		set
 		{
-			if (_entity.GetIsSynchronized() != value)
+			if (_entity.GetUseBreakDetection() != value)
 			{
 				RaisePropertyChanging("UseBreakDetection");
-				_entity.SetIsSynchronized(value);
+				_entity.SetUseBreakDetection(value);
 				RaisePropertyChanged("UseBreakDetection");
 			}
 		}

@@ -158,13 +158,13 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		}
 
 		// Each connection timeout is taken from the settings getter assigned here, and the break
-		// detection switch from GetIsSynchronized.
+		// detection switch from GetUseBreakDetection.
 		connection.ConnectTimeout = this.settings.GetConnectTimeout();
 		connection.ReceiveTimeout = this.settings.GetReceiveTimeout();
 		connection.TransmitTimeout = this.settings.GetTransmitTimeout();
 
 		connection.BreakDetectionTimeout = this.settings.GetBreakDetectionTimeout();
-		connection.UseBreakDetection = this.settings.GetIsSynchronized();
+		connection.UseBreakDetection = this.settings.GetUseBreakDetection();
 	}
 
 	protected override void LoadResources()

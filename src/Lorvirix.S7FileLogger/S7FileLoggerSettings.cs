@@ -756,12 +756,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mIsDirect = value;
     }
 
-    public bool GetIsSynchronized()
+    public bool GetUseBreakDetection()
     {
         return this.mIsSynchronized;
     }
 
-    public void SetIsSynchronized(bool value)
+    public void SetUseBreakDetection(bool value)
     {
         this.mIsSynchronized = value;
     }
@@ -960,7 +960,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 this.SetTransmitTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
                 this.SetReceiveTimeout(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
                 this.SetBreakDetectionTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
-                this.SetIsSynchronized(channelElement.AttributeValue("EntireDBTransferEnabled", this.mIsSynchronized));
+                this.SetUseBreakDetection(channelElement.AttributeValue("EntireDBTransferEnabled", this.mIsSynchronized));
             }
 
             XElement heartbeatElement = deviceElement.Element("Heartbeat");

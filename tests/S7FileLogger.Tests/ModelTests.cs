@@ -58,7 +58,7 @@ namespace S7FileLogger.Tests
             Assert.Equal(project.ToXElement().ToString(), loaded.ToXElement().ToString());
             Assert.Equal(project.Devices[0].GetOptions(), loaded.Devices[0].GetOptions());
             Assert.Equal(2, loaded.Devices.Count);
-            Assert.True(loaded.Devices[0].GetIsSynchronized());
+            Assert.True(loaded.Devices[0].GetUseBreakDetection());
             Assert.Equal(3, loaded.Devices[0].GetTriggers().Count);
             Assert.Equal(VariableType.Real, loaded.Devices[0].GetMappings()[1].DataType);
             Assert.Equal(HexadecimalFormat.HexZero4, loaded.Devices[1].GetMappings()[0].Format.HexadecimalFormat);
@@ -287,7 +287,7 @@ namespace S7FileLogger.Tests
             press.SetFileName("{Name}_{soyear}");
             press.SetIpAddress(IPAddress.Parse("192.0.2.10"));
             press.SetSlot(2);
-            press.SetIsSynchronized(true);
+            press.SetUseBreakDetection(true);
             press.SetTimeStamp(TimeStampType.Partitioned);
             press.SetLoggerMode(FileLoggerMode.Truncate);
             press.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
