@@ -1462,14 +1462,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetIsVerbose();
+			return _entity.GetUseRingStorageManualRecordByteOffset();
 		}
 		set
 		{
-			if (_entity.GetIsVerbose() != value)
+			if (_entity.GetUseRingStorageManualRecordByteOffset() != value)
 			{
 				RaisePropertyChanging("UseRingStorageManualRecordByteOffset");
-				_entity.SetIsVerbose(value);
+				_entity.SetUseRingStorageManualRecordByteOffset(value);
 				RaisePropertyChanged("UseRingStorageManualRecordByteOffset");
 			}
 		}

@@ -216,7 +216,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		// An empty span counts as zero, so the address table is built from the types unless the
 		// span was set from the offset.
 		AddressSpan span = AddressSpan.Empty;
-		if (this.settings.GetIsVerbose())
+		if (this.settings.GetUseRingStorageManualRecordByteOffset())
 			span = new AddressSpan(0, this.settings.GetOffset());
 
 		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetRingStorageRecords(), span.IsZero ? new AddressTable(types) : new AddressTable(span));

@@ -776,12 +776,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mIsPaused = value;
     }
 
-    public bool GetIsVerbose()
+    public bool GetUseRingStorageManualRecordByteOffset()
     {
         return this.mIsVerbose;
     }
 
-    public void SetIsVerbose(bool value)
+    public void SetUseRingStorageManualRecordByteOffset(bool value)
     {
         this.mIsVerbose = value;
     }
