@@ -1256,11 +1256,11 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetLabel();
+			return _entity.GetSubDirectoryName();
 		}
 		set
 		{
-			if (_entity.GetLabel() != value)
+			if (_entity.GetSubDirectoryName() != value)
 			{
 				char invalidChar = ' ';
 				if (!string.IsNullOrEmpty(value))
@@ -1282,7 +1282,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 				}
 				ClearError("SubDirectoryName");
 				RaisePropertyChanging("SubDirectoryName");
-				_entity.SetLabel(value);
+				_entity.SetSubDirectoryName(value);
 				RaisePropertyChanged("SubDirectoryName");
 				RaisePropertyChanged("Records");
 				RaisePropertyChanged("FileTasks");

@@ -673,12 +673,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mStorage = value;
     }
 
-    public string GetLabel()
+    public string GetSubDirectoryName()
     {
         return this.mLabel;
     }
 
-    public void SetLabel(string value)
+    public void SetSubDirectoryName(string value)
     {
         // Null or whitespace becomes null, which is passed to the writers as the subdirectory.
         this.mLabel = StringHelper.TrimToNull(value);
@@ -1064,7 +1064,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
                 this.SetLogRecurringEvents(formatElement.AttributeValue("ReplaceFile", this.mIncludeHeader));
                 this.SetOutputDirectory(formatElement.AttributeValue("Directory", this.mOutputDirectory));
-                this.SetLabel(formatElement.AttributeValue("Office", this.mLabel));
+                this.SetSubDirectoryName(formatElement.AttributeValue("Office", this.mLabel));
                 this.SetFileName(formatElement.AttributeValue("File", this.mFileName));
                 this.SetIncludeTimeStamp(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIsActive));
                 this.SetTimeStamp(formatElement.AttributeValue("TimeStampType", this.mTimeStamp));

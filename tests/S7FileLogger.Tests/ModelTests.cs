@@ -216,7 +216,7 @@ namespace S7FileLogger.Tests
         {
             S7FileLoggerSettings channel = new S7FileLoggerSettings(new ProjectConfiguration("Plant"), "Press");
             channel.SetOutputDirectory(dir);
-            channel.SetLabel("{soyear}");
+            channel.SetSubDirectoryName("{soyear}");
             DateTime now = DateTime.Now;
 
             channel.SetFileName("@CHANNELNAMEWITHDATETIME");
@@ -232,7 +232,7 @@ namespace S7FileLogger.Tests
             S7FileLoggerSettings channel = new S7FileLoggerSettings(new ProjectConfiguration("Plant"), "Press");
             channel.SetTargetKind(ChannelData.Virtual);
             channel.SetOutputDirectory(dir);
-            channel.SetLabel("line");
+            channel.SetSubDirectoryName("line");
             channel.SetFileName("{Name}");
             channel.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             TriggerConfig cycle = new TriggerConfig("Cycle");
