@@ -1217,14 +1217,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetLength();
+			return _entity.GetStackStorageRecords();
 		}
 		set
 		{
-			if (_entity.GetLength() != value)
+			if (_entity.GetStackStorageRecords() != value)
 			{
 				RaisePropertyChanging("StackStorageRecords");
-				_entity.SetLength(value);
+				_entity.SetStackStorageRecords(value);
 				RaisePropertyChanged("StackStorageRecords");
 			}
 		}

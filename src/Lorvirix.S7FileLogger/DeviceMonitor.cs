@@ -233,7 +233,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		if (this.settings.GetUseStackStorageManualRecordByteOffset())
 			span = new AddressSpan(0, this.settings.GetStartOffset());
 
-		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetLength(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
+		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetStackStorageRecords(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
 
 		return new PlcBatchReader(this.Device, blocks);
 	}

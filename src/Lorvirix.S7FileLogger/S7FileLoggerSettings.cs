@@ -652,12 +652,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mStartOffset = value;
     }
 
-    public int GetLength()
+    public int GetStackStorageRecords()
     {
         return this.mLength;
     }
 
-    public void SetLength(int value)
+    public void SetStackStorageRecords(int value)
     {
         Guard.DenyOutOfRange(value, "value", 1, Int32.MaxValue);
         this.mLength = value;
@@ -1013,7 +1013,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
                 if (errorAreaSizeElement != null)
                 {
-                    // These are assigned to the fields directly rather than through SetLength and
+                    // These are assigned to the fields directly rather than through SetStackStorageRecords and
                     // SetStartOffset, so the range checks (length at least 1, offset at least 0)
                     // are not applied to loaded values.
                     this.mLength = errorAreaSizeElement.AttributeValue("Addtiontal", this.mLength);

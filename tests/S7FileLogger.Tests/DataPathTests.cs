@@ -58,7 +58,7 @@ namespace S7FileLogger.Tests
         public void StackStorageReadsOneRowPerStackedBlock()
         {
             S7FileLoggerSettings channel = Channel(2, StorageType.Stack, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"), TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
-            channel.SetLength(3);
+            channel.SetStackStorageRecords(3);
             // Each block follows the one before: 6 bytes per block.
             for (int block = 0; block < 3; block++)
             {
