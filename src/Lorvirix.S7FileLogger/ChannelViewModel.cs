@@ -1198,14 +1198,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetStartOffset();
+			return _entity.GetStackStorageManualRecordByteOffset();
 		}
 		set
 		{
-			if (_entity.GetStartOffset() != value)
+			if (_entity.GetStackStorageManualRecordByteOffset() != value)
 			{
 				RaisePropertyChanging("StackStorageManualRecordByteOffset");
-				_entity.SetStartOffset(value);
+				_entity.SetStackStorageManualRecordByteOffset(value);
 				RaisePropertyChanged("StackStorageManualRecordByteOffset");
 			}
 		}

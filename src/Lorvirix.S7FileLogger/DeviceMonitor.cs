@@ -231,7 +231,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 	{
 		AddressSpan span = AddressSpan.Empty;
 		if (this.settings.GetUseStackStorageManualRecordByteOffset())
-			span = new AddressSpan(0, this.settings.GetStartOffset());
+			span = new AddressSpan(0, this.settings.GetStackStorageManualRecordByteOffset());
 
 		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetStackStorageRecords(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
 

@@ -641,12 +641,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         endPoint.Slot = this.mSlot;
     }
 
-    public int GetStartOffset()
+    public int GetStackStorageManualRecordByteOffset()
     {
         return this.mStartOffset;
     }
 
-    public void SetStartOffset(int value)
+    public void SetStackStorageManualRecordByteOffset(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
         this.mStartOffset = value;
@@ -1014,7 +1014,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 if (errorAreaSizeElement != null)
                 {
                     // These are assigned to the fields directly rather than through SetStackStorageRecords and
-                    // SetStartOffset, so the range checks (length at least 1, offset at least 0)
+                    // SetStackStorageManualRecordByteOffset, so the range checks (length at least 1, offset at least 0)
                     // are not applied to loaded values.
                     this.mLength = errorAreaSizeElement.AttributeValue("Addtiontal", this.mLength);
                     this.mStartOffset = errorAreaSizeElement.AttributeValue("Msd", this.mStartOffset);
