@@ -1102,14 +1102,14 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetOffset();
+			return _entity.GetRingStorageManualRecordByteOffset();
 		}
 		set
 		{
-			if (_entity.GetOffset() != value)
+			if (_entity.GetRingStorageManualRecordByteOffset() != value)
 			{
 				RaisePropertyChanging("RingStorageManualRecordByteOffset");
-				_entity.SetOffset(value);
+				_entity.SetRingStorageManualRecordByteOffset(value);
 				RaisePropertyChanged("RingStorageManualRecordByteOffset");
 			}
 		}

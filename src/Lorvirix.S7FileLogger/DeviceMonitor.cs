@@ -217,7 +217,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		// span was set from the offset.
 		AddressSpan span = AddressSpan.Empty;
 		if (this.settings.GetUseRingStorageManualRecordByteOffset())
-			span = new AddressSpan(0, this.settings.GetOffset());
+			span = new AddressSpan(0, this.settings.GetRingStorageManualRecordByteOffset());
 
 		RelocatedBlockSet blocks = new RelocatedBlockSet(types, this.settings.GetRingStorageRecords(), span.IsZero ? new AddressTable(types) : new AddressTable(span));
 

@@ -595,12 +595,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mPollInterval = value;
     }
 
-    public int GetOffset()
+    public int GetRingStorageManualRecordByteOffset()
     {
         return this.mOffset;
     }
 
-    public void SetOffset(int value)
+    public void SetRingStorageManualRecordByteOffset(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
         this.mOffset = value;
