@@ -1058,17 +1058,17 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		get
 		{
 			DateTime now = DateTime.Now;
-			TimeSpan timeOfDay = _entity.GetPollInterval();
+			TimeSpan timeOfDay = _entity.GetRingStorageInterval();
 			return new DateTime(now.Year, now.Month, now.Day, timeOfDay.Hours, timeOfDay.Minutes, timeOfDay.Seconds, timeOfDay.Milliseconds);
 		}
 		set
 		{
 			TimeSpan timeOfDay = value.TimeOfDay;
-			if (_entity.GetPollInterval() != timeOfDay)
+			if (_entity.GetRingStorageInterval() != timeOfDay)
 			{
 				RaisePropertyChanging("RingStorageInterval");
 				RaisePropertyChanging("RingStorageIntervalInMilliseconds");
-				_entity.SetPollInterval(timeOfDay);
+				_entity.SetRingStorageInterval(timeOfDay);
 				RaisePropertyChanged("RingStorageInterval");
 				RaisePropertyChanged("RingStorageIntervalInMilliseconds");
 			}
@@ -1081,15 +1081,15 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	{
 		get
 		{
-			return _entity.GetPollInterval().TotalMilliseconds;
+			return _entity.GetRingStorageInterval().TotalMilliseconds;
 		}
 		set
 		{
-			if (_entity.GetPollInterval().TotalMilliseconds != value)
+			if (_entity.GetRingStorageInterval().TotalMilliseconds != value)
 			{
 				RaisePropertyChanging("RingStorageIntervalInMilliseconds");
 				RaisePropertyChanging("RingStorageInterval");
-				_entity.SetPollInterval(TimeSpan.FromMilliseconds(value));
+				_entity.SetRingStorageInterval(TimeSpan.FromMilliseconds(value));
 				RaisePropertyChanged("RingStorageIntervalInMilliseconds");
 				RaisePropertyChanged("RingStorageInterval");
 			}

@@ -174,7 +174,7 @@ internal sealed partial class DeviceMonitor: PlcLoggerBase
 		CyclicInt16Block block = this.Reader as CyclicInt16Block;
 		if (block != null)
 		{
-			this.counterTimer.SetInterval(this.settings.GetPollInterval());
+			this.counterTimer.SetInterval(this.settings.GetRingStorageInterval());
 			this.counterTimer.AddConnection(block.GetConnection());
 			this.counterTimer.Start();
 		}

@@ -585,12 +585,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mStatusAddress = value;
     }
 
-    public TimeSpan GetPollInterval()
+    public TimeSpan GetRingStorageInterval()
     {
         return this.mPollInterval;
     }
 
-    public void SetPollInterval(TimeSpan value)
+    public void SetRingStorageInterval(TimeSpan value)
     {
         this.mPollInterval = value;
     }

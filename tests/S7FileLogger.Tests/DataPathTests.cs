@@ -81,7 +81,7 @@ namespace S7FileLogger.Tests
             channel.SetRingStorageRecords(4);
             channel.SetRingStorageStartPointerAddress(PlcAddress.Parse("DB11.DBW 0"));
             channel.SetRingStorageEndPointerAddress(PlcAddress.Parse("DB11.DBW 2"));
-            channel.SetPollInterval(TimeSpan.FromMilliseconds(50));
+            channel.SetRingStorageInterval(TimeSpan.FromMilliseconds(50));
             channel.SetUseAcknowledgement(true);
             channel.SetAcknowledgementAddress(PlcAddress.Parse("DB11.DBX 4.0"));
             channel.SetAcknowledgement(AcknowledgementType.SetFlag);
