@@ -11,55 +11,55 @@ using Lorvirix.S7FileLogger;
 
 internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 {
-    private PlcAddress mControlAddress;
+    private PlcAddress mAcknowledgementAddress;
     private AcknowledgementType mAcknowledgement;
     private IPAddress mIpAddress;
     private bool mIsEnabled;
+    private int mBreakDetectionTimeout;
     private int mConnectTimeout;
-    private int mReadTimeout;
     private DelimitedFileLogger mDelimitedLogger;
-    private string mDeviceName;
-    private string mSourceName;
+    private string mDateFormat;
+    private string mDateTimeFormat;
     private PlcDeviceHost mDevice;
     private DeviceType mDeviceKind;
     private string mOutputDirectory;
-    private bool mFlushOnWrite;
+    private bool mDoNotIncludeHeader;
     private FileLogSink mLogSink;
-    private int mBufferSize;
+    private int mEventLogRecordLimit;
     private FileFormat mFormat;
     private string mFileName;
-    private bool mIsActive;
-    private PlcAddress mTriggerAddress;
-    private TimeSpan mInterval;
+    private bool mIncludeTimeStamp;
+    private PlcAddress mLifeCounterAddress;
+    private TimeSpan mLifeCounterInterval;
     private FileLoggerMode mLoggerMode;
     private LoggerOptions mOptions;
-    private bool mIncludeHeader;
+    private bool mLogRecurringEvents;
     private string mLogName;
     private ChannelData mTargetKind;
     private DeviceMonitor mMonitor;
     private ProjectConfiguration mProject;
     private int mRack;
-    private int mRetryCount;
-    private PlcAddress mStatusAddress;
-    private TimeSpan mPollInterval;
-    private int mOffset;
-    private int mBlockSize;
-    private PlcAddress mDataAddress;
+    private int mReceiveTimeout;
+    private PlcAddress mRingStorageEndPointerAddress;
+    private TimeSpan mRingStorageInterval;
+    private int mRingStorageManualRecordByteOffset;
+    private int mRingStorageRecords;
+    private PlcAddress mRingStorageStartPointerAddress;
     private int mSlot;
-    private int mStartOffset;
-    private int mLength;
+    private int mStackStorageManualRecordByteOffset;
+    private int mStackStorageRecords;
     private StorageType mStorage;
-    private string mLabel;
-    private string mGroup;
+    private string mSubDirectoryName;
+    private string mTimeFormat;
     private TimeStampType mTimeStamp;
-    private int mWriteTimeout;
+    private int mTransmitTimeout;
     private IdentifiedCollection mTriggers;
     private ChannelType mChannel;
-    private bool mIsDirect;
-    private bool mIsSynchronized;
-    private bool mIsPaused;
-    private bool mIsVerbose;
-    private bool mIsStrict;
+    private bool mUseAcknowledgement;
+    private bool mUseBreakDetection;
+    private bool mUseLifeCounter;
+    private bool mUseRingStorageManualRecordByteOffset;
+    private bool mUseStackStorageManualRecordByteOffset;
     private ItemByIdCollection mMappings;
     private XmlFileLogger mXmlLogger;
 
@@ -76,12 +76,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public PlcAddress GetAcknowledgementAddress()
     {
-        return this.mControlAddress;
+        return this.mAcknowledgementAddress;
     }
 
     public void SetAcknowledgementAddress(PlcAddress value)
     {
-        this.mControlAddress = value;
+        this.mAcknowledgementAddress = value;
     }
 
     public AcknowledgementType GetAcknowledgement()
@@ -121,57 +121,57 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public int GetBreakDetectionTimeout()
     {
-        return this.mConnectTimeout;
+        return this.mBreakDetectionTimeout;
     }
 
     public void SetBreakDetectionTimeout(int value)
     {
         // A timeout of 0 is accepted. Negative values are rejected.
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
-        this.mConnectTimeout = value;
+        this.mBreakDetectionTimeout = value;
     }
 
     public int GetConnectTimeout()
     {
-        return this.mReadTimeout;
+        return this.mConnectTimeout;
     }
 
     public void SetConnectTimeout(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
-        this.mReadTimeout = value;
+        this.mConnectTimeout = value;
     }
 
     public string GetDateFormat()
     {
-        return this.mDeviceName;
+        return this.mDateFormat;
     }
 
     public void SetDateFormat(string value)
     {
         // Writers are only touched when the value actually changes.
-        if (this.mDeviceName != value)
+        if (this.mDateFormat != value)
         {
-            this.mDeviceName = value;
-            this.mLogSink.Title = this.mDeviceName;
-            this.mDelimitedLogger.Title = this.mDeviceName;
-            this.mXmlLogger.Title = this.mDeviceName;
+            this.mDateFormat = value;
+            this.mLogSink.Title = this.mDateFormat;
+            this.mDelimitedLogger.Title = this.mDateFormat;
+            this.mXmlLogger.Title = this.mDateFormat;
         }
     }
 
     public string GetDateTimeFormat()
     {
-        return this.mSourceName;
+        return this.mDateTimeFormat;
     }
 
     public void SetDateTimeFormat(string value)
     {
-        if (this.mSourceName != value)
+        if (this.mDateTimeFormat != value)
         {
-            this.mSourceName = value;
-            this.mLogSink.Category = this.mSourceName;
-            this.mDelimitedLogger.Category = this.mSourceName;
-            this.mXmlLogger.Category = this.mSourceName;
+            this.mDateTimeFormat = value;
+            this.mLogSink.Category = this.mDateTimeFormat;
+            this.mDelimitedLogger.Category = this.mDateTimeFormat;
+            this.mXmlLogger.Category = this.mDateTimeFormat;
         }
     }
 
@@ -246,12 +246,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public int GetEventLogRecordLimit()
     {
-        return this.mBufferSize;
+        return this.mEventLogRecordLimit;
     }
 
     public void SetEventLogRecordLimit(int value)
     {
-        this.mBufferSize = value;
+        this.mEventLogRecordLimit = value;
     }
 
     public FileFormat GetFormat()
@@ -290,54 +290,54 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public bool GetDoNotIncludeHeader()
     {
-        return this.mFlushOnWrite;
+        return this.mDoNotIncludeHeader;
     }
 
     public void SetDoNotIncludeHeader(bool value)
     {
-        if (this.mFlushOnWrite != value)
+        if (this.mDoNotIncludeHeader != value)
         {
-            this.mFlushOnWrite = value;
-            this.mLogSink.Active = this.mFlushOnWrite;
-            this.mDelimitedLogger.Active = this.mFlushOnWrite;
-            this.mXmlLogger.Active = this.mFlushOnWrite;
+            this.mDoNotIncludeHeader = value;
+            this.mLogSink.Active = this.mDoNotIncludeHeader;
+            this.mDelimitedLogger.Active = this.mDoNotIncludeHeader;
+            this.mXmlLogger.Active = this.mDoNotIncludeHeader;
         }
     }
 
     public bool GetIncludeTimeStamp()
     {
-        return this.mIsActive;
+        return this.mIncludeTimeStamp;
     }
 
     public void SetIncludeTimeStamp(bool value)
     {
-        if (this.mIsActive != value)
+        if (this.mIncludeTimeStamp != value)
         {
-            this.mIsActive = value;
-            this.mLogSink.Enabled = this.mIsActive;
-            this.mDelimitedLogger.Enabled = this.mIsActive;
-            this.mXmlLogger.Enabled = this.mIsActive;
+            this.mIncludeTimeStamp = value;
+            this.mLogSink.Enabled = this.mIncludeTimeStamp;
+            this.mDelimitedLogger.Enabled = this.mIncludeTimeStamp;
+            this.mXmlLogger.Enabled = this.mIncludeTimeStamp;
         }
     }
 
     public PlcAddress GetLifeCounterAddress()
     {
-        return this.mTriggerAddress;
+        return this.mLifeCounterAddress;
     }
 
     public void SetLifeCounterAddress(PlcAddress value)
     {
-        this.mTriggerAddress = value;
+        this.mLifeCounterAddress = value;
     }
 
     public TimeSpan GetLifeCounterInterval()
     {
-        return this.mInterval;
+        return this.mLifeCounterInterval;
     }
 
     public void SetLifeCounterInterval(TimeSpan value)
     {
-        this.mInterval = value;
+        this.mLifeCounterInterval = value;
     }
 
     public FileLoggerMode GetLoggerMode()
@@ -369,15 +369,15 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public bool GetLogRecurringEvents()
     {
-        return this.mIncludeHeader;
+        return this.mLogRecurringEvents;
     }
 
     public void SetLogRecurringEvents(bool value)
     {
-        this.mIncludeHeader = value;
-        this.mLogSink.Aborted = this.mIncludeHeader;
-        this.mDelimitedLogger.Aborted = this.mIncludeHeader;
-        this.mXmlLogger.Aborted = this.mIncludeHeader;
+        this.mLogRecurringEvents = value;
+        this.mLogSink.Aborted = this.mLogRecurringEvents;
+        this.mDelimitedLogger.Aborted = this.mLogRecurringEvents;
+        this.mXmlLogger.Aborted = this.mLogRecurringEvents;
     }
 
     public string GetLogName()
@@ -436,7 +436,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
         // The buffer size is applied to the sink on every build, so a change takes effect the next
         // time the recorder is built.
-        this.mLogSink.MaxEntries = this.mBufferSize;
+        this.mLogSink.MaxEntries = this.mEventLogRecordLimit;
         // When the application writes event logs to its own target, the event-log sink uses the
         // application's directory, a subfolder named after the project, and the log name.
         // Otherwise it mirrors the location of the CSV writer.
@@ -566,66 +566,66 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public int GetReceiveTimeout()
     {
-        return this.mRetryCount;
+        return this.mReceiveTimeout;
     }
 
     public void SetReceiveTimeout(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
-        this.mRetryCount = value;
+        this.mReceiveTimeout = value;
     }
 
     public PlcAddress GetRingStorageEndPointerAddress()
     {
-        return this.mStatusAddress;
+        return this.mRingStorageEndPointerAddress;
     }
 
     public void SetRingStorageEndPointerAddress(PlcAddress value)
     {
-        this.mStatusAddress = value;
+        this.mRingStorageEndPointerAddress = value;
     }
 
     public TimeSpan GetRingStorageInterval()
     {
-        return this.mPollInterval;
+        return this.mRingStorageInterval;
     }
 
     public void SetRingStorageInterval(TimeSpan value)
     {
-        this.mPollInterval = value;
+        this.mRingStorageInterval = value;
     }
 
     public int GetRingStorageManualRecordByteOffset()
     {
-        return this.mOffset;
+        return this.mRingStorageManualRecordByteOffset;
     }
 
     public void SetRingStorageManualRecordByteOffset(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
-        this.mOffset = value;
+        this.mRingStorageManualRecordByteOffset = value;
     }
 
     public int GetRingStorageRecords()
     {
-        return this.mBlockSize;
+        return this.mRingStorageRecords;
     }
 
     public void SetRingStorageRecords(int value)
     {
         // The block size, like the length, must be at least 1.
         Guard.DenyOutOfRange(value, "value", 1, Int32.MaxValue);
-        this.mBlockSize = value;
+        this.mRingStorageRecords = value;
     }
 
     public PlcAddress GetRingStorageStartPointerAddress()
     {
-        return this.mDataAddress;
+        return this.mRingStorageStartPointerAddress;
     }
 
     public void SetRingStorageStartPointerAddress(PlcAddress value)
     {
-        this.mDataAddress = value;
+        this.mRingStorageStartPointerAddress = value;
     }
 
     public int GetSlot()
@@ -643,24 +643,24 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public int GetStackStorageManualRecordByteOffset()
     {
-        return this.mStartOffset;
+        return this.mStackStorageManualRecordByteOffset;
     }
 
     public void SetStackStorageManualRecordByteOffset(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
-        this.mStartOffset = value;
+        this.mStackStorageManualRecordByteOffset = value;
     }
 
     public int GetStackStorageRecords()
     {
-        return this.mLength;
+        return this.mStackStorageRecords;
     }
 
     public void SetStackStorageRecords(int value)
     {
         Guard.DenyOutOfRange(value, "value", 1, Int32.MaxValue);
-        this.mLength = value;
+        this.mStackStorageRecords = value;
     }
 
     public StorageType GetStorage()
@@ -675,31 +675,31 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public string GetSubDirectoryName()
     {
-        return this.mLabel;
+        return this.mSubDirectoryName;
     }
 
     public void SetSubDirectoryName(string value)
     {
         // Null or whitespace becomes null, which is passed to the writers as the subdirectory.
-        this.mLabel = StringHelper.TrimToNull(value);
-        this.mLogSink.SetSubDirectory(this.mLabel);
-        this.mDelimitedLogger.SetSubDirectory(this.mLabel);
-        this.mXmlLogger.SetSubDirectory(this.mLabel);
+        this.mSubDirectoryName = StringHelper.TrimToNull(value);
+        this.mLogSink.SetSubDirectory(this.mSubDirectoryName);
+        this.mDelimitedLogger.SetSubDirectory(this.mSubDirectoryName);
+        this.mXmlLogger.SetSubDirectory(this.mSubDirectoryName);
     }
 
     public string GetTimeFormat()
     {
-        return this.mGroup;
+        return this.mTimeFormat;
     }
 
     public void SetTimeFormat(string value)
     {
-        if (this.mGroup != value)
+        if (this.mTimeFormat != value)
         {
-            this.mGroup = value;
-            this.mLogSink.Description = this.mGroup;
-            this.mDelimitedLogger.Description = this.mGroup;
-            this.mXmlLogger.Description = this.mGroup;
+            this.mTimeFormat = value;
+            this.mLogSink.Description = this.mTimeFormat;
+            this.mDelimitedLogger.Description = this.mTimeFormat;
+            this.mXmlLogger.Description = this.mTimeFormat;
         }
     }
 
@@ -721,13 +721,13 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public int GetTransmitTimeout()
     {
-        return this.mWriteTimeout;
+        return this.mTransmitTimeout;
     }
 
     public void SetTransmitTimeout(int value)
     {
         Guard.DenyOutOfRange(value, "value", 0, Int32.MaxValue);
-        this.mWriteTimeout = value;
+        this.mTransmitTimeout = value;
     }
 
     public IdentifiedCollection GetTriggers()
@@ -748,52 +748,52 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public bool GetUseAcknowledgement()
     {
-        return this.mIsDirect;
+        return this.mUseAcknowledgement;
     }
 
     public void SetUseAcknowledgement(bool value)
     {
-        this.mIsDirect = value;
+        this.mUseAcknowledgement = value;
     }
 
     public bool GetUseBreakDetection()
     {
-        return this.mIsSynchronized;
+        return this.mUseBreakDetection;
     }
 
     public void SetUseBreakDetection(bool value)
     {
-        this.mIsSynchronized = value;
+        this.mUseBreakDetection = value;
     }
 
     public bool GetUseLifeCounter()
     {
-        return this.mIsPaused;
+        return this.mUseLifeCounter;
     }
 
     public void SetUseLifeCounter(bool value)
     {
-        this.mIsPaused = value;
+        this.mUseLifeCounter = value;
     }
 
     public bool GetUseRingStorageManualRecordByteOffset()
     {
-        return this.mIsVerbose;
+        return this.mUseRingStorageManualRecordByteOffset;
     }
 
     public void SetUseRingStorageManualRecordByteOffset(bool value)
     {
-        this.mIsVerbose = value;
+        this.mUseRingStorageManualRecordByteOffset = value;
     }
 
     public bool GetUseStackStorageManualRecordByteOffset()
     {
-        return this.mIsStrict;
+        return this.mUseStackStorageManualRecordByteOffset;
     }
 
     public void SetUseStackStorageManualRecordByteOffset(bool value)
     {
-        this.mIsStrict = value;
+        this.mUseStackStorageManualRecordByteOffset = value;
     }
 
     public ItemByIdCollection GetMappings()
@@ -821,51 +821,51 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
             new XAttribute("Slot", this.mSlot),
             new XElement("Channel",
                 new XAttribute("Type", EnumExtensions.GetEnumName(this.mChannel)),
-                new XAttribute("TransferTimeout", this.mReadTimeout),
-                new XAttribute("TransferTriggerTimeout", this.mWriteTimeout),
-                new XAttribute("TransferMaxAttempts", this.mRetryCount),
-                new XAttribute("EntireDBTransferEnabled", this.mIsSynchronized),
-                new XAttribute("DataInterval", this.mConnectTimeout)),
+                new XAttribute("TransferTimeout", this.mConnectTimeout),
+                new XAttribute("TransferTriggerTimeout", this.mTransmitTimeout),
+                new XAttribute("TransferMaxAttempts", this.mReceiveTimeout),
+                new XAttribute("EntireDBTransferEnabled", this.mUseBreakDetection),
+                new XAttribute("DataInterval", this.mBreakDetectionTimeout)),
             new XElement("Heartbeat",
-                new XAttribute("HeartbeatEnable", this.mIsPaused),
-                new XAttribute("HeartbeatAddress", this.mTriggerAddress.ToString()),
-                new XAttribute("HeartbeatTimeout", this.mInterval.TotalMilliseconds))));
+                new XAttribute("HeartbeatEnable", this.mUseLifeCounter),
+                new XAttribute("HeartbeatAddress", this.mLifeCounterAddress.ToString()),
+                new XAttribute("HeartbeatTimeout", this.mLifeCounterInterval.TotalMilliseconds))));
 
         // Area sizes are written inside ErrorAreaSize and DataAreaSize, which Initialize reads in
         // preference to the fallback attributes on StoreType.
         XElement fileElement = new XElement("File",
             new XAttribute("UseTag", this.mIsEnabled),
-            new XAttribute("ErrorMaxAttempts", this.mBufferSize),
+            new XAttribute("ErrorMaxAttempts", this.mEventLogRecordLimit),
             new XElement("StoreType",
                 new XAttribute("Value", EnumExtensions.GetEnumName(this.mStorage)),
-                new XAttribute("UseRelayEnabled", this.mIsDirect),
-                new XAttribute("AcknowledgementFlag", this.mControlAddress.ToString()),
+                new XAttribute("UseRelayEnabled", this.mUseAcknowledgement),
+                new XAttribute("AcknowledgementFlag", this.mAcknowledgementAddress.ToString()),
                 new XAttribute("AcknowledgementType", EnumExtensions.GetEnumName(this.mAcknowledgement)),
                 new XElement("ErrorAreaSize",
-                    new XAttribute("Addtiontal", this.mLength),
-                    new XAttribute("Msd", this.mStartOffset),
-                    new XAttribute("Strict", this.mIsStrict)),
+                    new XAttribute("Addtiontal", this.mStackStorageRecords),
+                    new XAttribute("Msd", this.mStackStorageManualRecordByteOffset),
+                    new XAttribute("Strict", this.mUseStackStorageManualRecordByteOffset)),
                 new XElement("DataAreaSize",
-                    new XAttribute("Addtiontal", this.mBlockSize),
-                    new XAttribute("Msd", this.mOffset),
-                    new XAttribute("Strict", this.mIsVerbose),
-                    new XAttribute("FileErrorHandlingTriggerTimeout", this.mPollInterval.TotalMilliseconds),
-                    new XAttribute("FileErrorHandlingTrigger", this.mDataAddress.ToString()),
-                    new XAttribute("RecordSetDataErrorHandlingTrigger", this.mStatusAddress.ToString()))),
+                    new XAttribute("Addtiontal", this.mRingStorageRecords),
+                    new XAttribute("Msd", this.mRingStorageManualRecordByteOffset),
+                    new XAttribute("Strict", this.mUseRingStorageManualRecordByteOffset),
+                    new XAttribute("FileErrorHandlingTriggerTimeout", this.mRingStorageInterval.TotalMilliseconds),
+                    new XAttribute("FileErrorHandlingTrigger", this.mRingStorageStartPointerAddress.ToString()),
+                    new XAttribute("RecordSetDataErrorHandlingTrigger", this.mRingStorageEndPointerAddress.ToString()))),
             new XElement("Format",
                 new XAttribute("Type", EnumExtensions.GetEnumName(this.mFormat)),
                 new XAttribute("FileLoggerMode", EnumExtensions.GetEnumName(this.mLoggerMode)),
                 new XAttribute("HistoryEnabled", (this.mOptions & LoggerOptions.AppendToFile) == LoggerOptions.AppendToFile),
-                new XAttribute("ReplaceFile", this.mIncludeHeader),
+                new XAttribute("ReplaceFile", this.mLogRecurringEvents),
                 new XAttribute("Directory", this.mOutputDirectory ?? String.Empty),
-                new XAttribute("Office", this.mLabel ?? String.Empty),
+                new XAttribute("Office", this.mSubDirectoryName ?? String.Empty),
                 new XAttribute("File", this.mFileName ?? this.mDelimitedLogger.GetFileBaseName()),
-                new XAttribute("CreateAuxiliaryFile", this.mIsActive),
+                new XAttribute("CreateAuxiliaryFile", this.mIncludeTimeStamp),
                 new XAttribute("TimeStampType", EnumExtensions.GetEnumName(this.mTimeStamp)),
-                new XAttribute("ErrorCodeDescription", this.mSourceName),
-                new XAttribute("DateTimeFormat", this.mDeviceName),
-                new XAttribute("ErrorTimestampFormat", this.mGroup),
-                new XAttribute("AppendWhenFileExists", this.mFlushOnWrite)));
+                new XAttribute("ErrorCodeDescription", this.mDateTimeFormat),
+                new XAttribute("DateTimeFormat", this.mDateFormat),
+                new XAttribute("ErrorTimestampFormat", this.mTimeFormat),
+                new XAttribute("AppendWhenFileExists", this.mDoNotIncludeHeader)));
 
         XElement errors = new XElement("Errors");
 
@@ -956,20 +956,20 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
             if (channelElement != null)
             {
                 this.SetChannel(channelElement.AttributeValue("Type", this.mChannel));
-                this.SetConnectTimeout(channelElement.AttributeValue("TransferTimeout", this.mReadTimeout));
-                this.SetTransmitTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mWriteTimeout));
-                this.SetReceiveTimeout(channelElement.AttributeValue("TransferMaxAttempts", this.mRetryCount));
-                this.SetBreakDetectionTimeout(channelElement.AttributeValue("DataInterval", this.mConnectTimeout));
-                this.SetUseBreakDetection(channelElement.AttributeValue("EntireDBTransferEnabled", this.mIsSynchronized));
+                this.SetConnectTimeout(channelElement.AttributeValue("TransferTimeout", this.mConnectTimeout));
+                this.SetTransmitTimeout(channelElement.AttributeValue("TransferTriggerTimeout", this.mTransmitTimeout));
+                this.SetReceiveTimeout(channelElement.AttributeValue("TransferMaxAttempts", this.mReceiveTimeout));
+                this.SetBreakDetectionTimeout(channelElement.AttributeValue("DataInterval", this.mBreakDetectionTimeout));
+                this.SetUseBreakDetection(channelElement.AttributeValue("EntireDBTransferEnabled", this.mUseBreakDetection));
             }
 
             XElement heartbeatElement = deviceElement.Element("Heartbeat");
 
             if (heartbeatElement != null)
             {
-                this.SetUseLifeCounter(heartbeatElement.AttributeValue("HeartbeatEnable", this.mIsPaused));
-                this.SetLifeCounterAddress(PlcAddress.Parse(heartbeatElement.AttributeValue("HeartbeatAddress", this.mTriggerAddress.ToString())));
-                this.SetLifeCounterInterval(TimeSpan.FromMilliseconds(heartbeatElement.AttributeValue("HeartbeatTimeout", this.mInterval.TotalMilliseconds)));
+                this.SetUseLifeCounter(heartbeatElement.AttributeValue("HeartbeatEnable", this.mUseLifeCounter));
+                this.SetLifeCounterAddress(PlcAddress.Parse(heartbeatElement.AttributeValue("HeartbeatAddress", this.mLifeCounterAddress.ToString())));
+                this.SetLifeCounterInterval(TimeSpan.FromMilliseconds(heartbeatElement.AttributeValue("HeartbeatTimeout", this.mLifeCounterInterval.TotalMilliseconds)));
             }
         }
 
@@ -978,7 +978,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         if (fileElement != null)
         {
             this.mIsEnabled = fileElement.AttributeValue("UseTag", this.mIsEnabled);
-            this.mBufferSize = fileElement.AttributeValue("ErrorMaxAttempts", this.mBufferSize);
+            this.mEventLogRecordLimit = fileElement.AttributeValue("ErrorMaxAttempts", this.mEventLogRecordLimit);
 
             XElement storeTypeElement = fileElement.Element("StoreType");
 
@@ -1006,8 +1006,8 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
                 // The same offset and range seed both the error area (here) and the data area
                 // (below). Each area can then be overridden separately by its own child element.
-                this.mStartOffset = offset;
-                this.mLength = range;
+                this.mStackStorageManualRecordByteOffset = offset;
+                this.mStackStorageRecords = range;
 
                 XElement errorAreaSizeElement = storeTypeElement.Element("ErrorAreaSize");
 
@@ -1016,13 +1016,13 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                     // These are assigned to the fields directly rather than through SetStackStorageRecords and
                     // SetStackStorageManualRecordByteOffset, so the range checks (length at least 1, offset at least 0)
                     // are not applied to loaded values.
-                    this.mLength = errorAreaSizeElement.AttributeValue("Addtiontal", this.mLength);
-                    this.mStartOffset = errorAreaSizeElement.AttributeValue("Msd", this.mStartOffset);
-                    this.mIsStrict = errorAreaSizeElement.AttributeValue("Strict", this.mIsStrict);
+                    this.mStackStorageRecords = errorAreaSizeElement.AttributeValue("Addtiontal", this.mStackStorageRecords);
+                    this.mStackStorageManualRecordByteOffset = errorAreaSizeElement.AttributeValue("Msd", this.mStackStorageManualRecordByteOffset);
+                    this.mUseStackStorageManualRecordByteOffset = errorAreaSizeElement.AttributeValue("Strict", this.mUseStackStorageManualRecordByteOffset);
                 }
 
-                this.mOffset = offset;
-                this.mBlockSize = range;
+                this.mRingStorageManualRecordByteOffset = offset;
+                this.mRingStorageRecords = range;
 
                 XElement dataAreaSizeElement = storeTypeElement.Element("DataAreaSize");
 
@@ -1030,16 +1030,16 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 {
                     // As with the error area, the fields are set directly, bypassing the minimum
                     // of 1 that SetRingStorageRecords enforces.
-                    this.mBlockSize = dataAreaSizeElement.AttributeValue("Addtiontal", this.mBlockSize);
-                    this.mOffset = dataAreaSizeElement.AttributeValue("Msd", this.mOffset);
-                    this.mIsVerbose = dataAreaSizeElement.AttributeValue("Strict", this.mIsVerbose);
-                    this.mPollInterval = TimeSpan.FromMilliseconds(dataAreaSizeElement.AttributeValue("FileErrorHandlingTriggerTimeout", this.mPollInterval.TotalMilliseconds));
-                    this.mDataAddress = PlcAddress.Parse(dataAreaSizeElement.AttributeValue("FileErrorHandlingTrigger", this.mDataAddress.ToString()));
-                    this.mStatusAddress = PlcAddress.Parse(dataAreaSizeElement.AttributeValue("RecordSetDataErrorHandlingTrigger", this.mStatusAddress.ToString()));
+                    this.mRingStorageRecords = dataAreaSizeElement.AttributeValue("Addtiontal", this.mRingStorageRecords);
+                    this.mRingStorageManualRecordByteOffset = dataAreaSizeElement.AttributeValue("Msd", this.mRingStorageManualRecordByteOffset);
+                    this.mUseRingStorageManualRecordByteOffset = dataAreaSizeElement.AttributeValue("Strict", this.mUseRingStorageManualRecordByteOffset);
+                    this.mRingStorageInterval = TimeSpan.FromMilliseconds(dataAreaSizeElement.AttributeValue("FileErrorHandlingTriggerTimeout", this.mRingStorageInterval.TotalMilliseconds));
+                    this.mRingStorageStartPointerAddress = PlcAddress.Parse(dataAreaSizeElement.AttributeValue("FileErrorHandlingTrigger", this.mRingStorageStartPointerAddress.ToString()));
+                    this.mRingStorageEndPointerAddress = PlcAddress.Parse(dataAreaSizeElement.AttributeValue("RecordSetDataErrorHandlingTrigger", this.mRingStorageEndPointerAddress.ToString()));
                 }
 
-                this.mIsDirect = storeTypeElement.AttributeValue("UseRelayEnabled", this.mIsDirect);
-                this.mControlAddress = PlcAddress.Parse(storeTypeElement.AttributeValue("AcknowledgementFlag", this.mControlAddress.ToString()));
+                this.mUseAcknowledgement = storeTypeElement.AttributeValue("UseRelayEnabled", this.mUseAcknowledgement);
+                this.mAcknowledgementAddress = PlcAddress.Parse(storeTypeElement.AttributeValue("AcknowledgementFlag", this.mAcknowledgementAddress.ToString()));
                 this.mAcknowledgement = storeTypeElement.AttributeValue("AcknowledgementType", this.mAcknowledgement);
             }
 
@@ -1062,18 +1062,18 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                     this.SetOptions(this.GetOptions() & ~LoggerOptions.AppendToFile);
                 }
 
-                this.SetLogRecurringEvents(formatElement.AttributeValue("ReplaceFile", this.mIncludeHeader));
+                this.SetLogRecurringEvents(formatElement.AttributeValue("ReplaceFile", this.mLogRecurringEvents));
                 this.SetOutputDirectory(formatElement.AttributeValue("Directory", this.mOutputDirectory));
-                this.SetSubDirectoryName(formatElement.AttributeValue("Office", this.mLabel));
+                this.SetSubDirectoryName(formatElement.AttributeValue("Office", this.mSubDirectoryName));
                 this.SetFileName(formatElement.AttributeValue("File", this.mFileName));
-                this.SetIncludeTimeStamp(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIsActive));
+                this.SetIncludeTimeStamp(formatElement.AttributeValue("CreateAuxiliaryFile", this.mIncludeTimeStamp));
                 this.SetTimeStamp(formatElement.AttributeValue("TimeStampType", this.mTimeStamp));
-                this.SetDateTimeFormat(formatElement.AttributeValue("ErrorCodeDescription", this.mSourceName));
-                this.SetDateFormat(formatElement.AttributeValue("DateTimeFormat", this.mDeviceName));
-                this.SetTimeFormat(formatElement.AttributeValue("ErrorTimestampFormat", this.mGroup));
-                this.SetDoNotIncludeHeader(formatElement.AttributeValue("AppendWhenFileExists", this.mFlushOnWrite));
+                this.SetDateTimeFormat(formatElement.AttributeValue("ErrorCodeDescription", this.mDateTimeFormat));
+                this.SetDateFormat(formatElement.AttributeValue("DateTimeFormat", this.mDateFormat));
+                this.SetTimeFormat(formatElement.AttributeValue("ErrorTimestampFormat", this.mTimeFormat));
+                this.SetDoNotIncludeHeader(formatElement.AttributeValue("AppendWhenFileExists", this.mDoNotIncludeHeader));
                 // Only the header choice is saved; the options' DoNotIncludeHeader bit follows it.
-                if (this.mFlushOnWrite)
+                if (this.mDoNotIncludeHeader)
                     this.SetOptions(this.GetOptions() | LoggerOptions.DoNotIncludeHeader);
             }
 
@@ -1112,12 +1112,12 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         Guard.DenyNullOrEmpty(mainId, "mainId");
         this.mProject = project;
         this.mLogName = StringHelper.TrimToNull(mainId);
-        this.mFlushOnWrite = false;
-        this.mIsActive = true;
+        this.mDoNotIncludeHeader = false;
+        this.mIncludeTimeStamp = true;
         this.mTimeStamp = TimeStampType.Compound;
-        this.mSourceName = "G";
-        this.mGroup = "T";
-        this.mDeviceName = "d";
+        this.mDateTimeFormat = "G";
+        this.mTimeFormat = "T";
+        this.mDateFormat = "d";
         this.mOutputDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "S7FileLogger");
         this.mDevice = new PlcDeviceHost();
         // Both device kinds are registered, but the Simatic device starts out active.
@@ -1135,13 +1135,13 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mSlot = endPoint.Slot;
         this.mDevice.EndPoint = endPoint;
         this.mChannel = ChannelType.OP;
-        this.mReadTimeout = PlcDeviceConnection.DefaultTimeout;
         this.mConnectTimeout = PlcDeviceConnection.DefaultTimeout;
-        this.mRetryCount = PlcDeviceConnection.DefaultTimeout;
-        this.mWriteTimeout = PlcDeviceConnection.DefaultTimeout;
-        this.mTriggerAddress = PlcAddress.Parse("AWTA0 0");
-        this.mIsPaused = false;
-        this.mInterval = TimeSpan.FromSeconds(1d);
+        this.mBreakDetectionTimeout = PlcDeviceConnection.DefaultTimeout;
+        this.mReceiveTimeout = PlcDeviceConnection.DefaultTimeout;
+        this.mTransmitTimeout = PlcDeviceConnection.DefaultTimeout;
+        this.mLifeCounterAddress = PlcAddress.Parse("AWTA0 0");
+        this.mUseLifeCounter = false;
+        this.mLifeCounterInterval = TimeSpan.FromSeconds(1d);
         this.mFormat = FileFormat.Csv;
         // The writers start out appending, as a loaded file without HistoryEnabled does.
         this.mOptions = LoggerOptions.AppendToFile;
@@ -1151,48 +1151,48 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mLogSink = new FileLogSink();
         this.mLogSink.SetDirectory(this.mOutputDirectory);
         this.mLogSink.GetPlaceholders().AddEntry("Name", this.mLogName);
-        this.mLogSink.Enabled = this.mIsActive;
+        this.mLogSink.Enabled = this.mIncludeTimeStamp;
         this.mLogSink.TimeStamp = this.mTimeStamp;
-        this.mLogSink.Category = this.mSourceName;
-        this.mLogSink.Title = this.mDeviceName;
-        this.mLogSink.Description = this.mGroup;
+        this.mLogSink.Category = this.mDateTimeFormat;
+        this.mLogSink.Title = this.mDateFormat;
+        this.mLogSink.Description = this.mTimeFormat;
 
         this.mDelimitedLogger = new DelimitedFileLogger();
         this.mDelimitedLogger.SetDirectory(this.mOutputDirectory);
         this.mDelimitedLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
-        this.mDelimitedLogger.Enabled = this.mIsActive;
+        this.mDelimitedLogger.Enabled = this.mIncludeTimeStamp;
         this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
-        this.mDelimitedLogger.Category = this.mSourceName;
-        this.mDelimitedLogger.Title = this.mDeviceName;
-        this.mDelimitedLogger.Description = this.mGroup;
+        this.mDelimitedLogger.Category = this.mDateTimeFormat;
+        this.mDelimitedLogger.Title = this.mDateFormat;
+        this.mDelimitedLogger.Description = this.mTimeFormat;
         // Only the writer that matches the current format auto-starts. With the CSV default, the
         // XML writer stays idle.
         this.mDelimitedLogger.AutoStart = this.mFormat == FileFormat.Csv;
-        this.mDelimitedLogger.Active = this.mFlushOnWrite;
+        this.mDelimitedLogger.Active = this.mDoNotIncludeHeader;
 
         this.mXmlLogger = new XmlFileLogger();
         this.mXmlLogger.SetDirectory(this.mOutputDirectory);
         this.mXmlLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
-        this.mXmlLogger.Enabled = this.mIsActive;
+        this.mXmlLogger.Enabled = this.mIncludeTimeStamp;
         this.mXmlLogger.TimeStamp = this.mTimeStamp;
-        this.mXmlLogger.Category = this.mSourceName;
-        this.mXmlLogger.Title = this.mDeviceName;
-        this.mXmlLogger.Description = this.mGroup;
+        this.mXmlLogger.Category = this.mDateTimeFormat;
+        this.mXmlLogger.Title = this.mDateFormat;
+        this.mXmlLogger.Description = this.mTimeFormat;
         this.mXmlLogger.AutoStart = this.mFormat == FileFormat.Xml;
 
-        this.mBufferSize = 100;
-        this.mLength = 1;
-        this.mStartOffset = 0;
-        this.mIsStrict = false;
-        this.mBlockSize = 1;
-        this.mOffset = 0;
-        this.mIsVerbose = false;
-        this.mDataAddress = PlcAddress.Parse("AWTA5 0");
-        this.mStatusAddress = PlcAddress.Parse("AWTA1 0");
-        this.mPollInterval = TimeSpan.FromMilliseconds(250d);
-        this.mControlAddress = PlcAddress.Parse("AWTA1 0");
+        this.mEventLogRecordLimit = 100;
+        this.mStackStorageRecords = 1;
+        this.mStackStorageManualRecordByteOffset = 0;
+        this.mUseStackStorageManualRecordByteOffset = false;
+        this.mRingStorageRecords = 1;
+        this.mRingStorageManualRecordByteOffset = 0;
+        this.mUseRingStorageManualRecordByteOffset = false;
+        this.mRingStorageStartPointerAddress = PlcAddress.Parse("AWTA5 0");
+        this.mRingStorageEndPointerAddress = PlcAddress.Parse("AWTA1 0");
+        this.mRingStorageInterval = TimeSpan.FromMilliseconds(250d);
+        this.mAcknowledgementAddress = PlcAddress.Parse("AWTA1 0");
         this.mAcknowledgement = AcknowledgementType.SetFlag;
-        this.mIsDirect = false;
+        this.mUseAcknowledgement = false;
         this.mTriggers = new IdentifiedCollection();
         this.mMappings = new ItemByIdCollection();
     }
