@@ -1,7 +1,7 @@
 using System.Text;
 using IPS7Lnk.Advanced;
 
-internal sealed class CompositeCondition2 : PlcValueBinding
+internal sealed class ConditionalTrigger : PlcValueBinding
 {
     private ConditionList m_conditions;
 
@@ -9,7 +9,7 @@ internal sealed class CompositeCondition2 : PlcValueBinding
     /// Filters are kept in the order given, which is also the order they are tested and printed. An
     /// empty list is allowed but makes CanPoll always false.
     /// </summary>
-    public CompositeCondition2(string name, IPlcValue statusCode, params BaseFlagFilter[] filters)
+    public ConditionalTrigger(string name, IPlcValue statusCode, params BaseFlagFilter[] filters)
         : base(name, statusCode)
     {
         this.m_conditions = new ConditionList();

@@ -390,7 +390,7 @@ class TriggerConfig : IdentifiedElement
             }
             else if (triggerKind == TriggerType.Conditional)
             {
-                var cTrigger = new CompositeCondition2(name, value);
+                var cTrigger = new ConditionalTrigger(name, value);
 
                 ValueCriterion upperCriterion;
                 ValueCondition lowerCondition;

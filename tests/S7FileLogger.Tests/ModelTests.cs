@@ -101,7 +101,7 @@ namespace S7FileLogger.Tests
             level.LowerNegated = true;
             level.LowerValue = 5;
 
-            BaseFlagFilter filter = ((CompositeCondition2)level.CreateTrigger()).GetItems().Single();
+            BaseFlagFilter filter = ((ConditionalTrigger)level.CreateTrigger()).GetItems().Single();
 
             Assert.True(filter.Matches((short)5));
             Assert.False(filter.Matches((short)4));
