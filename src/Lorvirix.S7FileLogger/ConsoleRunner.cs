@@ -57,7 +57,7 @@ internal sealed partial class ConsoleRunner : LicensedApplication {
     private void RunProject(string path) {
         ArgumentsSettings arguments = GetSettings();
         project = ProjectConfiguration.Load(path);
-        ChannelList2 devices = project.Devices;
+        ChannelSettingsList devices = project.Devices;
         // Nothing is started unless at least one device passes the filter; otherwise only the
         // project path is reported.
         if (System.Linq.Enumerable.Any<S7FileLoggerSettings>(devices, ProjectFilterCache.ActiveFilter ?? (ProjectFilterCache.ActiveFilter = ProjectFilterCache.Instance.IsEnabled))) {

@@ -27,7 +27,7 @@ internal sealed class ConditionList : Collection<BaseFlagFilter>
 /// <summary>
 /// The channels of a project, in the order shown.
 /// </summary>
-internal sealed class ChannelList2 : Collection<S7FileLoggerSettings>
+internal sealed class ChannelSettingsList : Collection<S7FileLoggerSettings>
 {
 }
 

@@ -13,7 +13,7 @@ internal sealed class ProjectConfiguration : IdentifiedElement
 {
 	#region Fields
 
-	private ChannelList2 devices;
+	private ChannelSettingsList devices;
 	private string filePath;
 
 	private string projectName;
@@ -76,7 +76,7 @@ internal sealed class ProjectConfiguration : IdentifiedElement
 	/// Gets a collection of devices from the logging configuration document.
 	/// </summary>
 	/// <value>A collection of devices.</value>
-	public ChannelList2 Devices
+	public ChannelSettingsList Devices
 	{
 		get
 		{
@@ -261,7 +261,7 @@ internal sealed class ProjectConfiguration : IdentifiedElement
 		Guard.DenyNullOrEmpty(projectName, "connectionSettingsProvider00");
 
 		this.projectName = projectName;
-		devices = new ChannelList2();
+		devices = new ChannelSettingsList();
 		UsePool = false;
 	}
 

@@ -198,7 +198,7 @@ internal sealed partial class ProjectWatchService : Lorvirix.Service.Service
     private void LoadProject(string path)
     {
         project = ProjectConfiguration.Load(path);
-        ChannelList2 devices = project.Devices;
+        ChannelSettingsList devices = project.Devices;
         // The delegate is created once and cached statically. If no device passes the filter, no
         // recorder is started and only a warning is logged.
         System.Func<S7FileLoggerSettings, bool> filter = ProjectWatchService.DelegateCache.cachedFilter;
