@@ -9,23 +9,23 @@ using Lorvirix.Diagnostics;
 /// </summary>
 internal sealed class BooleanFlagFilter : BaseFlagFilter
 {
-	private Boolean _UseDatabase;
+	private Boolean _invert;
 	public Boolean GetInvert()
 	{
-		return _UseDatabase;
+		return _invert;
 	}
 	public void SetInvert(Boolean value)
 	{
-		_UseDatabase = value;
+		_invert = value;
 	}
-	public Boolean Matches(Object obj)
+	public Boolean Matches(Object value)
 	{
 		// Only a boxed true counts; null or any other value reads as false.
-		var validDatabaseTarget = Equals(obj, true);
-		return _UseDatabase ? !validDatabaseTarget : validDatabaseTarget;
+		var isTrue = Equals(value, true);
+		return _invert ? !isTrue : isTrue;
 	}
 	public override String ToString()
 	{
-		return _UseDatabase ? @"uses Database" : @"uses File";
+		return _invert ? @"uses Database" : @"uses File";
 	}
 }

@@ -34,7 +34,7 @@ internal sealed class FilterCondition : BaseFlagFilter
         this.comparePattern = value;
     }
 
-    public Boolean Matches(Object obj)
+    public Boolean Matches(Object value)
     {
         // A non comparable or null operand never matches, so a negated filter then matches
         // everything.
@@ -44,9 +44,9 @@ internal sealed class FilterCondition : BaseFlagFilter
         if (comparable != null)
         {
             // Converts the value to the operand type; an unconvertible value throws here.
-            obj = Convert.ChangeType(obj, this.comparePattern.GetType());
+            value = Convert.ChangeType(value, this.comparePattern.GetType());
 
-            isEqual = (comparable.CompareTo(obj) == 0);
+            isEqual = (comparable.CompareTo(value) == 0);
         }
 
         return this.isNegatedMatch ? !isEqual : isEqual;

@@ -4,11 +4,11 @@ using Lorvirix;
 internal sealed class ValidatedPlcFilter : PlcValueBinding
 {
     private PlcAccessCheck accessCheck;
-    public ValidatedPlcFilter(string e, IPlcValue @as, PlcAccessCheck by):base(e, @as)
+    public ValidatedPlcFilter(string name, IPlcValue value, PlcAccessCheck accessCheck):base(name, value)
     {
         // A null check delegate is refused here so CanPoll can call it without testing.
-        Guard.DenyNull(by, Strings.IoException);
-        this.accessCheck = by;
+        Guard.DenyNull(accessCheck, Strings.IoException);
+        this.accessCheck = accessCheck;
     }
     public PlcAccessCheck GetAccessCheck()
     {
@@ -19,11 +19,11 @@ internal sealed class ValidatedPlcFilter : PlcValueBinding
     /// Polling needs both the base condition and the access check; the check runs only once the
     /// base allows polling.
     /// </summary>
-    protected override bool CanPoll(PlcDeviceConnection e)
+    protected override bool CanPoll(PlcDeviceConnection connection)
     {
-        if (base.CanPoll(e))
+        if (base.CanPoll(connection))
         {
-            return this.accessCheck(e, GetPlcValue());
+            return this.accessCheck(connection, GetPlcValue());
         }
         return false;
     }
