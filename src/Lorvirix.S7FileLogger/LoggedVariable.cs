@@ -54,26 +54,24 @@ internal sealed class LoggedVariable : IdentifiedElement
     public LoggedVariable(XElement element)
         : base(element)
     {
-        var configuration = element;
-
         // Initialize supplies the defaults (enabled, Bool, no aggregation), and each
         // AttributeValue call below falls back to them when its attribute is absent.
-        this.Initialize(configuration.Attribute("Name").Value);
-        this.address = PlcAddress.Parse(configuration.Attribute("Address").Value);
-        this.includeInRecord = configuration.AttributeValue("IncludeInRecord", this.includeInRecord);
+        this.Initialize(element.Attribute("Name").Value);
+        this.address = PlcAddress.Parse(element.Attribute("Address").Value);
+        this.includeInRecord = element.AttributeValue("IncludeInRecord", this.includeInRecord);
         // The type goes through the DataType setter, which also rebuilds the format and moves the
         // address to the raw type of the new type. The address therefore has to be parsed before
         // this line, or the adjusted address would be overwritten.
-        this.DataType = configuration.AttributeValue("Type", this.type);
-        this.aggregation = configuration.AttributeValue("Aggregation", this.aggregation);
-        this.length = configuration.AttributeValue<Int32?>("Length", this.length);
+        this.DataType = element.AttributeValue("Type", this.type);
+        this.aggregation = element.AttributeValue("Aggregation", this.aggregation);
+        this.length = element.AttributeValue<Int32?>("Length", this.length);
         // Runs after both the type and the length are read, so a String without a Length attribute
         // gets 254 and a stored length on a date or time type is dropped.
         this.AdjustLength();
 
         // A Format element replaces the format that the DataType setter derived from the type.
         // Without the element, that derived format stays.
-        var formatConfig = configuration.Element("Format");
+        var formatConfig = element.Element("Format");
 
         if (formatConfig != null)
         {
