@@ -534,15 +534,15 @@ internal sealed class LoggedVariable : IdentifiedElement
                 }
                 else if (value is Single)
                 {
-                    average = (Single)((Single)value / count);
+                    average = (Single)value / count;
                 }
                 else if (value is Double)
                 {
-                    average = (Double)((Double)value / count);
+                    average = (Double)value / count;
                 }
                 else if (value is Decimal)
                 {
-                    average = (Decimal)((Decimal)value / (Decimal)count);
+                    average = (Decimal)value / count;
                 }
 
                 value = average;

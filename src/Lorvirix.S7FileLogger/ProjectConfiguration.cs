@@ -182,7 +182,7 @@ internal sealed class ProjectConfiguration : IdentifiedElement
 	{
 		ProjectConfiguration result = null;
 
-		ObservableSettings.GetInstance().SetLabel(StringHelper.Format(LocalizationManager.Localize("Loading file: {0}", (string)null), new object[] { Path.GetFileNameWithoutExtension(fileName) }));
+		ObservableSettings.GetInstance().SetLabel(StringHelper.Format(LocalizationManager.Localize("Loading file: {0}", null), new object[] { Path.GetFileNameWithoutExtension(fileName) }));
 
 		try {
 			XElement element = XDocument.Load(fileName).Element(RootElementName);
