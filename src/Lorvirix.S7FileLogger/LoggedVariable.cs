@@ -75,11 +75,11 @@ internal sealed class LoggedVariable : IdentifiedElement
 
         if (formatConfig != null)
         {
-            var docType = formatConfig.AttributeValue<FormatType>("Type", FormatType.Binary);
+            var formatType = formatConfig.AttributeValue<FormatType>("Type", FormatType.Binary);
 
-            this.format = new DataFormatter(docType);
+            this.format = new DataFormatter(formatType);
 
-            switch (docType)
+            switch (formatType)
             {
                 case FormatType.Decimal:
                     this.format.DecimalFormat = formatConfig.AttributeValue<DecimalFormat>(

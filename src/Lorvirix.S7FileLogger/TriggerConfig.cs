@@ -96,14 +96,14 @@ class TriggerConfig : IdentifiedElement
         timeout = TimeSpan.FromMilliseconds(element.AttributeValue(Constants.ScanTimeAttributeName, timeout.TotalMilliseconds));
         // The kind is picked by prefix of the element name, and the legacy interval name is still
         // accepted. An unmatched name leaves the kind at its default value.
-        var n = element.Name.LocalName;
-        if (n.StartsWith(Constants.CyclicCallTriggerElementName_legacy) || n.StartsWith(Constants.CyclicCallTriggerElementName))
+        var localName = element.Name.LocalName;
+        if (localName.StartsWith(Constants.CyclicCallTriggerElementName_legacy) || localName.StartsWith(Constants.CyclicCallTriggerElementName))
             triggerKind = TriggerType.Interval;
-        else if (n.StartsWith(Constants.FlagTriggerElementName))
+        else if (localName.StartsWith(Constants.FlagTriggerElementName))
             triggerKind = TriggerType.Flag;
-        else if (n.StartsWith(Constants.ValueChangeTriggerElementName))
+        else if (localName.StartsWith(Constants.ValueChangeTriggerElementName))
             triggerKind = TriggerType.ValueChange;
-        else if (n.StartsWith(Constants.ConditionalTriggerElementName))
+        else if (localName.StartsWith(Constants.ConditionalTriggerElementName))
             triggerKind = TriggerType.Conditional;
 
         // The interval attribute is also stored in milliseconds.
@@ -390,7 +390,7 @@ class TriggerConfig : IdentifiedElement
             }
             else if (triggerKind == TriggerType.Conditional)
             {
-                var cTrigger = new ConditionalTrigger(name, value);
+                var conditionalTrigger = new ConditionalTrigger(name, value);
 
                 ValueCriterion upperCriterion;
                 ValueCondition lowerCondition;
@@ -401,7 +401,7 @@ class TriggerConfig : IdentifiedElement
                 {
                     var matchCondition = new FilterCondition(compareValue);
                     matchCondition.SetNegated(requireAll);
-                    cTrigger.GetItems().Add(matchCondition);
+                    conditionalTrigger.GetItems().Add(matchCondition);
                 }
                 else
                 {
@@ -419,21 +419,21 @@ class TriggerConfig : IdentifiedElement
                         var compositeFilter = new CompositeFilter(upperCriterion, lowerCondition);
                         compositeFilter.RequireAll = requireAll;
 
-                        cTrigger.GetItems().Add(compositeFilter);
+                        conditionalTrigger.GetItems().Add(compositeFilter);
                     }
                     else if (useUpper || upperNegated)
                     {
                         upperCriterion.SetNegated(requireAll);
-                        cTrigger.GetItems().Add(upperCriterion);
+                        conditionalTrigger.GetItems().Add(upperCriterion);
                     }
                     else if (useLower || lowerNegated)
                     {
                         lowerCondition.IsNegated = requireAll;
-                        cTrigger.GetItems().Add(lowerCondition);
+                        conditionalTrigger.GetItems().Add(lowerCondition);
                     }
                 }
 
-                trigger = cTrigger;
+                trigger = conditionalTrigger;
             }
         }
 
