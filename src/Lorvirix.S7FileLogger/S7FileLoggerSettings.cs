@@ -902,7 +902,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
     private IEnumerable<PlcConnectionBase> CreateConnections()
     {
         // Connections are keyed by trigger Id. A duplicate Id makes Dictionary.Add throw, and an
-        // ItemId or GroupId that names no trigger in this collection makes the indexer throw
+        // StartTriggerId or GroupId that names no trigger in this collection makes the indexer throw
         // KeyNotFoundException.
         Dictionary<Guid, PlcConnectionBase> connections = new Dictionary<Guid, PlcConnectionBase>();
 
@@ -917,9 +917,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         {
             // An empty Guid means "no link", so primary and secondary are only set when an Id is
             // present.
-            if (trigger.ItemId != Guid.Empty)
+            if (trigger.StartTriggerId != Guid.Empty)
             {
-                connections[trigger.Id].SetPrimary(connections[trigger.ItemId]);
+                connections[trigger.Id].SetPrimary(connections[trigger.StartTriggerId]);
             }
 
             if (trigger.GroupId != Guid.Empty)

@@ -289,7 +289,7 @@ class TriggerConfig : IdentifiedElement
         set { countLimit = value; }
     }
 
-    public Guid ItemId
+    public Guid StartTriggerId
     {
         get { return itemId; }
         set { itemId = value; }

@@ -569,10 +569,10 @@ sealed class TriggerViewModel : ViewModel
   [DisplayName("Start Trigger ID")]
   public Guid StartTriggerId
   {
-    get { return _triggerSettings.ItemId; }
+    get { return _triggerSettings.StartTriggerId; }
     set
     {
-      if (_triggerSettings.ItemId != value)
+      if (_triggerSettings.StartTriggerId != value)
       {
         RaisePropertyChanging(nameof(StartTriggerId));
 
@@ -582,12 +582,12 @@ sealed class TriggerViewModel : ViewModel
         // A link to the default is stored as Guid.Empty, never as the requested ID.
         if (_startTriggerModel == DefaultStartTrigger())
         {
-          _triggerSettings.ItemId = Guid.Empty;
+          _triggerSettings.StartTriggerId = Guid.Empty;
         }
         else
         {
           // The trigger's own ID is refused by StartTrigger, so the dependency kept is stored.
-          _triggerSettings.ItemId = _startTriggerModel.Id;
+          _triggerSettings.StartTriggerId = _startTriggerModel.Id;
         }
 
         RaisePropertyChanged(nameof(StartTriggerId));
@@ -803,7 +803,7 @@ sealed class TriggerViewModel : ViewModel
   private bool CompareStartTriggerModel(TriggerViewModel trigger)
   {
     // Matches the configured start dependency ID.
-    return trigger.Id == _triggerSettings.ItemId;
+    return trigger.Id == _triggerSettings.StartTriggerId;
   }
 
   private bool CompareStopTriggerModel(TriggerViewModel trigger)

@@ -140,7 +140,7 @@ namespace S7FileLogger.Tests
             TriggerConfig stop = Trigger("Stop", TriggerType.Flag, "M 0.1");
             start.IsEnabled = stop.IsEnabled = false;
             TriggerConfig cyclic = Trigger("Cyclic", TriggerType.Interval, null);
-            cyclic.ItemId = start.Id;
+            cyclic.StartTriggerId = start.Id;
             cyclic.GroupId = stop.Id;
             channel.GetTriggers().Add(start);
             channel.GetTriggers().Add(stop);
