@@ -902,7 +902,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
     private IEnumerable<PlcConnectionBase> CreateConnections()
     {
         // Connections are keyed by trigger Id. A duplicate Id makes Dictionary.Add throw, and an
-        // StartTriggerId or GroupId that names no trigger in this collection makes the indexer throw
+        // StartTriggerId or StopTriggerId that names no trigger in this collection makes the indexer throw
         // KeyNotFoundException.
         Dictionary<Guid, PlcConnectionBase> connections = new Dictionary<Guid, PlcConnectionBase>();
 
@@ -922,9 +922,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
                 connections[trigger.Id].SetPrimary(connections[trigger.StartTriggerId]);
             }
 
-            if (trigger.GroupId != Guid.Empty)
+            if (trigger.StopTriggerId != Guid.Empty)
             {
-                connections[trigger.Id].SetSecondary(connections[trigger.GroupId]);
+                connections[trigger.Id].SetSecondary(connections[trigger.StopTriggerId]);
             }
         }
 

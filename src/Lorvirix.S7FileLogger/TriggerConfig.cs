@@ -295,7 +295,7 @@ class TriggerConfig : IdentifiedElement
         set { itemId = value; }
     }
 
-    public Guid GroupId
+    public Guid StopTriggerId
     {
         get { return groupId; }
         set { groupId = value; }

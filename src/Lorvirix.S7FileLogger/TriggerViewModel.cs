@@ -625,10 +625,10 @@ sealed class TriggerViewModel : ViewModel
   [DisplayName("Stop Trigger ID")]
   public Guid StopTriggerId
   {
-    get { return _triggerSettings.GroupId; }
+    get { return _triggerSettings.StopTriggerId; }
     set
     {
-      if (_triggerSettings.GroupId != value)
+      if (_triggerSettings.StopTriggerId != value)
       {
         RaisePropertyChanging(nameof(StopTriggerId));
 
@@ -638,11 +638,11 @@ sealed class TriggerViewModel : ViewModel
         // A link to the default is stored as Guid.Empty.
         if (_stopTriggerModel == DefaultStopTrigger())
         {
-          _triggerSettings.GroupId = Guid.Empty;
+          _triggerSettings.StopTriggerId = Guid.Empty;
         }
         else
         {
-          _triggerSettings.GroupId = _stopTriggerModel.Id;
+          _triggerSettings.StopTriggerId = _stopTriggerModel.Id;
         }
 
         RaisePropertyChanged(nameof(StopTriggerId));
@@ -809,7 +809,7 @@ sealed class TriggerViewModel : ViewModel
   private bool CompareStopTriggerModel(TriggerViewModel trigger)
   {
     // Matches the configured stop dependency ID.
-    return trigger.Id == _triggerSettings.GroupId;
+    return trigger.Id == _triggerSettings.StopTriggerId;
   }
 
   #endregion

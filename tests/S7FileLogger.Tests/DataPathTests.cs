@@ -141,7 +141,7 @@ namespace S7FileLogger.Tests
             start.IsEnabled = stop.IsEnabled = false;
             TriggerConfig cyclic = Trigger("Cyclic", TriggerType.Interval, null);
             cyclic.StartTriggerId = start.Id;
-            cyclic.GroupId = stop.Id;
+            cyclic.StopTriggerId = stop.Id;
             channel.GetTriggers().Add(start);
             channel.GetTriggers().Add(stop);
             channel.GetTriggers().Add(cyclic);
