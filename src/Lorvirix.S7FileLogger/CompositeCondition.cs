@@ -8,8 +8,8 @@ internal sealed class CompositeCondition : ConditionGroup
 	#region Methods
 
 	/// <summary>
-	/// True as soon as any condition matches; with no conditions it is false. RequireAll inverts
-	/// that result rather than demanding every condition.
+	/// True as soon as any condition matches; with no conditions it is false. IsNegated inverts
+	/// that result.
 	/// </summary>
 	public override bool Matches(object value)
 	{
@@ -23,7 +23,7 @@ internal sealed class CompositeCondition : ConditionGroup
 		}
 
 		// value condition negated?
-		if (RequireAll)
+		if (IsNegated)
 			return! satisfied;
 		else
 			return satisfied;

@@ -14,8 +14,8 @@ internal sealed class CompositeFilter : ConditionGroup {
             result = false;
             break;
         }
-        // When RequireAll is set, the combined result is inverted.
-        if (RequireAll) {
+        // When IsNegated is set, the combined result is inverted.
+        if (IsNegated) {
             return !result;
         }
         return result;

@@ -1,12 +1,11 @@
 /// <summary>
-/// Base class for filters that combine child filters. RequireAll decides how the children are
-/// combined.
+/// Base class for filters that combine child filters. IsNegated inverts the combined result.
 /// </summary>
 abstract class ConditionGroup : BaseFlagFilter
 {
     ConditionList conditions;
 
-    bool requireAll;
+    bool isNegated;
 
     public abstract bool Matches(object value);
 
@@ -23,9 +22,9 @@ abstract class ConditionGroup : BaseFlagFilter
         get { return conditions; }
     }
 
-    public bool RequireAll
+    public bool IsNegated
     {
-        get { return requireAll; }
-        set { requireAll = value; }
+        get { return isNegated; }
+        set { isNegated = value; }
     }
 }

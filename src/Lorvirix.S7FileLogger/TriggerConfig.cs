@@ -417,7 +417,7 @@ class TriggerConfig : IdentifiedElement
                     if ((useUpper || upperNegated) && (useLower || lowerNegated))
                     {
                         var compositeFilter = new CompositeFilter(upperCriterion, lowerCondition);
-                        compositeFilter.RequireAll = requireAll;
+                        compositeFilter.IsNegated = requireAll;
 
                         conditionalTrigger.GetItems().Add(compositeFilter);
                     }
