@@ -47,7 +47,7 @@ class TriggerConfig : IdentifiedElement
 
     bool upperNegated;
 
-    bool requireAll;
+    bool isNegated;
 
     int upperValue;
 
@@ -127,7 +127,7 @@ class TriggerConfig : IdentifiedElement
             triggerAddress = (PlcAddress)element.AttributeValue<string>(Constants.TriggerAddressAttributeName, Constants.TriggerPlaceholderAddress);
 
         if (this.triggerKind == TriggerType.Flag || this.triggerKind == TriggerType.Conditional)
-            requireAll = element.AttributeValue(Constants.WithoutValueReadAttributeName, requireAll);
+            isNegated = element.AttributeValue(Constants.WithoutValueReadAttributeName, isNegated);
 
         // Comparison settings are read only for conditional triggers. Each flag that ToXElement
         // leaves out keeps its default of false.
@@ -258,10 +258,10 @@ class TriggerConfig : IdentifiedElement
         set { upperNegated = value; }
     }
 
-    public bool RequireAll
+    public bool IsNegated
     {
-        get { return requireAll; }
-        set { requireAll = value; }
+        get { return isNegated; }
+        set { isNegated = value; }
     }
 
     public int UpperValue
@@ -396,11 +396,11 @@ class TriggerConfig : IdentifiedElement
                 ValueCondition lowerCondition;
 
                 // A value match takes priority, and the upper and lower limits are then not used.
-                // In that case requireAll negates the single match.
+                // In that case isNegated negates the single match.
                 if (useValueMatch)
                 {
                     var matchCondition = new FilterCondition(compareValue);
-                    matchCondition.SetNegated(requireAll);
+                    matchCondition.SetNegated(isNegated);
                     conditionalTrigger.GetItems().Add(matchCondition);
                 }
                 else
@@ -412,23 +412,23 @@ class TriggerConfig : IdentifiedElement
                     lowerCondition = new ValueCondition(lowerValue);
                     lowerCondition.IsStrict = !lowerNegated;
 
-                    // With both limits set, requireAll decides whether both must hold. With only
-                    // one set, requireAll negates that single condition instead.
+                    // With both limits set, isNegated inverts their combined result. With only
+                    // one set, isNegated negates that single condition instead.
                     if ((useUpper || upperNegated) && (useLower || lowerNegated))
                     {
                         var compositeFilter = new CompositeFilter(upperCriterion, lowerCondition);
-                        compositeFilter.IsNegated = requireAll;
+                        compositeFilter.IsNegated = isNegated;
 
                         conditionalTrigger.GetItems().Add(compositeFilter);
                     }
                     else if (useUpper || upperNegated)
                     {
-                        upperCriterion.SetNegated(requireAll);
+                        upperCriterion.SetNegated(isNegated);
                         conditionalTrigger.GetItems().Add(upperCriterion);
                     }
                     else if (useLower || lowerNegated)
                     {
-                        lowerCondition.IsNegated = requireAll;
+                        lowerCondition.IsNegated = isNegated;
                         conditionalTrigger.GetItems().Add(lowerCondition);
                     }
                 }
@@ -502,7 +502,7 @@ class TriggerConfig : IdentifiedElement
             element.Add(new XAttribute(Constants.TriggerAddressAttributeName, this.triggerAddress));
 
         if (triggerKind == TriggerType.Flag || triggerKind == TriggerType.Conditional)
-            element.Add(new XAttribute(Constants.WithoutValueReadAttributeName, this.requireAll));
+            element.Add(new XAttribute(Constants.WithoutValueReadAttributeName, this.isNegated));
 
         if (triggerKind == TriggerType.Conditional)
         {

@@ -463,13 +463,13 @@ sealed class TriggerViewModel : ViewModel
   [DisplayName("Is Lower Condition")]
   public bool IsNegated
   {
-    get { return _triggerSettings.RequireAll; }
+    get { return _triggerSettings.IsNegated; }
     set
     {
-      if (_triggerSettings.RequireAll != value)
+      if (_triggerSettings.IsNegated != value)
       {
         RaisePropertyChanging(nameof(IsNegated));
-        _triggerSettings.RequireAll = value;
+        _triggerSettings.IsNegated = value;
         RaisePropertyChanged(nameof(IsNegated));
       }
     }
