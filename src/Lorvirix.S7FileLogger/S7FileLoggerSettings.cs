@@ -896,7 +896,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
     /// </summary>
     private static bool IsTriggerActive(TriggerConfig trigger)
     {
-        return trigger.AutoStart && trigger.IsEnabled;
+        return trigger.AutoStart && trigger.ControlsLogging;
     }
 
     private IEnumerable<PlcConnectionBase> CreateConnections()

@@ -21,7 +21,7 @@ class TriggerConfig : IdentifiedElement
 
     bool extendedFormat;
 
-    bool isEnabled;
+    bool controlsLogging;
 
     TimeSpan timeout;
 
@@ -86,7 +86,7 @@ class TriggerConfig : IdentifiedElement
         this.Initialize(element.Attribute(Constants.NameAttributeName).Value);
 
         autoStart = element.AttributeValue(Constants.EnabledAttributeName, autoStart);
-        isEnabled = element.AttributeValue(Constants.AdoptExceptionFromValueReadAttributeName, isEnabled);
+        controlsLogging = element.AttributeValue(Constants.AdoptExceptionFromValueReadAttributeName, controlsLogging);
         extendedFormat = element.AttributeValue(Constants.ExpirationEnabledAttributeName, extendedFormat);
         noTimeout = element.AttributeValue(Constants.LogCompletedEventEnabledAttributeName, noTimeout);
         itemId = element.AttributeValue(Constants.TriggerUuidAttributeName, itemId);
@@ -180,10 +180,10 @@ class TriggerConfig : IdentifiedElement
         }
     }
 
-    public bool IsEnabled
+    public bool ControlsLogging
     {
-        get { return isEnabled; }
-        set { isEnabled = value; }
+        get { return controlsLogging; }
+        set { controlsLogging = value; }
     }
 
     public TimeSpan Timeout
@@ -455,7 +455,7 @@ class TriggerConfig : IdentifiedElement
 
         // The extended flag is OR-ed onto the profile afterwards, so it needs the enabled or
         // disabled profile to be set first. It goes through the licence-checked property.
-        if (isEnabled)
+        if (controlsLogging)
             trigger.SetProfile(DeviceProfile.Enabled);
         else
             trigger.SetProfile(DeviceProfile.Disabled);
@@ -480,7 +480,7 @@ class TriggerConfig : IdentifiedElement
 
         element.Add(new XAttribute(Constants.NameAttributeName, this.name),
                     new XAttribute(Constants.EnabledAttributeName, this.autoStart),
-                    new XAttribute(Constants.AdoptExceptionFromValueReadAttributeName, this.isEnabled),
+                    new XAttribute(Constants.AdoptExceptionFromValueReadAttributeName, this.controlsLogging),
                     new XAttribute(Constants.ExpirationEnabledAttributeName, this.extendedFormat),
                     new XAttribute(Constants.LogCompletedEventEnabledAttributeName, this.noTimeout),
                     new XAttribute(Constants.ScanTimeAttributeName, this.timeout.TotalMilliseconds),
@@ -547,7 +547,7 @@ class TriggerConfig : IdentifiedElement
         this.name = name;
 
         autoStart = true;
-        isEnabled = true;
+        controlsLogging = true;
         extendedFormat = false;
         // The timeout is off by default and the count limit is 1 but inactive.
         noTimeout = true;

@@ -189,13 +189,13 @@ sealed class TriggerViewModel : ViewModel
   [DefaultValue(true)]
   public bool ControlsLogging
   {
-    get { return _triggerSettings.IsEnabled; }
+    get { return _triggerSettings.ControlsLogging; }
     set
     {
-      if (_triggerSettings.IsEnabled != value)
+      if (_triggerSettings.ControlsLogging != value)
       {
         RaisePropertyChanging(nameof(ControlsLogging));
-        _triggerSettings.IsEnabled = value;
+        _triggerSettings.ControlsLogging = value;
         RaisePropertyChanged(nameof(ControlsLogging));
       }
     }

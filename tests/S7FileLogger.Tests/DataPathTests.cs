@@ -138,7 +138,7 @@ namespace S7FileLogger.Tests
             S7FileLoggerSettings channel = Channel(6, StorageType.Direct, TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             TriggerConfig start = Trigger("Start", TriggerType.Flag, "M 0.0");
             TriggerConfig stop = Trigger("Stop", TriggerType.Flag, "M 0.1");
-            start.IsEnabled = stop.IsEnabled = false;
+            start.ControlsLogging = stop.ControlsLogging = false;
             TriggerConfig cyclic = Trigger("Cyclic", TriggerType.Interval, null);
             cyclic.StartTriggerId = start.Id;
             cyclic.StopTriggerId = stop.Id;
