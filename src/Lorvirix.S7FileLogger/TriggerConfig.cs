@@ -55,9 +55,9 @@ class TriggerConfig : IdentifiedElement
 
     int countLimit;
 
-    Guid itemId;
+    Guid startTriggerId;
 
-    Guid groupId;
+    Guid stopTriggerId;
 
     TriggerType triggerKind;
 
@@ -89,8 +89,8 @@ class TriggerConfig : IdentifiedElement
         controlsLogging = element.AttributeValue(Constants.AdoptExceptionFromValueReadAttributeName, controlsLogging);
         extendedFormat = element.AttributeValue(Constants.ExpirationEnabledAttributeName, extendedFormat);
         noTimeout = element.AttributeValue(Constants.LogCompletedEventEnabledAttributeName, noTimeout);
-        itemId = element.AttributeValue(Constants.TriggerUuidAttributeName, itemId);
-        groupId = element.AttributeValue(Constants.UuidAttributeName, groupId);
+        startTriggerId = element.AttributeValue(Constants.TriggerUuidAttributeName, startTriggerId);
+        stopTriggerId = element.AttributeValue(Constants.UuidAttributeName, stopTriggerId);
 
         // Timeout is stored as milliseconds; for example, 1500 in the file becomes 1.5 seconds.
         timeout = TimeSpan.FromMilliseconds(element.AttributeValue(Constants.ScanTimeAttributeName, timeout.TotalMilliseconds));
@@ -291,14 +291,14 @@ class TriggerConfig : IdentifiedElement
 
     public Guid StartTriggerId
     {
-        get { return itemId; }
-        set { itemId = value; }
+        get { return startTriggerId; }
+        set { startTriggerId = value; }
     }
 
     public Guid StopTriggerId
     {
-        get { return groupId; }
-        set { groupId = value; }
+        get { return stopTriggerId; }
+        set { stopTriggerId = value; }
     }
 
     public TriggerType TriggerKind
@@ -484,8 +484,8 @@ class TriggerConfig : IdentifiedElement
                     new XAttribute(Constants.ExpirationEnabledAttributeName, this.extendedFormat),
                     new XAttribute(Constants.LogCompletedEventEnabledAttributeName, this.noTimeout),
                     new XAttribute(Constants.ScanTimeAttributeName, this.timeout.TotalMilliseconds),
-                    new XAttribute(Constants.TriggerUuidAttributeName, this.itemId.ToString(Constants.GuidFormat).ToUpper()),
-                    new XAttribute(Constants.UuidAttributeName, this.groupId.ToString(Constants.GuidFormat).ToUpper()));
+                    new XAttribute(Constants.TriggerUuidAttributeName, this.startTriggerId.ToString(Constants.GuidFormat).ToUpper()),
+                    new XAttribute(Constants.UuidAttributeName, this.stopTriggerId.ToString(Constants.GuidFormat).ToUpper()));
 
         element.Add(new XAttribute(Constants.ExpirationTimeAttributeName, this.interval.TotalMilliseconds));
         element.Add(new XAttribute(Constants.TriggerCountExceededAttributeName, this.hasCountLimit));
