@@ -901,9 +901,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     private IEnumerable<PlcConnectionBase> CreateConnections()
     {
-        // Connections are keyed by trigger Id. A duplicate Id makes Dictionary.Add throw, and an
-        // StartTriggerId or StopTriggerId that names no trigger in this collection makes the indexer throw
-        // KeyNotFoundException.
+        // Connections are keyed by trigger Id. A duplicate Id makes Dictionary.Add throw, and a
+        // StartTriggerId or StopTriggerId that names no trigger in this collection makes the
+        // indexer throw KeyNotFoundException.
         Dictionary<Guid, PlcConnectionBase> connections = new Dictionary<Guid, PlcConnectionBase>();
 
         // All connections are created first and linked in a second pass, so a trigger can refer to
@@ -1013,9 +1013,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
                 if (errorAreaSizeElement != null)
                 {
-                    // These are assigned to the fields directly rather than through SetStackStorageRecords and
-                    // SetStackStorageManualRecordByteOffset, so the range checks (length at least 1, offset at least 0)
-                    // are not applied to loaded values.
+                    // These are assigned to the fields directly rather than through
+                    // SetStackStorageRecords and SetStackStorageManualRecordByteOffset, so the range
+                    // checks (length at least 1, offset at least 0) are not applied to loaded values.
                     this.mStackStorageRecords = errorAreaSizeElement.AttributeValue("Addtiontal", this.mStackStorageRecords);
                     this.mStackStorageManualRecordByteOffset = errorAreaSizeElement.AttributeValue("Msd", this.mStackStorageManualRecordByteOffset);
                     this.mUseStackStorageManualRecordByteOffset = errorAreaSizeElement.AttributeValue("Strict", this.mUseStackStorageManualRecordByteOffset);
