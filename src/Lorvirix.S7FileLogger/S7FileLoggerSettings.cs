@@ -558,7 +558,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
     public void SetRack(int value)
     {
         // Rack and slot are limited to 0 to 65535 and are written through to the endpoint at once.
-        Guard.DenyOutOfRange(value, "value", 0, 65535);
+        Guard.DenyOutOfRange(value, "value", 0, UInt16.MaxValue);
         this.mRack = value;
         IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.EndPoint;
         endPoint.Rack = this.mRack;
@@ -635,7 +635,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
 
     public void SetSlot(int value)
     {
-        Guard.DenyOutOfRange(value, "value", 0, 65535);
+        Guard.DenyOutOfRange(value, "value", 0, UInt16.MaxValue);
         this.mSlot = value;
         IPDeviceEndPoint endPoint = (IPDeviceEndPoint)this.mDevice.EndPoint;
         endPoint.Slot = this.mSlot;
