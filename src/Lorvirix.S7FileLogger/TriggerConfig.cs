@@ -45,7 +45,7 @@ class TriggerConfig : IdentifiedElement
 
     bool useUpper;
 
-    bool upperNegated;
+    bool upperInclusive;
 
     bool isNegated;
 
@@ -138,7 +138,7 @@ class TriggerConfig : IdentifiedElement
             lowerValue = element.AttributeValue(Constants.ConditionDelayAttributeName, lowerValue);
             useValueMatch = element.AttributeValue(Constants.ConditionIsFixedAttributeName, useValueMatch);
             useUpper = element.AttributeValue(Constants.GreaterThanValueIsFixedAttributeName, useUpper);
-            upperNegated = element.AttributeValue(Constants.LessThanValueIsFixedAttributeName, upperNegated);
+            upperInclusive = element.AttributeValue(Constants.LessThanValueIsFixedAttributeName, upperInclusive);
             useLower = element.AttributeValue(Constants.MaxValueIsFixedAttributeName, useLower);
             lowerNegated = element.AttributeValue(Constants.MinValueIsFixedAttributeName, lowerNegated);
         }
@@ -252,10 +252,10 @@ class TriggerConfig : IdentifiedElement
         set { useUpper = value; }
     }
 
-    public bool UpperNegated
+    public bool UpperInclusive
     {
-        get { return upperNegated; }
-        set { upperNegated = value; }
+        get { return upperInclusive; }
+        set { upperInclusive = value; }
     }
 
     public bool IsNegated
@@ -406,22 +406,22 @@ class TriggerConfig : IdentifiedElement
                 else
                 {
                     upperCriterion = new ValueCriterion(upperValue);
-                    // Each limit runs in the opposite direction unless its negated flag is set.
-                    upperCriterion.SetDescending(!upperNegated);
+                    // Each limit is strict unless its inclusive flag is set.
+                    upperCriterion.SetDescending(!upperInclusive);
 
                     lowerCondition = new ValueCondition(lowerValue);
                     lowerCondition.IsStrict = !lowerNegated;
 
                     // With both limits set, isNegated inverts their combined result. With only
                     // one set, isNegated negates that single condition instead.
-                    if ((useUpper || upperNegated) && (useLower || lowerNegated))
+                    if ((useUpper || upperInclusive) && (useLower || lowerNegated))
                     {
                         var compositeFilter = new CompositeFilter(upperCriterion, lowerCondition);
                         compositeFilter.IsNegated = isNegated;
 
                         conditionalTrigger.GetItems().Add(compositeFilter);
                     }
-                    else if (useUpper || upperNegated)
+                    else if (useUpper || upperInclusive)
                     {
                         upperCriterion.SetNegated(isNegated);
                         conditionalTrigger.GetItems().Add(upperCriterion);
@@ -512,10 +512,10 @@ class TriggerConfig : IdentifiedElement
             {
                 element.Add(new XAttribute(Constants.ConditionIsFixedAttributeName, this.useValueMatch), new XAttribute(Constants.ConditionValueAttributeName, this.compareValue));
             }
-            else if (useUpper || upperNegated)
+            else if (useUpper || upperInclusive)
             {
-                if (upperNegated)
-                    element.Add(new XAttribute(Constants.LessThanValueIsFixedAttributeName, this.upperNegated));
+                if (upperInclusive)
+                    element.Add(new XAttribute(Constants.LessThanValueIsFixedAttributeName, this.upperInclusive));
                 if (useUpper)
                     element.Add(new XAttribute(Constants.GreaterThanValueIsFixedAttributeName, this.useUpper));
 

@@ -447,13 +447,13 @@ sealed class TriggerViewModel : ViewModel
   [DisplayName("Is Lower Equals Condition")]
   public bool IsLowerEqualsConditionEnabled
   {
-    get { return _triggerSettings.UpperNegated; }
+    get { return _triggerSettings.UpperInclusive; }
     set
     {
-      if (_triggerSettings.UpperNegated != value)
+      if (_triggerSettings.UpperInclusive != value)
       {
         RaisePropertyChanging(nameof(IsLowerEqualsConditionEnabled));
-        _triggerSettings.UpperNegated = value;
+        _triggerSettings.UpperInclusive = value;
         RaisePropertyChanged(nameof(IsLowerEqualsConditionEnabled));
       }
     }

@@ -112,11 +112,11 @@ namespace S7FileLogger.Tests
         {
             TriggerConfig level = new TriggerConfig("Level");
             level.TriggerKind = TriggerType.Conditional;
-            level.UseUpper = level.UpperNegated = level.UseLower = level.LowerNegated = true;
+            level.UseUpper = level.UpperInclusive = level.UseLower = level.LowerNegated = true;
 
             TriggerConfig loaded = new TriggerConfig(level.ToXElement());
 
-            Assert.True(loaded.UseUpper && loaded.UpperNegated && loaded.UseLower && loaded.LowerNegated);
+            Assert.True(loaded.UseUpper && loaded.UpperInclusive && loaded.UseLower && loaded.LowerNegated);
         }
 
         [Fact]
