@@ -39,7 +39,7 @@ class TriggerConfig : IdentifiedElement
 
     bool useLower;
 
-    bool lowerNegated;
+    bool lowerInclusive;
 
     bool noTimeout;
 
@@ -140,7 +140,7 @@ class TriggerConfig : IdentifiedElement
             useUpper = element.AttributeValue(Constants.GreaterThanValueIsFixedAttributeName, useUpper);
             upperInclusive = element.AttributeValue(Constants.LessThanValueIsFixedAttributeName, upperInclusive);
             useLower = element.AttributeValue(Constants.MaxValueIsFixedAttributeName, useLower);
-            lowerNegated = element.AttributeValue(Constants.MinValueIsFixedAttributeName, lowerNegated);
+            lowerInclusive = element.AttributeValue(Constants.MinValueIsFixedAttributeName, lowerInclusive);
         }
     }
 
@@ -234,10 +234,10 @@ class TriggerConfig : IdentifiedElement
         set { useLower = value; }
     }
 
-    public bool LowerNegated
+    public bool LowerInclusive
     {
-        get { return lowerNegated; }
-        set { lowerNegated = value; }
+        get { return lowerInclusive; }
+        set { lowerInclusive = value; }
     }
 
     public bool NoTimeout
@@ -410,11 +410,11 @@ class TriggerConfig : IdentifiedElement
                     upperCriterion.SetDescending(!upperInclusive);
 
                     lowerCondition = new ValueCondition(lowerValue);
-                    lowerCondition.IsStrict = !lowerNegated;
+                    lowerCondition.IsStrict = !lowerInclusive;
 
                     // With both limits set, isNegated inverts their combined result. With only
                     // one set, isNegated negates that single condition instead.
-                    if ((useUpper || upperInclusive) && (useLower || lowerNegated))
+                    if ((useUpper || upperInclusive) && (useLower || lowerInclusive))
                     {
                         var compositeFilter = new CompositeFilter(upperCriterion, lowerCondition);
                         compositeFilter.IsNegated = isNegated;
@@ -426,7 +426,7 @@ class TriggerConfig : IdentifiedElement
                         upperCriterion.SetNegated(isNegated);
                         conditionalTrigger.GetItems().Add(upperCriterion);
                     }
-                    else if (useLower || lowerNegated)
+                    else if (useLower || lowerInclusive)
                     {
                         lowerCondition.IsNegated = isNegated;
                         conditionalTrigger.GetItems().Add(lowerCondition);
@@ -522,10 +522,10 @@ class TriggerConfig : IdentifiedElement
                 element.Add(new XAttribute(Constants.ConditionMaskAttributeName, this.upperValue));
             }
 
-            if (useLower || lowerNegated)
+            if (useLower || lowerInclusive)
             {
-                if (lowerNegated)
-                    element.Add(new XAttribute(Constants.MinValueIsFixedAttributeName, this.lowerNegated));
+                if (lowerInclusive)
+                    element.Add(new XAttribute(Constants.MinValueIsFixedAttributeName, this.lowerInclusive));
                 if (useLower)
                     element.Add(new XAttribute(Constants.MaxValueIsFixedAttributeName, this.useLower));
 

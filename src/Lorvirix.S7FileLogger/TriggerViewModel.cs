@@ -398,13 +398,13 @@ sealed class TriggerViewModel : ViewModel
   [DisplayName("Is Greater Equals Condition")]
   public bool IsGreaterEqualsConditionEnabled
   {
-    get { return _triggerSettings.LowerNegated; }
+    get { return _triggerSettings.LowerInclusive; }
     set
     {
-      if (_triggerSettings.LowerNegated != value)
+      if (_triggerSettings.LowerInclusive != value)
       {
         RaisePropertyChanging(nameof(IsGreaterEqualsConditionEnabled));
-        _triggerSettings.LowerNegated = value;
+        _triggerSettings.LowerInclusive = value;
         RaisePropertyChanged(nameof(IsGreaterEqualsConditionEnabled));
       }
     }

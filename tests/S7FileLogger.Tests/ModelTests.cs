@@ -98,7 +98,7 @@ namespace S7FileLogger.Tests
             TriggerConfig level = new TriggerConfig("Level");
             level.TriggerKind = TriggerType.Conditional;
             level.TriggerAddress = PlcAddress.Parse("DB2.DBW 0");
-            level.LowerNegated = true;
+            level.LowerInclusive = true;
             level.LowerValue = 5;
 
             BaseFlagFilter filter = ((ConditionalTrigger)level.CreateTrigger()).GetItems().Single();
@@ -112,11 +112,11 @@ namespace S7FileLogger.Tests
         {
             TriggerConfig level = new TriggerConfig("Level");
             level.TriggerKind = TriggerType.Conditional;
-            level.UseUpper = level.UpperInclusive = level.UseLower = level.LowerNegated = true;
+            level.UseUpper = level.UpperInclusive = level.UseLower = level.LowerInclusive = true;
 
             TriggerConfig loaded = new TriggerConfig(level.ToXElement());
 
-            Assert.True(loaded.UseUpper && loaded.UpperInclusive && loaded.UseLower && loaded.LowerNegated);
+            Assert.True(loaded.UseUpper && loaded.UpperInclusive && loaded.UseLower && loaded.LowerInclusive);
         }
 
         [Fact]
@@ -307,7 +307,7 @@ namespace S7FileLogger.Tests
             TriggerConfig level = new TriggerConfig("Level");
             level.TriggerKind = TriggerType.Conditional;
             level.TriggerAddress = PlcAddress.Parse("DB2.DBW 0");
-            level.LowerNegated = true;
+            level.LowerInclusive = true;
             level.LowerValue = 5;
             press.GetTriggers().Add(level);
             project.Devices.Add(press);
