@@ -407,7 +407,7 @@ class TriggerConfig : IdentifiedElement
                 {
                     upperCriterion = new ValueCriterion(upperValue);
                     // Each limit is strict unless its inclusive flag is set.
-                    upperCriterion.SetDescending(!upperInclusive);
+                    upperCriterion.SetStrict(!upperInclusive);
 
                     lowerCondition = new ValueCondition(lowerValue);
                     lowerCondition.IsStrict = !lowerInclusive;

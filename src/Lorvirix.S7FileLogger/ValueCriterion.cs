@@ -1,14 +1,14 @@
 using System;
 
 /// <summary>
-/// Compares the operand with a value; descending means strictly greater, otherwise greater or
+/// Compares the operand with a value; strict means strictly greater, otherwise greater or
 /// equal, and negation inverts the result.
 /// </summary>
 internal sealed class ValueCriterion : BaseFlagFilter
 {
    #region Private Fields
 
-   private bool _descending;
+   private bool _strict;
    private bool _negated;
    private object _operand;
    #endregion Private Fields
@@ -20,14 +20,14 @@ internal sealed class ValueCriterion : BaseFlagFilter
 
    #region Public Methods
 
-   public bool GetDescending()
+   public bool GetStrict()
    {
-      return _descending;
+      return _strict;
    }
 
-   public void SetDescending(bool value)
+   public void SetStrict(bool value)
    {
-      _descending = value;
+      _strict = value;
    }
 
    public bool GetNegated()
@@ -63,7 +63,7 @@ internal sealed class ValueCriterion : BaseFlagFilter
       if (comparable != null)
       {
          value = Convert.ChangeType(value, _operand.GetType());
-         if (_descending)
+         if (_strict)
          {
             // The operand is on the left: true when the operand exceeds the value, e.g. operand 5
             // and value 3.
@@ -84,7 +84,7 @@ internal sealed class ValueCriterion : BaseFlagFilter
    public override string ToString()
    {
       string text;
-      if (_descending)
+      if (_strict)
       {
          text = StartupVerifier.app(-867749976);
       }
