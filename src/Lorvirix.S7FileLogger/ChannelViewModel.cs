@@ -91,7 +91,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 			_acknowledgementAddress = _entity.GetAcknowledgementAddress().ToString();
 		}
 		_variables.RaiseListChangedEvents = false;
-		foreach (LoggedVariable variable in _entity.GetMappings())
+		foreach (LoggedVariable variable in _entity.GetVariables())
 		{
 			_variables.Add(new VariableViewModel(variable));
 		}
@@ -1633,12 +1633,12 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 		_variables.Clear();
 		// Mappings are cleared and refilled by hand while list events are off, so
 		// OnVariablesListChanged does not add each variable twice.
-		_entity.GetMappings().Clear();
+		_entity.GetVariables().Clear();
 		foreach (VariableViewModel variable in channel._variables)
 		{
 			VariableViewModel copy = variable.Duplicate();
 			_variables.Add(copy);
-			_entity.GetMappings().Add(copy.Variable);
+			_entity.GetVariables().Add(copy.Variable);
 		}
 		_currentVariable = _variables.FirstOrDefault();
 		_variables.RaiseListChangedEvents = true;
@@ -2064,7 +2064,7 @@ internal sealed class ChannelViewModel : Lorvirix.ComponentModel.ViewModel, ICha
 	/// </summary>
 	private void OnVariablesListChanged(object sender, ListChangedEventArgs e)
 	{
-		ItemByIdCollection mappings = _entity.GetMappings();
+		ItemByIdCollection mappings = _entity.GetVariables();
 		// A reset rebuilds the mappings from scratch and also hands every variable the current
 		// synchronizing object.
 		if (e.ListChangedType == ListChangedType.Reset)

@@ -796,7 +796,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mUseStackStorageManualRecordByteOffset = value;
     }
 
-    public ItemByIdCollection GetMappings()
+    public ItemByIdCollection GetVariables()
     {
         return this.mMappings;
     }

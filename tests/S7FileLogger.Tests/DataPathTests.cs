@@ -219,7 +219,7 @@ namespace S7FileLogger.Tests
             channel.SetIpAddress(IPAddress.Parse("192.0.2." + host));
             channel.SetStorage(storage);
             foreach (LoggedVariable variable in variables)
-                channel.GetMappings().Add(variable);
+                channel.GetVariables().Add(variable);
             return channel;
         }
 

@@ -60,8 +60,8 @@ namespace S7FileLogger.Tests
             Assert.Equal(2, loaded.Devices.Count);
             Assert.True(loaded.Devices[0].GetUseBreakDetection());
             Assert.Equal(3, loaded.Devices[0].GetTriggers().Count);
-            Assert.Equal(VariableType.Real, loaded.Devices[0].GetMappings()[1].DataType);
-            Assert.Equal(HexadecimalFormat.HexZero4, loaded.Devices[1].GetMappings()[0].Format.HexadecimalFormat);
+            Assert.Equal(VariableType.Real, loaded.Devices[0].GetVariables()[1].DataType);
+            Assert.Equal(HexadecimalFormat.HexZero4, loaded.Devices[1].GetVariables()[0].Format.HexadecimalFormat);
         }
 
         [Fact]
@@ -234,7 +234,7 @@ namespace S7FileLogger.Tests
             channel.SetOutputDirectory(dir);
             channel.SetSubDirectoryName("line");
             channel.SetFileName("{Name}");
-            channel.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+            channel.GetVariables().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
             TriggerConfig cycle = new TriggerConfig("Cycle");
             cycle.Interval = TimeSpan.FromMilliseconds(100);
             channel.GetTriggers().Add(cycle);
@@ -290,13 +290,13 @@ namespace S7FileLogger.Tests
             press.SetUseBreakDetection(true);
             press.SetTimeStamp(TimeStampType.Partitioned);
             press.SetLoggerMode(FileLoggerMode.Truncate);
-            press.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
-            press.GetMappings().Add(TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
-            press.GetMappings().Add(TestData.Variable("Label", VariableType.String, "DB1.DBB 10"));
+            press.GetVariables().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+            press.GetVariables().Add(TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
+            press.GetVariables().Add(TestData.Variable("Label", VariableType.String, "DB1.DBB 10"));
             LoggedVariable valve = TestData.Variable("Valve", VariableType.Bool, "DB1.DBX 6.1");
             valve.Format.TrueText = "open";
             valve.Format.FalseText = "closed";
-            press.GetMappings().Add(valve);
+            press.GetVariables().Add(valve);
             TriggerConfig cycle = new TriggerConfig("Cycle");
             cycle.Interval = TimeSpan.FromMilliseconds(500);
             press.GetTriggers().Add(cycle);
@@ -320,10 +320,10 @@ namespace S7FileLogger.Tests
             status.Format = new DataFormatter(FormatType.Hexadecimal);
             status.Format.HexadecimalFormat = HexadecimalFormat.HexZero4;
             status.Aggregation = VariableAggregation.Maximum;
-            oven.GetMappings().Add(status);
+            oven.GetVariables().Add(status);
             LoggedVariable stamp = TestData.Variable("Stamp", VariableType.DateTime, "DB3.DBB 4");
             stamp.Format.DateTimePattern = "yyyy-MM-dd HH:mm";
-            oven.GetMappings().Add(stamp);
+            oven.GetVariables().Add(stamp);
             TriggerConfig change = new TriggerConfig("Change");
             change.TriggerKind = TriggerType.ValueChange;
             change.TriggerAddress = PlcAddress.Parse("DB3.DBW 0");

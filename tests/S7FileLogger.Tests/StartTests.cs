@@ -381,8 +381,8 @@ namespace S7FileLogger.Tests
                 channel.SetOutputDirectory(Path.Combine(dir, "out"));
                 channel.SetFileName(name);
                 channel.SetIsEnabled(true);
-                channel.GetMappings().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
-                channel.GetMappings().Add(TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
+                channel.GetVariables().Add(TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0"));
+                channel.GetVariables().Add(TestData.Variable("Temp", VariableType.Real, "DB1.DBD 2"));
                 TriggerConfig cycle = new TriggerConfig("Cycle");
                 cycle.Interval = TimeSpan.FromMilliseconds(500);
                 channel.GetTriggers().Add(cycle);
