@@ -15,7 +15,7 @@ internal struct FieldValue
   public object GetValue()
   {
     // A null value falls back to the variable's instance.
-    return _value ?? _variable.GetInstance();
+    return _value ?? _variable.GetSampleValue();
   }
 
   public LoggedVariable GetColumn()

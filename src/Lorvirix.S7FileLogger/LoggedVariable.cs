@@ -343,7 +343,7 @@ internal sealed class LoggedVariable : IdentifiedElement
 
     /// <summary>Gets the sample value.</summary>
     /// <returns>Returns the sample value.</returns>
-    public object GetInstance()
+    public object GetSampleValue()
     {
         if (this.sampleValue == null)
         {
