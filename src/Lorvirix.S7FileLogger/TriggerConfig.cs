@@ -27,7 +27,7 @@ class TriggerConfig : IdentifiedElement
 
     int compareValue;
 
-    bool flagLatch;
+    bool flagCondition;
 
     int lowerValue;
 
@@ -120,7 +120,7 @@ class TriggerConfig : IdentifiedElement
             // value and condition triggers use a placeholder address.
             triggerAddress = (PlcAddress)element.AttributeValue<string>(Constants.TriggerAddressAttributeName, Constants.TriggerM0_0_legacy);
             flagInitialValue = element.AttributeValue(Constants.OnFallingEdgeAttributeName, flagInitialValue);
-            flagLatch = element.AttributeValue(Constants.AutoResetAttributeName, flagLatch);
+            flagCondition = element.AttributeValue(Constants.AutoResetAttributeName, flagCondition);
         }
 
         if (this.triggerKind == TriggerType.ValueChange || this.triggerKind == TriggerType.Conditional)
@@ -198,10 +198,10 @@ class TriggerConfig : IdentifiedElement
         set { compareValue = value; }
     }
 
-    public bool FlagLatch
+    public bool FlagCondition
     {
-        get { return flagLatch; }
-        set { flagLatch = value; }
+        get { return flagCondition; }
+        set { flagCondition = value; }
     }
 
     public int LowerValue
@@ -361,10 +361,10 @@ class TriggerConfig : IdentifiedElement
         {
             var flagTrigger = new ChangeTrackingBoolean(name, triggerAddress);
 
-            // The initial value and latch are copied onto the tracker before it is returned as the
-            // trigger.
+            // The initial value and condition are copied onto the tracker before it is returned as
+            // the trigger.
             flagTrigger.HasChanged = flagInitialValue;
-            flagTrigger.Initialized = flagLatch;
+            flagTrigger.Initialized = flagCondition;
 
             trigger = flagTrigger;
         }
@@ -495,7 +495,7 @@ class TriggerConfig : IdentifiedElement
         {
             element.Add(new XAttribute(Constants.TriggerAddressAttributeName, this.triggerAddress));
             element.Add(new XAttribute(Constants.OnFallingEdgeAttributeName, this.flagInitialValue));
-            element.Add(new XAttribute(Constants.AutoResetAttributeName, this.flagLatch));
+            element.Add(new XAttribute(Constants.AutoResetAttributeName, this.flagCondition));
         }
 
         if (triggerKind == TriggerType.ValueChange || triggerKind == TriggerType.Conditional)

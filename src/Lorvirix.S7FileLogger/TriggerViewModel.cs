@@ -269,13 +269,13 @@ sealed class TriggerViewModel : ViewModel
   [DisplayName("Condition")]
   public bool FlagCondition
   {
-    get { return _triggerSettings.FlagLatch; }
+    get { return _triggerSettings.FlagCondition; }
     set
     {
-      if (_triggerSettings.FlagLatch != value)
+      if (_triggerSettings.FlagCondition != value)
       {
         RaisePropertyChanging(nameof(FlagCondition));
-        _triggerSettings.FlagLatch = value;
+        _triggerSettings.FlagCondition = value;
         RaisePropertyChanged(nameof(FlagCondition));
       }
     }

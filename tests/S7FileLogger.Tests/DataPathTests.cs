@@ -249,7 +249,7 @@ namespace S7FileLogger.Tests
             trigger.Interval = TimeSpan.FromMilliseconds(50);
             if (address != null)
                 trigger.TriggerAddress = PlcAddress.Parse(address);
-            trigger.FlagLatch = true;
+            trigger.FlagCondition = true;
             return trigger;
         }
 
