@@ -63,7 +63,7 @@ sealed class LogEntryFormatter : ItemFilter
         }
 
         // Records are numbered from 1.
-        sb.AppendFormat(Literals.Content.TriggerValidity, ++count);
+        sb.AppendFormat(Literals.Content.RecordHeader, ++count);
         sb.AppendLine();
         sb.AppendLine(Literals.Content.PackageValidity);
 
