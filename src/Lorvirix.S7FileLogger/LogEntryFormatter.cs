@@ -65,7 +65,7 @@ sealed class LogEntryFormatter : ItemFilter
         // Records are numbered from 1.
         sb.AppendFormat(Literals.Content.RecordHeader, ++count);
         sb.AppendLine();
-        sb.AppendLine(Literals.Content.PackageValidity);
+        sb.AppendLine(Literals.Content.ValuesHeader);
 
         foreach (FieldValue field in collection)
         {

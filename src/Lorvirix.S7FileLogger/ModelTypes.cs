@@ -157,7 +157,7 @@ namespace Lorvirix.S7FileLogger
             public const string DateInfoLog = "Date: {0}";
             public const string DateInfoPartitionedLog = "Date: {0}, time: {1}";
             public const string RecordHeader = "Record {0}";
-            public const string PackageValidity = "Values:";
+            public const string ValuesHeader = "Values:";
             public const string TriggerRuleResult = "{0} ({1}): {2}";
             public const string DefaultStartTriggerName = "Start";
             public const string DefaultStopTriggerName = "Stop";
