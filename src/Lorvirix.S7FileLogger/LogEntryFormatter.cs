@@ -70,7 +70,7 @@ sealed class LogEntryFormatter : ItemFilter
         foreach (FieldValue field in collection)
         {
           LoggedVariable variable = field.GetColumn();
-          sb.AppendFormat(Literals.Content.TriggerRuleResult, variable.Name, variable.Address, field.GetFormattedValue());
+          sb.AppendFormat(Literals.Content.VariableValueLine, variable.Name, variable.Address, field.GetFormattedValue());
           sb.AppendLine();
         }
         sb.AppendLine(); // Close cluster

@@ -158,7 +158,7 @@ namespace Lorvirix.S7FileLogger
             public const string DateInfoPartitionedLog = "Date: {0}, time: {1}";
             public const string RecordHeader = "Record {0}";
             public const string ValuesHeader = "Values:";
-            public const string TriggerRuleResult = "{0} ({1}): {2}";
+            public const string VariableValueLine = "{0} ({1}): {2}";
             public const string DefaultStartTriggerName = "Start";
             public const string DefaultStopTriggerName = "Stop";
             public const string NamePropertyCannotBeNull = "The name must not be empty.";
