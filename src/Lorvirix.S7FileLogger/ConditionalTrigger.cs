@@ -9,8 +9,8 @@ internal sealed class ConditionalTrigger : PlcValueBinding
     /// Filters are kept in the order given, which is also the order they are tested and printed. An
     /// empty list is allowed but makes CanPoll always false.
     /// </summary>
-    public ConditionalTrigger(string name, IPlcValue statusCode, params BaseFlagFilter[] filters)
-        : base(name, statusCode)
+    public ConditionalTrigger(string name, IPlcValue value, params BaseFlagFilter[] filters)
+        : base(name, value)
     {
         this.m_conditions = new ConditionList();
         foreach (BaseFlagFilter filter in filters)
