@@ -81,7 +81,7 @@ internal sealed class DelimitedFileLogger
             }
             else if (timeStampType == TimeStampType.Partitioned)
             {
-              var dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Title);
+              var dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.DateFormat);
               var timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Description);
 
               _writer.Write(dateText + Separator + timeText + Separator);

@@ -45,7 +45,7 @@ sealed class LogEntryFormatter : ItemFilter
         }
         else if (timeStampType == TimeStampType.Partitioned)
         {
-          string dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, Title);
+          string dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, DateFormat);
           string timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, Description);
           sb.AppendFormat(Literals.Content.DateInfoPartitionedLog, dateText, timeText);
         }

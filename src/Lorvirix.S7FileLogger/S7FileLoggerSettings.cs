@@ -153,9 +153,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         if (this.mDateFormat != value)
         {
             this.mDateFormat = value;
-            this.mLogSink.Title = this.mDateFormat;
-            this.mDelimitedLogger.Title = this.mDateFormat;
-            this.mXmlLogger.Title = this.mDateFormat;
+            this.mLogSink.DateFormat = this.mDateFormat;
+            this.mDelimitedLogger.DateFormat = this.mDateFormat;
+            this.mXmlLogger.DateFormat = this.mDateFormat;
         }
     }
 
@@ -1154,7 +1154,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mLogSink.Enabled = this.mIncludeTimeStamp;
         this.mLogSink.TimeStamp = this.mTimeStamp;
         this.mLogSink.Category = this.mDateTimeFormat;
-        this.mLogSink.Title = this.mDateFormat;
+        this.mLogSink.DateFormat = this.mDateFormat;
         this.mLogSink.Description = this.mTimeFormat;
 
         this.mDelimitedLogger = new DelimitedFileLogger();
@@ -1163,7 +1163,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mDelimitedLogger.Enabled = this.mIncludeTimeStamp;
         this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
         this.mDelimitedLogger.Category = this.mDateTimeFormat;
-        this.mDelimitedLogger.Title = this.mDateFormat;
+        this.mDelimitedLogger.DateFormat = this.mDateFormat;
         this.mDelimitedLogger.Description = this.mTimeFormat;
         // Only the writer that matches the current format auto-starts. With the CSV default, the
         // XML writer stays idle.
@@ -1176,7 +1176,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mXmlLogger.Enabled = this.mIncludeTimeStamp;
         this.mXmlLogger.TimeStamp = this.mTimeStamp;
         this.mXmlLogger.Category = this.mDateTimeFormat;
-        this.mXmlLogger.Title = this.mDateFormat;
+        this.mXmlLogger.DateFormat = this.mDateFormat;
         this.mXmlLogger.Description = this.mTimeFormat;
         this.mXmlLogger.AutoStart = this.mFormat == FileFormat.Xml;
 

@@ -41,7 +41,7 @@ internal sealed class TimeStampReportWriter : ItemFilter
                 }
                 else if (type == TimeStampType.Partitioned)
                 {
-                    String dateText = timeStamp.ToUICultureFormat(Title);
+                    String dateText = timeStamp.ToUICultureFormat(DateFormat);
                     String timeText = timeStamp.ToUICultureFormat(Description);
 
                     Console.WriteLine("Title=S7FileLogger: {0} - {1}", dateText, timeText);

@@ -14,7 +14,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    private bool _autoStart;
    private bool _completed;
    private bool _started;
-   private string _title;
+   private string _dateFormat;
    private string _category;
    private bool _aborted;
    private string _description;
@@ -27,7 +27,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
       _enabled = true;
       _timeStamp = TimeStampType.Compound;
       _category = StartupVerifier.app(-867751931);
-      _title = StartupVerifier.app(-867751914);
+      _dateFormat = StartupVerifier.app(-867751914);
       _description = StartupVerifier.app(-867751931);
       _autoStart = true;
       _locker = new object();
@@ -35,20 +35,20 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
 
    #region Public Properties
 
-   public string Title
+   public string DateFormat
    {
       get
       {
          lock (_locker)
          {
-            return _title;
+            return _dateFormat;
          }
       }
       set
       {
          lock (_locker)
          {
-            _title = value;
+            _dateFormat = value;
          }
       }
    }

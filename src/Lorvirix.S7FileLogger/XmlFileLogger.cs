@@ -117,7 +117,7 @@ internal sealed class XmlFileLogger : RecordFilterBase {
                 string text = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
                 writer.WriteAttributeString(StartupVerifier.app(-867713383), text);
             } else if (type == Lorvirix.Diagnostics.TimeStampType.Partitioned) {
-                string date = DateTimeExtensions.ToUICultureFormat(timeStamp, Title);
+                string date = DateTimeExtensions.ToUICultureFormat(timeStamp, DateFormat);
                 writer.WriteAttributeString(StartupVerifier.app(-867736135), date);
                 string time = DateTimeExtensions.ToUICultureFormat(timeStamp, Description);
                 writer.WriteAttributeString(StartupVerifier.app(-867736080), time);

@@ -127,7 +127,7 @@ namespace S7FileLogger.Tests
             LoggedVariable label = TestData.Variable("Label", VariableType.String, "DB1.DBB 10");
             DelimitedFileLogger csv = Csv("data");
             csv.TimeStamp = TimeStampType.Partitioned;
-            csv.Title = "yyyy-MM-dd";
+            csv.DateFormat = "yyyy-MM-dd";
             csv.Description = "HH:mm:ss";
 
             Run(csv,
