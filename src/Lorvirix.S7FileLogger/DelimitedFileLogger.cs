@@ -75,7 +75,7 @@ internal sealed class DelimitedFileLogger
 
             if (timeStampType == TimeStampType.Compound)
             {
-              timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Category);
+              timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.DateTimeFormat);
 
               _writer.Write(timeStampText + Separator);
             }

@@ -40,7 +40,7 @@ sealed class LogEntryFormatter : ItemFilter
 
         if (timeStampType == TimeStampType.Compound)
         {
-          string timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
+          string timeStampText = DateTimeExtensions.ToUICultureFormat(timeStamp, DateTimeFormat);
           sb.AppendFormat(Literals.Content.DateInfoLog, timeStampText);
         }
         else if (timeStampType == TimeStampType.Partitioned)

@@ -169,9 +169,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         if (this.mDateTimeFormat != value)
         {
             this.mDateTimeFormat = value;
-            this.mLogSink.Category = this.mDateTimeFormat;
-            this.mDelimitedLogger.Category = this.mDateTimeFormat;
-            this.mXmlLogger.Category = this.mDateTimeFormat;
+            this.mLogSink.DateTimeFormat = this.mDateTimeFormat;
+            this.mDelimitedLogger.DateTimeFormat = this.mDateTimeFormat;
+            this.mXmlLogger.DateTimeFormat = this.mDateTimeFormat;
         }
     }
 
@@ -1153,7 +1153,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mLogSink.GetPlaceholders().AddEntry("Name", this.mLogName);
         this.mLogSink.Enabled = this.mIncludeTimeStamp;
         this.mLogSink.TimeStamp = this.mTimeStamp;
-        this.mLogSink.Category = this.mDateTimeFormat;
+        this.mLogSink.DateTimeFormat = this.mDateTimeFormat;
         this.mLogSink.DateFormat = this.mDateFormat;
         this.mLogSink.Description = this.mTimeFormat;
 
@@ -1162,7 +1162,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mDelimitedLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
         this.mDelimitedLogger.Enabled = this.mIncludeTimeStamp;
         this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
-        this.mDelimitedLogger.Category = this.mDateTimeFormat;
+        this.mDelimitedLogger.DateTimeFormat = this.mDateTimeFormat;
         this.mDelimitedLogger.DateFormat = this.mDateFormat;
         this.mDelimitedLogger.Description = this.mTimeFormat;
         // Only the writer that matches the current format auto-starts. With the CSV default, the
@@ -1175,7 +1175,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mXmlLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
         this.mXmlLogger.Enabled = this.mIncludeTimeStamp;
         this.mXmlLogger.TimeStamp = this.mTimeStamp;
-        this.mXmlLogger.Category = this.mDateTimeFormat;
+        this.mXmlLogger.DateTimeFormat = this.mDateTimeFormat;
         this.mXmlLogger.DateFormat = this.mDateFormat;
         this.mXmlLogger.Description = this.mTimeFormat;
         this.mXmlLogger.AutoStart = this.mFormat == FileFormat.Xml;

@@ -35,7 +35,7 @@ internal sealed class TimeStampReportWriter : ItemFilter
 
                 if (type == TimeStampType.Compound)
                 {
-                    String timeStampText = timeStamp.ToUICultureFormat(Category);
+                    String timeStampText = timeStamp.ToUICultureFormat(DateTimeFormat);
 
                     Console.WriteLine("Title=S7FileLogger: {0}", timeStampText);
                 }

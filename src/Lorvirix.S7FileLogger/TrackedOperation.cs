@@ -15,7 +15,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    private bool _completed;
    private bool _started;
    private string _dateFormat;
-   private string _category;
+   private string _dateTimeFormat;
    private bool _aborted;
    private string _description;
    private TimeStampType _timeStamp;
@@ -26,7 +26,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    {
       _enabled = true;
       _timeStamp = TimeStampType.Compound;
-      _category = StartupVerifier.app(-867751931);
+      _dateTimeFormat = StartupVerifier.app(-867751931);
       _dateFormat = StartupVerifier.app(-867751914);
       _description = StartupVerifier.app(-867751931);
       _autoStart = true;
@@ -53,20 +53,20 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
       }
    }
 
-   public string Category
+   public string DateTimeFormat
    {
       get
       {
          lock (_locker)
          {
-            return _category;
+            return _dateTimeFormat;
          }
       }
       set
       {
          lock (_locker)
          {
-            _category = value;
+            _dateTimeFormat = value;
          }
       }
    }

@@ -114,7 +114,7 @@ internal sealed class XmlFileLogger : RecordFilterBase {
             System.DateTime timeStamp = record.TimeStamp;
             Lorvirix.Diagnostics.TimeStampType type = TimeStamp;
             if (type == Lorvirix.Diagnostics.TimeStampType.Compound) {
-                string text = DateTimeExtensions.ToUICultureFormat(timeStamp, Category);
+                string text = DateTimeExtensions.ToUICultureFormat(timeStamp, DateTimeFormat);
                 writer.WriteAttributeString(StartupVerifier.app(-867713383), text);
             } else if (type == Lorvirix.Diagnostics.TimeStampType.Partitioned) {
                 string date = DateTimeExtensions.ToUICultureFormat(timeStamp, DateFormat);
