@@ -82,7 +82,7 @@ internal sealed class DelimitedFileLogger
             else if (timeStampType == TimeStampType.Partitioned)
             {
               var dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.DateFormat);
-              var timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.Description);
+              var timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, this.TimeFormat);
 
               _writer.Write(dateText + Separator + timeText + Separator);
             }

@@ -46,7 +46,7 @@ sealed class LogEntryFormatter : ItemFilter
         else if (timeStampType == TimeStampType.Partitioned)
         {
           string dateText = DateTimeExtensions.ToUICultureFormat(timeStamp, DateFormat);
-          string timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, Description);
+          string timeText = DateTimeExtensions.ToUICultureFormat(timeStamp, TimeFormat);
           sb.AppendFormat(Literals.Content.DateInfoPartitionedLog, dateText, timeText);
         }
         sb.AppendLine();

@@ -697,9 +697,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         if (this.mTimeFormat != value)
         {
             this.mTimeFormat = value;
-            this.mLogSink.Description = this.mTimeFormat;
-            this.mDelimitedLogger.Description = this.mTimeFormat;
-            this.mXmlLogger.Description = this.mTimeFormat;
+            this.mLogSink.TimeFormat = this.mTimeFormat;
+            this.mDelimitedLogger.TimeFormat = this.mTimeFormat;
+            this.mXmlLogger.TimeFormat = this.mTimeFormat;
         }
     }
 
@@ -1155,7 +1155,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mLogSink.TimeStamp = this.mTimeStamp;
         this.mLogSink.DateTimeFormat = this.mDateTimeFormat;
         this.mLogSink.DateFormat = this.mDateFormat;
-        this.mLogSink.Description = this.mTimeFormat;
+        this.mLogSink.TimeFormat = this.mTimeFormat;
 
         this.mDelimitedLogger = new DelimitedFileLogger();
         this.mDelimitedLogger.SetDirectory(this.mOutputDirectory);
@@ -1164,7 +1164,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
         this.mDelimitedLogger.DateTimeFormat = this.mDateTimeFormat;
         this.mDelimitedLogger.DateFormat = this.mDateFormat;
-        this.mDelimitedLogger.Description = this.mTimeFormat;
+        this.mDelimitedLogger.TimeFormat = this.mTimeFormat;
         // Only the writer that matches the current format auto-starts. With the CSV default, the
         // XML writer stays idle.
         this.mDelimitedLogger.AutoStart = this.mFormat == FileFormat.Csv;
@@ -1177,7 +1177,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mXmlLogger.TimeStamp = this.mTimeStamp;
         this.mXmlLogger.DateTimeFormat = this.mDateTimeFormat;
         this.mXmlLogger.DateFormat = this.mDateFormat;
-        this.mXmlLogger.Description = this.mTimeFormat;
+        this.mXmlLogger.TimeFormat = this.mTimeFormat;
         this.mXmlLogger.AutoStart = this.mFormat == FileFormat.Xml;
 
         this.mEventLogRecordLimit = 100;

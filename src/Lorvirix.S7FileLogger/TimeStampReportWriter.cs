@@ -42,7 +42,7 @@ internal sealed class TimeStampReportWriter : ItemFilter
                 else if (type == TimeStampType.Partitioned)
                 {
                     String dateText = timeStamp.ToUICultureFormat(DateFormat);
-                    String timeText = timeStamp.ToUICultureFormat(Description);
+                    String timeText = timeStamp.ToUICultureFormat(TimeFormat);
 
                     Console.WriteLine("Title=S7FileLogger: {0} - {1}", dateText, timeText);
                 }

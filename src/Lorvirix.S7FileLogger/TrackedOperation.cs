@@ -17,7 +17,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    private string _dateFormat;
    private string _dateTimeFormat;
    private bool _aborted;
-   private string _description;
+   private string _timeFormat;
    private TimeStampType _timeStamp;
    private object _locker;
    #endregion Private Fields
@@ -28,7 +28,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
       _timeStamp = TimeStampType.Compound;
       _dateTimeFormat = StartupVerifier.app(-867751931);
       _dateFormat = StartupVerifier.app(-867751914);
-      _description = StartupVerifier.app(-867751931);
+      _timeFormat = StartupVerifier.app(-867751931);
       _autoStart = true;
       _locker = new object();
    }
@@ -150,20 +150,20 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
       }
    }
 
-   public string Description
+   public string TimeFormat
    {
       get
       {
          lock (_locker)
          {
-            return _description;
+            return _timeFormat;
          }
       }
       set
       {
          lock (_locker)
          {
-            _description = value;
+            _timeFormat = value;
          }
       }
    }

@@ -119,7 +119,7 @@ internal sealed class XmlFileLogger : RecordFilterBase {
             } else if (type == Lorvirix.Diagnostics.TimeStampType.Partitioned) {
                 string date = DateTimeExtensions.ToUICultureFormat(timeStamp, DateFormat);
                 writer.WriteAttributeString(StartupVerifier.app(-867736135), date);
-                string time = DateTimeExtensions.ToUICultureFormat(timeStamp, Description);
+                string time = DateTimeExtensions.ToUICultureFormat(timeStamp, TimeFormat);
                 writer.WriteAttributeString(StartupVerifier.app(-867736080), time);
             }
         }

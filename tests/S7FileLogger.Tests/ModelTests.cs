@@ -128,7 +128,7 @@ namespace S7FileLogger.Tests
             DelimitedFileLogger csv = Csv("data");
             csv.TimeStamp = TimeStampType.Partitioned;
             csv.DateFormat = "yyyy-MM-dd";
-            csv.Description = "HH:mm:ss";
+            csv.TimeFormat = "HH:mm:ss";
 
             Run(csv,
                 Row(new[] { speed, temp, label }, (short)12, 21.5f, "it's a;b"),
