@@ -173,7 +173,7 @@ internal sealed class DelimitedFileLogger
 
   private void WriteHeaders(IEnumerable<LoggedVariable> items)
   {
-    if (!this.Active)
+    if (!this.DoNotIncludeHeader)
     {
       if (this.Enabled)
       {
@@ -191,7 +191,7 @@ internal sealed class DelimitedFileLogger
 
       WriteEntryItems(items, entry => new[] { entry.Value.Name ?? entry.Name });
     }
-    // Marked as written even when Active skipped the output, so the header is not attempted again
+    // Marked as written even when DoNotIncludeHeader skipped the output, so the header is not attempted again
     // until the file is empty.
     _isHeaderWritten = true;
   }

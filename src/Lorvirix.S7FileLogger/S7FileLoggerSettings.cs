@@ -298,9 +298,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         if (this.mDoNotIncludeHeader != value)
         {
             this.mDoNotIncludeHeader = value;
-            this.mLogSink.Active = this.mDoNotIncludeHeader;
-            this.mDelimitedLogger.Active = this.mDoNotIncludeHeader;
-            this.mXmlLogger.Active = this.mDoNotIncludeHeader;
+            this.mLogSink.DoNotIncludeHeader = this.mDoNotIncludeHeader;
+            this.mDelimitedLogger.DoNotIncludeHeader = this.mDoNotIncludeHeader;
+            this.mXmlLogger.DoNotIncludeHeader = this.mDoNotIncludeHeader;
         }
     }
 
@@ -1168,7 +1168,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         // Only the writer that matches the current format auto-starts. With the CSV default, the
         // XML writer stays idle.
         this.mDelimitedLogger.AutoStart = this.mFormat == FileFormat.Csv;
-        this.mDelimitedLogger.Active = this.mDoNotIncludeHeader;
+        this.mDelimitedLogger.DoNotIncludeHeader = this.mDoNotIncludeHeader;
 
         this.mXmlLogger = new XmlFileLogger();
         this.mXmlLogger.SetDirectory(this.mOutputDirectory);

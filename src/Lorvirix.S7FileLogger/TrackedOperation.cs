@@ -9,7 +9,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
 {
    #region Private Fields
 
-   private bool _active;
+   private bool _doNotIncludeHeader;
    private bool _enabled;
    private bool _autoStart;
    private bool _completed;
@@ -71,20 +71,20 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
       }
    }
 
-   public bool Active
+   public bool DoNotIncludeHeader
    {
       get
       {
          lock (_locker)
          {
-            return _active;
+            return _doNotIncludeHeader;
          }
       }
       set
       {
          lock (_locker)
          {
-            _active = value;
+            _doNotIncludeHeader = value;
          }
       }
    }
