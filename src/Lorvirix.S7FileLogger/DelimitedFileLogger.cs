@@ -67,7 +67,7 @@ internal sealed class DelimitedFileLogger
 
         foreach (var variableCollection in variableCollections)
         {
-          if (this.Enabled)
+          if (this.IncludeTimeStamp)
           {
             var timeStamp = variableCollection.TimeStamp;
             var timeStampType = this.TimeStamp;
@@ -175,7 +175,7 @@ internal sealed class DelimitedFileLogger
   {
     if (!this.DoNotIncludeHeader)
     {
-      if (this.Enabled)
+      if (this.IncludeTimeStamp)
       {
         var timeStampType = this.TimeStamp;
 

@@ -33,7 +33,7 @@ sealed class LogEntryFormatter : ItemFilter
       DateTime timeStamp;
 
       // The date header uses the first record's timestamp only.
-      if (Enabled)
+      if (IncludeTimeStamp)
       {
         timeStamp = collections.First().TimeStamp;
         timeStampType = TimeStamp;

@@ -314,9 +314,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         if (this.mIncludeTimeStamp != value)
         {
             this.mIncludeTimeStamp = value;
-            this.mLogSink.Enabled = this.mIncludeTimeStamp;
-            this.mDelimitedLogger.Enabled = this.mIncludeTimeStamp;
-            this.mXmlLogger.Enabled = this.mIncludeTimeStamp;
+            this.mLogSink.IncludeTimeStamp = this.mIncludeTimeStamp;
+            this.mDelimitedLogger.IncludeTimeStamp = this.mIncludeTimeStamp;
+            this.mXmlLogger.IncludeTimeStamp = this.mIncludeTimeStamp;
         }
     }
 
@@ -1151,7 +1151,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mLogSink = new FileLogSink();
         this.mLogSink.SetDirectory(this.mOutputDirectory);
         this.mLogSink.GetPlaceholders().AddEntry("Name", this.mLogName);
-        this.mLogSink.Enabled = this.mIncludeTimeStamp;
+        this.mLogSink.IncludeTimeStamp = this.mIncludeTimeStamp;
         this.mLogSink.TimeStamp = this.mTimeStamp;
         this.mLogSink.DateTimeFormat = this.mDateTimeFormat;
         this.mLogSink.DateFormat = this.mDateFormat;
@@ -1160,7 +1160,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mDelimitedLogger = new DelimitedFileLogger();
         this.mDelimitedLogger.SetDirectory(this.mOutputDirectory);
         this.mDelimitedLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
-        this.mDelimitedLogger.Enabled = this.mIncludeTimeStamp;
+        this.mDelimitedLogger.IncludeTimeStamp = this.mIncludeTimeStamp;
         this.mDelimitedLogger.TimeStamp = this.mTimeStamp;
         this.mDelimitedLogger.DateTimeFormat = this.mDateTimeFormat;
         this.mDelimitedLogger.DateFormat = this.mDateFormat;
@@ -1173,7 +1173,7 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
         this.mXmlLogger = new XmlFileLogger();
         this.mXmlLogger.SetDirectory(this.mOutputDirectory);
         this.mXmlLogger.GetPlaceholders().AddEntry("Name", this.mLogName);
-        this.mXmlLogger.Enabled = this.mIncludeTimeStamp;
+        this.mXmlLogger.IncludeTimeStamp = this.mIncludeTimeStamp;
         this.mXmlLogger.TimeStamp = this.mTimeStamp;
         this.mXmlLogger.DateTimeFormat = this.mDateTimeFormat;
         this.mXmlLogger.DateFormat = this.mDateFormat;

@@ -27,7 +27,7 @@ internal sealed class TimeStampReportWriter : ItemFilter
             DateTime timeStamp;
             TimeStampType type;
 
-            if (Enabled)
+            if (IncludeTimeStamp)
             {
                 // The heading uses the timestamp of the first transmission only.
                 timeStamp = collections.First().TimeStamp;

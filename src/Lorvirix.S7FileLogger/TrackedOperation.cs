@@ -10,7 +10,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    #region Private Fields
 
    private bool _doNotIncludeHeader;
-   private bool _enabled;
+   private bool _includeTimeStamp;
    private bool _autoStart;
    private bool _completed;
    private bool _started;
@@ -24,7 +24,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
 
    protected TrackedOperation()
    {
-      _enabled = true;
+      _includeTimeStamp = true;
       _timeStamp = TimeStampType.Compound;
       _dateTimeFormat = StartupVerifier.app(-867751931);
       _dateFormat = StartupVerifier.app(-867751914);
@@ -89,20 +89,20 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
       }
    }
 
-   public bool Enabled
+   public bool IncludeTimeStamp
    {
       get
       {
          lock (_locker)
          {
-            return _enabled;
+            return _includeTimeStamp;
          }
       }
       set
       {
          lock (_locker)
          {
-            _enabled = value;
+            _includeTimeStamp = value;
          }
       }
    }

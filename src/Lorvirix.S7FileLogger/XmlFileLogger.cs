@@ -110,7 +110,7 @@ internal sealed class XmlFileLogger : RecordFilterBase {
         writer.WriteStartElement(StartupVerifier.app(-867724747));
         // Time-stamp attributes are written only when enabled; the default type writes one
         // combined value and Partitioned writes a date and a time separately.
-        if (Enabled) {
+        if (IncludeTimeStamp) {
             System.DateTime timeStamp = record.TimeStamp;
             Lorvirix.Diagnostics.TimeStampType type = TimeStamp;
             if (type == Lorvirix.Diagnostics.TimeStampType.Compound) {

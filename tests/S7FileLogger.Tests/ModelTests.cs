@@ -165,7 +165,7 @@ namespace S7FileLogger.Tests
         {
             LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
             DelimitedFileLogger csv = Csv("log");
-            csv.Enabled = false;
+            csv.IncludeTimeStamp = false;
             DelimitedFileLogger numbered = Csv("log2");
             numbered.SetOptions(LoggerOptions.None);
 
@@ -199,7 +199,7 @@ namespace S7FileLogger.Tests
         {
             LoggedVariable speed = TestData.Variable("Speed", VariableType.Int, "DB1.DBW 0");
             DelimitedFileLogger csv = Csv("log");
-            csv.Enabled = false;
+            csv.IncludeTimeStamp = false;
             csv.SetMode(FileLoggerMode.Truncate);
 
             Run(csv, Row(new[] { speed }, (short)1), Row(new[] { speed }, (short)2));
