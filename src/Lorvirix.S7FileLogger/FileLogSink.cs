@@ -95,7 +95,7 @@ sealed partial class FileLogSink : RecordFilterBase
             var events = records.OfType<DeviceEvent>();
             result = events.Any(IsLoggableEvent);
 
-            if (result && lastEvent != null && !Aborted)
+            if (result && lastEvent != null && !LogRecurringEvents)
             {
                 foreach (var item in events)
                 {

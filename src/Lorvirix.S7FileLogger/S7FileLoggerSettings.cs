@@ -375,9 +375,9 @@ internal sealed partial class S7FileLoggerSettings : IdentifiedElement
     public void SetLogRecurringEvents(bool value)
     {
         this.mLogRecurringEvents = value;
-        this.mLogSink.Aborted = this.mLogRecurringEvents;
-        this.mDelimitedLogger.Aborted = this.mLogRecurringEvents;
-        this.mXmlLogger.Aborted = this.mLogRecurringEvents;
+        this.mLogSink.LogRecurringEvents = this.mLogRecurringEvents;
+        this.mDelimitedLogger.LogRecurringEvents = this.mLogRecurringEvents;
+        this.mXmlLogger.LogRecurringEvents = this.mLogRecurringEvents;
     }
 
     public string GetLogName()

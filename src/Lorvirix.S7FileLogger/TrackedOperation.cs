@@ -16,7 +16,7 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
    private bool _started;
    private string _dateFormat;
    private string _dateTimeFormat;
-   private bool _aborted;
+   private bool _logRecurringEvents;
    private string _timeFormat;
    private TimeStampType _timeStamp;
    private object _locker;
@@ -132,20 +132,20 @@ internal abstract class TrackedOperation : IChannelView, IDisposable
 
    public bool IsCompleted => _completed;
 
-   public bool Aborted
+   public bool LogRecurringEvents
    {
       get
       {
          lock (_locker)
          {
-            return _aborted;
+            return _logRecurringEvents;
          }
       }
       set
       {
          lock (_locker)
          {
-            _aborted = value;
+            _logRecurringEvents = value;
          }
       }
    }
