@@ -19,12 +19,12 @@ using Lorvirix.S7FileLogger;
 
 /// <summary>
 /// Poll condition on a PLC boolean: polling passes only when the timer allows it and the read value
-/// equals the expected value held in isSatisfied.
+/// equals the expected value held in ExpectedValue.
 /// </summary>
 internal sealed class ChangeTrackingBoolean : IntervalTimer
 {
    private bool isValid;
-   private bool isSatisfied;
+   private bool expectedValue;
    private PlcBoolean data;
 
    public ChangeTrackingBoolean(String name, PlcAddress address) : this(name, new PlcBoolean(address))
@@ -38,7 +38,7 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
       this.isValid = true;
       // The expected value starts from the static InitialValue, so changing that static affects
       // only instances created afterwards.
-      this.isSatisfied = InitialValue;
+      this.expectedValue = InitialValue;
    }
 
    /// <summary>
@@ -48,12 +48,12 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
 
    public bool HasChanged { get { return this.isValid; } set { this.isValid = value; } }
 
-   public bool Initialized { get { return this.isSatisfied; } set { this.isSatisfied = value; } }
+   public bool ExpectedValue { get { return this.expectedValue; } set { this.expectedValue = value; } }
 
    public PlcBoolean Boolean() { return this.data; }
 
    public override String ToString()
-   { return String.Format("{0}{{c:{1}, m:{2}}}", base.ToString(), this.data, this.isSatisfied); }
+   { return String.Format("{0}{{c:{1}, m:{2}}}", base.ToString(), this.data, this.expectedValue); }
 
    /// <summary>
    /// Change events are unhooked during the read so that the value read here does not trigger
@@ -67,7 +67,7 @@ internal sealed class ChangeTrackingBoolean : IntervalTimer
       {
          this.BlockDataEvents();
 
-         try { canPoll = this.data.GetValue(device) == this.isSatisfied; }
+         try { canPoll = this.data.GetValue(device) == this.expectedValue; }
          finally { this.UnblockDataEvents(); }
       }
 

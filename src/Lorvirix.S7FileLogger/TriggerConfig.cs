@@ -364,7 +364,7 @@ class TriggerConfig : IdentifiedElement
             // The initial value and condition are copied onto the tracker before it is returned as
             // the trigger.
             flagTrigger.HasChanged = flagInitialValue;
-            flagTrigger.Initialized = flagCondition;
+            flagTrigger.ExpectedValue = flagCondition;
 
             trigger = flagTrigger;
         }
