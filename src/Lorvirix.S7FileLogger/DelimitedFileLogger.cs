@@ -191,8 +191,8 @@ internal sealed class DelimitedFileLogger
 
       WriteEntryItems(items, entry => new[] { entry.Value.Name ?? entry.Name });
     }
-    // Marked as written even when DoNotIncludeHeader skipped the output, so the header is not attempted again
-    // until the file is empty.
+    // Marked as written even when DoNotIncludeHeader skipped the output, so the header is not
+    // attempted again until the file is empty.
     _isHeaderWritten = true;
   }
 }
